@@ -1,0 +1,45 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+using UnityEngine.XR;
+using UnityEngine.SceneManagement;
+
+public class Chapter1Finley : LocalEvent
+{
+    public override string ClassSaveName => "Chapter1Finley";
+
+    public Chapter1Finley() : base()
+    {
+
+    }
+
+    public override bool IsSmallInterface()
+    {
+        return true;
+    }
+
+    public override void Invoke()
+    {
+        allDecisions = Singleton<DecisionReader>.Instance.ParseDecisions("Events/Chapter1/FinleyOrder", this);
+
+        foreach (Decision decision in allDecisions)
+        {
+            decision.AddConsequences();
+        }
+
+        SetCurrentDecision(allDecisions[0]);
+        eventState = EventStates.HAPPENING;
+    }
+
+    public override void OnTimeOut()
+    {
+    }
+
+    public override void FinishEvent(bool noAction = false)
+    {
+        eventState = EventStates.PASSED;
+    }
+
+    protected override void InvokeDecision(Decision decision)
+    {
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Sirenix.OdinInspector;
+
+/// <summary>
+/// Event driven by the BrunhildeThirdOrder data file. Its decisions have no extra code; their data
+/// consequences do all the work.
+/// </summary>
+public class Chapter2BrunhildThird : LocalEvent
+{
+    public override string ClassSaveName { get { return "Chapter2BrunhildThird"; } }
+
+	public Chapter2BrunhildThird()
+	{
+		
+	}
+    
+    public override bool IsSmallInterface()
+    {
+        return true;
+    }
+    
+    public override void Invoke()
+    {
+        // Needs at least one parsed decision to show first.
+        this.allDecisions = Singleton<DecisionReader>.Instance.ParseDecisions("Events/Chapter2/BrunhildeThirdOrder", this);
+        
+        foreach(Decision d in this.allDecisions)
+        {
+            d.AddConsequences();
+        }
+        
+        this.SetCurrentDecision(this.allDecisions[0]);
+        
+        this.eventState = EventStates.HAPPENING;
+    }
+    
+    public override void OnTimeOut()
+    {
+    }
+    
+    public override void FinishEvent(bool noAction = false)
+    {
+        this.eventState = EventStates.PASSED;
+    }
+    
+    protected override void InvokeDecision(Decision decision)
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using F_EventDecision;
+using Sidequest;
+
+/// <summary>
+/// Hobin side-quest step with no condition beyond the base check and non-campaign mode.
+/// </summary>
+public class HobinFourth : LocalEvent
+{
+    public override string ClassSaveName => "HobinFourth";
+
+    public override bool IsPossible()
+    {
+        // Blocked in campaign mode.
+        return base.IsPossible() && !Singleton<GameHandler>.Instance.campaign;
+    }
+
+    public override bool IsSmallInterface()
+    {
+        return true;
+    }
+
+    public override void Invoke()
+    {
+        allDecisions = Singleton<DecisionReader>.Instance.ParseDecisions("Events/Sidequests/HobinFourth", this);
+        foreach (Decision decision in allDecisions)
+        {
+            decision.AddConsequences();
+        }
+
+        SetCurrentDecision(allDecisions[0]);
+        eventState = EventStates.HAPPENING;
+    }
+
+    public override void FinishEvent(bool noAction = false)
+    {
+        eventState = EventStates.PASSED;
+    }
+
+    public override void OnTimeOut()
+    {
+    }
+
+    protected override void InvokeDecision(Decision decision)
+    {
+        switch (decision.ID)
+        {
+            #region 0-4
+            case 0: // Append
+                // Spawns headman 152, the same headman as HobinFourthRefused.
+                SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(152, -24f, -8.5f);
+                break;
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Local event read from "Events/Modifiers/Mercenaries". Replaying it clears quest 117 and five
+/// dialogues.
+/// </summary>
+public class Mercenaries : LocalEvent
+{
+    public GameObject cemetery;
+
+    /// <summary>
+    /// This is a literal, independent of the class name.
+    /// </summary>
+    public override string ClassSaveName => "Mercenaries";
+
+    public Mercenaries()
+    {
+    }
+
+    public override bool IsSmallInterface()
+    {
+        return true;
+    }
+
+    public override bool CanBeReset()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Every decision gets consequences before the first becomes current. Empty data makes
+    /// allDecisions[0] throw.
+    /// </summary>
+    public override void Invoke()
+    {
+        allDecisions = Singleton<DecisionReader>.Instance.ParseDecisions("Events/Modifiers/Mercenaries", this);
+
+        foreach (Decision decision in allDecisions)
+        {
+            decision.AddConsequences();
+        }
+
+        SetCurrentDecision(allDecisions[0]);
+
+        eventState = EventStates.HAPPENING;
+    }
+
+    /// <summary>
+    /// noAction is ignored. Replayable events reset to NEVERHAPPENED; others end as PASSED.
+    /// </summary>
+    public override void FinishEvent(bool noAction = false)
+    {
+        if (replayable)
+        {
+            Reset();
+        }
+        else
+        {
+            eventState = EventStates.PASSED;
+
+        }
+    }
+
+    public override void Reset()
+    {
+        eventState = EventStates.NEVERHAPPENED;
+
+        // The quest ID and dialogue paths must match the event data, or a replay sees them as
+        // completed.
+        SerializedSingleton<QuestsHandler>.Instance.RemoveQuestFromComplete(117);
+
+        Singleton<DialogueManager>.Instance.RemoveDialogue("Dialogues/Modifiers/Mercenaries/StartingDialogue");
+        Singleton<DialogueManager>.Instance.RemoveDialogue("Dialogues/Modifiers/Mercenaries/AcceptOrder");
+        Singleton<DialogueManager>.Instance.RemoveDialogue("Dialogues/Modifiers/Mercenaries/RefuseOrder");
+        Singleton<DialogueManager>.Instance.RemoveDialogue("Dialogues/Modifiers/Mercenaries/FailOrder");
+        Singleton<DialogueManager>.Instance.RemoveDialogue("Dialogues/Modifiers/Mercenaries/FinishOrder");
+
+    }
+
+    public override void OnTimeOut()
+    {
+    }
+
+    protected override void InvokeDecision(Decision decision)
+    {
+        switch (decision.ID)
+        {
+            // Decision 0 spawns headman 130 at (-24, -8.5). Every other ID does nothing here.
+            case 0:
+                SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(130, -24f, -8.5f);
+                break;
+        }
+    }
+}

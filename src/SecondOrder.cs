@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Sirenix.OdinInspector;
+
+/// <summary>
+/// Second fair order. It can be triggered again as long as it is neither running nor passed.
+/// </summary>
+public class SecondOrder : LocalEvent
+{
+    public override string ClassSaveName { get { return "SecondOrder"; } }
+
+	public SecondOrder()
+	{
+		
+	}
+    
+    public override bool IsPossible()
+    {
+        return eventState != EventStates.PASSED && eventState != EventStates.HAPPENING;
+    }
+    
+    public override bool IsSmallInterface()
+    {
+        return true;
+    }
+    
+    public override void Invoke()
+    {
+        this.allDecisions = Singleton<DecisionReader>.Instance.ParseDecisions("Events/Fair1/SecondOrder", this);
+        
+        foreach(Decision d in this.allDecisions)
+        {
+            d.AddConsequences();
+        }
+        
+        this.SetCurrentDecision(this.allDecisions[0]);
+        
+        this.eventState = EventStates.HAPPENING;
+    }
+    
+    public override void OnTimeOut()
+    {
+    }
+    
+    public override void FinishEvent(bool noAction = false)
+    {
+        this.eventState = EventStates.PASSED;
+    }
+    
+    protected override void InvokeDecision(Decision decision)
+    {
+        // Any decision above 0 restores the UI.
+        if (decision.ID > 0) SerializedSingleton<InterfaceHandler>.Instance.ActivateUI(true);
+        switch(decision.ID)
+        {
+            case 0:
+                // Spawns headman 53 only while the state is still the default value, so decision 0
+                // after Invoke has set HAPPENING spawns nothing.
+                if (eventState == default(EventStates)) SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(53, -24f, -3f);
+                break;
+        }
+    }
+}
