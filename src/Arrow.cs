@@ -63,7 +63,7 @@ public class Arrow : MonoBehaviour
 		{
 			gameObject.SetActive(value: false);
 		}
-		if (tutorType == TutorialType.FURNITURE && Singleton<GameHandler>.Instance.menuOpen && Singleton<GameHandler>.Instance.menuType == GameHandler.BuildTypes.FURNITURE)
+		if (tutorType == TutorialType.FURNITURE && Singleton<GameHandler>.Instance.menuOpen && Singleton<GameHandler>.Instance.menuType == GameHandler.BuildTypes.furniture)
 		{
 			gameObject.SetActive(value: false);
 		}

@@ -122,7 +122,7 @@ public class BanditScript : MonoBehaviour
                     // Normal ladders are climbed at half speed. Other types act as doors: this
                     // side is opened, the paired secondLadder is opened on a timer, and the bandit
                     // jumps to the far position once this side reports open.
-                    if (ladder.GetComponent<LadderScript>().type == LadderType.NORMAL)
+                    if (ladder.GetComponent<LadderScript>().type == Types.LADDER)
                     {
                         ClimbingAnimation();
 

@@ -136,7 +136,7 @@ public class BuilderScript : MonoBehaviour
                     break;
                 }
 
-                if (ladder.GetComponent<LadderScript>().type == LadderTypes.LADDER)
+                if (ladder.GetComponent<LadderScript>().type == Types.LADDER)
                 {
                     ClimbingAnimation();
 

@@ -330,12 +330,12 @@ public class CheatsHandler : SerializedSingleton<CheatsHandler>
 					{
 						// The last two arguments are the spawn position passed to SpawnHeadman.
 						// Most headmen here use -24, -8.5. The commanders use 31, 16.
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.BARON, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(7, -24f, -8.5f);
 					}
 					if (GUI.Button(new Rect(450, 450, 200, 50),
 					"Приезд командиров"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.BARONCOM, 31f, 16f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(8, 31f, 16f);
 					}
 					//Посевная
 					if (GUI.Button(new Rect(450, 500, 200, 50),
@@ -359,52 +359,52 @@ public class CheatsHandler : SerializedSingleton<CheatsHandler>
 					if (GUI.Button(new Rect(450, 650, 200, 50),
 					"Бандиты"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.RAIDERLEADER, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(15, -24f, -8.5f);
 					}
 					//Фин
 					if (GUI.Button(new Rect(650, 400, 200, 50),
 					"Финли"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.FINLY, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(20, -24f, -8.5f);
 					}
 					//Оливка
 					if (GUI.Button(new Rect(650, 450, 200, 50),
 					"Оливка"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.OLIVIA, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(22, -24f, -8.5f);
 					}
 					if (GUI.Button(new Rect(650, 500, 200, 50),
 					"Оливка (фейл)"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.OLIVIAFAIL, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(23, -24f, -8.5f);
 					}
 					//Жан 1
 					if (GUI.Button(new Rect(650, 550, 200, 50),
 					"Жан-Жак 1"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.JEANJACK, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(6, -24f, -8.5f);
 					}
 					//Жан 2
 					if (GUI.Button(new Rect(650, 600, 200, 50),
 					"Жан-Жак 2"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.JEANJACKREG, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(27, -24f, -8.5f);
 					}
 					if (GUI.Button(new Rect(650, 650, 200, 50),
 					"Оливка серьги"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.OLIVIAEARRINGS, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(30, -24f, -8.5f);
 					}
 					if (GUI.Button(new Rect(650, 700, 200, 50),
 					"Оливка серьги фейл"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.OLIVIAEARRINGSFAIL, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(31, -24f, -8.5f);
 					}
 					//Барон
 					if (GUI.Button(new Rect(650, 750, 200, 50),
 					"Барон забирает заточку"))
 					{
-						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(Titles.BARONSELL, -24f, -8.5f);
+						SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(28, -24f, -8.5f);
 					}
 					//влад
 					if (GUI.Button(new Rect(650, 800, 200, 50),

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class ChickenScript : MonoBehaviour, ISoltaniaObject
+public class ChickenScript : MonoBehaviour, ISaloObject
 {
     [SerializeField] private VillagerStates state;
     [SerializeField] private int type;
@@ -247,16 +247,16 @@ public class ChickenScript : MonoBehaviour, ISoltaniaObject
 	}
 
     public string ClassSaveName => nameof(ChickenScript);
-    public SerializableGUID GUID => GetComponent<SoltaniaGUID>().FindLocal(this);
+    public SerializableGUID GUID => GetComponent<SaloGUID>().FindLocal(this);
 
-    public bool Load(SoltaniaHelper reader)
+    public bool Load(SaloHelper reader)
     {
         return reader.DefaultLoadComponent();
     }
 
-    public void Initialize(SoltaniaHelper reader)
+    public void Initialize(SaloHelper reader)
     {
-        reader.GetSoltaniaField("speaker", ref speaker);
+        reader.GetSaloField("speaker", ref speaker);
 
         // The animator state is restored only when both the hash and the time parse; otherwise the
         // animator keeps its default state.
@@ -275,7 +275,7 @@ public class ChickenScript : MonoBehaviour, ISoltaniaObject
         SetTarget();
 	}
 
-	public void Save(SoltaniaHelper writer)
+	public void Save(SaloHelper writer)
     {
         writer.DefaultSaveComponent();
 

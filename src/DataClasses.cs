@@ -115,7 +115,7 @@ public class Item : ICloneable
                         CostTypes.WOOD : CostTypes.COINS;
                     break; 
                 case ItemTypes.WOODEN:
-                    costType = UnityEngine.Random.Range(1, 101) <= 10 ? CostTypes.INGOT : CostTypes.COINS;
+                    costType = UnityEngine.Random.Range(1, 101) <= 10 ? CostTypes.INGOTS : CostTypes.COINS;
                     break;
                 default:
                     costType = CostTypes.COINS;

@@ -913,7 +913,7 @@ public class DayNightHandler : SerializedSingleton<DayNightHandler>, ISaloObject
     {
         // In the campaign, optional events start only after the AntonioOrder plot has begun.
         // lastOptDay is clamped to at least 3 to match the day-3 start of the daily rolls.
-        if (SerializedSingleton<PlotHandler>.Instance.GetChoice(0, "AntonioOrder") != PlotStatus.NOT_STARTED || !Singleton<GameHandler>.Instance.campaign)
+        if (SerializedSingleton<PlotHandler>.Instance.GetChoice(0, "AntonioOrder") != PlotStatus.NONE || !Singleton<GameHandler>.Instance.campaign)
         {
             if (lastOptDay < 3)
             {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+namespace F_EventDecision;
 public abstract class Decision
 {
 	public Decision()

@@ -64,7 +64,7 @@ public class DoorScript : MonoBehaviour
 				// going down, or idling, within 1.2 units. The toMove check applies to every case.
 				if ((smith.GetState() == SmithScript.States.MOVING || (smith.GetState() == SmithScript.States.CLIMBING && (smith.ladder.GetComponent<LadderScript>().type == Types.DOOR || smith.GetLadderState() == LadderStates.DOWN))) 
 					&& Vector2.Distance(transform.position, new Vector2(smith.transform.position.x, transform.position.y)) < 1.2f 
-					|| (smith.GetState() == SmithScript.States.IDLES && Vector2.Distance(transform.position, new Vector2(smith.transform.position.x, transform.position.y)) < 1.2f))
+					|| (smith.GetState() == SmithScript.States.IDLE && Vector2.Distance(transform.position, new Vector2(smith.transform.position.x, transform.position.y)) < 1.2f))
 				{
 					users.Add(smith.gameObject);
 				}

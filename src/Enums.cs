@@ -79,7 +79,9 @@ public enum CustomerEmotions
 	WITCHESMINUS,
 	PLEASED,
 	DISPLEASED,
-	NONE
+	NONE,
+	// The last PLUS entry: NPCScript reads emotionsInt <= ANGRY as pleased and above it as angry.
+	ANGRY = WITCHESPLUS
 }
 
 public enum DoorPositions
@@ -125,7 +127,10 @@ public enum FactionsEnum
 	WITCHES,
 	BARON,
 	FINLEY,
-	OLIVIA
+	OLIVIA,
+	NONE,
+	DESERTORS,
+	SULTANATE
 }
 
 public enum FoodStates
@@ -151,7 +156,8 @@ public enum FurnitureTypes
 	BOOKSHELF,
 	PUNCHINGBAG,
 	LOGRACK,
-	WOODWORKBENCH
+	WOODWORKBENCH,
+	NONE
 }
 
 /// <summary>
@@ -255,7 +261,8 @@ public enum ItemTypes
 	WOODEN,
 	RUSTY,
 	MIXED,
-	MIXEDRUSTY
+	MIXEDRUSTY,
+	NONE
 }
 
 public enum LadderStates
@@ -332,7 +339,8 @@ public enum PlotStatus
 	COMPLETE,
 	IDEAL,
 	DECLINED,
-	FAILED
+	FAILED,
+	ACTIVE
 }
 
 public enum PorterStates
@@ -461,7 +469,8 @@ public enum States
 {
 	MOVING,
 	WAITING,
-	RETURNING
+	RETURNING,
+	QUEUE
 }
 
 public enum Titles
@@ -479,7 +488,11 @@ public enum Titles
 	UNIQUE,
 	VLAD,
 	READER,
-	ARISTOCRACY
+	ARISTOCRACY,
+	CUSTOMER,
+	NONE,
+	COMMON,
+	UNKNOWNMERCHANT
 }
 
 public enum TraitsType

@@ -17,7 +17,9 @@ public class Equipment
         GRIND,
         MELT,
         WOOD,
-        SAW
+        SAW,
+        WORK,
+        NONE
     }
 
     public Sprite texture;

@@ -195,7 +195,7 @@ public class Faction : ISaloObject
     /// Adds only while below the cap, but a negative count is always applied; e.g. fame 95, count
     /// 10, limit 100 gives 105 then is set to 100.
     /// </summary>
-    public void AddFame(int count, int limit)
+    public void AddFame(int count, int limit = 100)
     {
         if (Fame < limit || count < 0)
         {

@@ -31,7 +31,23 @@ public partial class GameHandler : Singleton<GameHandler>
         month,
         anvil,
         grind,
-        customise
+        customise,
+        DIALOGUE,
+        PAUSED,
+        ROOMTYPECHOICE,
+        DECISIONCHOICE,
+        CUSTOMIZATION,
+        BUILDING,
+        DEFAULT,
+        LOCATION,
+        PLACEMENT,
+        REPLACEMENT,
+        TYPECHOICE,
+        SELLITEM,
+        COMPLEXORDER,
+        SELLCANDLE,
+        SELLFOOD,
+        PART
     }
 
 
@@ -43,7 +59,13 @@ public partial class GameHandler : Singleton<GameHandler>
     {
         tutorial,
         campaign,
-        demo
+        demo,
+        BUILDING,
+        PLACEMENT,
+        DEFAULT,
+        CONSTRUCTIONCHOICE,
+        FURNITURECHOICE,
+        TYPECHOICE
     }
     #endregion
 

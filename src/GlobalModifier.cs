@@ -158,7 +158,7 @@ public class GlobalModifier
 
 	public override string ToString()
 	{
-		if (this.title == GlobalTitles.DEFAULT)
+		if (this.title == GlobalTitles.NONE)
 		{
 			return (SerializedSingleton<SeasonsHandler>.Instance.GetCurrentSeason().ToString() + L.G("")).Replace("\r", "");
 		}

@@ -140,7 +140,7 @@ public class HealerScript : MonoBehaviour
 				else
 				{
 					//Animacion de escalera
-					if(ladder.GetComponent<LadderScript>().type==LadderType.STAIRS)
+					if(ladder.GetComponent<LadderScript>().type==Types.LADDER)
 					{
 						ClimbingAnimation();
 

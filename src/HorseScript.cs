@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class HorseScript : MonoBehaviour, ISoltaniaObject
+public class HorseScript : MonoBehaviour, ISaloObject
 {
     public HorseStates state;
     [SerializeField]
@@ -17,7 +17,7 @@ public class HorseScript : MonoBehaviour, ISoltaniaObject
     private Animator anim;
 
     public String ClassSaveName { get { return "HorseScript"; } }
-    public SerializableGUID GUID => GetComponent<SoltaniaGUID>().FindLocal(this);
+    public SerializableGUID GUID => GetComponent<SaloGUID>().FindLocal(this);
 
     private void Awake()
     {
@@ -77,12 +77,12 @@ public class HorseScript : MonoBehaviour, ISoltaniaObject
         state = _state;
     }
 
-    public bool Load(SoltaniaHelper reader)
+    public bool Load(SaloHelper reader)
     {
         return reader.DefaultLoadComponent();
     }
 
-    public void Initialize(SoltaniaHelper reader)
+    public void Initialize(SaloHelper reader)
     {
         reader.GetField("porter", ref porter);
 
@@ -119,7 +119,7 @@ public class HorseScript : MonoBehaviour, ISoltaniaObject
         }
     }
 
-    public void Save(SoltaniaHelper writer)
+    public void Save(SaloHelper writer)
     {
         writer.DefaultSaveComponent();
 

@@ -235,14 +235,14 @@ public class InterfaceHandler : SerializedSingleton<InterfaceHandler>
     public void SetDays(int _value = 0)
     {
         // A positive value is shown as given. Zero or a negative value shows the current day count
-        // and, under NORMALITY, refreshes the season icon.
+        // and, under the NONE modifier, refreshes the season icon.
         if (_value > 0)
         {
             daysCounter.text = _value.ToString();
             return;
         }
         daysCounter.text = SerializedSingleton<DayNightHandler>.Instance.Days.ToString();
-        if (SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle() == GlobalTitles.NORMALITY)
+        if (SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle() == GlobalTitles.NONE)
         {
             // SeasonID is used directly as an index into seasonTextures, so that list must hold
             // one sprite per season in ID order.
@@ -251,7 +251,7 @@ public class InterfaceHandler : SerializedSingleton<InterfaceHandler>
     }
     public void SetModifierTexture()
     {
-        if (SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle() == GlobalTitles.NORMALITY)
+        if (SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle() == GlobalTitles.NONE)
         {
             SetModifierTexture(seasonTextures[SerializedSingleton<SeasonsHandler>.Instance.GetCurrentSeason().SeasonID]);
             return;
@@ -460,7 +460,7 @@ public class InterfaceHandler : SerializedSingleton<InterfaceHandler>
         });
     }
 
-    public void ActivateUI(bool _active)
+    public void ActivateUI(bool _active = true)
     {
         if (mainCanvas != null)
         {

@@ -74,7 +74,7 @@ public abstract class LocalEvent
         SetCurrentDecision(allDecisions[0]);
     }
 
-    public abstract void OnTimeOut();
+    public virtual void OnTimeOut() { }
 
     public abstract void Invoke();
 

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// the type, and then destroys itself. Most behaviour is picked by the numbers in the switches
 /// below, so a new type needs matching cases in Update, WalkingAnimation and IdleAnimation.
 /// </summary>
-public class MidgetScript : MonoBehaviour, ISoltaniaObject
+public class MidgetScript : MonoBehaviour, ISaloObject
 {
     /// <summary>
     /// Set to true on the first Start so that a restored instance keeps its saved awayPos and
@@ -78,7 +78,7 @@ public class MidgetScript : MonoBehaviour, ISoltaniaObject
 
     private string dialoguePath;
 
-    #region ISoltaniaObject Implementation
+    #region ISaloObject Implementation
 
     /// <summary>
     /// Fixed key that the save system uses for this component.
@@ -86,9 +86,9 @@ public class MidgetScript : MonoBehaviour, ISoltaniaObject
     public string ClassSaveName => "MidgetScript";
 
     /// <summary>
-    /// Looked up on every access, so the SoltaniaGUID component must be on the same object.
+    /// Looked up on every access, so the SaloGUID component must be on the same object.
     /// </summary>
-    public SerializableGUID GUID => GetComponent<SoltaniaGUID>().FindLocal(this);
+    public SerializableGUID GUID => GetComponent<SaloGUID>().FindLocal(this);
 
     #endregion
 
@@ -4089,9 +4089,9 @@ public class MidgetScript : MonoBehaviour, ISoltaniaObject
         }
     }
 
-    #region ISoltaniaObject Implementation
+    #region ISaloObject Implementation
 
-    public bool Load(SoltaniaHelper reader)
+    public bool Load(SaloHelper reader)
     {
         bool success = reader.DefaultLoadComponent();
 
@@ -4103,7 +4103,7 @@ public class MidgetScript : MonoBehaviour, ISoltaniaObject
     /// The animation is restored only when both custom values parse. Without an animator, Save
     /// writes neither value, so nothing is restored here.
     /// </summary>
-    public void Initialize(SoltaniaHelper reader)
+    public void Initialize(SaloHelper reader)
     {
         reader.GetField("story", ref story);
 
@@ -4127,7 +4127,7 @@ public class MidgetScript : MonoBehaviour, ISoltaniaObject
     /// The default component data is always written first. The animation fields are added only when
     /// an enabled animator exists.
     /// </summary>
-    public void Save(SoltaniaHelper writer)
+    public void Save(SaloHelper writer)
     {
         writer.DefaultSaveComponent();
 

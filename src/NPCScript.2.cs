@@ -632,7 +632,7 @@ public partial class NPCScript : SerializedMonoBehaviour
                         // Outside fairs, a money order never costs less than 1.
                         if (!Singleton<GameHandler>.Instance.IsFair() && items.Count > 0)
                         {
-                            if (items[0].costType == CostTypes.MONEY && items[0].cost < 1)
+                            if (items[0].costType == CostTypes.COINS && items[0].cost < 1)
                             {
                                 items[0].cost = 1; 
                             }

@@ -69,7 +69,7 @@ public partial class NPCScript : SerializedMonoBehaviour
                 // In the father tutorial, the customer's arrival completes dialogue task 2001.
                 if (Singleton<DialogueManager>.Instance.GetDialogue().taskType == 2001)
                 {
-                    Singleton<DialogueManager>.Instance.DialogueNext(instant: false);
+                    Singleton<DialogueManager>.Instance.DialogueNext(_cutScene: false);
                 }
             }
         }
@@ -227,7 +227,7 @@ public partial class NPCScript : SerializedMonoBehaviour
                         if (!Singleton<GameHandler>.Instance.IsFatherTutorial())
                         {
                             if (Singleton<DialogueManager>.Instance.GetDialogue().taskType == 3)
-                                Singleton<DialogueManager>.Instance.DialogueNext(instant: false);
+                                Singleton<DialogueManager>.Instance.DialogueNext(_cutScene: false);
                             if (Singleton<DialogueManager>.Instance.GetDialogue().taskType == 8)
                                 Singleton<DialogueManager>.Instance.DialogueDoTask();
                         }

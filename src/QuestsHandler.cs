@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 
-public class QuestsHandler : SerializedSingleton<QuestsHandler>
+public class QuestsHandler : SerializedSingleton<QuestsHandler>, ISaloObject
 {
     //list of all current quests
     [SerializeField] private List<QuestEntity> quests;
@@ -5030,7 +5030,7 @@ public class QuestsHandler : SerializedSingleton<QuestsHandler>
             {
                 if (GameHandler.Instance.menuOpen)
                 {
-                    if (GameHandler.Instance.menuType != GameHandler.BuildTypes.DECISIONCHOICE && GameHandler.Instance.menuType != GameHandler.BuildTypes.FURNITURE)
+                    if (GameHandler.Instance.menuType != GameHandler.BuildTypes.DECISIONCHOICE && GameHandler.Instance.menuType != GameHandler.BuildTypes.furniture)
                     {
                         if (GameHandler.Instance.menuType != GameHandler.BuildTypes.DIALOGUE || (GameHandler.Instance.menuType == GameHandler.BuildTypes.DIALOGUE && DialogueManager.Instance.GetDialogue().HasInterface()))
                         {

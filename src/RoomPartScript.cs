@@ -4,7 +4,9 @@ using UnityEngine.UI;
 using Sirenix.OdinInspector;
 using UnityEngine.EventSystems;
 
+#if false // repeats RoomPartType of Enums.cs
 public enum RoomPartType {ROOFS, WALLS, DOORS, FLOORS}
+#endif
 
 /// <summary>
 /// Clickable roof, wall, door or floor of a room, visible only in customization mode.

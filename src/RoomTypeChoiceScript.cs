@@ -64,7 +64,7 @@ public class RoomTypeChoiceScript : MonoBehaviour, IPointerEnterHandler, IPointe
         {
             case 0:
                 Singleton<GameHandler>.Instance.roomToCustomize = room;
-                Singleton<GameHandler>.Instance.menuType = GameHandler.BuildTypes.FURNITURE;
+                Singleton<GameHandler>.Instance.menuType = GameHandler.BuildTypes.furniture;
                 Singleton<GameHandler>.Instance.furnitureType = 0;
                 break;
 

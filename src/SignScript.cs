@@ -54,6 +54,7 @@ public class SignScript : MonoBehaviour, ISaloObject {
 		}
 	}
 
+	public static class WindowsTypes { public const int WOODENTOOLS = 1; }
 	public int GetType() {
 		return type;
 	}
@@ -163,7 +164,7 @@ public class SignScript : MonoBehaviour, ISaloObject {
 							// Customers who are not yet waiting or arrived and who bring shop
 							// items get sent away displeased, but only if none of their items is
 							// already on the counter.
-							if(customer.state != States.WAITING && !customer.queueArrived && (customer.items.Any(item => item.type == ItemTypes.STANDART || item.type == ItemTypes.RUSTY || item.type == ItemTypes.MIXED))) {
+							if(customer.state != States.WAITING && !customer.queueArrived && (customer.items.Any(item => item.type == ItemTypes.STEEL || item.type == ItemTypes.RUSTY || item.type == ItemTypes.MIXED))) {
 								if(GameHandler.Instance.items.Find(x => x.owner == customer) == null) {
 									customer.emotionsInt = CustomerEmotions.DISPLEASED;
 									customer.SetReturning();
@@ -225,7 +226,7 @@ public class SignScript : MonoBehaviour, ISaloObject {
 					
 					if(!GameHandler.Instance.shopOpen) {
 						foreach(NPCScript customer in GameHandler.Instance.queue) {
-							if(customer.state != States.WAITING && !customer.queueArrived && (customer.items.Any(item => item.type == ItemTypes.STANDART || item.type == ItemTypes.RUSTY || item.type == ItemTypes.MIXED))) {
+							if(customer.state != States.WAITING && !customer.queueArrived && (customer.items.Any(item => item.type == ItemTypes.STEEL || item.type == ItemTypes.RUSTY || item.type == ItemTypes.MIXED))) {
 								if(GameHandler.Instance.items.Find(x => x.owner == customer) == null) {
 									customer.emotionsInt = CustomerEmotions.DISPLEASED;
 									customer.SetReturning();

@@ -31,7 +31,7 @@ public class SkillLevel
 	public void AddExperience(int _amount, global::System.Collections.Generic.List<Modifier> modifiers)
 	{
 		this.experience += _amount;
-		if (this.type == SkillType.FORGE && modifiers.Find((Modifier x) => x.type == ModifiersType.GIFTED) != null && UnityEngine.Random.Range(1, 101) <= 30)
+		if (this.type == SkillType.SMITH && modifiers.Find((Modifier x) => x.type == ModifiersType.GIFTED) != null && UnityEngine.Random.Range(1, 101) <= 30)
 		{
 			this.experience++;
 		}

@@ -117,8 +117,8 @@ public partial class SmithScript : MonoBehaviour
             foreach (Item i in Singleton<GameHandler>.Instance.items)
             {
                 // The station kind filters the catalogue: woodworking takes WOODEN items, grinding
-                // takes RUSTY items, and a plain forge takes SIMPLE items.
-                if ((!woodWorking && !grindWorking && i.type == ItemTypes.SIMPLE) || (woodWorking && i.type == ItemTypes.WOODEN) || (grindWorking && i.type == ItemTypes.RUSTY))
+                // takes RUSTY items, and a plain forge takes STEEL items.
+                if ((!woodWorking && !grindWorking && i.type == ItemTypes.STEEL) || (woodWorking && i.type == ItemTypes.WOODEN) || (grindWorking && i.type == ItemTypes.RUSTY))
                 {
                     // IsFit decides whether this worker may make the item at all; only fitting
                     // items can enter the list.
@@ -130,7 +130,7 @@ public partial class SmithScript : MonoBehaviour
                         {
                             // Forge items need enough ingots for their value. A priority of 0 lets
                             // an item in even with too few ingots.
-                            if (i.type == ItemTypes.SIMPLE || i.type == ItemTypes.MIXED)
+                            if (i.type == ItemTypes.STEEL || i.type == ItemTypes.MIXED)
                             {
                                 // Example: with 5 ingots, an item of value 8 is left out unless
                                 // its priority is 0.
@@ -1180,9 +1180,9 @@ public partial class SmithScript : MonoBehaviour
                 transform.eulerAngles = new Vector3(0, (transform.position.x - ladder.transform.position.x) > 0 ? 0 : 180, 0f);
                 if (Vector2.Distance(transform.position, new Vector2(ladder.transform.position.x, transform.position.y) ) <= 0)
                 {
-                    // LADDERUP moves vertically to upperPos or lowerPos; ladderState 0 goes up and
+                    // LADDER moves vertically to upperPos or lowerPos; ladderState 0 goes up and
                     // anything else goes down. Climbed runs once the exact height is reached.
-                    if (ladder.GetComponent<LadderScript>().type == Types.LADDERUP)
+                    if (ladder.GetComponent<LadderScript>().type == Types.LADDER)
                     {
                         if((Singleton<GameHandler>.Instance.IsChristmas() || Singleton<GameHandler>.Instance.IsFatherTutorial()) && type == 0)
                         {

@@ -15,7 +15,7 @@ public partial class SmithScript : MonoBehaviour
 		// updated, so duplicate skill types all get the same bonus.
 		for (int i = 0; i < this.skillLevels.Count; i++)
 		{
-			if (this.skillLevels[i].type == SkillType.WORK)
+			if (this.skillLevels[i].type == SkillType.SMITH)
 			{
 				this.skillLevels[i].SetBonusLevel(_tool.workBonus);
 			}
@@ -891,7 +891,7 @@ public partial class SmithScript : MonoBehaviour
 	{
 		if (this.futureObject != null)
 		{
-			if (this.futureObject.GetComponent<FurnitureScript>().IsFit(null))
+			if (this.futureObject.GetComponent<FurnitureScript>().IsFit())
 			{
 				this.workObject = this.futureObject;
 				// The slot index queued with the object goes into moveInt.

@@ -196,7 +196,7 @@ public partial class SmithScript : MonoBehaviour
             // (workbench) and LOGS reads sawBonus (wood workbench).
             for (int i = 0; i < skillLevels.Count; i++)
             {
-                if (skillLevels[i].type == SkillType.WORK)
+                if (skillLevels[i].type == SkillType.SMITH)
                     skillLevels[i].SetBonusLevel(equipment.workBonus);
                 if (skillLevels[i].type == SkillType.GRIND)
                     skillLevels[i].SetBonusLevel(equipment.grindBonus);
@@ -424,7 +424,7 @@ public partial class SmithScript : MonoBehaviour
     }
     /// <summary>
     /// Tutorial play grants no experience. Trait scaling floors the result: 15 becomes 13 for
-    /// STUPID (13.5) and 16 for TALANTED (16.5).
+    /// STUPID (13.5) and 16 for SMART (16.5).
     /// </summary>
     private void AddExperience(SkillType type, int amount)
     {
@@ -436,7 +436,7 @@ public partial class SmithScript : MonoBehaviour
                 {
                     amount = Mathf.FloorToInt(amount * 0.9f);
                 }
-                if(trait.type == TraitsType.TALANTED)
+                if(trait.type == TraitsType.SMART)
                 {
                     amount = Mathf.FloorToInt(amount * 1.1f);
                 }

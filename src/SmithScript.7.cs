@@ -35,7 +35,7 @@ public partial class SmithScript : MonoBehaviour
             }
         }
         if (item.type == ItemTypes.WOODEN) { AddExperience(SkillType.WOOD, UnityEngine.Random.Range(3, 7)); }
-        if (item.type == ItemTypes.METAL) { AddExperience(SkillType.SMITH, UnityEngine.Random.Range(3, 7)); }
+        if (item.type == ItemTypes.STEEL) { AddExperience(SkillType.SMITH, UnityEngine.Random.Range(3, 7)); }
         if (item.type == ItemTypes.RUSTY) { AddExperience(SkillType.GRIND, UnityEngine.Random.Range(7, 18)); }
 
         if (item.owner != null)
@@ -245,7 +245,7 @@ public partial class SmithScript : MonoBehaviour
         }
         if (name == "YiqOrDjXqcQKRNBS" || name == "ZcTQBsgVyiIjBraF" || name == "HqDjcDFcaSKgbTRN")
         {
-            if (item.type == ItemTypes.METAL) SerializedSingleton<QuestsHandler>.Instance.QuestIncrement(0, 1);
+            if (item.type == ItemTypes.STEEL) SerializedSingleton<QuestsHandler>.Instance.QuestIncrement(0, 1);
         }
 
         // Mark the item finished before the global order lookup, which may depend on that state.

@@ -391,7 +391,7 @@ public partial class SmithScript : MonoBehaviour
 
     private void OnMouseOver()
     {
-        if (Singleton<GameHandler>.Instance.gameMode is GameStates.PLAYING && SerializedSingleton<InterfaceHandler>.Instance.CanBeShown())
+        if (Singleton<GameHandler>.Instance.gameMode is GameHandler.GameModes.DEFAULT && SerializedSingleton<InterfaceHandler>.Instance.CanBeShown())
         {
             if (!Singleton<GameHandler>.Instance.menuOpen || (Singleton<GameHandler>.Instance.tutorial && (Singleton<DialogueManager>.Instance.GetDialogue().taskType is 1 || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10004) || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10005) || Singleton<DialogueManager>.Instance.GetDialogue().taskType is 15)))
             {
@@ -593,7 +593,7 @@ public partial class SmithScript : MonoBehaviour
             {
                 if (!Singleton<GameHandler>.Instance.marketMenu && !Singleton<GameHandler>.Instance.unitMenu && !Singleton<GameHandler>.Instance.journalMenu && !Singleton<GameHandler>.Instance.optionsCanvas.activeSelf && !SerializedSingleton<InterfaceHandler>.Instance.MenusOpen())
                 {
-                    if (!Singleton<GameHandler>.Instance.menuOpen || (Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.PAUSED && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.DECISIONCHOICE && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.NONE))
+                    if (!Singleton<GameHandler>.Instance.menuOpen || (Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.PAUSED && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.DECISIONCHOICE && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.none))
                     {
                         GUI.color = new Color(1, 1, 1, 1);
                         GUI.depth = -1;

@@ -14,11 +14,13 @@ public partial class SmithScript : MonoBehaviour
     public List<SkillLevel> skillLevels;
     public float hp;
     public float maxhp;
+    public int daysTillDeath = 2;
     public float sleep;
     public float maxsleep;
     public float satiety;
     public float maxsatiety;
     public float sleeptimer;
+    private float sleepDelta;
     private float satietyTimer;
     private float equipmentTimer;
 
@@ -27,6 +29,7 @@ public partial class SmithScript : MonoBehaviour
     public string equipmentString;
 
     [Header("Modifiers")] public Equipment equipment;
+    public List<Equipment> preferredEquipment;
 
     public List<Modifier> modifiers;
 
@@ -55,6 +58,7 @@ public partial class SmithScript : MonoBehaviour
     public bool plot;
     public int salary;
     public int annoyance;
+    private float salaryTimer;
     [ES3NonSerializable] public Sprite badMood;
     [ES3NonSerializable] public Sprite normalMood;
     [ES3NonSerializable] public Sprite goodMood;
@@ -80,6 +84,7 @@ public partial class SmithScript : MonoBehaviour
     public GameObject ladder;
     public GameObject crate;
 
+    public float speed;
     public Vector2 target;
     public Vector2 finalTarget;
     private Vector2 prevPos;
@@ -101,14 +106,17 @@ public partial class SmithScript : MonoBehaviour
 
     public bool shown;
 
+    public enum States {IDLE, CLIMBING, WORKING, SLEEPING, DEATH, MELTING, COOKING, MINING, EATING, TAKING, READING, TRAINING, MINEEATING, PRAYING, ITCHING, SCARED, LEAVING, FIGHTING, MOVING}
     [SerializeField] private States state;
 
     [SerializeField] private LadderStates ladderState;
 
     [Header("Doors")] public bool moved;
     private bool openingDoor;
+    private float doorTimer;
 
     [Header("Idle")] public bool toMove;
+    private float toMoveTimer;
 
     [Header("Emotions & skills")] [SerializeField]
     private AnchorUI emotionsUI;
@@ -137,7 +145,7 @@ public partial class SmithScript : MonoBehaviour
         return scr_size / 100 * rate / (Camera.main.orthographicSize / 6f);
     }
 
-    public static GameObject[] FindGameObjectsByTags(string[] tags)
+    public static GameObject[] FindGameObjectsByTags(params string[] tags)
     {
         List<GameObject> objs = new List<GameObject>();
         foreach (var tag in tags)
@@ -194,6 +202,7 @@ public partial class SmithScript : MonoBehaviour
     [SerializeField] private float unsuitableTimer;
     [SerializeField] private float noReadingTimer;
     [SerializeField] private float darkTimer;
+    public List<Phrase> badOreDialogues, pacifistDialogues, twistDialogues, boughtItemDialogues, bookDialogues, unsuitableItemDialogues, noreadingDialogues, darkFearDialogues, gastroDialogues, buildingForbiddenDialogues, shoppingForbiddenDialogues;
 
     [ES3NonSerializable] public GUISkin orderSkin;
     [ES3NonSerializable] public Texture2D bigBox;

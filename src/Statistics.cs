@@ -85,7 +85,7 @@ public class Statistics
 
             if (i.type == ItemTypes.WOODEN)
                 totalSpentWood += i.value;
-            if (i.type == ItemTypes.INGOT)
+            if (i.type == ItemTypes.STEEL)
                 totalSpentIngots += i.value;
 
             checkFailed.Add(false);

@@ -59,7 +59,7 @@ public class UnconditionalScript : MonoBehaviour, ISaloObject
                         }
                         else
                         {
-                            Singleton<GameHandler>.Instance.menuType = GameHandler.BuildTypes.FURNITURE;
+                            Singleton<GameHandler>.Instance.menuType = GameHandler.BuildTypes.furniture;
                             Singleton<GameHandler>.Instance.furnitureType = 0;
                         }
                         if (Camera.main.transform.position.y - room.transform.position.y > 2)
@@ -79,7 +79,7 @@ public class UnconditionalScript : MonoBehaviour, ISaloObject
         GUI.skin = main;
         if (shown && SR.enabled && !SerializedSingleton<InterfaceHandler>.Instance.EquipmentOpen())
         {
-            if (!Singleton<GameHandler>.Instance.menuOpen || (Singleton<GameHandler>.Instance.menuOpen && (Singleton<GameHandler>.Instance.menuType == 0 || Singleton<GameHandler>.Instance.menuType == GameHandler.BuildTypes.FURNITURE)))
+            if (!Singleton<GameHandler>.Instance.menuOpen || (Singleton<GameHandler>.Instance.menuOpen && (Singleton<GameHandler>.Instance.menuType == 0 || Singleton<GameHandler>.Instance.menuType == GameHandler.BuildTypes.furniture)))
             {
                 if (!Singleton<GameHandler>.Instance.marketMenu && !Singleton<GameHandler>.Instance.unitMenu && !Singleton<GameHandler>.Instance.journalMenu && !Singleton<GameHandler>.Instance.optionsCanvas.activeSelf)
                 {

@@ -34,7 +34,7 @@ public class UniqueCustomer
                 return false;
 
         if (needsShop)
-            if (SerializedSingleton<PlotHandler>.Instance.GetChoice(0, "AntonioOrder") == PlotStatus.NOT_STARTED)
+            if (SerializedSingleton<PlotHandler>.Instance.GetChoice(0, "AntonioOrder") == PlotStatus.NONE)
                 return false;
 
         // Names containing any of these substrings are never available through this check.

@@ -1,0 +1,8 @@
+namespace F_EventDecision
+{
+	public enum Decisions
+	{
+		KEPT,
+		GAVE
+	}
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// A worker's emotion bubble, the first child of an AnchorUI that follows the worker. Like the
+/// customers' bubbles it stays for about 1.67 seconds: shown in full for the first 0.5, then it
+/// rises and fades out, and the whole anchor goes with it.
+/// </summary>
+public class EmotionsUI : MonoBehaviour
+{
+    [SerializeField]
+    private Image emotion;
+    // One picture per emotion number SmithScript.SetEmotions is given.
+    [SerializeField]
+    private List<Sprite> emotionSprites = new List<Sprite>();
+
+    public void Initialize(int _emotion)
+    {
+        emotion.sprite = (_emotion >= 0 && _emotion < emotionSprites.Count && emotionSprites[_emotion] != null) ? emotionSprites[_emotion] : new Sprite();
+
+        RectTransform rect = GetComponent<RectTransform>();
+        emotion.DOFade(1f, 0.5f).SetUpdate(true).OnComplete(() =>
+        {
+            rect.DOAnchorPosY(rect.anchoredPosition.y + 10f, 1.17f).SetUpdate(true);
+            emotion.DOFade(0f, 1.17f).SetUpdate(true).OnComplete(() =>
+            {
+                Destroy(transform.parent.gameObject);
+            });
+        });
+    }
+}

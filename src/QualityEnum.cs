@@ -1,0 +1,6 @@
+public enum QualityEnum
+{
+	BEST,
+	USUAL,
+	WORST
+}

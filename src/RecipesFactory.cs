@@ -1,0 +1,6 @@
+namespace F_EventDecision
+{
+	public class RecipesFactory
+	{
+	}
+}

@@ -1,0 +1,4 @@
+// The event files that import this namespace use nothing from it.
+namespace Sidequest
+{
+}

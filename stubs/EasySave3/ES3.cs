@@ -1,0 +1,127 @@
+// Stand-in for Easy Save 3 (ES3, ES3AutoSaveMgr, ES3Settings and the attributes): keys are saved
+// into real JSON files under Application.persistentDataPath (paths are relative to it, default
+// "SaveFile.es3"). Each file is one JSON object from key to value; the values are written and read
+// by the ES3Type for their type (see ES3Type.cs).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ES3Internal;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+public static class ES3
+{
+    const string DefaultPath = "SaveFile.es3";
+
+    /// <summary>Saves the value under the key in the default file, keeping the file's other keys.</summary>
+    public static void Save<T>(string key, T value)
+    {
+        JObject file = ES3File.Read(DefaultPath) ?? new JObject();
+        file[key] = ES3Writer.Root(value);
+        ES3File.Write(DefaultPath, file);
+    }
+
+    /// <summary>Loads the value saved under the key into an existing object (a component is filled, not replaced).</summary>
+    public static void LoadInto<T>(string key, T obj) where T : class
+    {
+        JObject file = ES3File.Read(DefaultPath) ?? throw new FileNotFoundException("File \"" + DefaultPath + "\" could not be found.");
+        JToken value = file[key] ?? throw new KeyNotFoundException("Key \"" + key + "\" was not found in file \"" + DefaultPath + "\".");
+        ES3TypeMgr.GetOrCreateES3Type(obj.GetType()).ReadInto<T>(new ES3Reader(value), obj);
+    }
+
+    public static bool KeyExists(string key) => ES3File.Read(DefaultPath)?[key] != null;
+
+    public static bool FileExists(string filePath) => File.Exists(ES3File.FullPath(filePath));
+}
+
+public class ES3Settings
+{
+    public string path { get; set; } = "SaveFile.es3";
+}
+
+public class ES3SerializableSettings : ES3Settings { }
+
+/// <summary>Saves and loads every live component whose type has an Easy Save component converter
+/// (an ES3UserType_X deriving from ES3ComponentType). Each is keyed by its game object's name, its
+/// type and its order among the same, so Load fills the matching live component.</summary>
+public class ES3AutoSaveMgr
+{
+    public static ES3AutoSaveMgr Current { get; } = new ES3AutoSaveMgr();
+
+    public ES3SerializableSettings settings = new ES3SerializableSettings();
+
+    public void Save()
+    {
+        JObject file = ES3File.Read(settings.path) ?? new JObject();
+        foreach (var (key, component, type) in SavedComponents())
+            file[key] = ES3Writer.Root(component, type);
+        ES3File.Write(settings.path, file);
+    }
+
+    public void Load()
+    {
+        JObject file = ES3File.Read(settings.path);
+        if (file == null) return;
+        foreach (var (key, component, type) in SavedComponents())
+        {
+            if (file[key] == null) continue;
+            try { type.ReadInto<Component>(new ES3Reader(file[key]), component); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+    }
+
+    static List<(string, Component, ES3Type)> SavedComponents()
+    {
+        var found = new List<(string, Component, ES3Type)>();
+        var counts = new Dictionary<string, int>();
+        foreach (GameObject go in EngineHost.AllObjects.ToList())
+            foreach (Component c in go.GetComponents<Component>())
+                if (c != null && ES3TypeMgr.GetOrCreateES3Type(c.GetType()) is ES3ComponentType type)
+                {
+                    string key = go.name + "/" + c.GetType().FullName;
+                    counts.TryGetValue(key, out int n);
+                    counts[key] = n + 1;
+                    found.Add((key + "/" + n, c, type));
+                }
+        return found;
+    }
+}
+
+/// <summary>Reading and writing the save files.</summary>
+internal static class ES3File
+{
+    internal static string FullPath(string path) => Path.Combine(Application.persistentDataPath, path);
+
+    internal static JObject Read(string path)
+    {
+        string full = FullPath(path);
+        if (!File.Exists(full)) return null;
+        using var reader = new JsonTextReader(new StringReader(File.ReadAllText(full))) { DateParseHandling = DateParseHandling.None };
+        return JObject.Load(reader);
+    }
+
+    internal static void Write(string path, JObject file)
+    {
+        string full = FullPath(path);
+        Directory.CreateDirectory(Path.GetDirectoryName(full));
+        File.WriteAllText(full, file.ToString(Formatting.Indented));
+    }
+}
+
+/// <summary>Fields marked so are not saved.</summary>
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+public class ES3NonSerializable : Attribute { }
+
+/// <summary>Private fields marked so are saved as public ones are.</summary>
+[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Field | AttributeTargets.Property)]
+public class ES3Serializable : Attribute { }
+
+/// <summary>Names the members a generated converter saves; informative only.</summary>
+[AttributeUsage(AttributeTargets.Class)]
+public class ES3PropertiesAttribute : Attribute
+{
+    public readonly string[] members;
+    public ES3PropertiesAttribute(params string[] members) { this.members = members; }
+}
