@@ -18,7 +18,7 @@ public static class SceneBuilder
     static readonly Type[] Handlers =
     {
         typeof(GameHandler), typeof(SpawnHandler), typeof(InterfaceHandler), typeof(EventHandler), typeof(DecisionReader),
-        typeof(FactionScript), typeof(PlotHandler), typeof(SpellsHandler), typeof(DialogueManager), typeof(AudioController),
+        typeof(FactionScript), typeof(PlotHandler), typeof(SpellsHandler), typeof(DialogueManager),
         typeof(SaveHandler), typeof(ComplexOrdersHandler), typeof(GlobalOrdersHandler), typeof(ResourcesAdder),
         typeof(SeasonsHandler), typeof(CheatsHandler), typeof(TutorialHandler),
     };
@@ -30,16 +30,19 @@ public static class SceneBuilder
         ["MenuScene"] = new[] { new[] { typeof(MenuScript), typeof(AudioSource) }, new[] { typeof(MenuSaveHandler) } },
         ["Tutorial"] = GameScene(),
         ["TutorialFather"] = GameScene(),
-        ["SampleScene"] = GameScene(typeof(TentScript), typeof(SignScript), typeof(BuildRoom)),
+        ["SampleScene"] = GameScene(new[] { typeof(TentScript), typeof(SpriteRenderer) }, new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) },
+            new[] { typeof(BuildRoom), typeof(SpriteRenderer), typeof(BoxCollider2D) },
+            new[] { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) }),
         ["Fair"] = GameScene(),
         ["Fair2"] = GameScene(),
     };
 
-    static Type[][] GameScene(params Type[] sceneObjects)
+    static Type[][] GameScene(params Type[][] sceneObjects)
     {
         var list = new List<Type[]> { new[] { typeof(CameraController), typeof(QuestsHandler), typeof(DayNightHandler), typeof(PorterContainer) } };
         list.AddRange(Handlers.Select(t => new[] { t }));
-        list.AddRange(sceneObjects.Select(t => new[] { t }));
+        list.Add(new[] { typeof(AudioController), typeof(AudioSource) });
+        list.AddRange(sceneObjects);
         return list.ToArray();
     }
 
@@ -53,6 +56,32 @@ public static class SceneBuilder
     static readonly Dictionary<(Type, string), Type[]> Carries = new Dictionary<(Type, string), Type[]>
     {
         [(typeof(StartscreenScript), "apprentice")] = new[] { typeof(Animator) },
+        [(typeof(InterfaceHandler), "factionsBackground")] = new[] { typeof(UnityEngine.UI.Image) },
+        [(typeof(SmithScript), "smithUI")] = new[] { typeof(AnchorUI) },
+    };
+
+    /// <summary>Scene data: the scene-set lists and tables the code indexes by a level, an index or a key it keeps
+    /// (TentScript.levelSprites[tentLevel]), each given blank entries (blank assets, default-valued numbers) enough for
+    /// those indices. A number is how many; (number, field) also numbers each entry's field by its place, for lists
+    /// whose entries the code finds by that field (a skill by its type, a spell by its index).</summary>
+    static readonly Dictionary<(Type, string), object> SceneData = new Dictionary<(Type, string), object>
+    {
+        [(typeof(TentScript), "levelSprites")] = 3, [(typeof(TentScript), "anvilSprites")] = 3, [(typeof(TentScript), "chestSprites")] = 3,
+        [(typeof(InterfaceHandler), "seasonTextures")] = 4,
+        [(typeof(InterfaceHandler), "speedButtons")] = 2,
+        [(typeof(InterfaceHandler), "factionsButtons")] = 2, [(typeof(InterfaceHandler), "factionsForegrounds")] = 2,
+        [(typeof(PlotHandler), "keyChoices")] = 2,
+        [(typeof(AudioController), "soundtracks")] = 1,
+        [(typeof(DialogueManager), "portraitsList")] = 1,
+        [(typeof(Portrait), "rightPortraits")] = 1,
+        [(typeof(GameHandler), "roomsBuilt")] = 1,
+        [(typeof(GameHandler), "names")] = 2,
+        [(typeof(GameHandler), "equipment")] = 1,
+        [(typeof(GameHandler), "traits")] = (Enum.GetValues(typeof(TraitsType)).Length, "type"),
+        [(typeof(SmithScript), "skillLevels")] = (Enum.GetValues(typeof(SkillType)).Length, "type"),
+        [(typeof(SpellsHandler), "factionSpells")] = (Func<object>)(() =>
+            new[] { FactionsEnum.BANDITS, FactionsEnum.ENGLAND, FactionsEnum.FRANCE, FactionsEnum.CHURCH, FactionsEnum.WITCHES }
+                .ToDictionary(f => f, f => (List<Spell>)Blanks(typeof(List<Spell>), 6, "index", null, 0))),
     };
 
     /// <summary>Sets the build list and fills each scene as it loads.</summary>
@@ -94,12 +123,19 @@ public static class SceneBuilder
             foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                if (SceneData.TryGetValue((t, f.Name), out object data))
+                {
+                    f.SetValue(target, data is int count ? Blanks(f.FieldType, count, null, owner, depth)
+                        : data is ValueTuple<int, string> numbered ? Blanks(f.FieldType, numbered.Item1, numbered.Item2, owner, depth)
+                        : ((Func<object>)data)());
+                    continue;
+                }
                 if (f.GetValue(target) is object current && !(current is Object o && o == null)) continue;
                 object value = Placeholder(f.FieldType, f.Name, owner, depth);
                 if (value == null) continue;
                 f.SetValue(target, value);
                 if (value is Component c && Carries.TryGetValue((t, f.Name), out Type[] extra))
-                    foreach (Type e in extra) c.gameObject.AddComponent(e);
+                    foreach (Type e in extra) if (c.gameObject.GetComponent(e) == null) c.gameObject.AddComponent(e);
             }
     }
 
@@ -135,6 +171,25 @@ public static class SceneBuilder
             return value;
         }
         return null;
+    }
+
+    /// <summary>A list or array of that many blank entries of its element type, the key field (if any) of each
+    /// numbered by its place.</summary>
+    static object Blanks(Type type, int count, string key, GameObject owner, int depth)
+    {
+        Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+        var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+        for (int i = 0; i < count; i++)
+        {
+            object entry = Placeholder(element, element.Name, owner, depth) ?? (element.IsValueType ? Activator.CreateInstance(element) : null);
+            FieldInfo field = key == null ? null : element.GetField(key);
+            field?.SetValue(entry, field.FieldType.IsEnum ? Enum.ToObject(field.FieldType, i) : i);
+            list.Add(entry);
+        }
+        if (!type.IsArray) return list;
+        Array array = Array.CreateInstance(element, count);
+        list.CopyTo(array, 0);
+        return array;
     }
 
     static GameObject Child(GameObject owner, string name)

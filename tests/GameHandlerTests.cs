@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A small game scene built by hand: the camera carries what the game scene's camera carries, the
+/// handlers the rules below go through stand on their own objects, and every field a scene fills gets the
+/// player's blank placeholder.</summary>
+static class SmallScene
+{
+    public static GameHandler Build()
+    {
+        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.SetActive(false);
+        camera.AddComponent<Camera>();
+        foreach (Component c in new Component[] { camera.AddComponent<QuestsHandler>(), camera.AddComponent<DayNightHandler>(), camera.AddComponent<PorterContainer>() })
+            SceneBuilder.FillFields(c, camera);
+        camera.SetActive(true);
+        new GameObject("WorldCanvas").AddComponent<Canvas>();
+        Make<InterfaceHandler>();
+        Make<ResourcesAdder>();
+        Make<SpawnHandler>();
+        return Make<GameHandler>();
+    }
+
+    /// <summary>Awake runs once the placeholders are in, as when a scene loads.</summary>
+    public static T Make<T>() where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        T c = go.AddComponent<T>();
+        SceneBuilder.FillFields(c, go);
+        go.SetActive(true);
+        return c;
+    }
+
+    /// <summary>A private serialized field, as the Inspector or a save fills it.</summary>
+    public static void SetSerialized(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+
+    public static int Coins => ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS);
+
+    /// <summary>Clicks an IMGUI button the next frame and lets the frame after it run.</summary>
+    public static void Click(string label)
+    {
+        GUI.HostClick(label);
+        EngineHost.RunFrames(2);
+    }
+}
+
+public class GameHandlerTests : Engine
+{
+    [Fact]
+    public void MarketPurchaseIsPaidUnlessUnaffordableAndAClearedBasketIsPaidBack()
+    {
+        GameHandler game = SmallScene.Build();
+        game.equipment.Add(new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 1, 0, 0, 0, 0, 30, null, "", "Hammer"));
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 50, true);
+        EngineHost.RunFrames(2);
+        PorterContainer basket = Camera.main.GetComponent<PorterContainer>();
+
+        SmallScene.Click("Market");
+        SmallScene.Click("MarketEquipment");
+        SmallScene.Click("Buy Hammer");
+        Assert.Equal(20, SmallScene.Coins);
+        Assert.Equal(30, game.expense);
+
+        SmallScene.Click("Buy Hammer");          // 20 coins do not pay for a second one
+        Assert.Equal(20, SmallScene.Coins);
+        Assert.Equal(1, basket.equipmentList.Single().count);
+
+        SmallScene.Click("ClearBasket");         // PorterContainer.ClearCashback pays it back
+        Assert.Equal(50, SmallScene.Coins);
+        Assert.Empty(basket.equipmentList);
+    }
+
+    [Fact]
+    public void CustomersQueueInArrivalOrderAndMoveUpWhenOneLeaves()
+    {
+        GameHandler game = SmallScene.Build();
+        var prefab = new GameObject("Peasant");
+        prefab.SetActive(false);
+        prefab.AddComponent<AudioSource>();
+        prefab.AddComponent<Animator>();
+        NPCScript template = prefab.AddComponent<NPCScript>();
+        template.title = Titles.PEASANT;
+        SceneBuilder.FillFields(template, prefab);
+        EngineHost.MakePrefab(prefab);
+        prefab.SetActive(true);
+
+        NPCScript first = SpawnHandler.Instance.Spawn(prefab, new Vector3(-21f, -2.27f, 8f)).GetComponent<NPCScript>();
+        NPCScript second = SpawnHandler.Instance.Spawn(prefab, new Vector3(-21f, -2.27f, 8f)).GetComponent<NPCScript>();
+        EngineHost.RunFrames(2);
+        Assert.Equal(new[] { first, second }, game.queue);
+
+        first.AnimShown();                       // its animation event: it leaves the line, the next steps to the door
+        Assert.Equal(new[] { second }, game.queue);
+        Assert.Equal(-9.5f, second.doorPos);
+
+        UnityEngine.Object.Destroy(second.gameObject);   // gone at the frame's end, out of line the next
+        EngineHost.RunFrames(2);
+        Assert.Empty(game.queue);
+    }
+
+    static BuildRoom Slot(int index, bool shown)
+    {
+        var room = new GameObject("Room" + index);
+        room.SetActive(false);
+        foreach (string part in new[] { "Floor", "Roof", "Walls", "Unconditional" })
+            new GameObject(part).AddComponent<SpriteRenderer>().transform.SetParent(room.transform);
+        room.AddComponent<SpriteRenderer>();
+        SceneBuilder.FillFields(room.AddComponent<RoomScript>(), room);
+
+        var go = new GameObject("Slot" + index);
+        go.SetActive(false);
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>();
+        BuildRoom slot = go.AddComponent<BuildRoom>();
+        slot.index = index;
+        slot.room = room;
+        slot.shown = shown;
+        SceneBuilder.FillFields(slot, go);
+        go.SetActive(true);
+        return slot;
+    }
+
+    static void ClickSlot(BuildRoom slot)
+    {
+        Input.HostClickMouse(0);
+        EngineHost.SendMouse(slot.gameObject, "OnMouseOver");
+    }
+
+    [Fact]
+    public void RoomsAreBoughtUntilTheTentsLimit()
+    {
+        GameHandler game = SmallScene.Build();
+        RoomConstructionUI shapes = SmallScene.Make<RoomConstructionUI>();
+        TentScript tent = SmallScene.Make<TentScript>();
+        tent.roomLevels = new List<int> { 1, 3 };
+        tent.ingotsLimit = new List<int> { 0, 0 };
+        tent.woodLimit = new List<int> { 0, 0 };
+        game.tentPrices = new List<int> { 50, 100 };
+        game.tentReknown = new List<int> { 0, 0 };
+        BuildRoom first = Slot(0, true), second = Slot(1, false);
+        first.neighbours = new List<GameObject> { second.gameObject };
+        game.roomsBuilt = new List<bool> { false, false };
+        game.roomsAdder = new List<GameObject> { first.gameObject, second.gameObject };
+        new GameObject("Builder") { tag = "builder" };   // a builder is already about
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 250, true);
+        EngineHost.RunFrames(2);
+        game.tutorial = false;                            // the opening dialogue is over
+        Assert.Equal(1, game.roomsLimit);                 // tent level 0
+
+        SmallScene.Click("Build");
+        ClickSlot(first);
+        Assert.Equal(GameHandler.BuildTypes.ROOMTYPECHOICE, game.menuType);
+        shapes.Apply();
+        Assert.Equal(1, game.roomsCount);
+        Assert.Equal(150, SmallScene.Coins);
+        Assert.Equal(new[] { first }, game.roomsBuilding);
+        Assert.True(second.shown);                        // the neighbour of a bought room can be built on
+
+        SmallScene.Click("Build");
+        ClickSlot(second);                                // 150 coins would pay, the limit says no
+        Assert.Equal(GameHandler.BuildTypes.DEFAULT, game.menuType);
+
+        EngineHost.SendMessage(tent, "UpgradeTent");
+        Assert.Equal(3, game.roomsLimit);
+        ClickSlot(second);
+        Assert.Equal(GameHandler.BuildTypes.ROOMTYPECHOICE, game.menuType);
+        Assert.Same(second, game.roomToBuild);
+    }
+
+    static Decision Choice(LocalEvent ev, int id, string variant, params int[] next)
+    {
+        var d = new Decision { ID = id, text = variant, decisionVariant = variant, changesTextures = new List<Texture2D>(), changesDescriptions = new List<string>() };
+        d.nextDecisionsIndexes.AddRange(next);
+        d.SetLocalEvent(ev);
+        return d;
+    }
+
+    [Fact]
+    public void DecisionMenuHandsTheConfirmedAvailableChoiceToItsEvent()
+    {
+        GameHandler game = SmallScene.Build();
+        EventHandler events = SmallScene.Make<EventHandler>();
+        FactionScript factions = SmallScene.Make<FactionScript>();
+        EngineHost.RunFrames(1);
+        factions.factions = Enum.GetValues(typeof(FactionsEnum)).Cast<FactionsEnum>().Select(f => new Faction { faction = f }).ToList();
+        CanvasGroup mainUI = InterfaceHandler.Instance.transform.Find("mainCanvas").GetComponent<CanvasGroup>();
+
+        // The fair preparation as its data file gives it: "Stay" asks for 100 coins, "Go" for nothing.
+        var ev = new Chapter2Fair();
+        ev.allDecisions = new List<Decision> { Choice(ev, 0, "Prepare", 1, 2), Choice(ev, 1, "Stay"), Choice(ev, 2, "Go") };
+        ev.allDecisions[1].coinsRequirements = 100;
+        events.allEvents.Add(ev);
+        SmallScene.SetSerialized(events, "currentEvents", new List<LocalEvent> { ev });
+
+        ev.SetCurrentDecision(ev.allDecisions[0]);       // hides the UI and asks for the choice
+        EngineHost.RunFrames(60);
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        Assert.Superset(new HashSet<string> { "1. Stay", "2. Go", "Confirm" }, GUI.LastFrameButtons.ToHashSet());
+        Assert.False(mainUI.gameObject.activeSelf);
+
+        SmallScene.Click("Confirm");                     // the first choice is picked; it is not affordable
+        Assert.True(game.menuOpen);
+        Assert.Same(ev.allDecisions[0], ev.currentDecision);
+
+        SmallScene.Click("2. Go");
+        SmallScene.Click("Confirm");
+        Assert.False(game.menuOpen);
+        Assert.Same(ev.allDecisions[2], ev.currentDecision);
+        Assert.True(mainUI.gameObject.activeSelf);       // Chapter2Fair brings the UI back for it
+    }
+
+    [Fact]
+    public void DemoCampaignEndsWhenDayElevenBegins()
+    {
+        GameHandler game = SmallScene.Build();
+        SmallScene.Make<FactionScript>();
+        PlotHandler plot = SmallScene.Make<PlotHandler>();
+        SmallScene.SetSerialized(plot, "keyChoices", new List<Dictionary<string, PlotStatus>> { new(), new() });
+        game.demo = true;
+        game.campaign = true;
+        EngineHost.RunFrames(1);
+        DayNightHandler clock = DayNightHandler.Instance;
+
+        SmallScene.SetSerialized(clock, "lastModifierDay", 9);   // no modifier change is due on day 10
+        clock.Days = 9;
+        clock.Timer = 3001f;
+        EngineHost.RunFrames(1);
+        Assert.Equal(10, clock.Days);
+        Assert.False(InterfaceHandler.Instance.final);
+
+        clock.Timer = 3001f;
+        EngineHost.RunFrames(1);
+        Assert.Equal(11, clock.Days);
+        Assert.True(InterfaceHandler.Instance.final);
+    }
+}
