@@ -85,6 +85,27 @@ public class SaveSlotTests : Engine
     }
 
     [Fact]
+    public void GameSavedAtNightComesBackWholeWhenChosenInTheMenu()
+    {
+        PlayerPrefs.SetInt("RunID", 0);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.Step();
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 77, true);
+        Singleton<GameHandler>.Instance.tentLevel = 1;
+        SerializedSingleton<SeasonsHandler>.Instance.SetSeason(Seasons.SUMMER);
+        Singleton<SaveHandler>.Instance.Save();
+
+        MenuScript menu = OpenMenu();
+        menu.LoadGame(0);
+        SaveButtons(menu).Single().OnClick();
+        EngineHost.Step();
+
+        Assert.Equal(77, ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS));
+        Assert.Equal(1, Singleton<GameHandler>.Instance.tentLevel);
+        Assert.Equal("Summer", SerializedSingleton<SeasonsHandler>.Instance.GetCurrentSeason().GetTitle());
+    }
+
+    [Fact]
     public void DeletedRunLeavesItsSlotEmptyAndTheOthersAsTheyWere()
     {
         SaveRun(0, false, 2);

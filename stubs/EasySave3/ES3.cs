@@ -36,6 +36,9 @@ public static class ES3
     public static bool FileExists(string filePath) => File.Exists(ES3File.FullPath(filePath));
 }
 
+/// <summary>The component a scene puts on an object whose scripts the auto save writes and reads.</summary>
+public class ES3AutoSave : MonoBehaviour { }
+
 public class ES3Settings
 {
     public string path { get; set; } = "SaveFile.es3";
@@ -44,8 +47,9 @@ public class ES3Settings
 public class ES3SerializableSettings : ES3Settings { }
 
 /// <summary>Saves and loads every live component whose type has an Easy Save component converter
-/// (an ES3UserType_X deriving from ES3ComponentType). Each is keyed by its game object's name, its
-/// type and its order among the same, so Load fills the matching live component.</summary>
+/// (an ES3UserType_X deriving from ES3ComponentType), and the scripts on objects that a scene marks
+/// with ES3AutoSave, by their saved fields. Each is keyed by its game object's name, its type and its
+/// order among the same, so Load fills the matching live component.</summary>
 public class ES3AutoSaveMgr
 {
     public static ES3AutoSaveMgr Current { get; } = new ES3AutoSaveMgr();
@@ -77,14 +81,18 @@ public class ES3AutoSaveMgr
         var found = new List<(string, Component, ES3Type)>();
         var counts = new Dictionary<string, int>();
         foreach (GameObject go in EngineHost.AllObjects.ToList())
+        {
+            bool marked = go.GetComponent<ES3AutoSave>() != null;
             foreach (Component c in go.GetComponents<Component>())
-                if (c != null && ES3TypeMgr.GetOrCreateES3Type(c.GetType()) is ES3ComponentType type)
+                if (c != null && !(c is ES3AutoSave) && ES3TypeMgr.GetOrCreateES3Type(c.GetType()) is ES3Type type
+                    && (type is ES3ComponentType || marked && c is MonoBehaviour))
                 {
                     string key = go.name + "/" + c.GetType().FullName;
                     counts.TryGetValue(key, out int n);
                     counts[key] = n + 1;
                     found.Add((key + "/" + n, c, type));
                 }
+        }
         return found;
     }
 }

@@ -52,6 +52,12 @@ public static class SceneBuilder
         [typeof(TentScript)] = "tent", [typeof(SmithScript)] = "smith",
     };
 
+    /// <summary>The game scenes' objects whose scripts the auto save writes (they carry ES3AutoSave).</summary>
+    static readonly HashSet<Type> AutoSaved = new HashSet<Type>
+    {
+        typeof(GameHandler), typeof(ResourcesAdder), typeof(SeasonsHandler), typeof(FactionScript), typeof(SpellsHandler),
+    };
+
     /// <summary>Components a scene object referenced by a field carries beside the field's own type.</summary>
     static readonly Dictionary<(Type, string), Type[]> Carries = new Dictionary<(Type, string), Type[]>
     {
@@ -104,6 +110,7 @@ public static class SceneBuilder
             {
                 GameObject go = types[0] == typeof(CameraController) ? camera : new GameObject(types[0].Name);
                 if (Tags.TryGetValue(types[0], out string tag)) go.tag = tag;
+                if (AutoSaved.Contains(types[0])) go.AddComponent<ES3AutoSave>();
                 foreach (Type t in types) made.Add(go.GetComponent(t) ?? go.AddComponent(t));
             }
         foreach (Component c in made) FillFields(c, c.gameObject);
