@@ -157,7 +157,8 @@ public enum FurnitureTypes
 	PUNCHINGBAG,
 	LOGRACK,
 	WOODWORKBENCH,
-	NONE
+	// FurnitureScript names the anvil NONE (its anvil branches, IsFit, SendToWork); SmithScript names it ANVIL.
+	NONE = ANVIL
 }
 
 /// <summary>
@@ -470,7 +471,8 @@ public enum States
 	MOVING,
 	WAITING,
 	RETURNING,
-	QUEUE
+	// NPCScript.OnGUI shows the order window while a customer stands in line at the door, which is MOVING.
+	QUEUE = MOVING
 }
 
 public enum Titles

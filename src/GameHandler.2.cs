@@ -294,6 +294,12 @@ public partial class GameHandler
             DrawConfirmation();
             return;
         }
+        FactionScript factions = FindObjectOfType<FactionScript>();
+        if (factions != null && factions.scot && !IsDialogueOpen())
+        {
+            DrawTaxMenu(factions);
+            return;
+        }
         if (menuOpen)
         {
             switch (menuType)
@@ -1389,7 +1395,7 @@ public partial class GameHandler
 
     bool InBuildMode()
     {
-        return menuOpen && (menuType == BuildTypes.DEFAULT || menuType == BuildTypes.LOCATION || menuType == BuildTypes.PLACEMENT || menuType == BuildTypes.CUSTOMIZATION);
+        return menuOpen && (menuType == BuildTypes.DEFAULT || menuType == BuildTypes.LOCATION || menuType == BuildTypes.PLACEMENT || menuType == BuildTypes.CUSTOMIZATION || menuType == BuildTypes.furniture);
     }
     #endregion
 
@@ -1459,7 +1465,9 @@ public partial class GameHandler
             return;
         }
         CloseDecisionMenu();
-        current.ChooseDecision(ev, chosenDecision);
+        // ChooseDecision counts in the decision's own list of next decisions, of which an event may show only some
+        // (GlobalOrderEvent offers three factions).
+        current.ChooseDecision(ev, current.nextDecisionsIndexes.IndexOf(next.ID));
     }
 
     /// <summary>
@@ -2020,6 +2028,42 @@ public partial class GameHandler
         GUI.Label(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f - P(10f), P(46f), P(12f)), text);
         if (GUI.Button(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f + P(4f), P(22f), P(5f)), L.G(orderType == 3 ? "Fire" : "Accept"))) ConfirmOrder(true);
         if (GUI.Button(new Rect(Screen.width / 2f + P(1f), Screen.height / 2f + P(4f), P(22f), P(5f)), L.G("Cancel"))) ConfirmOrder(false);
+    }
+
+    /// <summary>
+    /// The tax collector at the door (FactionScript.SetScot), or a worker asking for the salary:
+    /// pay, if the coins are there, or refuse. Against a collector the France spell puts the payment
+    /// off and the witches' spell strikes him with lightning, each while it is ready.
+    /// </summary>
+    void DrawTaxMenu(FactionScript factions)
+    {
+        SpellsHandler spells = SerializedSingleton<SpellsHandler>.Instance;
+        int amount = factions.scotSmith != null ? factions.scotSmith.salary : factions.cost;
+        if (taxConfirmBackground != null)
+        {
+            GUI.DrawTexture(new Rect(Screen.width / 2f - P(25f), Screen.height / 2f - P(12f), P(50f), P(24f)), taxConfirmBackground);
+        }
+        GUI.Label(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f - P(10f), P(46f), P(12f)), string.Format(L.G(factions.scotSmith != null ? "Salary" : "Tax") + " {0}", amount));
+        if (GUI.Button(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f + P(4f), P(22f), P(5f)), L.G("Pay"))
+            && SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.COINS) >= amount)
+        {
+            factions.PayScot();
+        }
+        else if (GUI.Button(new Rect(Screen.width / 2f + P(1f), Screen.height / 2f + P(4f), P(22f), P(5f)), L.G("Refuse")))
+        {
+            factions.RefuseScot();
+        }
+        else if (factions.scotSmith == null)
+        {
+            if (spells.CanBeUsedFirstSpell(FactionsEnum.FRANCE) && GUI.Button(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f + P(10f), P(22f), P(5f)), L.G("PaymentDelay")))
+            {
+                spells.UseFirstSpell(FactionsEnum.FRANCE);
+            }
+            else if (spells.CanBeUsedFirstSpell(FactionsEnum.WITCHES) && GUI.Button(new Rect(Screen.width / 2f + P(1f), Screen.height / 2f + P(10f), P(22f), P(5f)), L.G("Lightning")))
+            {
+                spells.UseFirstSpell(FactionsEnum.WITCHES);
+            }
+        }
     }
 
     void DrawSellMenu()

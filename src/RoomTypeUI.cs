@@ -241,7 +241,7 @@ public class RoomTypeUI : MonoBehaviour
         thisCanvas.DOFade(0, 0.5f).SetUpdate(true).OnComplete(() => { thisCanvas.blocksRaycasts = false; });
         Singleton<GameHandler>.Instance.CloseRoomCustomize(roomToCustomize);
         RoomNeeds rn = new RoomNeeds();
-        if (!roomToCustomize.unconditional && roomToCustomize.roomType == RoomTypes.LIVINGROOM && tempRoomType != 0)
+        if (!roomToCustomize.unconditional && roomToCustomize.roomType == RoomTypes.LIVINGROOM && (roomCustomType != 0 || tempRoomType != 0))
         {
             Singleton<GameHandler>.Instance.workersCount--;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +17,17 @@ public abstract class Engine : IDisposable
         Directory.CreateDirectory(dataPath);
         EngineHost.Reset(dataPath);
         SceneBuilder.Install();
+    }
+
+    /// <summary>What a UI button or an animation event calls on the live component of that type.</summary>
+    protected static void Click<T>(string method, params object[] args) where T : Component =>
+        EngineHost.SendMessage(Object.FindObjectOfType<T>(), method, args);
+
+    /// <summary>Space pressed for a frame (it moves a dialogue on), then the given frames run.</summary>
+    protected static void Space(int frames = 2)
+    {
+        Input.HostPressKey(KeyCode.Space);
+        EngineHost.RunFrames(frames);
     }
 
     public void Dispose()

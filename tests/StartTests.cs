@@ -7,9 +7,6 @@ using Xunit;
 /// <summary>Issue 8: the start, as the player plays it, from the start screen through one whole day of a new sandbox game.</summary>
 public class StartTests : Engine
 {
-    static void Click<T>(string method, params object[] args) where T : Component =>
-        EngineHost.SendMessage(Object.FindObjectOfType<T>(), method, args);
-
     [Fact]
     public void NewSandboxGameRunsOneWholeDayAndSavesAtNight()
     {

@@ -18,7 +18,7 @@ public static class SceneBuilder
     static readonly Type[] Handlers =
     {
         typeof(GameHandler), typeof(SpawnHandler), typeof(InterfaceHandler), typeof(EventHandler), typeof(DecisionReader),
-        typeof(FactionScript), typeof(PlotHandler), typeof(SpellsHandler), typeof(DialogueManager),
+        typeof(PlotHandler), typeof(FactionScript), typeof(SpellsHandler), typeof(DialogueManager),
         typeof(SaveHandler), typeof(ComplexOrdersHandler), typeof(GlobalOrdersHandler), typeof(ResourcesAdder),
         typeof(SeasonsHandler), typeof(CheatsHandler), typeof(TutorialHandler),
     };
@@ -27,14 +27,14 @@ public static class SceneBuilder
     public static readonly Dictionary<string, Type[][]> Scenes = new Dictionary<string, Type[][]>
     {
         ["StartScreen"] = new[] { new[] { typeof(StartscreenScript), typeof(AudioSource) } },
-        ["MenuScene"] = new[] { new[] { typeof(MenuScript), typeof(AudioSource) }, new[] { typeof(MenuSaveHandler) } },
+        ["MenuScene"] = new[] { new[] { typeof(MenuScript), typeof(AudioSource) }, new[] { typeof(MenuSaveHandler) }, new[] { typeof(SocialButton) } },
         ["Tutorial"] = GameScene(),
-        ["TutorialFather"] = GameScene(),
+        ["TutorialFather"] = GameScene(new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) }),
         ["SampleScene"] = GameScene(new[] { typeof(TentScript), typeof(SpriteRenderer) }, new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) },
             new[] { typeof(BuildRoom), typeof(SpriteRenderer), typeof(BoxCollider2D) },
             new[] { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) }),
-        ["Fair"] = GameScene(),
-        ["Fair2"] = GameScene(),
+        ["Fair"] = GameScene(new[] { typeof(FairArtsController) }),
+        ["Fair2"] = GameScene(new[] { typeof(FairArtsController) }),
     };
 
     static Type[][] GameScene(params Type[][] sceneObjects)
@@ -42,6 +42,7 @@ public static class SceneBuilder
         var list = new List<Type[]> { new[] { typeof(CameraController), typeof(QuestsHandler), typeof(DayNightHandler), typeof(PorterContainer) } };
         list.AddRange(Handlers.Select(t => new[] { t }));
         list.Add(new[] { typeof(AudioController), typeof(AudioSource) });
+        list.Add(new[] { typeof(SettingsManager) });
         list.AddRange(sceneObjects);
         return list.ToArray();
     }
@@ -49,13 +50,14 @@ public static class SceneBuilder
     /// <summary>Tags the scripts look their scene objects up by.</summary>
     static readonly Dictionary<Type, string> Tags = new Dictionary<Type, string>
     {
-        [typeof(TentScript)] = "tent", [typeof(SmithScript)] = "smith",
+        [typeof(TentScript)] = "tent", [typeof(SmithScript)] = "smith", [typeof(MidgetScript)] = "headman",
     };
 
     /// <summary>The game scenes' objects whose scripts the auto save writes (they carry ES3AutoSave).</summary>
     static readonly HashSet<Type> AutoSaved = new HashSet<Type>
     {
         typeof(GameHandler), typeof(ResourcesAdder), typeof(SeasonsHandler), typeof(FactionScript), typeof(SpellsHandler),
+        typeof(SmithScript), typeof(DialogueManager),
     };
 
     /// <summary>Components a scene object referenced by a field carries beside the field's own type.</summary>
@@ -64,30 +66,159 @@ public static class SceneBuilder
         [(typeof(StartscreenScript), "apprentice")] = new[] { typeof(Animator) },
         [(typeof(InterfaceHandler), "factionsBackground")] = new[] { typeof(UnityEngine.UI.Image) },
         [(typeof(SmithScript), "smithUI")] = new[] { typeof(AnchorUI) },
+        [(typeof(InterfaceHandler), "orderPrefab")] = new[] { typeof(CanvasGroup), typeof(RectTransform) },
+        [(typeof(InterfaceHandler), "ordersList")] = new[] { typeof(UnityEngine.UI.HorizontalLayoutGroup) },
+        [(typeof(FactionScript), "ambassador")] = new[] { typeof(AudioSource), typeof(Animator) },
+        [(typeof(SpawnHandler), "beggar")] = new[] { typeof(Animator) },
+    };
+
+    /// <summary>Prefabs a GameObject field spawns copies of (the visitors the handlers send): a template carrying these
+    /// components, kept out of the scene.</summary>
+    static readonly Dictionary<(Type, string), Type[]> Prefabs = new Dictionary<(Type, string), Type[]>
+    {
+        [(typeof(SpawnHandler), "headman")] = new[] { typeof(MidgetScript), typeof(Animator) },
+        [(typeof(SpawnHandler), "guard")] = new[] { typeof(DaughterScript), typeof(Animator) },
+        // A hired worker is the scene's worker again; the doctor comes when an ill worker needs him.
+        [(typeof(SpawnHandler), "smith")] = new[] { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) },
+        [(typeof(SpawnHandler), "doctor")] = new[] { typeof(HealerScript), typeof(Animator) },
+        // The thief the Bandits send after a refused tax (FactionScript.SpawnBandit).
+        [(typeof(FactionScript), "bandit")] = new[] { typeof(BanditScript), typeof(Animator), typeof(AudioSource) },
+    };
+
+    /// <summary>A scene object's own child a field names, carrying these components (a worker's buff effect, which
+    /// SmithScript.Awake finds among its children).</summary>
+    static readonly Dictionary<(Type, string), Type[]> OwnChildren = new Dictionary<(Type, string), Type[]>
+    {
+        [(typeof(SmithScript), "buff")] = new[] { typeof(BuffScript), typeof(SpriteRenderer), typeof(Animator) },
+    };
+
+    /// <summary>Panels a scene keeps closed until the game opens them.</summary>
+    static readonly HashSet<(Type, string)> Closed = new HashSet<(Type, string)>
+    {
+        (typeof(InterfaceHandler), "modifierInfoCanvas"), (typeof(InterfaceHandler), "equipmentCanvas"),
+        (typeof(InterfaceHandler), "deathCanvas"), (typeof(InterfaceHandler), "finalCanvas"),   // the end screens
     };
 
     /// <summary>Scene data: the scene-set lists and tables the code indexes by a level, an index or a key it keeps
     /// (TentScript.levelSprites[tentLevel]), each given blank entries (blank assets, default-valued numbers) enough for
     /// those indices. A number is how many; (number, field) also numbers each entry's field by its place, for lists
-    /// whose entries the code finds by that field (a skill by its type, a spell by its index).</summary>
+    /// whose entries the code finds by that field (a skill by its type, a spell by its index); a function of the component
+    /// gives a list made of its other entries.</summary>
     static readonly Dictionary<(Type, string), object> SceneData = new Dictionary<(Type, string), object>
     {
         [(typeof(TentScript), "levelSprites")] = 3, [(typeof(TentScript), "anvilSprites")] = 3, [(typeof(TentScript), "chestSprites")] = 3,
         [(typeof(InterfaceHandler), "seasonTextures")] = 4,
-        [(typeof(InterfaceHandler), "speedButtons")] = 2,
+        // Pause, play and fast (InterfaceHandler.SetTime, GameHandler.SetTime), each with its pressed image.
+        [(typeof(InterfaceHandler), "speedButtons")] = 3, [(typeof(InterfaceHandler), "speedButtonsPressed")] = 3,
         [(typeof(InterfaceHandler), "factionsButtons")] = 2, [(typeof(InterfaceHandler), "factionsForegrounds")] = 2,
-        [(typeof(PlotHandler), "keyChoices")] = 2,
+        // The story choices of each chapter, under the names the fairs keep for the run (PlotHandler.Start, FactionScript).
+        [(typeof(PlotHandler), "keyChoices")] = (Func<object>)(() => new List<Dictionary<string, PlotStatus>>
+        {
+            new[] { "FrenchOrder", "OliviaOrder", "OliviaOrderEarrings", "FinleyOrder", "BanditsOrder", "FairWin" }.ToDictionary(k => k, k => PlotStatus.NONE),
+            new[] { "BanditsBag", "BanditsOrder", "BaronOrder", "BaronSecondOrder", "FrenchOrder", "OliviaNecklace", "FinleyOrder",
+                "MonksThirdOrder", "WitchesThirdOrder", "FairFactionMonks", "FairWin" }.ToDictionary(k => k, k => PlotStatus.NONE),
+        }),
         [(typeof(AudioController), "soundtracks")] = 1,
+        // A decision's consequence pictures and texts, by the place Decision.AddConsequences gives each (coins 0-1, fames
+        // 2-20, ore 21-22), and one per modifier title after NONE.
+        [(typeof(EventHandler), "changesTextures")] = 23, [(typeof(EventHandler), "changesDescriptions")] = 23,
+        [(typeof(EventHandler), "modifierTextures")] = Enum.GetValues(typeof(GlobalTitles)).Length - 1,
+        [(typeof(EventHandler), "modifierDescriptions")] = Enum.GetValues(typeof(GlobalTitles)).Length - 1,
         [(typeof(DialogueManager), "portraitsList")] = 1,
         [(typeof(Portrait), "rightPortraits")] = 1,
-        [(typeof(GameHandler), "roomsBuilt")] = 1,
+        [(typeof(GameHandler), "roomsBuilt")] = 9,   // rooms up to index 8 (NPCScript.QueueSetter, HorseScript, SpawnHeadman)
+        // A portrait (and an ill one) for each worker look up to 5: the story workers' 2-4 and the first look SmithsAdder
+        // offers for hire (it draws looks from 5 up); a hired look above 4 takes its animator from the worker's controllers.
+        [(typeof(GameHandler), "portraits")] = 6, [(typeof(GameHandler), "illPortraits")] = 6,
+        [(typeof(SmithScript), "controllers")] = 1,
         [(typeof(GameHandler), "names")] = 2,
-        [(typeof(GameHandler), "equipment")] = 1,
-        [(typeof(GameHandler), "traits")] = (Enum.GetValues(typeof(TraitsType)).Length, "type"),
+        // The first tool, which every new worker is given (SmithScript.Start): the store holds it without end (a count
+        // over 900, which the store shows as ∞).
+        [(typeof(GameHandler), "equipment")] = (Func<object>)(() =>
+        {
+            var tools = (List<Equipment>)Blanks(typeof(List<Equipment>), 1, null, null, 0);
+            tools[0].count = 901;
+            return tools;
+        }),
+        // A worker's row in the equipment panel: a slot (the tool's picture on it) for each tool the worker keeps, its
+        // basic one and one more.
+        [(typeof(WorkerEquipmentUI), "equipmentList")] = (Func<object, object>)(row => Enumerable.Range(0, 2).Select(i =>
+        {
+            GameObject slot = Child(((Component)row).gameObject, "Slot" + i);
+            Child(slot, "Picture").AddComponent<UnityEngine.UI.Image>();
+            slot.AddComponent<EquipmentChoiceUI>();
+            return slot.AddComponent<CanvasGroup>();
+        }).ToList()),
+        // A trait or modifier takes its type again from typeSetter when a worker starts with it (Initialize).
+        [(typeof(GameHandler), "traits")] = (Enum.GetValues(typeof(TraitsType)).Length, "type,typeSetter"),
+        // The worker modifiers' templates, found by type (SmithScript.AddModifier; a finished item may roll one).
+        [(typeof(GameHandler), "modifiers")] = (Enum.GetValues(typeof(ModifiersType)).Length, "type,typeSetter"),
         [(typeof(SmithScript), "skillLevels")] = (Enum.GetValues(typeof(SkillType)).Length, "type"),
         [(typeof(SpellsHandler), "factionSpells")] = (Func<object>)(() =>
             new[] { FactionsEnum.BANDITS, FactionsEnum.ENGLAND, FactionsEnum.FRANCE, FactionsEnum.CHURCH, FactionsEnum.WITCHES }
                 .ToDictionary(f => f, f => (List<Spell>)Blanks(typeof(List<Spell>), 6, "index", null, 0))),
+        // The spells' own pictures: a new game numbers each spell by its picture's place here, a loaded one looks it up.
+        [(typeof(SpellsHandler), "pictures")] = (Func<object, object>)(handler =>
+            ((SpellsHandler)handler).factionSpells.Values.SelectMany(spells => spells).Select(spell => spell.picture).ToList()),
+        [(typeof(InterfaceHandler), "filterButtons")] = 4, [(typeof(InterfaceHandler), "openFilterButtons")] = 4,   // by OrderFilter
+        // One customer kind, the peasant; SetSpawnRate gives it the modifier's peasant weight.
+        [(typeof(SpawnHandler), "customers")] = (Func<object>)(() => new List<CustomerScript> { new Peasant { title = Titles.PEASANT, customer = Customer() } }),
+        // A customer's art. A peasant takes the ruler's side (bandits, England or France) and one of six looks per side;
+        // its order picks the item's small picture by the item's place in its item file (one item).
+        [(typeof(NPCScript), "portraits")] = 18,
+        [(typeof(NPCScript), "smallTextures")] = (Func<object>)(() => Commoners(1)),
+        [(typeof(NPCScript), "itemFactionTextures")] = (Func<object>)(() => Commoners(0)),
+        [(typeof(NPCScript), "ironFactionParts")] = (Func<object>)(() => Commoners(0)),
+        [(typeof(NPCScript), "woodenFactionParts")] = (Func<object>)(() => Commoners(0)),
+        [(typeof(NPCScript), "woodenTextures")] = (Func<object>)(() => Commoners(0)),
+        [(typeof(NPCScript), "orderMenus")] = 1, [(typeof(NPCScript), "orderMenusProfitable")] = 1,   // by the item's type (steel)
+        [(typeof(NPCScript), "emotionsTextures")] = (int)CustomerEmotions.NONE + 1,
+        [(typeof(NPCScript), "pleasedSounds")] = 1, [(typeof(NPCScript), "displeasedSounds")] = 1,
+        // The trading house's goods, by the faction name and tier GlobalOrder keys them with: one for the witches' first tier.
+        [(typeof(GlobalOrdersHandler), "items")] = (Func<object>)(() => new Dictionary<string, List<Item>>
+            { ["Witches1"] = new List<Item> { new Item { name = "Sword (Witches)" } } }),
+    };
+
+    static Dictionary<FactionsEnum, List<Texture2D>> Commoners(int pictures) =>
+        new[] { FactionsEnum.BANDITS, FactionsEnum.ENGLAND, FactionsEnum.FRANCE }
+            .ToDictionary(f => f, f => (List<Texture2D>)Blanks(typeof(List<Texture2D>), pictures, null, null, 0));
+
+    static GameObject peasant;
+
+    /// <summary>The customer prefab: a peasant ordering from Items/Peasant. It walks at 1, the customer speed
+    /// NPCScript.Start itself gives.</summary>
+    static GameObject Customer()
+    {
+        if (peasant != null) return peasant;
+        peasant = new GameObject("Peasant");
+        EngineHost.MakePrefab(peasant);
+        peasant.AddComponent<Animator>();
+        peasant.AddComponent<AudioSource>();
+        NPCScript npc = peasant.AddComponent<NPCScript>();
+        npc.title = Titles.PEASANT;
+        npc.itemsFolder = "Peasant";
+        npc.speed = 1f;
+        FillFields(npc, peasant, 1);
+        return peasant;
+    }
+
+    /// <summary>Fields a scene leaves empty: the game sets them as it plays (the furniture a worker works at).</summary>
+    static readonly HashSet<(Type, string)> Empty = new HashSet<(Type, string)>
+    {
+        (typeof(SmithScript), "workObject"),
+        // What the player picks to build, restyle, sell or throw away.
+        (typeof(GameHandler), "roomToBuild"), (typeof(GameHandler), "roomToCustomize"), (typeof(GameHandler), "bookshelfToFill"),
+        (typeof(GameHandler), "itemToSell"), (typeof(GameHandler), "foodToThrow"), (typeof(GameHandler), "candleToThrow"),
+        // A worker's pay or a ruler's tax being asked, the beggar sitting by the smithy, and what a thief goes for.
+        (typeof(FactionScript), "scotSmith"), (typeof(FactionScript), "currentBeggar"),
+        (typeof(BanditScript), "furniture"), (typeof(BanditScript), "exit"), (typeof(BanditScript), "ladder"),
+    };
+
+    /// <summary>A child a template carries, with these components (a button's label, a worker's emotion bubble).</summary>
+    static readonly Dictionary<Type, Type[]> TemplateChildren = new Dictionary<Type, Type[]>
+    {
+        [typeof(SaveButtonScript)] = new[] { typeof(TMPro.TextMeshProUGUI) },
+        [typeof(AnchorUI)] = new[] { typeof(EmotionsUI), typeof(RectTransform) },
     };
 
     /// <summary>Sets the build list and fills each scene as it loads.</summary>
@@ -130,19 +261,34 @@ public static class SceneBuilder
             foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                if (Empty.Contains((t, f.Name))) continue;
                 if (SceneData.TryGetValue((t, f.Name), out object data))
                 {
                     f.SetValue(target, data is int count ? Blanks(f.FieldType, count, null, owner, depth)
                         : data is ValueTuple<int, string> numbered ? Blanks(f.FieldType, numbered.Item1, numbered.Item2, owner, depth)
+                        : data is Func<object, object> of ? of(target)
                         : ((Func<object>)data)());
                     continue;
                 }
                 if (f.GetValue(target) is object current && !(current is Object o && o == null)) continue;
+                if (Prefabs.TryGetValue((t, f.Name), out Type[] parts))
+                {
+                    f.SetValue(target, Prefab(f.Name, parts, depth));
+                    continue;
+                }
+                if (OwnChildren.TryGetValue((t, f.Name), out Type[] own))
+                {
+                    GameObject child = Child(owner, f.Name);
+                    foreach (Type part in own) child.AddComponent(part);
+                    f.SetValue(target, child.GetComponent(f.FieldType));
+                    continue;
+                }
                 object value = Placeholder(f.FieldType, f.Name, owner, depth);
                 if (value == null) continue;
                 f.SetValue(target, value);
                 if (value is Component c && Carries.TryGetValue((t, f.Name), out Type[] extra))
                     foreach (Type e in extra) if (c.gameObject.GetComponent(e) == null) c.gameObject.AddComponent(e);
+                if (value is Component panel && Closed.Contains((t, f.Name))) panel.gameObject.SetActive(false);
             }
     }
 
@@ -180,8 +326,8 @@ public static class SceneBuilder
         return null;
     }
 
-    /// <summary>A list or array of that many blank entries of its element type, the key field (if any) of each
-    /// numbered by its place.</summary>
+    /// <summary>A list or array of that many blank entries of its element type, the key fields (if any, comma-separated)
+    /// of each numbered by its place.</summary>
     static object Blanks(Type type, int count, string key, GameObject owner, int depth)
     {
         Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
@@ -189,8 +335,8 @@ public static class SceneBuilder
         for (int i = 0; i < count; i++)
         {
             object entry = Placeholder(element, element.Name, owner, depth) ?? (element.IsValueType ? Activator.CreateInstance(element) : null);
-            FieldInfo field = key == null ? null : element.GetField(key);
-            field?.SetValue(entry, field.FieldType.IsEnum ? Enum.ToObject(field.FieldType, i) : i);
+            foreach (FieldInfo field in (key ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(element.GetField))
+                field.SetValue(entry, field.FieldType.IsEnum ? Enum.ToObject(field.FieldType, i) : i);
             list.Add(entry);
         }
         if (!type.IsArray) return list;
@@ -206,6 +352,21 @@ public static class SceneBuilder
         return go;
     }
 
+    static readonly Dictionary<string, GameObject> prefabObjects = new Dictionary<string, GameObject>();
+
+    /// <summary>A prefab-like template carrying these components, named after the field.</summary>
+    static GameObject Prefab(string name, Type[] parts, int depth)
+    {
+        if (prefabObjects.TryGetValue(name, out GameObject go) && go != null) return go;
+        go = new GameObject(name);
+        EngineHost.MakePrefab(go);
+        prefabObjects[name] = go;
+        if (Tags.TryGetValue(parts[0], out string tag)) go.tag = tag;
+        foreach (Type part in parts) go.AddComponent(part);
+        foreach (Type part in parts) FillFields(go.GetComponent(part), go, depth + 1);
+        return go;
+    }
+
     /// <summary>A prefab-like template carrying one project component (kept out of the scene; Instantiate copies it).</summary>
     static GameObject Template(Type type, int depth)
     {
@@ -213,6 +374,12 @@ public static class SceneBuilder
         go = new GameObject(type.Name);
         EngineHost.MakePrefab(go);
         prefabs[type] = go;
+        if (TemplateChildren.TryGetValue(type, out Type[] children))
+        {
+            GameObject child = Child(go, children[0].Name);
+            foreach (Type c in children) child.AddComponent(c);
+            foreach (Type c in children) if (c.Assembly != typeof(Object).Assembly) FillFields(child.GetComponent(c), child, depth + 1);
+        }
         FillFields(go.AddComponent(type), go, depth + 1);
         return go;
     }

@@ -1,0 +1,312 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Jobs L1–L4 (the developer cheat panel and its hotkeys) and M3–M4 (bandits, thieves and beggars;
+/// achievements and the chicken).</summary>
+public class CheatsAndMiscTests : Engine
+{
+    readonly List<string> exceptions = new List<string>();
+
+    /// <summary>A new game in the main scene, its starting dialogue closed.</summary>
+    void StartGame()
+    {
+        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.RunFrames(10);
+        Input.HostPressKey(KeyCode.Space);
+        EngineHost.RunFrames(2);
+    }
+
+    static void Press(KeyCode key)
+    {
+        Input.HostPressKey(key);
+        EngineHost.RunFrames(2);
+    }
+
+    /// <summary>A developer build (debugMode set in the Inspector) with the panel opened by its key.</summary>
+    static CheatsHandler OpenPanel()
+    {
+        CheatsHandler cheats = CheatsHandler.Instance;
+        cheats.debugMode = true;
+        Press(KeyCode.KeypadPlus);
+        return cheats;
+    }
+
+    static int Count(ResourcesType type) => ResourcesAdder.Instance.ResourceCount(type);
+    static Faction Faction(string name) => FactionScript.Instance.GetFaction(name);
+
+    static int Live(string name) => EngineHost.AllObjects.Count(go => go.name == name + "(Clone)");
+
+    // ------------------------------------------------------------------ L1
+
+    [Fact]
+    public void CheatKeysDoNothingOutsideDebugModeAndOtherwiseOpenThePanelGiveResourcesHideTheUiAndEndTheDay()
+    {
+        StartGame();
+        CheatsHandler cheats = CheatsHandler.Instance;
+        foreach (KeyCode key in new[] { KeyCode.KeypadPlus, KeyCode.Keypad1, KeyCode.Backspace, KeyCode.Alpha6 }) Press(key);
+        Assert.False(cheats.debugPanel);
+        Assert.Empty(GUI.LastFrameButtons.Where(b => b == "Выбрать сезон"));
+        Assert.Equal(0, Count(ResourcesType.COINS));
+        Assert.False(cheats.uiDisabled);
+        Assert.Equal(1, DayNightHandler.Instance.Days);
+
+        OpenPanel();
+        Assert.Contains("Выбрать сезон", GUI.LastFrameButtons);
+        Press(KeyCode.Keypad1);
+        Press(KeyCode.Keypad5);
+        Assert.Equal(100, Count(ResourcesType.COINS));
+        Assert.Equal(250, Count(ResourcesType.REKNOWN));
+
+        var canvas = new GameObject("Hud").AddComponent<CanvasGroup>();
+        Press(KeyCode.KeypadEnter);
+        Assert.True(cheats.uiDisabled);
+        Assert.Equal(0f, canvas.alpha);
+        Press(KeyCode.Backspace);
+        Assert.Equal(1f, canvas.alpha);
+
+        Press(KeyCode.Alpha6);
+        Assert.Equal(2, DayNightHandler.Instance.Days);
+        Press(KeyCode.KeypadPlus);
+        Assert.DoesNotContain("Выбрать сезон", GUI.LastFrameButtons);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ L2
+
+    [Fact]
+    public void WorldCheatsSetTheSeasonModifierAndRulerAndAddResourcesAndFame()
+    {
+        StartGame();
+        OpenPanel();
+        SmallScene.Click("Выбрать сезон");
+        SmallScene.Click("Лето");
+        Assert.Equal(2, SeasonsHandler.Instance.GetCurrentSeason().SeasonID);
+
+        SmallScene.Click("Выбрать модификатор");
+        SmallScene.Click("Урожай");
+        Assert.Equal(GlobalTitles.HARVEST, DayNightHandler.Instance.currentModifier.GetTitle());
+
+        SmallScene.Click("Выбрать фракцию");
+        SmallScene.Click("Англия");
+        Assert.Equal(FactionsEnum.ENGLAND, FactionScript.Instance.currentFaction.faction);
+        Assert.Equal(5, Faction("England").Fame);            // a new ruler without fame starts at 5
+
+        SmallScene.Click("Добавить ресурсы");
+        SmallScene.Click("10 руды");
+        SmallScene.Click("10 еды");
+        Assert.Equal(10, Count(ResourcesType.ORE));
+        Assert.Equal(10, Count(ResourcesType.FOOD));
+
+        SmallScene.Click("Добавить репутацию");
+        SmallScene.Click("+ репутация с Францией");
+        Assert.Equal(10, Faction("France").Fame);
+        SmallScene.Click("- репутация с Францией");
+        Assert.Equal(1, Faction("France").Fame);             // a fall from above 1 stops at 1
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ L3
+
+    [Fact]
+    public void VisitorCheatSendsTheBanditLeaderInFromTheLeft()
+    {
+        StartGame();
+        OpenPanel();
+        SmallScene.Click("Выбрать событие");
+        SmallScene.Click("Бандиты");
+        Assert.True(SpawnHandler.Instance.HasCharacter(15));
+        MidgetScript leader = Object.FindObjectOfType<MidgetScript>();
+        Assert.Equal(-24f, leader.transform.position.x);      // in from the left, bound for the door
+        Assert.Equal(-8.5f, leader.doorPos);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ L4
+
+    [Fact]
+    public void SceneCheatsJumpToChapterTwoAndLoadTheFairForThisRun()
+    {
+        StartGame();
+        PlayerPrefs.SetInt("RunID", 3);
+        OpenPanel();
+        SmallScene.Click("Загрузить сцену");
+        SmallScene.Click("Вторая глава");
+        Assert.Equal(20, DayNightHandler.Instance.Days);
+        Assert.True(DayNightHandler.Instance.Timer < 10f);    // set back to 1, the start of the night
+
+        SmallScene.Click("Ярмарка 2");
+        Assert.Equal("Fair2", SceneManager.GetActiveScene().name);
+        Assert.Equal(2, PlayerPrefs.GetInt("3_ToFair"));
+    }
+
+    [Fact]
+    public void AchievementResetDoesNothingWithoutASteamClient()
+    {
+        StartGame();
+        OpenPanel();
+        SmallScene.Click("Разное");
+        Assert.Contains("Заразить подмастерье", GUI.LastFrameButtons);
+        GUI.HostClick("Очистка достижений");
+        EngineHost.Step();
+        // No client: the click leaves OnGUI at once, so nothing after it is drawn this frame.
+        Assert.DoesNotContain("Заразить подмастерье", GUI.LastFrameButtons);
+        EngineHost.Step();
+        Assert.Contains("Заразить подмастерье", GUI.LastFrameButtons);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ M3
+
+    /// <summary>A piece of furniture of the scene on the ground floor, found by its tag.</summary>
+    static FurnitureScript Furniture(string tag, float x, FurnitureTypes type)
+    {
+        var go = new GameObject(tag) { tag = tag };
+        go.SetActive(false);
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>();
+        FurnitureScript furniture = go.AddComponent<FurnitureScript>();
+        SceneBuilder.FillFields(furniture, go);
+        furniture.state = type;
+        furniture.locationRoom = null;                        // out in the yard, in no room
+        go.transform.position = new Vector3(x, -2.26f, 0f);
+        go.SetActive(true);
+        return furniture;
+    }
+
+    [Fact]
+    public void ARefusedBanditTaxSendsAThiefWhoTakesAFreeChairUnpaidAndLeavesByTheLeftExit()
+    {
+        StartGame();
+        Spell church = SpellsHandler.Instance.GetSpell(FactionsEnum.CHURCH, 0);
+        church.factionName = "Church";                        // the church's first spell (at 60 fame, Faction) is not held
+        church.fameLimit = 60;
+        FactionScript.Instance.bandit.GetComponent<BanditScript>().speed = 2f;   // the prefab's pace (Inspector)
+        Furniture("exitleft", -25f, FurnitureTypes.NONE);
+        FurnitureScript chair = Furniture("chair", -18f, FurnitureTypes.CHAIR);
+        chair.price = 10;
+        Faction bandits = Faction("Bandits");
+        FactionScript.Instance.ChangeFaction(bandits);
+        bandits.firstScot = true;                             // refused before: no dialogue this time
+        bandits.AddFame(30);
+        int coins = Count(ResourcesType.COINS);
+
+        EngineHost.SendMessage(FactionScript.Instance, "RefuseScot");
+        EngineHost.RunFrames(120);
+        Assert.Equal(5, bandits.Fame);                        // 25 fame drained
+        Assert.Equal(1, Live("bandit"));
+        EngineHost.RunFrames(600);
+        Assert.True(chair == null);
+        Assert.True(FactionScript.Instance.stolen);
+        Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for a stolen chair
+        EngineHost.RunFrames(600);
+        Assert.Equal(0, Live("bandit"));
+        Assert.False(FactionScript.Instance.stolen);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void TheBanditPunisherComesEveryThirdNightOnlyWhileTheBanditsFirstDebuffHolds()
+    {
+        StartGame();
+        Spell debuff = SpellsHandler.Instance.FirstDebuff(FactionsEnum.BANDITS);
+        debuff.factionName = "Bandits";                       // the Inspector's debuff: on while their fame is 0
+        debuff.debuff = true;
+        OpenPanel();
+        Press(KeyCode.Alpha6);
+        Assert.Equal(0, Live("banditPunisher"));              // day 2
+        Press(KeyCode.Alpha6);
+        Assert.Equal(1, Live("banditPunisher"));              // day 3
+
+        Faction("Bandits").AddFame(10);                       // fame 10 lifts the debuff
+        SmallScene.Click("Загрузить сцену");
+        SmallScene.Click("Вторая глава");                     // day 20
+        Press(KeyCode.Alpha6);
+        Assert.Equal(21, DayNightHandler.Instance.Days);
+        Assert.Equal(1, Live("banditPunisher"));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void BanditFameSeatsAGruntByTheSmithyWhoStandsUpAndLeavesWhenItIsLost()
+    {
+        StartGame();
+        Spell grunt = SpellsHandler.Instance.GetSpell(FactionsEnum.BANDITS, 1);
+        grunt.factionName = "Bandits";                        // their second spell, unlocked at 80 fame (Faction)
+        grunt.fameLimit = 80;
+        OpenPanel();
+        SmallScene.Click("Добавить репутацию");
+        for (int i = 0; i < 8; i++) SmallScene.Click("+ репутация с бандитами");
+        BeggarScript beggar = FactionScript.Instance.currentBeggar;
+        Assert.Equal(FactionsEnum.BANDITS, beggar.GetFaction());
+        Assert.True(grunt.IsActive());
+        EngineHost.RunFrames(1300);
+        Assert.Equal(States.WAITING, beggar.state);           // walked in from the left and sat down
+
+        SmallScene.Click("- репутация с бандитами");
+        Assert.Equal(States.RETURNING, beggar.state);
+        EngineHost.RunFrames(10);
+        Assert.True(beggar != null);                          // still getting up
+        EngineHost.SendMessage(beggar, "SwitchSit");          // the stand-up animation's event
+        EngineHost.RunFrames(10);
+        Assert.True(beggar == null);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ M4
+
+    [Fact]
+    public void FameAtTheTopGrantsNoAchievementWithoutASteamClient()
+    {
+        StartGame();
+        GameHandler game = GameHandler.Instance;
+        Faction("England").AddFame(100);                      // Eng_top
+        Assert.Equal(100, Faction("England").Fame);
+        Assert.False((bool)typeof(GameHandler).GetField("storeStats", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game));
+        Assert.Empty(exceptions);
+    }
+
+    static ChickenScript Chicken()
+    {
+        var go = new GameObject("Chicken");
+        go.SetActive(false);
+        go.AddComponent<Animator>();
+        go.AddComponent<AudioSource>();
+        ChickenScript chicken = go.AddComponent<ChickenScript>();
+        SceneBuilder.FillFields(chicken, go);
+        SmallScene.SetSerialized(chicken, "explosions", new List<AudioClip> { new AudioClip() });
+        go.SetActive(true);
+        return chicken;
+    }
+
+    static void ClickChicken(ChickenScript chicken, int frames)
+    {
+        Input.HostClickMouse(0);
+        EngineHost.SendMouse(chicken.gameObject, "OnMouseOver");
+        EngineHost.RunFrames(frames);
+    }
+
+    [Fact]
+    public void AChickenClickedQuicklyExplodesButNotOneClickedSlowly()
+    {
+        StartGame();
+        ChickenScript slow = Chicken(), quick = Chicken();
+        for (int i = 0; i < 8; i++) ClickChicken(slow, 60);   // a click a second: the count falls back between
+        Assert.False(slow.GetComponent<AudioSource>().isPlaying);
+
+        for (int i = 0; i < 4; i++) ClickChicken(quick, 2);
+        Assert.False(quick.GetComponent<AudioSource>().isPlaying);
+        // Five counted clicks; a fresh chicken counts its very first click down at once (counterSwitcher starts at 0).
+        for (int i = 0; i < 2; i++) ClickChicken(quick, 2);
+        Assert.True(quick.GetComponent<AudioSource>().isPlaying);   // the explosion's sound
+        EngineHost.SendMessage(quick, "Exploded");            // the explosion animation's last event
+        EngineHost.Step();
+        Assert.True(quick == null);
+        Assert.True(slow != null);
+        Assert.Empty(exceptions);
+    }
+}

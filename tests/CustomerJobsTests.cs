@@ -1,0 +1,377 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs F1–F8: the shop sign, customers coming and queueing, taking or refusing their orders, forging and
+/// delivering them, the order cards, complex orders, trading-house orders and the market courier.</summary>
+public class CustomerJobsTests : Engine
+{
+    readonly List<string> exceptions = new List<string>();
+
+    public CustomerJobsTests() =>
+        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
+
+    /// <summary>The game scene as the player starts it, its starting dialogue closed.</summary>
+    static GameHandler GameScene()
+    {
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.RunFrames(60);
+        Space();
+        return GameHandler.Instance;
+    }
+
+    static void Sign()
+    {
+        GameObject sign = Object.FindObjectOfType<SignScript>().gameObject;
+        EngineHost.SendMouse(sign, "OnMouseOver");
+        EngineHost.SendMouse(sign, "OnMouseDown");
+        EngineHost.RunFrames(2);
+    }
+
+    /// <summary>Opens the shop and waits for the first customer to reach the door.</summary>
+    static NPCScript AtTheDoor()
+    {
+        Sign();
+        NPCScript customer = GameHandler.Instance.queue[0];
+        for (int i = 0; i < 1200 && !customer.queueArrived; i++) EngineHost.Step();
+        Assert.True(customer.queueArrived);
+        return customer;
+    }
+
+    /// <summary>Clicks a button of a customer's order window: accept, or decline beside it. They are hand drawn
+    /// (UI.Button), which counts a click on the mouse release over it once in UI.maxTicks OnGUI passes: Unity runs OnGUI
+    /// that many times in a release frame (layout, the release, layout, repaint), the engine here once a frame, so the
+    /// release is seen that many times.</summary>
+    static void Press(NPCScript customer, bool accept)
+    {
+        UI.hitCount = 0;
+        for (int i = 0; i < UI.maxTicks; i++)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
+            float left = accept ? at.x - UI.Perc(5.65f) : at.x + UI.Perc(0.7f);
+            Input.HostSetMousePosition(new Vector3(left + UI.Perc(2.43f), at.y + UI.Perc(12.75f), 0f));
+            Input.HostClickMouse(0);
+            EngineHost.RunFrames(2);
+        }
+    }
+
+    static List<OrderWindowUI> Cards() => (List<OrderWindowUI>)typeof(InterfaceHandler)
+        .GetField("orderList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(InterfaceHandler.Instance);
+
+    static int Coins => ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS);
+
+    /// <summary>An anvil beside the scene's worker, who is chosen (its first-time hint closed) and sent to it with the
+    /// right mouse button, where it waits for work.</summary>
+    static void AtTheAnvil(GameHandler game)
+    {
+        SmithScript smith = game.smiths[0];
+        var anvil = new GameObject("Anvil") { tag = "anvil" };
+        anvil.SetActive(false);
+        anvil.transform.position = new Vector3(smith.transform.position.x + 2f, smith.transform.position.y, 0f);
+        anvil.AddComponent<SpriteRenderer>();
+        anvil.AddComponent<BoxCollider2D>();
+        SceneBuilder.FillFields(anvil.AddComponent<FurnitureScript>(), anvil);
+        anvil.SetActive(true);
+
+        Input.HostClickMouse(0);
+        EngineHost.SendMouse(smith.gameObject, "OnMouseOver");
+        EngineHost.RunFrames(2);
+        Space();
+        Input.HostClickMouse(1);
+        EngineHost.SendMouse(anvil, "OnMouseOver");
+        EngineHost.RunFrames(300);
+        Assert.Equal(SmithScript.States.WORKING, smith.GetState());
+    }
+
+    [Fact]
+    public void OpenShopBringsCustomersAndClosingSendsTheWalkingOnesAway()
+    {
+        GameHandler game = GameScene();
+        EngineHost.RunFrames(600);
+        Assert.Empty(Object.FindObjectsOfType<NPCScript>());
+
+        Sign();
+        Assert.True(game.shopOpen);
+        NPCScript customer = Assert.Single(game.queue);
+        Assert.Equal("Sword", customer.items.Single().name);
+
+        Sign();
+        Assert.False(game.shopOpen);
+        Assert.Empty(game.queue);
+        Assert.Equal(States.RETURNING, customer.state);
+        EngineHost.RunFrames(1500);
+        Assert.DoesNotContain(Object.FindObjectsOfType<NPCScript>(), c => c.state != States.RETURNING);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void AcceptedOrderJoinsTheWorkWithItsCard()
+    {
+        GameHandler game = GameScene();
+        NPCScript customer = AtTheDoor();
+
+        Press(customer, accept: true);
+
+        Assert.Equal(customer.items, game.items);
+        Assert.Equal(States.WAITING, customer.state);
+        Assert.Same(customer.items[0], Assert.Single(Cards()).item);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void RefusalHagglesOnceWithATraderWhenAMentorWorksThenSendsTheCustomerAway()
+    {
+        GameHandler game = GameScene();
+        Modifier mentor = game.modifiers.Find(m => m.type == ModifiersType.MENTOR);
+        mentor.duration = mentor.maxDuration = 10000f;          // a lasting one (Modifier.ToString's 10000)
+        game.smiths[0].AddModifier(ModifiersType.MENTOR);       // its first-trait hint is closed
+        Space();
+        NPCScript customer = AtTheDoor();
+        customer.tradeable = true;              // the customer's roll (40%) to be open to trade
+        int cost = customer.items[0].cost;
+
+        Press(customer, accept: false);         // the price goes up by a fifth, at least 1, once its phrase is said
+        EngineHost.RunFrames(200);
+        Assert.Equal((cost + 1, true), (customer.items[0].cost, customer.items[0].increased));
+        Assert.Equal(new[] { customer }, game.queue);
+
+        Press(customer, accept: false);
+        Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (customer.state, customer.emotionsInt));
+        Assert.Empty(game.queue);
+        Assert.Empty(game.items);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void ForgedOrderIsPaidAndTheCustomerLeavesPleased()
+    {
+        GameHandler game = GameScene();
+        AtTheAnvil(game);
+
+        NPCScript customer = AtTheDoor();
+        int coins = Coins, renown = ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN);
+        Item order = customer.items[0];
+        Press(customer, accept: true);
+        EngineHost.RunFrames(5);
+
+        Assert.Equal(coins + order.cost, Coins);
+        Assert.Equal(renown + 1, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));
+        Assert.Equal((States.RETURNING, CustomerEmotions.BANDITSPLUS), (customer.state, customer.emotionsInt));
+        Assert.Empty(game.items);
+        Assert.Empty(Cards());
+        Assert.Contains(order, game.previousItems);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void CardsAreFilteredByWorkplaceAndADraggedCardTakesThePriorityOfItsPlace()
+    {
+        GameHandler game = GameScene();
+        var sword = new Item { name = "Sword", type = ItemTypes.STEEL };
+        var bow = new Item { name = "Bow", type = ItemTypes.WOODEN };
+        foreach (Item order in new[] { sword, bow })
+        {
+            game.items.Add(order);                          // as a trading-house order comes in (GlobalOrder.Accept)
+            InterfaceHandler.Instance.AddOrder(order);
+        }
+        InterfaceHandler.Instance.SwitchOrderPanel();      // the order strip opens
+        EngineHost.RunFrames(30);
+        OrderWindowUI swordCard = Cards()[0], bowCard = Cards()[1];
+        Assert.True(swordCard.gameObject.activeSelf && bowCard.gameObject.activeSelf);
+        Assert.Equal((0, 1), (sword.priority, bow.priority));
+
+        InterfaceHandler.Instance.SetFilter((int)OrderFilter.WOOD);
+        Assert.Equal((false, true), (swordCard.gameObject.activeSelf, bowCard.gameObject.activeSelf));
+        InterfaceHandler.Instance.SetFilter((int)OrderFilter.ALL);
+        Assert.True(swordCard.gameObject.activeSelf && bowCard.gameObject.activeSelf);
+
+        var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = Vector2.zero };
+        bowCard.OnBeginDrag(pointer);                       // dropped at the strip's left end
+        bowCard.OnDrag(pointer);
+        bowCard.OnEndDrag(pointer);
+        EngineHost.RunFrames(60);
+        Assert.Equal((1, 0), (sword.priority, bow.priority));
+        Assert.True(bowCard.isDraggable);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void CustomerWhoseTimeRunsOutLeavesDispleasedAndItsOrderAndCardGo()
+    {
+        GameHandler game = GameScene();
+        NPCScript customer = AtTheDoor();
+        Press(customer, accept: true);
+        Assert.Single(Cards());
+
+        EngineHost.RunFrames(180);                          // 50 of patience at 30 a second, then the cards' check each second
+        Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (customer.state, customer.emotionsInt));
+        Assert.Empty(game.items);
+        Assert.Empty(Cards());
+        Assert.Empty(exceptions);
+    }
+
+    /// <summary>The unique visitor "Link" as the scene lists it (SpawnHandler.uniqueCustomers and its prefab), with
+    /// the Inspector's walk and patience (produceTime 10, NPCScript's own example), called by its daily event.</summary>
+    static NPCScript UniqueVisitor()
+    {
+        var prefab = new GameObject("Link");
+        EngineHost.MakePrefab(prefab);
+        prefab.AddComponent<Animator>();
+        prefab.AddComponent<AudioSource>();
+        NPCScript template = prefab.AddComponent<NPCScript>();
+        (template.title, template.itemsFolder, template.speed, template.produceTime) = (Titles.UNIQUE, "Link", 1f, 10f);
+        SceneBuilder.FillFields(template, prefab);
+        template.christmasItemTextures.Add(new Texture2D());   // its item's picture
+        typeof(SpawnHandler).GetField("uniqueCustomers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SpawnHandler.Instance,
+            new Dictionary<string, UniqueCustomer> { ["Link"] = new UniqueCustomer { name = "Link", prefab = prefab } });
+
+        SpawnHandler.Instance.SpawnUniqueCustomer("Link");
+        EngineHost.RunFrames(2);
+        NPCScript visitor = Object.FindObjectsOfType<NPCScript>().Single(n => n.title == Titles.UNIQUE);
+        for (int i = 0; i < 1200 && GameHandler.Instance.menuType != GameHandler.BuildTypes.COMPLEXORDER; i++) EngineHost.Step();
+        return visitor;
+    }
+
+    [Fact]
+    public void AcceptedComplexOrderIsForgedAndRewarded()
+    {
+        GameHandler game = GameScene();
+        AtTheAnvil(game);
+        NPCScript visitor = UniqueVisitor();
+        Assert.Equal(GameHandler.BuildTypes.COMPLEXORDER, game.menuType);
+        int coins = Coins, renown = ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN);
+        ComplexOrder order = ComplexOrdersHandler.Instance.allOrders.Single();
+        Assert.Same(visitor, order.customer);
+
+        SmallScene.Click("Accept");                         // its accept dialogue is said and closed
+        Assert.Contains(order, game.complexOrders);
+        Space();
+        EngineHost.RunFrames(10);
+
+        Assert.Equal(coins + order.coins, Coins);
+        Assert.Equal(renown + 3, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));   // the order's renown, 3 at least
+        Assert.Empty(game.complexOrders);
+        Assert.Equal((States.RETURNING, CustomerEmotions.PLEASED), (visitor.state, visitor.emotionsInt));
+        Assert.Null(game.GetOrderNPC());
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void RefusedComplexOrderSendsTheVisitorAway()
+    {
+        GameHandler game = GameScene();
+        NPCScript visitor = UniqueVisitor();
+        SmallScene.Click("Refuse");                         // its refusal dialogue ends in the visitor leaving
+        Space();
+
+        Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
+        Assert.Empty(game.complexOrders);
+        Assert.Empty(game.items);
+        Assert.Null(game.GetOrderNPC());
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void ComplexOrderNotForgedInTimeIsDroppedAndTheVisitorLeaves()
+    {
+        GameHandler game = GameScene();
+        NPCScript visitor = UniqueVisitor();
+        SmallScene.Click("Accept");
+        Space();
+        Assert.NotEmpty(game.items);
+
+        EngineHost.RunFrames(660);                          // 10 x 30 of patience at 30 a second
+        Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
+        Assert.Empty(game.complexOrders);
+        Assert.Empty(game.items);
+        Assert.Null(game.GetOrderNPC());
+        Assert.Empty(exceptions);
+    }
+
+    /// <summary>A prefab as the Inspector sets it: its component (with an animator), walking at the given speed.</summary>
+    static T Prefab<T>(float speed) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        EngineHost.MakePrefab(go);
+        go.AddComponent<Animator>();
+        T prefab = go.AddComponent<T>();
+        SceneBuilder.FillFields(prefab, go);
+        SmallScene.SetSerialized(prefab, "speed", speed);
+        return prefab;
+    }
+
+    [Fact]
+    public void BoughtGoodsComeWithTheCourierAndTheMarketReopensWhenItHasGone()
+    {
+        GameHandler game = GameScene();
+        var hammer = new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 1, 0, 0, 0, 0, 30, null, "", "Hammer");
+        game.equipment.Add(hammer);
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 50, true);
+        new GameObject("TentChest") { tag = "tentchest" };
+        HorseScript horse = Prefab<HorseScript>(1f);
+        SmallScene.SetSerialized(horse, "porter", Prefab<PorterScript>(1f).gameObject);
+        game.horse = horse.gameObject;
+
+        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Hammer", "Order" }) SmallScene.Click(button);
+        Assert.True(game.horseArrived);
+        PorterScript porter = null;
+        for (int i = 0; i < 900 && porter == null; i++, EngineHost.Step()) porter = Object.FindObjectOfType<PorterScript>();
+        Assert.NotNull(porter);                             // the cart stopped and the porter climbed down
+
+        // The porter's animation events: down from the cart, a load taken, put down at the tent, back up.
+        EngineHost.SendMessage(porter, "StartTaking");
+        EngineHost.RunFrames(30);
+        EngineHost.SendMessage(porter, "StartCarrying");
+        for (int i = 0; i < 900 && porter.transform.position.x > 0.5f; i++) EngineHost.Step();
+        Assert.Equal(1, hammer.count);
+        EngineHost.SendMessage(porter, "GiveResources");
+        Assert.Equal(2, hammer.count);
+        Assert.Equal(PorterStates.RETURN, porter.state);
+        EngineHost.RunFrames(600);
+        EngineHost.SendMessage(porter, "GetAway");
+        EngineHost.RunFrames(600);
+
+        Assert.False(game.horseArrived);
+        Assert.Null(Object.FindObjectOfType<HorseScript>());
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void TradingHouseOrderForTheChosenFactionIsForgedAndRewarded()
+    {
+        GameHandler game = GameScene();
+        AtTheAnvil(game);
+        Item goods = GlobalOrdersHandler.Instance.items["Witches1"][0];
+        goods.minValue = goods.maxValue = 1;               // the Inspector's ingots for it, which the reward counts
+        ResourcesAdder.Instance.AddResources(ResourcesType.INGOTS, 10, true);
+        var offer = new GlobalOrderEvent { textureID = 47 };
+        EventHandler.Instance.allEvents = Enumerable.Range(0, 48).Select(i => i == 47 ? offer : (LocalEvent)new IllWorker()).ToList();
+        int coins = Coins;
+
+        EventHandler.Instance.StartEvent(47);              // its night-scheduled event: Antonio's words, then the offer
+        EngineHost.Step();
+        Space();
+        Assert.Contains("1. Witches", GUI.LastFrameButtons);
+        SmallScene.Click("1. Witches");
+        SmallScene.Click("Confirm");
+        GlobalOrder order = GlobalOrdersHandler.Instance.GetLastOrder();
+        Assert.Equal(FactionsEnum.WITCHES, order.faction.faction);
+        Assert.True(QuestsHandler.Instance.QuestExists(1004));
+        Assert.Equal(order.orderItems.Count, game.items.Count);
+        Assert.Single(Cards());                             // one card counts them all
+
+        for (int i = 0; i < 600 && GlobalOrdersHandler.Instance.currentOrders.Count > 0; i++)
+            if (game.IsDialogueOpen()) Space(); else EngineHost.Step();
+
+        Assert.Empty(GlobalOrdersHandler.Instance.currentOrders);
+        Assert.Equal(coins + order.CoinCount(), Coins);
+        Assert.True(order.CoinCount() > 0);
+        Assert.False(QuestsHandler.Instance.QuestExists(1004));
+        Assert.True(DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/1/Witches/CompleteDialogue"));
+        Assert.Empty(game.items);
+        Assert.Empty(Cards());
+        Assert.Empty(exceptions);
+    }
+}

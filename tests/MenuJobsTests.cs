@@ -1,0 +1,239 @@
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs A3, A5, A6, A7 and the menu's load path: a new campaign, the volume sliders, display and language,
+/// leaving the game, and a saved day loaded through the menu's own save button. UI buttons are called as their
+/// onClick calls them.</summary>
+public class MenuJobsTests : Engine
+{
+    // The language is a static of Locale; each test starts in the default one.
+    public MenuJobsTests() => Locale.currentLanguage = Locale.DefaultLanguage;
+
+    static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
+    static MenuScript OpenMenu()
+    {
+        EngineHost.LoadScene("MenuScene");
+        EngineHost.Step();
+        return Object.FindObjectOfType<MenuScript>();
+    }
+
+    /// <summary>A slider of the panel moved to that value, as the player drags it.</summary>
+    static Slider Slide(object panel, string field, float value)
+    {
+        Slider slider = Field<Slider>(panel, field);
+        slider.value = value;
+        return slider;
+    }
+
+    static TMP_Text Label(string text) { var t = new GameObject("Label").AddComponent<TextMeshProUGUI>(); t.text = text; return t; }
+
+    static (int, int, int) RunPrefs() =>
+        (PlayerPrefs.GetInt("RunID", -1), PlayerPrefs.GetInt("Campaign", -1), PlayerPrefs.GetInt("Tutorial", -1));
+
+    [Fact]
+    public void NewCampaignOnAnEmptySlotOpensThePrologue()
+    {
+        MenuScript menu = OpenMenu();
+        GameObject chooseType = Field<GameObject>(menu, "chooseType"), chooseTutorial = Field<GameObject>(menu, "chooseTutorial");
+        chooseType.SetActive(false);
+        chooseTutorial.SetActive(false);
+
+        Click<MenuScript>("LoadGame", 1);
+        Assert.True(chooseType.activeSelf);
+        Click<MenuScript>("TutorialChoice", 0);
+        Assert.True(chooseTutorial.activeSelf);
+        Click<MenuScript>("StartGame");
+        Assert.Equal((1, 1, 0), RunPrefs());
+
+        EngineHost.Step();
+        Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
+        Assert.True(Singleton<GameHandler>.Instance.campaign);
+        Assert.Equal(GameHandler.GameModes.campaign, Singleton<GameHandler>.Instance.gameMode);
+    }
+
+    [Fact]
+    public void NewCampaignWithTheTutorialOpensTheFathersTutorial()
+    {
+        OpenMenu();
+        Click<MenuScript>("LoadGame", 2);
+        Click<MenuScript>("TutorialChoice", 0);
+        Click<MenuScript>("StartTutorial");
+        Assert.Equal((2, 1, 1), RunPrefs());
+
+        EngineHost.Step();
+        Assert.Equal("TutorialFather", SceneManager.GetActiveScene().name);
+        Assert.True(Singleton<GameHandler>.Instance.campaign);
+        Assert.Equal(GameHandler.GameModes.tutorial, Singleton<GameHandler>.Instance.gameMode);
+    }
+
+    [Fact]
+    public void MenuSlidersSetTheMusicVolumeAndComeBackWhenTheMenuReopens()
+    {
+        MenuScript menu = OpenMenu();
+        AudioSource music = menu.GetComponent<AudioSource>();
+        Assert.Equal(0.5, music.volume, 3);   // defaults: overall 1 × music 0.5
+
+        Click<MenuScript>("SetOverall", Slide(menu, "overallScroll", 0.5f));
+        Click<MenuScript>("SetMusic", Slide(menu, "musicScroll", 0.2f));
+        Click<MenuScript>("SetSound", Slide(menu, "soundScroll", 0.3f));
+        Click<MenuScript>("SetAmbience", Slide(menu, "ambienceScroll", 0.4f));
+        Assert.Equal(0.1, music.volume, 3);   // only the music plays in the menu
+        Assert.Equal((0.5f, 0.3f, 0.2f, 0.4f), (PlayerPrefs.GetFloat("OverallLevel"), PlayerPrefs.GetFloat("SoundLevel"),
+            PlayerPrefs.GetFloat("MusicLevel"), PlayerPrefs.GetFloat("AmbienceLevel")));
+
+        menu = OpenMenu();
+        Assert.Equal(0.1, menu.GetComponent<AudioSource>().volume, 3);
+        Assert.Equal((0.5f, 0.3f, 0.2f, 0.4f), (Field<Slider>(menu, "overallScroll").value, Field<Slider>(menu, "soundScroll").value,
+            Field<Slider>(menu, "musicScroll").value, Field<Slider>(menu, "ambienceScroll").value));
+    }
+
+    [Fact]
+    public void OptionsSlidersInGameSetTheMusicTheWorkersAndEachSoundOfItsKind()
+    {
+        EngineHost.LoadScene("SampleScene");
+        var brook = new GameObject("Brook");
+        AudioSource brookSource = brook.AddComponent<AudioSource>();
+        SmallScene.SetSerialized(brook.AddComponent<AudioEntity>(), "type", AudioType.AMBIENCE);
+        EngineHost.Step();
+        SettingsManager options = Object.FindObjectOfType<SettingsManager>();
+        AudioSource music = Object.FindObjectOfType<AudioController>().GetComponent<AudioSource>();
+        AudioSource worker = Object.FindObjectOfType<SmithScript>().GetComponent<AudioSource>();
+
+        Click<SettingsManager>("SetOverall", Slide(options, "overallScroll", 0.5f));
+        Assert.Equal((0.25, 0.25, 0.25), ((double)music.volume, (double)worker.volume, (double)brookSource.volume));
+
+        Click<SettingsManager>("SetSound", Slide(options, "soundScroll", 0.8f));
+        Click<SettingsManager>("SetMusic", Slide(options, "musicScroll", 0.2f));
+        Click<SettingsManager>("SetAmbience", Slide(options, "ambienceScroll", 0.4f));
+        Assert.Equal(0.1, music.volume, 3);
+        Assert.Equal(0.4, worker.volume, 3);
+        Assert.Equal(0.2, brookSource.volume, 3);
+    }
+
+    [Fact]
+    public void MenuResolutionWaitsOutTheFirstSecondAndFullscreenKeepsTheSize()
+    {
+        MenuScript menu = OpenMenu();
+        TMP_Dropdown resolution = Field<TMP_Dropdown>(menu, "resolutionDropdown");
+        Assert.Equal(Screen.resolutions.Length, resolution.options.Count);
+        Assert.Equal("1920x1080", resolution.options[resolution.value].text);
+
+        resolution.value = 0;
+        Click<MenuScript>("SetResolution", 0);
+        Assert.Equal((1920, 1080), (Screen.width, Screen.height));   // the dropdown being filled on start
+
+        EngineHost.RunFrames(61);
+        Click<MenuScript>("SetResolution", 0);
+        Assert.Equal((1280, 720), (Screen.width, Screen.height));
+
+        Field<Toggle>(menu, "fullScreenToggle").isOn = false;
+        Click<MenuScript>("SetFullscreen");
+        EngineHost.RunFrames(2);
+        Assert.False(Screen.fullScreen);
+        Assert.Equal((1280, 720), (Screen.width, Screen.height));
+    }
+
+    [Fact]
+    public void OptionsFitTheInterfaceToANarrowScreenAndChangeTheResolutionAfterTheFirstSecond()
+    {
+        Screen.SetResolution(1024, 768, true);   // a 4:3 screen
+        EngineHost.LoadScene("SampleScene");
+        CanvasScaler scaler = new GameObject("Canvas").AddComponent<CanvasScaler>();
+        scaler.matchWidthOrHeight = 1f;
+        EngineHost.Step();
+        Assert.Equal(0f, scaler.matchWidthOrHeight);   // narrower than 3:2 matches the width
+
+        SettingsManager options = Object.FindObjectOfType<SettingsManager>();
+        Field<TMP_Dropdown>(options, "resolutionDropdown").value = 3;
+        Click<SettingsManager>("SetResolution", 3);
+        Assert.Equal((1024, 768), (Screen.width, Screen.height));
+        EngineHost.RunFrames(61);
+        Click<SettingsManager>("SetResolution", 3);
+        Assert.Equal((1920, 1080), (Screen.width, Screen.height));
+    }
+
+    [Fact]
+    public void LanguageChosenInTheMenuTranslatesTheGameAndTheOneChosenThereTheMenu()
+    {
+        MenuScript menu = OpenMenu();
+        Field<TMP_Dropdown>(menu, "languageDropdown").value = 1;
+        Click<MenuScript>("SetLanguage");
+        Click<MenuScript>("LoadGame", 0);
+        Click<MenuScript>("TutorialChoice", 1);
+        Click<MenuScript>("StartGame");
+        EngineHost.Step();
+
+        SettingsManager options = Object.FindObjectOfType<SettingsManager>();
+        TMP_Text label = Label("NewGameSlot");
+        SmallScene.SetSerialized(options, "texts", new List<TMP_Text> { label });
+        EngineHost.Step();
+        TMP_Dropdown language = Field<TMP_Dropdown>(options, "languageDropdown");
+        Assert.Equal((1, "Новая игра"), (language.value, label.text));
+
+        language.value = 0;
+        Click<SettingsManager>("SetLanguage");
+        Assert.Equal(("New Game", 0), (label.text, PlayerPrefs.GetInt("HammerAndHandLanguageInt")));
+
+        Click<InterfaceHandler>("LoadMenu");
+        EngineHost.Step();
+        menu = Object.FindObjectOfType<MenuScript>();
+        var slot = new Run { text = Label(""), deleteButton = new GameObject("Delete").AddComponent<Button>() };
+        SmallScene.SetSerialized(menu, "runNames", new List<Run> { slot });
+        EngineHost.Step();
+        Assert.Equal((0, "New Game"), (Field<TMP_Dropdown>(menu, "languageDropdown").value, slot.text.text));
+    }
+
+    [Fact]
+    public void MenuButtonLeavesAStoppedGameForARunningMenuWhichOpensTheSocialLinkAndQuits()
+    {
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.Step();
+        Singleton<GameHandler>.Instance.SetTime(0);   // the game stopped
+        Click<InterfaceHandler>("LoadMenu");
+        EngineHost.Step();
+        Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+        Assert.Null(Object.FindObjectOfType<GameHandler>());
+        Assert.Equal(1f, Time.timeScale);
+
+        var log = new List<string>();
+        EngineHost.Logged += (level, text) => log.Add(text);
+        Object.FindObjectOfType<SocialButton>().link = "https://example.org/smithy";   // the Inspector's link
+        Click<SocialButton>("Open");
+        Assert.Contains("OpenURL: https://example.org/smithy", log);
+
+        Click<MenuScript>("Quit");
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    /// <summary>Saved with the starting dialogue open, as the save before the fair is made in a dialogue.</summary>
+    [Fact]
+    public void SavedDayComesBackThroughTheMenusSaveButtonWithItsWorkerAndDialogueAndWithoutErrors()
+    {
+        var exceptions = new List<string>();
+        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
+        PlayerPrefs.SetInt("RunID", 0);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.Step();
+        Singleton<SaveHandler>.Instance.Save();
+
+        OpenMenu();
+        Click<MenuScript>("LoadGame", 0);
+        Assert.Equal("1", Object.FindObjectOfType<SaveButtonScript>().transform.GetChild(0).GetComponent<TMP_Text>().text);
+        Click<SaveButtonScript>("OnClick");
+        EngineHost.RunFrames(5);
+
+        Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
+        SmithScript worker = Object.FindObjectOfType<SmithScript>();
+        Assert.True(worker.isSave);
+        Assert.NotEmpty(worker.preferredEquipment);
+        Assert.True(Singleton<GameHandler>.Instance.IsDialogueOpen());
+        Assert.Empty(exceptions);
+    }
+}

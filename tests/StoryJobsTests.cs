@@ -1,0 +1,301 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs G1–G4 and H1–H5: dialogues, quests and the journal, the campaign story and its choices, the end
+/// screens, decision events, modifier intros, side quests, village incidents, the Christmas orders.</summary>
+public class StoryJobsTests : Engine
+{
+    /// <summary>A new game scene (its starting dialogue closed); the events stand in EventHandler.allEvents at their
+    /// ids, as the Inspector lists them (the other places hold the plainest event), and the speakers' portraits in
+    /// DialogueManager.portraitsList.</summary>
+    static GameHandler Scene(bool campaign, params (int id, LocalEvent ev)[] events)
+    {
+        PlayerPrefs.SetInt("Campaign", campaign ? 1 : 0);
+        EngineHost.LoadScene("SampleScene");
+        int count = events.Length == 0 ? 0 : events.Max(e => e.id) + 1;
+        EventHandler.Instance.allEvents = Enumerable.Range(0, count)
+            .Select(i => events.FirstOrDefault(e => e.id == i).ev ?? new IllWorker()).ToList();
+        List<Portrait> portraits = Dialogues.portraitsList;
+        portraits.Add(new Portrait { name = "Arthur", rightPortraits = portraits[0].rightPortraits });
+        EngineHost.RunFrames(2);
+        Space(2);
+        return GameHandler.Instance;
+    }
+
+    static DialogueManager Dialogues => DialogueManager.Instance;
+
+    // ------------------------------------------------------------------ G1
+
+    [Fact]
+    public void DialogueTypesItsLinesMovesOnByButtonOrSpaceThenPlaysTheOneThatWaited()
+    {
+        GameHandler game = Scene(false);
+        Dialogues.LoadDialogue("Dialogues/Chapter3/FirstDialogue");
+        EngineHost.Step();
+        Assert.True(game.IsDialogueOpen());
+        Assert.Same(Dialogues.portraitsList[1], Dialogues.CurrentPortrait());   // found by the speaker's name
+        Assert.Equal("H", Dialogues.currentDialogue);                          // typed a letter at a time
+        Assert.DoesNotContain("", GUI.LastFrameButtons);                        // no continue button while typing
+
+        Dialogues.LoadDialogue("Dialogues/Chapter3/FourthDialogue");             // waits for this one to close
+        Assert.False(Shown("Dialogues/Chapter3/FourthDialogue"));
+        Space(2);                                                               // Space shows the whole line
+        Assert.Equal("Hi", Dialogues.currentDialogue);
+        Assert.Equal(0, Dialogues.GetDialogueIndex());
+        Assert.Contains("<color=yellow>Arthur:</color> Hi", GUI.LastFrameLabels);
+        Assert.Contains("", GUI.LastFrameButtons);
+
+        SmallScene.Click("");                                                   // the continue button
+        Assert.Equal(1, Dialogues.GetDialogueIndex());
+        Space(1);                                                                // the last line closes it
+        Assert.True(Shown("Dialogues/Chapter3/FourthDialogue"));                 // and the waiting one opens
+        Assert.True(game.IsDialogueOpen());
+        Space(1);
+        Assert.False(game.menuOpen);
+    }
+
+    // ------------------------------------------------------------------ G2
+
+    static int[] Quests => QuestsHandler.Instance.GetQuests().Select(q => q.ID).ToArray();
+
+    [Fact]
+    public void QuestsAreTrackedToTheirEndOrUntilTheirDaysRunOutAndTheJournalKeepsTheirPages()
+    {
+        GameHandler game = Scene(false);
+        QuestsHandler quests = QuestsHandler.Instance;
+        quests.AddQuest(57);                             // the renown hint's: upgrade the tent (TentScript counts it)
+        quests.AddQuest(5);                              // and one with a day to do it in
+        Assert.Equal(new[] { 57, 5 }, Quests);
+        Assert.Equal(new[] { "Tent", "Worker" }, quests.currentQuests.Select(p => p.title));
+
+        // The quest panel's book button (the first quest's) opens the journal on that quest's page.
+        Input.HostSetMousePosition(new Vector3(350f, Screen.height - 250f));
+        for (int i = 0; i < UI.maxTicks && !game.journalMenu; i++)
+        {
+            Input.HostClickMouse(0);
+            EngineHost.RunFrames(2);
+        }
+        Assert.True(game.journalMenu);
+        EngineHost.Step();
+        Assert.Contains(GUI.LastFrameLabels, l => l.StartsWith("Tent\n"));
+        SmallScene.Click("Close");
+        Assert.False(game.journalMenu);
+
+        quests.QuestIncrement(57);                       // the tent is upgraded
+        Assert.True(quests.QuestComplete(57));
+        Assert.Equal(new[] { 5 }, Quests);
+        Assert.Equal(new[] { "Tent" }, quests.completeQuests.Select(p => p.title));
+
+        DayNightHandler.Instance.Timer = 3001f;          // night: the other one's day is over
+        EngineHost.Step();
+        Assert.Empty(Quests);
+        Assert.True(quests.QuestFailed(5));
+        Assert.Empty(quests.currentQuests);
+        Assert.Equal(new[] { "Tent", "Worker" }, quests.completeQuests.Select(p => p.title));
+        Assert.Contains("QuestFailed\nWorker", GUI.LastFrameLabels);   // the note on screen
+    }
+
+    // ------------------------------------------------------------------ G3
+
+    /// <summary>The visitors about (SpawnHandler.SpawnHeadman's), by their type; they walk at the pace the
+    /// Inspector gives the visitor prefab.</summary>
+    static int[] Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType()).ToArray();
+
+    static void VisitorsWalk() =>
+        ((GameObject)typeof(SpawnHandler).GetField("headman", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .GetValue(SpawnHandler.Instance)).GetComponent<MidgetScript>().speed = 5f;
+
+    static void Until(System.Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
+        Assert.True(done());
+    }
+
+    static bool Shown(string path) => Dialogues.IsDialogueShown(path);
+
+    static void Night(int day)
+    {
+        DayNightHandler.Instance.Days = day - 1;
+        DayNightHandler.Instance.Timer = 3001f;
+        EngineHost.Step();
+    }
+
+    [Fact]
+    public void ChapterOneFrenchOrderComesOnItsDayAndARefusalIsKeptForTheRun()
+    {
+        GameHandler game = Scene(true, (6, new Chapter1France()));
+        VisitorsWalk();
+        Night(8);                                        // the baron's man comes on day 8
+        Assert.Equal(new[] { 8 }, Visitors);
+        Until(() => Shown("Dialogues/Chapter1/HeadmanFirst"));
+        Space(1);                                         // he sends the French envoy, and the English one later today
+        Assert.Contains(9, Visitors);
+        Until(() => Shown("Dialogues/Chapter1/DelakurFirst"));
+        Space(1);                                         // the envoy's order: a choice
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        SmallScene.Click("2. Refuse");
+        SmallScene.Click("Confirm");
+        Assert.True(Shown("Dialogues/Chapter1/DelakurRefuse"));
+        Space(1);
+        Assert.Equal(PlotStatus.DECLINED, PlotHandler.Instance.GetChoice(0, "FrenchOrder"));
+        Assert.Equal((int)PlotStatus.DECLINED, PlayerPrefs.GetInt("0_Chapter1France"));   // for the fair to read
+        Until(() => Visitors.Contains(10), 4000);        // the English envoy, 500 on the clock after the first talk
+    }
+
+    // ------------------------------------------------------------------ G4
+
+    static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+
+    static bool Drawn(string text) => GUI.LastFrameLabels.Any(l => l != null && l.Contains(text));
+
+    [Fact]
+    public void PrisonEndsTheRunBehindTheImprisonmentArtAndIsRemembered()
+    {
+        Scene(false);
+        VisitorsWalk();
+        InterfaceHandler ui = InterfaceHandler.Instance;
+        SpawnHandler.Instance.SpawnHeadman(178, -24f, -8.5f);   // France's executioner, as its ruler sends him
+        Until(() => Shown("Dialogues/Defeat/FranceDefeat"));
+        Space(1);
+        Assert.True(ui.final);
+        Assert.Same(Field<Sprite>(ui, "imprisonmentArt"), Field<UnityEngine.UI.Image>(ui, "deathArt").sprite);
+        Assert.Equal(1, PlayerPrefs.GetInt("prison"));   // the next run knows (a second time is an achievement)
+        Assert.Equal(0, PlayerPrefs.GetInt("death"));
+        Assert.False(ui.deathCanvas.gameObject.activeSelf);
+        EngineHost.RunFrames(130);                       // the screen goes black, then the end screen shows
+        Assert.True(ui.deathCanvas.gameObject.activeSelf);
+        Assert.Empty(GUI.LastFrameButtons);               // nothing of the game is drawn over it
+    }
+
+    [Fact]
+    public void SecondFairsEpilogueEndsTheChapterOnTheEndScreen()
+    {
+        PlayerPrefs.SetInt("Campaign", 1);
+        EngineHost.LoadScene("Fair2");
+        EngineHost.RunFrames(2);
+        Space(2);                                        // the baron's greeting
+        FairArtsController arts = FairArtsController.Instance;
+        arts.allArts = new List<Art> { new DefaultArt { ID = 0, name = "", text = "" }, new DefaultArt { ID = 1, name = "", text = "Dialogues/Chapter2Fair/Robbery" } };
+        SpawnHandler.Instance.SpawnHeadman(58, 6.75f, 4.25f);   // Olivia says goodbye
+        Dialogues.LoadDialogue("Dialogues/Chapter2Fair/OliviaBad");
+        Space(1);
+        Assert.True(InterfaceHandler.Instance.final);   // the paintings
+        EngineHost.SendMessage(arts, "MoveNext");        // the last one's talk
+        EngineHost.Step();
+        Assert.False(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);
+        Space(1);
+        Assert.True(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);
+        Assert.Equal("Fair2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    // ------------------------------------------------------------------ H1
+
+    [Fact]
+    public void DecisionEventOffersTheRulersChoicesAndTakesOnlyAnAffordableOne()
+    {
+        GameHandler game = Scene(false, (1, new Flood2()));
+        VisitorsWalk();
+        FactionScript.Instance.currentFaction = FactionScript.Instance.GetFaction("England");
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - SmallScene.Coins, true);
+        game.horseArrived = true;                        // the courier is out: this incident cannot come
+        EventHandler.Instance.StartEvent(1);
+        Assert.False(EventHandler.Instance.EventInProcess());
+        game.horseArrived = false;
+        EventHandler.Instance.StartEvent(1);
+        Until(() => Shown("Dialogues/Events/Flood2/StartingDialogue"));
+        Space(2);
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        Assert.Contains("1. Nothing", GUI.LastFrameButtons);
+        Assert.Contains("2. Money", GUI.LastFrameButtons);
+        Assert.DoesNotContain("3. French", GUI.LastFrameButtons);   // France does not rule
+
+        SmallScene.Click("2. Money");
+        Assert.True(Drawn("<color=red>30</color>"));   // 20 coins do not pay for it
+        SmallScene.Click("Confirm");
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        SmallScene.Click("1. Nothing");
+        Assert.True(Drawn("RandomConsequences"));   // no known consequence
+
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 10, true);
+        SmallScene.Click("2. Money");
+        SmallScene.Click("Confirm");
+        Assert.True(Shown("Dialogues/Events/Flood2/MoneyFirst"));
+        Assert.Equal(2, EventHandler.Instance.GetCurrentEvent().currentDecision.ID);
+    }
+
+    // ------------------------------------------------------------------ H2
+
+    [Fact]
+    public void LocalFightsIntroEndsWithItsModifierWhenTheSoldierGoesHome()
+    {
+        Scene(false, (12, new Localfights()));
+        VisitorsWalk();
+        FactionScript factions = FactionScript.Instance;
+        factions.currentFaction = factions.GetFaction("France");
+        factions.AddFame("France", 40);
+        EventHandler.Instance.StartEvent(12);            // the modifier rotation drew local fights
+        Assert.Equal(new[] { 122 }, Visitors);           // France's soldier
+        Until(() => Shown("Dialogues/Modifiers/Localfights/StartingDialogueFrance"));
+        Space(1);
+        SmallScene.Click("2. Refuse");
+        SmallScene.Click("Confirm");
+        Until(() => Shown("Dialogues/Modifiers/Localfights/RefuseOrderFrance"));
+        Space(1);
+        Assert.Equal(30, factions.GetFaction("France").Fame);
+        Until(() => Visitors.Length == 0);               // home again
+        Assert.Equal(GlobalTitles.LOCALFIGHTS, DayNightHandler.Instance.currentModifier.GetTitle());
+        Assert.Equal(EventStates.PASSED, EventHandler.Instance.allEvents[12].eventState);
+        Assert.False(EventHandler.Instance.EventInProcess());
+    }
+
+    // ------------------------------------------------------------------ H3
+
+    [Fact]
+    public void SideQuestComesOnASummerNightAndHelpingHobinBringsItsNextStep()
+    {
+        Scene(false, (28, new HobinSecond()), (29, new HobinFirst()));
+        VisitorsWalk();
+        SmallScene.SetSerialized(DayNightHandler.Instance, "questEventIDs", new List<int> { 29 });
+        Night(13);                                       // winter: Hobin does not come
+        Assert.DoesNotContain(147, Visitors);
+        SeasonsHandler.Instance.SetSeason(Seasons.SUMMER);
+        Night(14);
+        Assert.Contains(147, Visitors);
+        Until(() => Shown("Dialogues/Sidequests/Hobin/StartingDialogue"));
+        Space(1);
+        int coins = SmallScene.Coins;
+        SmallScene.Click("1. Help");
+        SmallScene.Click("Confirm");
+        Until(() => Shown("Dialogues/Sidequests/Hobin/FirstChoice"));
+        Space(1);
+        Assert.Equal(coins + 300, SmallScene.Coins);
+        Until(() => Visitors.Contains(151));             // 300 on the clock later, the next step's visitor
+        Assert.Equal(EventStates.HAPPENING, EventHandler.Instance.allEvents[28].eventState);
+    }
+
+    // ------------------------------------------------------------------ H4
+
+    [Fact]
+    public void FloodLeftAloneBringsRefugeesSoOnlyPeasantsCome()
+    {
+        Scene(false, (0, new Flood1()));
+        VisitorsWalk();
+        EventHandler.Instance.StartEvent(0);
+        Assert.Equal(new[] { 105 }, Visitors);
+        Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));
+        Space(1);
+        SmallScene.Click("1. Nothing");
+        SmallScene.Click("Confirm");
+        Until(() => Shown("Dialogues/Events/Flood1/NothingFirst"));
+        Assert.False(SpawnHandler.Instance.onlyPeasants);
+        Space(1);
+        Assert.True(SpawnHandler.Instance.onlyPeasants);
+        Until(() => Visitors.Length == 0);
+    }
+
+    // H5, the Christmas orders, cannot run: GameHandler.IsChristmas() holds only in the Christmas build's own scene,
+    // which no build list here has and no code loads.
+}

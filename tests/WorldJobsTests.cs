@@ -1,0 +1,302 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs C1–C3 and M1–M2: the clock, day and night, the sky and the game speed; the end of the day; the
+/// global modifier rotation; the camera; the village life behind the smithy.</summary>
+public class WorldJobsTests : Engine
+{
+    readonly List<string> exceptions = new List<string>();
+
+    public WorldJobsTests() => EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
+
+    /// <summary>An event of the scene's list (EventHandler.allEvents, set in the Inspector) that only notes its start:
+    /// the modifier intros and the global-order offer stand at their ids.</summary>
+    sealed class Listed : LocalEvent
+    {
+        public static readonly List<int> Started = new List<int>();
+        public override string ClassSaveName => "Listed";
+        public override void Invoke() => Started.Add(EventHandler.Instance.allEvents.IndexOf(this));
+        public override bool IsSmallInterface() => true;
+        protected override void InvokeDecision(Decision decision) { }
+        public override void FinishEvent(bool noAction = true) { }
+    }
+
+    static T Get<T>(object target, string field) =>
+        (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
+    /// <summary>A new sandbox SampleScene, its starting dialogue closed, the scene's event list holding 48 events.</summary>
+    static DayNightHandler Sandbox()
+    {
+        PlayerPrefs.SetInt("Campaign", 0);
+        EngineHost.LoadScene("SampleScene");
+        EventHandler.Instance.allEvents = Enumerable.Range(0, 48).Select(_ => (LocalEvent)new Listed()).ToList();
+        Listed.Started.Clear();
+        EngineHost.RunFrames(2);
+        Space();
+        return DayNightHandler.Instance;
+    }
+
+    /// <summary>The night's random-modifier event (901) comes due.</summary>
+    static void Draw(DayNightHandler clock)
+    {
+        clock.ClearEvents();
+        clock.SetEventToHappen(new DailyEvent(false, clock.Days, 0, 901));
+        EngineHost.Step();
+    }
+
+    static GameObject Place(string name, string tag, Vector3 position, params System.Type[] parts)
+    {
+        var go = new GameObject(name) { tag = tag };
+        go.SetActive(false);
+        go.transform.position = position;
+        foreach (System.Type part in parts) SceneBuilder.FillFields(go.AddComponent(part), go);
+        go.SetActive(true);
+        return go;
+    }
+
+    static bool Playing(Component c, string state)
+    {
+        Animator probe = new GameObject("Probe").AddComponent<Animator>();
+        probe.Play(state);
+        return c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == probe.GetCurrentAnimatorStateInfo(0).fullPathHash;
+    }
+
+    // ------------------------------------------------------------------ C2, C3
+
+    [Fact]
+    public void SandboxGameRunsSixDaysAndTheNightlyDrawPicksAModifier()
+    {
+        EngineHost.LoadScene(0);
+        EngineHost.RunFrames(30);
+        EngineHost.SendMessage(Object.FindObjectOfType<StartscreenScript>(), "OnAnimationEnd");
+        EngineHost.RunFrames(120);
+        MenuScript menu = Object.FindObjectOfType<MenuScript>();
+        EngineHost.SendMessage(menu, "LoadGame", 0);
+        EngineHost.SendMessage(menu, "TutorialChoice", 1);
+        EngineHost.SendMessage(menu, "StartGame");
+        EngineHost.RunFrames(600);
+        DayNightHandler clock = DayNightHandler.Instance;
+
+        // Seven days from the last switch make it certain: on day 7 event 901 comes by 1500 on the clock.
+        for (int i = 0; i < 1300 && (clock.Days < 7 || clock.Timer < 1600); i++)
+        {
+            if (GameHandler.Instance.IsDialogueOpen()) Space();      // the player reads the hints
+            EngineHost.RunFrames(100);
+        }
+
+        Assert.Equal(7, clock.Days);
+        Assert.InRange(Get<int>(clock, "lastModifierDay"), 4, 7);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void DrawNeverRepeatsKeepsContestAndFoolsToTheirRulerAndOpensIntrosUnlessInTheDemo()
+    {
+        DayNightHandler clock = Sandbox();
+        FactionScript.Instance.currentFaction = FactionScript.Instance.GetFaction("England");
+        var applied = new List<GlobalTitles>();
+        var opened = new List<int>();
+        for (int i = 0; i < 300; i++)
+        {
+            GlobalTitles before = clock.currentModifier.GetTitle();
+            int starts = Listed.Started.Count;
+            Draw(clock);
+            if (Listed.Started.Count > starts)
+            {
+                Assert.Equal(before, clock.currentModifier.GetTitle());   // the intro's own decisions set it later
+                opened.Add(Listed.Started.Last());
+            }
+            else
+            {
+                Assert.NotEqual(before, clock.currentModifier.GetTitle());
+                applied.Add(clock.currentModifier.GetTitle());
+            }
+        }
+        // Every intro but FOOLS' (14, France only); the titles without one apply at once; an active one may end in NONE.
+        Assert.Equal(new[] { 12, 13, 15, 16, 17, 18, 19, 20, 21, 23, 41, 42, 43, 44, 45, 46 }, opened.Distinct().OrderBy(x => x));
+        Assert.Equal(new[] { GlobalTitles.NONE, GlobalTitles.QUIETPLACE, GlobalTitles.HOLIDAY, GlobalTitles.REFUGEES,
+            GlobalTitles.FAIR, GlobalTitles.LEAFFALL }, applied.Distinct().OrderBy(x => x));
+
+        GameHandler.Instance.demo = true;                                // the demo build skips the intros
+        applied.Clear();
+        int started = Listed.Started.Count;
+        for (int i = 0; i < 200; i++)
+        {
+            GlobalTitles before = clock.currentModifier.GetTitle();
+            Draw(clock);
+            Assert.NotEqual(before, clock.currentModifier.GetTitle());
+            applied.Add(clock.currentModifier.GetTitle());
+        }
+        Assert.Equal(started, Listed.Started.Count);
+        Assert.Contains(GlobalTitles.LONGRAIN, applied);
+        Assert.Contains(GlobalTitles.CONTEST, applied);
+        Assert.DoesNotContain(GlobalTitles.FOOLS, applied);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void ScheduledEventComesOnceAtItsTimeOnItsDayAndTheNightClearsItAndAOnceOnlyTradingBan()
+    {
+        DayNightHandler clock = Sandbox();
+        clock.SetEventToHappen(new DailyEvent(false, 1, 500, 902));      // a global-order offer: event 47
+        clock.SetEventToHappen(new DailyEvent(false, 2, 500, 902));      // dropped: one event an id
+        clock.Timer = 490f;
+        EngineHost.RunFrames(30);
+        Assert.Empty(Listed.Started);
+        EngineHost.RunFrames(120);
+        Assert.Equal(new[] { 47 }, Listed.Started);
+
+        clock.currentModifier.tradingOnce = clock.currentModifier.tradingForbidden = 1;
+        clock.Timer = 3001f;                                             // the night comes
+        EngineHost.Step();
+        Assert.Equal(2, clock.Days);
+        Assert.False(clock.currentModifier.TradingForbidden());
+
+        clock.Timer = 490f;
+        EngineHost.RunFrames(120);
+        Assert.Single(Listed.Started);                                   // the dropped one never comes
+        clock.SetEventToHappen(new DailyEvent(false, 2, 520, 902));      // the fired one was cleared at night
+        EngineHost.RunFrames(120);
+        Assert.Equal(new[] { 47, 47 }, Listed.Started);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ C1
+
+    [Fact]
+    public void SpeedButtonsPaceTheClockWhichStandsWhileADialogueIsOpen()
+    {
+        PlayerPrefs.SetInt("Campaign", 0);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.RunFrames(60);
+        DayNightHandler clock = DayNightHandler.Instance;
+        Assert.Equal(0f, clock.Timer);                                   // the starting dialogue is open
+        Space();
+        float Pace() { float t = clock.Timer; EngineHost.RunFrames(60); return clock.Timer - t; }
+        InterfaceHandler ui = InterfaceHandler.Instance;
+        List<Button> buttons = Get<List<Button>>(ui, "speedButtons");
+        List<Image> pressed = Get<List<Image>>(ui, "speedButtonsPressed");
+
+        Assert.Equal(10f, Pace(), 2);                                    // play, chosen at the start: 10 a second
+        ui.SetTime(2);
+        Assert.Equal(20f, Pace(), 2);
+        Assert.Equal((false, true), (buttons[2].gameObject.activeSelf, pressed[2].gameObject.activeSelf));
+        Assert.Equal((true, false), (buttons[1].gameObject.activeSelf, pressed[1].gameObject.activeSelf));
+        ui.SetTime(0);
+        Assert.Equal(0f, Pace());
+        ui.SetTime(9);                                                   // past the last button: the last one
+        Assert.Equal(20f, Pace(), 2);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void SkyTakesTheSeasonsDayColourByDayItsNightColourAtNightAndBlendsAtDawnAndDusk()
+    {
+        DayNightHandler clock = Sandbox();
+        Season season = SeasonsHandler.Instance.GetCurrentSeason();
+        Color Sky(float timer) { clock.Timer = timer; EngineHost.Step(); return Camera.main.backgroundColor; }
+
+        Assert.Equal(season.DayColor(), Sky(1000f));
+        Assert.Equal((0f, 0f), (clock.Blend, clock.SunsetBlend));
+        Assert.Equal(season.NightColor(), Sky(2800f));
+        Assert.Equal((1f, 0f), (clock.Blend, clock.SunsetBlend));
+
+        Color dusk = Sky(2350f);
+        Assert.Equal(0.5f, clock.Blend, 2);
+        Assert.Equal(0.6f, clock.SunsetBlend, 2);                        // the sunset glows most in between
+        Assert.Equal(Color.Lerp(season.DayColor(), season.NightColor(), clock.Blend), dusk);
+        Sky(575f);
+        Assert.Equal(0.5f, clock.Blend, 2);
+        Assert.Equal(0.25f, clock.SunsetBlend, 2);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ M1
+
+    [Fact]
+    public void KeysPanTheCameraWithinItsBordersTheWheelZoomsFromFiveToEightAndPauseHoldsIt()
+    {
+        Sandbox();
+        CameraController camera = CameraController.Instance;
+        camera.speed = 10f;                                              // the Inspector's pan speed
+        ParallaxVertical layer = Place("Hills", "Untagged", Vector3.zero, typeof(ParallaxVertical)).GetComponent<ParallaxVertical>();
+        SmallScene.SetSerialized(layer, "coefficientHorizontal", 0.1f);
+        camera.parallaxes.Add(layer);
+        void Hold(KeyCode key, int frames)
+        {
+            Input.HostHoldKey(key, true);
+            EngineHost.RunFrames(frames);
+            Input.HostHoldKey(key, false);
+            EngineHost.Step();
+        }
+
+        float x = camera.transform.position.x;
+        Hold(KeyCode.D, 30);
+        Assert.Equal(x + 5f, camera.transform.position.x, 1);
+        Assert.True(layer.transform.position.x > 0f);                    // the hills follow
+        Hold(KeyCode.RightArrow, 300);
+        Assert.InRange(camera.transform.position.x, 12f, 12.2f);         // the right border
+        Hold(KeyCode.A, 600);
+        Assert.InRange(camera.transform.position.x, -7.2f, -7f);
+        Hold(KeyCode.W, 300);
+        Assert.InRange(camera.transform.position.y, 2f, 2.2f);
+        Hold(KeyCode.DownArrow, 600);
+        Assert.InRange(camera.transform.position.y, -9.2f, -9f);
+
+        camera.StartMoving(new Vector2(50f, -20f));                      // to an arrival, kept within the borders
+        for (int i = 0; i < 600 && camera.moving; i++) EngineHost.Step();
+        Assert.Equal((12f, -7f), (camera.transform.position.x, camera.transform.position.y));
+
+        Camera view = Camera.main;
+        for (int i = 0; i < 30; i++) { Input.HostSetAxis("Mouse ScrollWheel", -0.1f); EngineHost.Step(); }
+        Assert.InRange(view.orthographicSize, 8f, 8.2f);
+        for (int i = 0; i < 30; i++) { Input.HostSetAxis("Mouse ScrollWheel", 0.1f); EngineHost.Step(); }
+        Assert.InRange(view.orthographicSize, 4.8f, 5f);
+
+        SmallScene.Click("Pause");
+        Vector3 paused = camera.transform.position;
+        Hold(KeyCode.D, 60);
+        Assert.Equal(paused, camera.transform.position);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ M2
+
+    [Fact]
+    public void AtNightTorchesAndHouseLightsComeOnAndAVillagerGoesIndoorsToComeOutInTheMorning()
+    {
+        DayNightHandler clock = Sandbox();
+        HouseScript house = Place("House", "house", new Vector3(3f, 0f, 0f), typeof(Animator), typeof(HouseScript)).GetComponent<HouseScript>();
+        TorchScript torch = Place("Torch", "Untagged", Vector3.zero, typeof(Animator), typeof(TorchScript)).GetComponent<TorchScript>();
+        VillagerScript villager = Place("Villager", "villager", Vector3.zero, typeof(Animator), typeof(SpriteRenderer), typeof(VillagerScript))
+            .GetComponent<VillagerScript>();
+        clock.Timer = 1000f;
+        EngineHost.RunFrames(2);
+        Assert.False(house.light.activeSelf);
+        Assert.True(Playing(torch, "TorchIdle"));
+
+        clock.Timer = 2800f;
+        EngineHost.RunFrames(2);
+        Assert.True(house.light.activeSelf);
+        Assert.True(Playing(torch, "TorchAnimation"));
+        Assert.Equal((VillagerStates.WALKING, 3f), (villager.state, villager.targetPos));   // to its door
+        for (int i = 0; i < 600 && Mathf.Abs(villager.transform.position.x - 3f) >= 0.9f; i++) EngineHost.Step();
+        EngineHost.Step();
+        Assert.True(Playing(house, "HouseOpen"));                        // the door opens for it
+        for (int i = 0; i < 120 && villager.GetComponent<SpriteRenderer>().enabled; i++) EngineHost.Step();
+        EngineHost.Step();
+        Assert.False(villager.GetComponent<SpriteRenderer>().enabled);   // indoors
+        Assert.True(Playing(house, "HouseClose"));
+
+        clock.Timer = 1000f;
+        EngineHost.RunFrames(2);
+        Assert.True(villager.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(VillagerStates.IDLE, villager.state);
+        Assert.False(house.light.activeSelf);
+        Assert.Empty(exceptions);
+    }
+}
