@@ -1236,11 +1236,11 @@ public class RoomScript : MonoBehaviour
         {
             door.GetComponent<BoxCollider2D>().enabled = true;
         }
-        // Types 0 and 1 reset roomType to its first enum value (0), so these rooms start with no
-        // chosen purpose. SetNeeds, called below, then treats that value like any other roomType.
+        // Types 0 and 1 reset roomType to NONE, so these rooms start with no chosen purpose and
+        // SetNeeds, called below, marks them unconditional until a type is chosen.
         if(type < 2)
         {
-            roomType = 0;
+            roomType = RoomTypes.NONE;
         }
 
         // Borders are set before needs, so the floor's walkable span already covers this room when

@@ -182,6 +182,8 @@ public class BuildingJobsTests : Engine
         EngineHost.RunFrames(1800);                      // 900 counted down at 30 a second
         Assert.True(cellar.built);
         Assert.False(cellar.building);
+        // A new room has no purpose yet: it waits for its type (its sign shows).
+        Assert.Equal((RoomTypes.NONE, true), (cellar.roomType, cellar.unconditional));
         Assert.True(ladderObject.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(1, Quest(53));
 
