@@ -245,6 +245,18 @@ public partial class GameHandler
             OnEscape();
         }
 
+        // The piece shown at the mouse is there only while a bought piece is placed, whichever way
+        // the placement ended (placed, given up, or the menus closed).
+        bool placing = Placing();
+        if (placing)
+        {
+            FollowMouse();
+        }
+        if (furnitureObject != null && furnitureObject.activeSelf != placing)
+        {
+            furnitureObject.SetActive(placing);
+        }
+
         if (storeStats && SteamManager.Initialized)
         {
             SteamUserStats.StoreStats();
@@ -315,6 +327,13 @@ public partial class GameHandler
                 case BuildTypes.SELLFOOD:
                     DrawSellMenu();
                     return;
+                case BuildTypes.PLACEMENT when roomToCustomize != null:
+                    DrawPlacement();
+                    return;
+                case BuildTypes.furniture:
+                    // The shop is drawn over the building toolbar, which stays.
+                    DrawFurnitureMenu();
+                    break;
             }
         }
         if (marketMenu)
@@ -1199,57 +1218,68 @@ public partial class GameHandler
         {
             return;
         }
-        GameObject prefab = FurniturePrefab(_type);
+        FurnitureTypes state = ToFurnitureTypes(_type);
+        FurnitureScript prefab = FurniturePrefab(state);
         if (prefab == null)
         {
-            Debug.LogWarning(string.Format("No furniture prefab for {0}", _type));
             return;
         }
-        FurnitureTypes state = ToFurnitureTypes(_type);
-        GameObject spawned = Instantiate(prefab, _room.transform);
-        spawned.transform.localPosition = _position;
-        spawned.transform.localEulerAngles = _rotation;
-
-        FurnitureScript furniture = spawned.GetComponent<FurnitureScript>();
-        if (furniture == null)
-        {
-            Debug.LogWarning(string.Format("The {0} prefab is no furniture", prefab.name));
-            Destroy(spawned);
-            return;
-        }
-        int index = furniture.states != null ? furniture.states.IndexOf(state) : -1;
+        int index = prefab.states != null ? prefab.states.IndexOf(state) : -1;
         if (index < 0)
         {
             // Prefabs made for one kind (log rack, wood bench) carry their state already.
-            if (furniture.state != state)
+            if (prefab.state != state)
             {
                 Debug.LogWarning(string.Format("The {0} prefab has no {1} design", prefab.name, state));
-                Destroy(spawned);
                 return;
             }
             index = state == FurnitureTypes.LOGRACK ? 5 : 0;
         }
-        List<Furniture> designs = FurnitureDesigns(state);
-        Furniture design = designs.Find(x => x != null && x.furnitureType == state);
-        furniture.SetType(index, _room, design != null ? design.price : 0);
+        Furniture design = FurnitureDesigns(state).Find(x => x != null && x.furnitureType == state);
+        SpawnFurniture(prefab, index, design != null ? design.price : 0, _room, _position, _rotation);
     }
 
-    GameObject FurniturePrefab(FurnitureType _type)
+    /// <summary>
+    /// A copy of the prefab in the room at the local position, typed with the design of that index
+    /// at that price: SetType counts it in the room and checks the room's needs again.
+    /// </summary>
+    void SpawnFurniture(FurnitureScript _prefab, int _index, int _price, RoomScript _room, Vector3 _position, Vector3 _rotation)
+    {
+        GameObject spawned = Instantiate(_prefab.gameObject, _room.transform);
+        spawned.transform.localPosition = _position;
+        spawned.transform.localEulerAngles = _rotation;
+        spawned.GetComponent<FurnitureScript>().SetType(_index, _room, _price);
+    }
+
+    /// <summary>
+    /// The prefab a kind of furniture is made from. The grindstone, fireplace and punching bag are
+    /// designs of the workbench list (FurnitureScript.SetType reads them there), so they come from
+    /// the workbench prefab.
+    /// </summary>
+    FurnitureScript FurniturePrefab(FurnitureTypes _state)
     {
         GameObject prefab = null;
-        switch (_type)
+        switch (_state)
         {
-            case FurnitureType.BED: prefab = bed; break;
-            case FurnitureType.CHAIR: prefab = chair; break;
-            case FurnitureType.TABLE: prefab = table; break;
-            case FurnitureType.CHEST: prefab = chest; break;
-            case FurnitureType.BOOKSHELF: prefab = bookshelf; break;
-            case FurnitureType.WORKBENCH: prefab = workbench; break;
-            case FurnitureType.WOODWORKBENCH: prefab = woodworkbench; break;
-            case FurnitureType.LOGSRACK: prefab = lograck; break;
-            case FurnitureType.MINE: prefab = mineEntrance; break;
+            case FurnitureTypes.BED: prefab = bed; break;
+            case FurnitureTypes.CHAIR: prefab = chair; break;
+            case FurnitureTypes.TABLE: prefab = table; break;
+            case FurnitureTypes.CHEST: prefab = chest; break;
+            case FurnitureTypes.BOOKSHELF: prefab = bookshelf; break;
+            case FurnitureTypes.WORKBENCH:
+            case FurnitureTypes.GRINDSTONE:
+            case FurnitureTypes.FIREPLACE:
+            case FurnitureTypes.PUNCHINGBAG: prefab = workbench; break;
+            case FurnitureTypes.WOODWORKBENCH: prefab = woodworkbench; break;
+            case FurnitureTypes.LOGRACK: prefab = lograck; break;
+            case FurnitureTypes.MINE: prefab = mineEntrance; break;
         }
-        return prefab != null ? prefab : furnitureObject;
+        FurnitureScript furniture = prefab != null ? prefab.GetComponent<FurnitureScript>() : null;
+        if (furniture == null)
+        {
+            Debug.LogWarning(string.Format("No furniture prefab for {0}", _state));
+        }
+        return furniture;
     }
 
     static FurnitureTypes ToFurnitureTypes(FurnitureType _type)
@@ -1277,20 +1307,153 @@ public partial class GameHandler
     /// </summary>
     List<Furniture> FurnitureDesigns(FurnitureTypes _state)
     {
-        List<Furniture> list;
+        return ByKind(_state, beds, chairs, tables, chests, bookshelves, minebenches, foodracks, workbenches) ?? new List<Furniture>();
+    }
+
+    /// <summary>
+    /// The sprites of the designs, one for each entry of the kind's design list.
+    /// </summary>
+    List<Sprite> FurnitureSprites(FurnitureTypes _state)
+    {
+        return ByKind(_state, bedss, chairss, tabless, chestss, bookshelvess, minebenchess, foodrackss, workbenchess) ?? new List<Sprite>();
+    }
+
+    static T ByKind<T>(FurnitureTypes _state, T _beds, T _chairs, T _tables, T _chests, T _bookshelves, T _mine, T _shelves, T _workbenches)
+    {
         switch (_state)
         {
-            case FurnitureTypes.BED: list = beds; break;
-            case FurnitureTypes.CHAIR: list = chairs; break;
-            case FurnitureTypes.TABLE: list = tables; break;
+            case FurnitureTypes.BED: return _beds;
+            case FurnitureTypes.CHAIR: return _chairs;
+            case FurnitureTypes.TABLE: return _tables;
             case FurnitureTypes.CHEST:
-            case FurnitureTypes.LOGRACK: list = chests; break;
-            case FurnitureTypes.BOOKSHELF: list = bookshelves; break;
-            case FurnitureTypes.MINE: list = minebenches; break;
-            case FurnitureTypes.SHELF: list = foodracks; break;
-            default: list = workbenches; break;
+            case FurnitureTypes.LOGRACK: return _chests;
+            case FurnitureTypes.BOOKSHELF: return _bookshelves;
+            case FurnitureTypes.MINE: return _mine;
+            case FurnitureTypes.SHELF: return _shelves;
+            default: return _workbenches;
         }
-        return list ?? new List<Furniture>();
+    }
+
+    /// <summary>
+    /// Where RoomScript puts the starting furniture, in the room's own space: on its floor, in front
+    /// of its walls. A bought piece stands there too, at the x where it is placed.
+    /// </summary>
+    static readonly Vector3 FurnitureFloor = new Vector3(0f, -0.28f, -1f);
+
+    /// <summary>
+    /// A bought piece is being placed in the room of the shop (RoomScript shows the room's door
+    /// for it too). Selling is the same menu type with no room.
+    /// </summary>
+    bool Placing()
+    {
+        return menuOpen && menuType == BuildTypes.PLACEMENT && roomToCustomize != null;
+    }
+
+    /// <summary>
+    /// A design bought in the shop: it follows the mouse along the room's floor, between the room's
+    /// borders, until it is placed or given up.
+    /// </summary>
+    void StartPlacement(Furniture _design, int _index)
+    {
+        RoomScript room = roomToCustomize;
+        furnitureType = (int)_design.furnitureType;
+        furnitureIndex = _index;
+        furniturePrice = _design.price;
+        leftBorderPlacement = room.leftBorder;
+        rightBorderPlacement = room.rightBorder;
+        lowerPos = room.transform.TransformPoint(FurnitureFloor).y;
+        forbiddenToPlace = false;
+        menuType = BuildTypes.PLACEMENT;
+
+        SpriteRenderer shown = furnitureObject != null ? furnitureObject.GetComponent<SpriteRenderer>() : null;
+        if (shown != null)
+        {
+            List<Sprite> sprites = FurnitureSprites(_design.furnitureType);
+            shown.sprite = _index < sprites.Count ? sprites[_index] : null;
+        }
+    }
+
+    /// <summary>
+    /// The piece is kept at the mouse's x within the borders, and may not stand over another piece
+    /// of the room.
+    /// </summary>
+    void FollowMouse()
+    {
+        Camera view = Camera.main;
+        if (view == null)
+        {
+            return;
+        }
+        mousePosX = Mathf.Clamp(view.ScreenToWorldPoint(Input.mousePosition).x, leftBorderPlacement, rightBorderPlacement);
+        forbiddenToPlace = FurnitureOverlaps(roomToCustomize, PlacementX(roomToCustomize));
+        if (furnitureObject != null)
+        {
+            furnitureObject.transform.position = new Vector3(mousePosX, lowerPos, furnitureObject.transform.position.z);
+            SpriteRenderer shown = furnitureObject.GetComponent<SpriteRenderer>();
+            if (shown != null)
+            {
+                shown.color = forbiddenToPlace ? forbiddenColor : allowedColor;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The x of the piece in the room's own space.
+    /// </summary>
+    float PlacementX(RoomScript _room)
+    {
+        return _room.transform.InverseTransformPoint(new Vector3(mousePosX, lowerPos, 0f)).x;
+    }
+
+    /// <summary>
+    /// Whether the design being placed, at that x on the floor, overlaps a piece of the room: their
+    /// boxes (the collider size and offset SetType gives each piece) meet.
+    /// </summary>
+    bool FurnitureOverlaps(RoomScript _room, float _x)
+    {
+        Furniture design = FurnitureDesigns((FurnitureTypes)furnitureType)[furnitureIndex];
+        Vector2 center = new Vector2(_x + design.offset.x, FurnitureFloor.y + design.offset.y);
+        foreach (FurnitureScript piece in _room.GetComponentsInChildren<FurnitureScript>())
+        {
+            BoxCollider2D box = piece.GetComponent<BoxCollider2D>();
+            if (box == null || piece.transform.parent != _room.transform)
+            {
+                continue;
+            }
+            Vector2 other = new Vector2(piece.transform.localPosition.x + box.offset.x, piece.transform.localPosition.y + box.offset.y);
+            if (Mathf.Abs(center.x - other.x) * 2f < design.size.x + box.size.x && Mathf.Abs(center.y - other.y) * 2f < design.size.y + box.size.y)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The bought piece goes where it is: made in the room from its kind's prefab, typed with the
+    /// design at its price, and paid. The shop comes back for the next piece.
+    /// </summary>
+    void PlaceFurniture()
+    {
+        RoomScript room = roomToCustomize;
+        FurnitureScript prefab = FurniturePrefab((FurnitureTypes)furnitureType);
+        if (prefab != null)
+        {
+            SpawnFurniture(prefab, furnitureIndex, furniturePrice, room, new Vector3(PlacementX(room), FurnitureFloor.y, FurnitureFloor.z), Vector3.zero);
+            MoneySpent(furniturePrice);
+        }
+        menuType = BuildTypes.furniture;
+    }
+
+    /// <summary>
+    /// The shop was closed: back to the choice of room to furnish.
+    /// </summary>
+    void CloseFurnitureMenu()
+    {
+        roomToCustomize = null;
+        menuOpen = true;
+        menuType = BuildTypes.LOCATION;
+        gameMode = GameModes.FURNITURECHOICE;
     }
 
     /// <summary>
@@ -2118,6 +2281,65 @@ public partial class GameHandler
         foodToThrow = null;
         menuOpen = true;
         menuType = BuildTypes.PLACEMENT;
+    }
+
+    /// <summary>
+    /// The furniture shop of the room: the designs of the kinds its type needs (a workbench meets a
+    /// grindstone need as well, RoomScript.SetNeeds), each with its price, capacity or the tent
+    /// level it waits for. A design that is not affordable or not yet open cannot be bought.
+    /// </summary>
+    void DrawFurnitureMenu()
+    {
+        RoomScript room = roomToCustomize;
+        if (room == null || room.needs == null)
+        {
+            CloseFurnitureMenu();
+            return;
+        }
+        Panel(furnitureBack);
+        Title(L.G(room.roomTypeName));
+
+        List<FurnitureTypes> kinds = new List<FurnitureTypes>();
+        foreach (RoomNeed need in room.needs.needs)
+        {
+            kinds.Add(ToFurnitureTypes(need.type));
+            if (need.type == FurnitureType.GRINDSTONE)
+            {
+                kinds.Add(FurnitureTypes.WORKBENCH);
+            }
+        }
+
+        int row = 0;
+        foreach (FurnitureTypes kind in kinds.Distinct())
+        {
+            List<Furniture> designs = FurnitureDesigns(kind);
+            for (int i = 0; i < designs.Count; i++)
+            {
+                Furniture design = designs[i];
+                if (design == null || design.furnitureType != kind) continue;
+                GUI.Label(Cell(1, row), design.ToString());
+                if (GUI.Button(Cell(0, row), L.G(design.name)) && design.IsPossible() && design.IsEnoughLevel()) StartPlacement(design, i);
+                row++;
+            }
+        }
+        if (GUI.Button(Cell(0, row + 1), L.G("Close"))) CloseFurnitureMenu();
+    }
+
+    /// <summary>
+    /// A bought piece at the mouse: a left click puts it where it may stand, a right click or Cancel
+    /// gives it up unpaid; either way the shop comes back.
+    /// </summary>
+    void DrawPlacement()
+    {
+        Rect cancel = new Rect(P(2f), Screen.height - P(7f), P(14f), P(5f));
+        if (GUI.Button(cancel, L.G("Cancel")) || Input.GetMouseButtonDown(1))
+        {
+            menuType = BuildTypes.furniture;
+        }
+        else if (Input.GetMouseButtonDown(0) && !cancel.Contains(Event.current.mousePosition) && !forbiddenToPlace && CanAfford(furniturePrice))
+        {
+            PlaceFurniture();
+        }
     }
 
     void DrawDecisionMenu()

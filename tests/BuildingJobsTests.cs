@@ -309,7 +309,7 @@ public class BuildingJobsTests : Engine
         RoomTypeChoiceScript furnish = Chooser(0, room.transform);
         SmallScene.Click("Build");
         SmallScene.Click("Furniture");
-        EngineHost.SendMouse(furnish.gameObject, "OnMouseDown");   // no furniture shop is drawn: the toolbar stays
+        EngineHost.SendMouse(furnish.gameObject, "OnMouseDown");   // the room's shop opens over the toolbar
         Assert.Equal((BuildTypes.furniture, room), (game.menuType, game.roomToCustomize));
         SmallScene.Click("SellFurniture");
         ClickMouse(shelf.gameObject, "OnMouseOver");
@@ -324,6 +324,51 @@ public class BuildingJobsTests : Engine
         Assert.True(shelf == null);
         Assert.Equal(0, room.bookshelves);
         Assert.Equal(BuildTypes.PLACEMENT, game.menuType);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void BedBoughtInALivingRoomsShopStandsWhereTheMouseClicksAndIsPaid()
+    {
+        GameHandler game = Scene();
+        game.beds = new List<Furniture> { new Furniture { name = "Bed", furnitureType = FurnitureTypes.BED, price = 40, size = new Vector2(0.4f, 0.3f) } };
+        game.bed = Prefab("Bed", "Untagged", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(FurnitureScript));
+        FurnitureScript design = game.bed.GetComponent<FurnitureScript>();
+        (design.sprites, design.states) = (Blank(1), new List<FurnitureTypes> { FurnitureTypes.BED });
+        RoomScript room = Room("Room", 0, true);
+        room.roomType = RoomTypes.LIVINGROOM;
+        room.needs.needs.AddRange(new[] { FurnitureType.BED, FurnitureType.TABLE, FurnitureType.CHAIR }.Select(t => new RoomNeed("", t, 1)));
+        room.SetBorders();                               // as RoomBuilt leaves a finished room
+        room.SetNeeds();
+        RoomTypeChoiceScript furnish = Chooser(0, room.transform);
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 100, true);
+        EngineHost.RunFrames(2);
+
+        SmallScene.Click("Build");
+        SmallScene.Click("Furniture");
+        EngineHost.SendMouse(furnish.gameObject, "OnMouseDown");
+        SmallScene.Click("Bed");
+        Assert.Equal(BuildTypes.PLACEMENT, game.menuType);
+        Assert.Equal(100, SmallScene.Coins);             // paid when it is placed
+
+        Vector3 spot = room.transform.position + new Vector3(0.3f, 0f, 0f);
+        Input.HostSetMousePosition(Camera.main.WorldToScreenPoint(spot));
+        Input.HostClickMouse(0);
+        EngineHost.RunFrames(2);
+        FurnitureScript placed = room.GetComponentsInChildren<FurnitureScript>().Single();
+        Assert.Equal(1, room.beds);
+        Assert.Equal(60, SmallScene.Coins);
+        Assert.Equal(1, room.needs.needs.Single(n => n.type == FurnitureType.BED).exists);
+        Assert.Equal((FurnitureTypes.BED, 20), (placed.state, placed.price));
+        Assert.Equal(spot.x, placed.transform.position.x, 3);
+        Assert.Equal((BuildTypes.furniture, room), (game.menuType, game.roomToCustomize));   // the shop again
+
+        SmallScene.Click("Bed");                         // a second bed cannot stand on the first
+        Input.HostClickMouse(0);
+        EngineHost.RunFrames(2);
+        Input.HostClickMouse(1);                         // and is given up unpaid
+        EngineHost.RunFrames(2);
+        Assert.Equal((1, 60, BuildTypes.furniture), (room.beds, SmallScene.Coins, game.menuType));
         Assert.Empty(exceptions);
     }
 
