@@ -1,8 +1,11 @@
 // The start (stand-in for the Unity player): loads the first scene, runs the frame loop at 60 frames a second of
 // game time and plays the player's input given as commands, on the command line or one a line on standard input:
-//   frames N | click Type.Method [args] | key K | mouse Type Event | print Type.member
+//   frames N | click Type.Method [args] | key K | hold K | release K | mouse Type Event | point X Y | point Type [n]
+//   | drag Type | button LABEL|#n | screen | wheel V | set Type.member[.member] value | print Type.member
+// Application.Quit ends the run.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -11,7 +14,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    static readonly string[] Verbs = { "frames", "click", "key", "mouse", "print" };
+    static readonly string[] Verbs = { "frames", "click", "key", "hold", "release", "mouse", "point", "drag", "button", "screen", "wheel", "set", "print" };
 
     public static int Main(string[] args)
     {
@@ -26,10 +29,12 @@ public static class Program
         if (first != null && int.TryParse(first, out int index)) EngineHost.LoadScene(index);
         else EngineHost.LoadScene(first ?? SceneBuilder.BuildList[0]);
 
-        foreach (string command in Commands(rest)) Run(command);
+        foreach (string command in Commands(rest))
+            if (!EngineHost.QuitRequested) Run(command);
         if (Console.IsInputRedirected)
-            for (string line; (line = Console.In.ReadLine()) != null;)
+            for (string line; !EngineHost.QuitRequested && (line = Console.In.ReadLine()) != null;)
                 if (line.Trim().Length > 0) Run(line.Trim());
+        if (EngineHost.QuitRequested) Console.WriteLine("Application.Quit");
 
         Console.WriteLine("Active scene: " + SceneManager.GetActiveScene().name);
         foreach (GameObject go in EngineHost.AllObjects.Where(g => g.transform.parent == null))
@@ -59,15 +64,43 @@ public static class Program
             switch (words[0])
             {
                 case "frames":
-                    EngineHost.RunFrames(int.Parse(words[1]));
+                    Frames(int.Parse(words[1]));
                     break;
                 case "click":
                     (string type, string method) = Split(words[1]);
                     EngineHost.SendMessage(Live(type), method, words.Skip(2).Cast<object>().ToArray());
                     break;
-                case "key":
+                case "key":   // the frame it goes down and the frame it comes up
                     Input.HostPressKey(Enum.Parse<KeyCode>(words[1], true));
-                    EngineHost.Step();
+                    Frames(2);
+                    break;
+                case "hold":
+                case "release":
+                    Input.HostHoldKey(Enum.Parse<KeyCode>(words[1], true), words[0] == "hold");
+                    break;
+                case "wheel":
+                    Input.HostSetAxis("Mouse ScrollWheel", float.Parse(words[1], CultureInfo.InvariantCulture));
+                    Frames(1);
+                    break;
+                case "point":
+                    Point(words);
+                    break;
+                case "drag":   // from the object under the mouse; the next point drops it there
+                    dragged = Live(words[1], EngineHost.MouseOver);
+                    EngineHost.SendMessage(dragged, "OnBeginDrag", Pointer());
+                    break;
+                case "button":
+                    GUI.HostClick(command.Substring(command.IndexOf(' ') + 1).Trim());
+                    Frames(2);
+                    break;
+                case "screen":
+                    Frames(1);
+                    foreach (string label in GUI.LastFrameLabels) Console.WriteLine("  label: " + label);
+                    foreach (string button in GUI.LastFrameButtons) Console.WriteLine("  button: " + button);
+                    foreach (string face in GUI.LastFrameFaces) Console.WriteLine("  drawn button: " + face);
+                    break;
+                case "set":
+                    Set(words[1], command.Substring(command.IndexOf(words[1]) + words[1].Length).Trim());
                     break;
                 case "mouse":
                     string message = words[2].StartsWith("On") ? words[2] : "OnMouse" + words[2];
@@ -88,6 +121,59 @@ public static class Program
         }
     }
 
+    /// <summary>Runs frames until done or until the game quits.</summary>
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n && !EngineHost.QuitRequested; i++) EngineHost.Step();
+    }
+
+    static Component dragged;
+
+    static UnityEngine.EventSystems.PointerEventData Pointer() =>
+        new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = Input.mousePosition };
+
+    /// <summary>point X Y: the mouse at that screen point; point Type [n]: over the (n-th) live object with that component,
+    /// at its screen position (a UI object's own, a scene object's through the camera). A drag in hand drops there.</summary>
+    static void Point(string[] words)
+    {
+        if (float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
+            EngineHost.HostPoint(new Vector3(x, float.Parse(words[2], CultureInfo.InvariantCulture)), null);
+        else
+        {
+            GameObject go = Live(words[1], null, words.Length > 2 ? int.Parse(words[2]) : 0).gameObject;
+            Vector3 at = go.transform is RectTransform ? go.transform.position : Camera.main.WorldToScreenPoint(go.transform.position);
+            EngineHost.HostPoint(new Vector3(at.x, at.y), go);
+        }
+        Console.WriteLine("mouse at " + Input.mousePosition.x + " " + Input.mousePosition.y);
+        if (dragged == null) return;
+        EngineHost.SendMessage(dragged, "OnDrag", Pointer());
+        EngineHost.SendMessage(dragged, "OnEndDrag", Pointer());
+        dragged = null;
+    }
+
+    /// <summary>What the Inspector sets: a field or property of the live component, or of an object its fields hold.</summary>
+    static void Set(string path, string value)
+    {
+        string[] parts = path.Split('.');
+        object target = Live(parts[0]);
+        for (int i = 1; i < parts.Length - 1; i++) target = Member(target.GetType(), parts[i]).get(target);
+        var (get, set, type) = Member(target.GetType(), parts[^1]);
+        set(target, type == typeof(string) ? value : type.IsEnum ? Enum.Parse(type, value, true)
+            : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
+        Console.WriteLine(path + " = " + Format(get(target)));
+    }
+
+    static (Func<object, object> get, Action<object, object> set, Type type) Member(Type type, string name)
+    {
+        const BindingFlags instance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+        for (Type t = type; t != null; t = t.BaseType)
+        {
+            if (t.GetField(name, instance | BindingFlags.DeclaredOnly) is FieldInfo f) return (f.GetValue, f.SetValue, f.FieldType);
+            if (t.GetProperty(name, instance | BindingFlags.DeclaredOnly) is PropertyInfo p) return (p.GetValue, p.SetValue, p.PropertyType);
+        }
+        throw new ArgumentException("no member " + name);
+    }
+
     static (string, string) Split(string typeAndMember)
     {
         int dot = typeAndMember.LastIndexOf('.');
@@ -98,10 +184,12 @@ public static class Program
         typeof(GameHandler).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(t => t.Name == name || t.FullName == name)
         ?? throw new ArgumentException("no type " + name);
 
-    static Component Live(string typeName)
+    /// <summary>The live component of that type: the one on the object given if it has one, else the n-th in the scene.</summary>
+    static Component Live(string typeName, GameObject on = null, int n = 0)
     {
         Type type = FindType(typeName);
-        return EngineHost.AllObjects.Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null)
+        return (on ? on.GetComponent(type) : null)
+            ?? EngineHost.AllObjects.Select(go => go.GetComponent(type)).Where(c => c != null).Skip(n).FirstOrDefault()
             ?? throw new ArgumentException("no live " + typeName);
     }
 

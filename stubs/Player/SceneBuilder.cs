@@ -315,7 +315,12 @@ public static class SceneBuilder
             return existing != null ? existing : Template(type, depth).GetComponent(type);
         }
         if (typeof(Object).IsAssignableFrom(type))
-            return type.IsAbstract ? null : Activator.CreateInstance(type, true);
+        {
+            if (type.IsAbstract) return null;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
         if (!type.IsValueType && !type.IsAbstract && !type.IsInterface && type.IsDefined(typeof(SerializableAttribute), false)
             && type.GetConstructor(Type.EmptyTypes) != null)
         {

@@ -84,6 +84,7 @@ namespace UnityEngine
                     mb.started = true;
                     if (Call(mb, "Start") is IEnumerator routine && !mb.destroyed && mb.gameObject.activeInHierarchy) mb.StartCoroutine(routine);
                 }
+            SendMouseEvents();
             Send("Update");
             RunInvokes();
             RunCoroutines(false);
@@ -116,10 +117,51 @@ namespace UnityEngine
             Time.Reset(); Input.Reset(); Screen.Reset();
             Random.InitState(0);
             QuitRequested = false;
+            pointed = mouseOver = null;
             SystemLanguage = SystemLanguage.English;
             Application.SetPersistentDataPath(persistentDataPath);
             PlayerPrefs.Reset();
             Resetting?.Invoke();
+        }
+
+        /// <summary>Puts the mouse at a screen point (origin bottom left) over that object, or, with none named, over the
+        /// object whose box collider lies under the point.</summary>
+        public static void HostPoint(Vector3 screenPoint, GameObject over)
+        {
+            Input.HostSetMousePosition(screenPoint);
+            pointed = over;
+        }
+
+        static GameObject pointed, mouseOver;
+        /// <summary>The object under the mouse in the last frame.</summary>
+        public static GameObject MouseOver => mouseOver ? mouseOver : null;
+
+        static GameObject ObjectAt(Vector3 screenPoint)
+        {
+            Camera cam = Camera.main;
+            if (!cam) return null;
+            Vector3 p = cam.ScreenToWorldPoint(screenPoint);
+            return AllObjects.LastOrDefault(go => go.activeInHierarchy && go.GetComponent<BoxCollider2D>() is BoxCollider2D box && box.enabled
+                && Mathf.Abs(p.x - go.transform.position.x - box.offset.x * go.transform.lossyScale.x) <= box.size.x * Mathf.Abs(go.transform.lossyScale.x) / 2f
+                && Mathf.Abs(p.y - go.transform.position.y - box.offset.y * go.transform.lossyScale.y) <= box.size.y * Mathf.Abs(go.transform.lossyScale.y) / 2f);
+        }
+
+        /// <summary>As in Unity, before Update: the object under the mouse gets OnMouseEnter when the mouse comes onto it,
+        /// OnMouseDown and OnMouseUp in the frames the left button goes down and up, OnMouseOver every frame, and
+        /// OnMouseExit when the mouse leaves it.</summary>
+        static void SendMouseEvents()
+        {
+            GameObject over = pointed ? (pointed.activeInHierarchy ? pointed : null) : ObjectAt(Input.mousePosition);
+            if (over != mouseOver)
+            {
+                if (mouseOver) SendMouse(mouseOver, "OnMouseExit");
+                mouseOver = over;
+                if (over) SendMouse(over, "OnMouseEnter");
+            }
+            if (!over) return;
+            if (Input.GetMouseButtonDown(0)) SendMouse(over, "OnMouseDown");
+            SendMouse(over, "OnMouseOver");
+            if (Input.GetMouseButtonUp(0)) SendMouse(over, "OnMouseUp");
         }
 
         /// <summary>Sends OnMouseDown / OnMouseOver / OnMouseExit / OnMouseUp (or any parameterless message) to the object's enabled behaviours.</summary>
