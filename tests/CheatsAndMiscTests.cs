@@ -144,22 +144,6 @@ public class CheatsAndMiscTests : Engine
         Assert.Equal(2, PlayerPrefs.GetInt("3_ToFair"));
     }
 
-    [Fact]
-    public void AchievementResetDoesNothingWithoutASteamClient()
-    {
-        StartGame();
-        OpenPanel();
-        SmallScene.Click("Разное");
-        Assert.Contains("Заразить подмастерье", GUI.LastFrameButtons);
-        GUI.HostClick("Очистка достижений");
-        EngineHost.Step();
-        // No client: the click leaves OnGUI at once, so nothing after it is drawn this frame.
-        Assert.DoesNotContain("Заразить подмастерье", GUI.LastFrameButtons);
-        EngineHost.Step();
-        Assert.Contains("Заразить подмастерье", GUI.LastFrameButtons);
-        Assert.Empty(exceptions);
-    }
-
     // ------------------------------------------------------------------ M3
 
     /// <summary>A piece of furniture of the scene on the ground floor, found by its tag.</summary>
@@ -260,13 +244,18 @@ public class CheatsAndMiscTests : Engine
     // ------------------------------------------------------------------ M4
 
     [Fact]
-    public void FameAtTheTopGrantsNoAchievementWithoutASteamClient()
+    public void FameAtTheTopStoresItsAchievementAndTheCheatPanelClearsIt()
     {
         StartGame();
-        GameHandler game = GameHandler.Instance;
+        string stats = System.IO.Path.Combine(Application.persistentDataPath, "SteamUserStats.txt");
         Faction("England").AddFame(100);                      // Eng_top
-        Assert.Equal(100, Faction("England").Fame);
-        Assert.False((bool)typeof(GameHandler).GetField("storeStats", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game));
+        EngineHost.Step();
+        Assert.Contains("Eng_top", System.IO.File.ReadAllLines(stats));
+
+        OpenPanel();
+        SmallScene.Click("Разное");
+        SmallScene.Click("Очистка достижений");
+        Assert.Empty(System.IO.File.ReadAllLines(stats));
         Assert.Empty(exceptions);
     }
 
