@@ -10,8 +10,23 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
-public static class SceneBuilder
+public static partial class SceneBuilder
 {
+    /// <summary>Each part of the scenes adds its objects, prefabs and data to the tables below, in its own file.</summary>
+    static SceneBuilder()
+    {
+        Smithy();
+        Visitors();
+        Events();
+    }
+
+    static partial void Smithy();     // SceneBuilder.Smithy.cs: SampleScene's smithy (tent, rooms, furniture, market, workers)
+    static partial void Visitors();   // SceneBuilder.Visitors.cs: the visitors, the menu, the fairs and the tutorials
+    static partial void Events();     // SceneBuilder.Events.cs: the events at their ids
+
+    /// <summary>Run after a scene is filled (its fields given), before Awake: what a part sets up on the scene's objects.</summary>
+    static readonly List<Action<Scene>> AfterFill = new List<Action<Scene>>();
+
     /// <summary>Build index order: 0 the start screen, 1 the menu, then the game scenes.</summary>
     public static readonly string[] BuildList = { "StartScreen", "MenuScene", "Tutorial", "TutorialFather", "SampleScene", "Fair", "Fair2" };
 
@@ -36,6 +51,9 @@ public static class SceneBuilder
         ["Fair"] = GameScene(new[] { typeof(FairArtsController) }),
         ["Fair2"] = GameScene(new[] { typeof(FairArtsController) }),
     };
+
+    /// <summary>Adds objects to a scene (each entry one GameObject with these components).</summary>
+    static void AddTo(string scene, params Type[][] objects) => Scenes[scene] = Scenes[scene].Concat(objects).ToArray();
 
     static Type[][] GameScene(params Type[][] sceneObjects)
     {
@@ -245,6 +263,7 @@ public static class SceneBuilder
                 foreach (Type t in types) made.Add(go.GetComponent(t) ?? go.AddComponent(t));
             }
         foreach (Component c in made) FillFields(c, c.gameObject);
+        foreach (Action<Scene> after in AfterFill) after(scene);
     }
 
     // ------------------------------------------------------------------ placeholders
