@@ -23,12 +23,18 @@ public abstract class Engine : IDisposable
     protected static void Click<T>(string method, params object[] args) where T : Component =>
         EngineHost.SendMessage(Object.FindObjectOfType<T>(), method, args);
 
-    /// <summary>Space pressed for a frame (it moves a dialogue on), then the given frames run.</summary>
+    /// <summary>Space pressed for a frame (it moves a dialogue on), then the given frames run. A reader lets the line
+    /// finish typing first: each line names its dialogue.</summary>
     protected static void Space(int frames = 2)
     {
+        DialogueManager dialogues = Object.FindObjectOfType<DialogueManager>();
+        for (int i = 0; i < 600 && dialogues != null && Typing(dialogues); i++) EngineHost.Step();
         Input.HostPressKey(KeyCode.Space);
         EngineHost.RunFrames(frames);
     }
+
+    static bool Typing(DialogueManager dialogues) =>
+        (bool)typeof(DialogueManager).GetField("isFilling", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialogues);
 
     public void Dispose()
     {
