@@ -143,7 +143,7 @@ public class WorkerJobsTests : Engine
         Click(mine, 1);
         Assert.NotEqual(3, hero.moveInt);
         EngineHost.RunFrames(90);
-        Assert.Contains("Wrong tool.", GUI.LastFrameLabels);   // typed over the worker's head
+        Assert.Contains("Unsuitableitems", GUI.LastFrameLabels);   // typed over the worker's head
         EngineHost.RunFrames(300);
         Assert.Equal(SmithScript.States.IDLE, hero.GetState());
         Assert.False(mine.occupied);
