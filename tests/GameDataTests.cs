@@ -139,4 +139,35 @@ public class GameDataTests : Engine
         language.value = 0;
         menu.SetLanguage();
     }
+
+    /// <summary>Every dialogue path the scripts name as a literal (outside the events' and Christmas folders) loads,
+    /// and each of its lines names it.</summary>
+    [Fact]
+    public void EveryDialogueTheScriptsNameLoadsAndItsLinesNameIt()
+    {
+        string src = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppContext.BaseDirectory, "../../../../src"));
+        string[] others = { "Dialogues/Events/", "Dialogues/Modifiers/", "Dialogues/Sidequests/", "Dialogues/GlobalOrders/", "Dialogues/Christmas" };
+        List<string> paths = System.IO.Directory.GetFiles(src, "*.cs", System.IO.SearchOption.AllDirectories)
+            .SelectMany(f => System.Text.RegularExpressions.Regex.Matches(System.IO.File.ReadAllText(f), "\"(Dialogues/[^\"{}]*[^/\"{}])\"")
+                .Select(m => m.Groups[1].Value))
+            .Distinct().Where(p => !others.Any(p.StartsWith)).ToList();
+        Assert.True(paths.Count > 250);
+        foreach (string path in paths)
+        {
+            Dialogue[] lines = TypeArrayDeserializer.LoadResourceFromJson<Dialogue>(path);
+            Assert.True(lines != null && lines.Length > 0, path);
+            Assert.All(lines, line => Assert.Equal(path.Substring("Dialogues/".Length), line.text));
+        }
+    }
+
+    /// <summary>The cheat's snowman day is a title GlobalModifiers holds.</summary>
+    [Fact]
+    public void SnowmanModifierIsOneTheDataHolds()
+    {
+        PlayerPrefs.SetInt("Campaign", 0);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.RunFrames(2);
+        DayNightHandler.Instance.SetModifier(GlobalTitles.SNOWMAN, true);
+        Assert.Equal(GlobalTitles.SNOWMAN, DayNightHandler.Instance.currentModifier.GetTitle());
+    }
 }
