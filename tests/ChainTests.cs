@@ -152,8 +152,10 @@ public class ChainTests : Engine
         QuestsHandler.Instance.FairFinished();           // what SpawnHandler calls after the last slot
         Assert.True(Shown("Dialogues/Chapter1Fair/JeanDraw"));
         Space();
+        Space();
         Space();                                         // 120 lost; 117: Finley
         Assert.True(Shown("Dialogues/Chapter1Fair/FinleyBad"));
+        Space();
         Space();
         Space();                                         // 121 Olivia comes; 118
         Assert.True(Shown("Dialogues/Chapter1Fair/OliviaBad"));
@@ -196,10 +198,8 @@ public class ChainTests : Engine
         EngineHost.RunFrames(2);
         Until(() => { Space(); return !GameHandler.Instance.IsDialogueOpen(); }, 10);   // the greeting, then the contest
         QuestsHandler.Instance.FairFinished();
-        Space();
-        Space();                                         // 120, then 117: Finley
-        Space();
-        Space();                                         // 121, then 118: Olivia
+        for (int i = 0; i < 3; i++) Space();             // 120, then 117: Finley
+        for (int i = 0; i < 3; i++) Space();             // 121, then 118: Olivia
         Space();                                         // 124: the paintings
         Assert.True(InterfaceHandler.Instance.final);
         FairArtsController arts = FairArtsController.Instance;
