@@ -352,6 +352,7 @@ public class CustomerJobsTests : Engine
 
         EventHandler.Instance.StartEvent(47);              // its night-scheduled event: Antonio's words, then the offer
         EngineHost.Step();
+        Space();                                           // the whole line, then on
         Space();
         Assert.Contains("1. Witches", GUI.LastFrameButtons);
         SmallScene.Click("1. Witches");

@@ -7,16 +7,12 @@ using Xunit;
 /// screens, decision events, modifier intros, side quests, village incidents, the Christmas orders.</summary>
 public class StoryJobsTests : Engine
 {
-    /// <summary>A new game scene (its starting dialogue closed); the events stand in EventHandler.allEvents at their
-    /// ids, as the Inspector lists them (the other places hold the plainest event), and the speakers' portraits in
-    /// DialogueManager.portraitsList.</summary>
-    static GameHandler Scene(bool campaign, params (int id, LocalEvent ev)[] events)
+    /// <summary>A new game scene as the player builds it (its events at their ids in EventHandler.allEvents), its
+    /// starting dialogue closed, and the speakers' portraits in DialogueManager.portraitsList.</summary>
+    static GameHandler Scene(bool campaign)
     {
         PlayerPrefs.SetInt("Campaign", campaign ? 1 : 0);
         EngineHost.LoadScene("SampleScene");
-        int count = events.Length == 0 ? 0 : events.Max(e => e.id) + 1;
-        EventHandler.Instance.allEvents = Enumerable.Range(0, count)
-            .Select(i => events.FirstOrDefault(e => e.id == i).ev ?? new IllWorker()).ToList();
         List<Portrait> portraits = Dialogues.portraitsList;
         portraits.Add(new Portrait { name = "Arthur", rightPortraits = portraits[0].rightPortraits });
         EngineHost.RunFrames(2);
@@ -115,6 +111,14 @@ public class StoryJobsTests : Engine
 
     static bool Shown(string path) => Dialogues.IsDialogueShown(path);
 
+    /// <summary>Space shows the whole line, then moves on, until the dialogue closes.</summary>
+    static void Read()
+    {
+        for (int i = 0; i < 8 && GameHandler.Instance.menuOpen && GameHandler.Instance.menuType == GameHandler.BuildTypes.DIALOGUE; i++)
+            Space(1);
+        EngineHost.Step();                               // what shows next is drawn
+    }
+
     static void Night(int day)
     {
         DayNightHandler.Instance.Days = day - 1;
@@ -125,13 +129,16 @@ public class StoryJobsTests : Engine
     [Fact]
     public void ChapterOneFrenchOrderComesOnItsDayAndARefusalIsKeptForTheRun()
     {
-        GameHandler game = Scene(true, (6, new Chapter1France()));
+        GameHandler game = Scene(true);
         VisitorsWalk();
         Night(8);                                        // the baron's man comes on day 8
-        Assert.Equal(new[] { 8 }, Visitors);
+        Assert.Contains(8, Visitors);
         Until(() => Shown("Dialogues/Chapter1/HeadmanFirst"));
         Space(1);                                         // he sends the French envoy, and the English one later today
         Assert.Contains(9, Visitors);
+        Until(() => Shown("Dialogues/Sidequests/Monk/StartingDialogue"));   // day 7's monk, come late, is heard out
+        Read();
+        SmallScene.Click("Confirm");
         Until(() => Shown("Dialogues/Chapter1/DelakurFirst"));
         Space(1);                                         // the envoy's order: a choice
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
@@ -142,6 +149,24 @@ public class StoryJobsTests : Engine
         Assert.Equal(PlotStatus.DECLINED, PlotHandler.Instance.GetChoice(0, "FrenchOrder"));
         Assert.Equal((int)PlotStatus.DECLINED, PlayerPrefs.GetInt("0_Chapter1France"));   // for the fair to read
         Until(() => Visitors.Contains(10), 4000);        // the English envoy, 500 on the clock after the first talk
+    }
+
+    [Fact]
+    public void CampaignsSecondDayBringsTheNewWorkerChoiceAndThePickIsKeptForTheRun()
+    {
+        GameHandler game = Scene(true);
+        PlayerPrefs.SetInt("RunID", 3);
+        Night(2);
+        DayNightHandler.Instance.Timer = 899f;           // its time on day 2
+        EngineHost.RunFrames(2);
+        Until(() => Shown("Dialogues/Chapter1/FirstDialogue"));
+        Read();
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        SmallScene.Click("2. ZcTQBsgVyiIjBraF");
+        SmallScene.Click("Confirm");
+        Assert.True(Shown("Dialogues/Chapter1/SecondDialogueMonty"));
+        Assert.True(game.GetSmith("ZcTQBsgVyiIjBraF").plot);
+        Assert.Equal("Monty", PlayerPrefs.GetString("3_FairWorker"));   // for the fair to take along
     }
 
     // ------------------------------------------------------------------ G4
@@ -196,17 +221,17 @@ public class StoryJobsTests : Engine
     [Fact]
     public void DecisionEventOffersTheRulersChoicesAndTakesOnlyAnAffordableOne()
     {
-        GameHandler game = Scene(false, (1, new Flood2()));
+        GameHandler game = Scene(false);
         VisitorsWalk();
         FactionScript.Instance.currentFaction = FactionScript.Instance.GetFaction("England");
         ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - SmallScene.Coins, true);
-        game.horseArrived = true;                        // the courier is out: this incident cannot come
+        game.horseArrived = true;                        // the courier is out: the broken cart cannot come
         EventHandler.Instance.StartEvent(1);
         Assert.False(EventHandler.Instance.EventInProcess());
         game.horseArrived = false;
-        EventHandler.Instance.StartEvent(1);
+        EventHandler.Instance.StartEvent(1);             // as the flood chain's day 108 starts it
         Until(() => Shown("Dialogues/Events/Flood2/StartingDialogue"));
-        Space(2);
+        Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
         Assert.Contains("1. Nothing", GUI.LastFrameButtons);
         Assert.Contains("2. Money", GUI.LastFrameButtons);
@@ -224,31 +249,33 @@ public class StoryJobsTests : Engine
         SmallScene.Click("Confirm");
         Assert.True(Shown("Dialogues/Events/Flood2/MoneyFirst"));
         Assert.Equal(2, EventHandler.Instance.GetCurrentEvent().currentDecision.ID);
+        Read();
+        Assert.Equal(0, SmallScene.Coins);               // paid to the carter, who goes his way
     }
 
     // ------------------------------------------------------------------ H2
 
     [Fact]
-    public void LocalFightsIntroEndsWithItsModifierWhenTheSoldierGoesHome()
+    public void NightlyModifierDrawStartsItsIntroWhoseRefusalBringsTheModifier()
     {
-        Scene(false, (12, new Localfights()));
+        GameHandler game = Scene(false);
         VisitorsWalk();
-        FactionScript factions = FactionScript.Instance;
-        factions.currentFaction = factions.GetFaction("France");
-        factions.AddFame("France", 40);
-        EventHandler.Instance.StartEvent(12);            // the modifier rotation drew local fights
-        Assert.Equal(new[] { 122 }, Visitors);           // France's soldier
-        Until(() => Shown("Dialogues/Modifiers/Localfights/StartingDialogueFrance"));
-        Space(1);
-        SmallScene.Click("2. Refuse");
+        Random.InitState(6);                             // the night's rolls are random: on this one the modifier changes
+        Night(4);                                        // and the draw lands on construction, whose headman comes
+        DayNightHandler.Instance.Timer = 1500f;
+        EngineHost.Step();
+        Assert.Contains(129, Visitors);
+        Until(() => Shown("Dialogues/Modifiers/Building/StartingDialogue"));
+        Read();
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        SmallScene.Click("2. RefuseOrder");
         SmallScene.Click("Confirm");
-        Until(() => Shown("Dialogues/Modifiers/Localfights/RefuseOrderFrance"));
-        Space(1);
-        Assert.Equal(30, factions.GetFaction("France").Fame);
-        Until(() => Visitors.Length == 0);               // home again
-        Assert.Equal(GlobalTitles.LOCALFIGHTS, DayNightHandler.Instance.currentModifier.GetTitle());
-        Assert.Equal(EventStates.PASSED, EventHandler.Instance.allEvents[12].eventState);
-        Assert.False(EventHandler.Instance.EventInProcess());
+        Until(() => Shown("Dialogues/Modifiers/Building/RefuseOrder"));
+        Read();
+        Until(() => !Visitors.Contains(1292));           // home again
+        Assert.Equal(GlobalTitles.CONSTRUCTION, DayNightHandler.Instance.currentModifier.GetTitle());
+        Assert.Equal(EventStates.NEVERHAPPENED, EventHandler.Instance.allEvents[17].eventState);   // it can come again
+        Assert.False(Shown("Dialogues/Modifiers/Building/StartingDialogue"));
     }
 
     // ------------------------------------------------------------------ H3
@@ -256,21 +283,20 @@ public class StoryJobsTests : Engine
     [Fact]
     public void SideQuestComesOnASummerNightAndHelpingHobinBringsItsNextStep()
     {
-        Scene(false, (28, new HobinSecond()), (29, new HobinFirst()));
+        Scene(false);
         VisitorsWalk();
-        SmallScene.SetSerialized(DayNightHandler.Instance, "questEventIDs", new List<int> { 29 });
-        Night(13);                                       // winter: Hobin does not come
-        Assert.DoesNotContain(147, Visitors);
+        Assert.False(EventHandler.Instance.IsPossible(27));   // winter: Hobin does not come
         SeasonsHandler.Instance.SetSeason(Seasons.SUMMER);
+        Random.InitState(1);                             // the roll draws one of the possible side quests: here Hobin
         Night(14);
         Assert.Contains(147, Visitors);
         Until(() => Shown("Dialogues/Sidequests/Hobin/StartingDialogue"));
-        Space(1);
+        Read();
         int coins = SmallScene.Coins;
         SmallScene.Click("1. Help");
         SmallScene.Click("Confirm");
         Until(() => Shown("Dialogues/Sidequests/Hobin/FirstChoice"));
-        Space(1);
+        Read();
         Assert.Equal(coins + 300, SmallScene.Coins);
         Until(() => Visitors.Contains(151));             // 300 on the clock later, the next step's visitor
         Assert.Equal(EventStates.HAPPENING, EventHandler.Instance.allEvents[28].eventState);
@@ -279,21 +305,61 @@ public class StoryJobsTests : Engine
     // ------------------------------------------------------------------ H4
 
     [Fact]
+    public void CheatPanelStartsEachIncident()
+    {
+        GameHandler game = Scene(false);
+        VisitorsWalk();
+        CheatsHandler.Instance.debugMode = true;
+        Input.HostPressKey(KeyCode.KeypadPlus);
+        EngineHost.RunFrames(2);
+        SmallScene.Click("Выбрать событие");
+        SmallScene.Click("Беженцы");
+        SmallScene.Click("Сломанная телега");
+        SmallScene.Click("Комета");
+        Assert.Equal(new[] { 105, 111, 121 }, Visitors.OrderBy(t => t));   // the flood's, the carter, the comet's watcher
+        Input.HostPressKey(KeyCode.KeypadPlus);          // the panel closes
+        Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));   // the first to come asks
+        Read();
+        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
+        Assert.Contains("1. Nothing", GUI.LastFrameButtons);
+        Assert.Equal(3, EventHandler.Instance.allEvents.Count(e => e.eventState == EventStates.HAPPENING));
+    }
+
+    [Fact]
     public void FloodLeftAloneBringsRefugeesSoOnlyPeasantsCome()
     {
-        Scene(false, (0, new Flood1()));
+        Scene(false);
         VisitorsWalk();
         EventHandler.Instance.StartEvent(0);
         Assert.Equal(new[] { 105 }, Visitors);
         Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));
-        Space(1);
+        Read();
         SmallScene.Click("1. Nothing");
         SmallScene.Click("Confirm");
         Until(() => Shown("Dialogues/Events/Flood1/NothingFirst"));
         Assert.False(SpawnHandler.Instance.onlyPeasants);
-        Space(1);
+        Read();
         Assert.True(SpawnHandler.Instance.onlyPeasants);
         Until(() => Visitors.Length == 0);
+    }
+
+    // ------------------------------------------------------------------ F7
+
+    [Fact]
+    public void TradingHouseOfferComesOnItsNightAndGivesTheOrderAndItsQuest()
+    {
+        GameHandler game = Scene(false);
+        Night(8);                                        // four days after the last: the offer is certain today
+        DayNightHandler.Instance.Timer = 2300f;          // its time, 450 to 2300
+        EngineHost.Step();
+        Until(() => Shown("Dialogues/GlobalOrders/StartingDialogue1"));
+        Read();
+        Assert.Equal(new[] { "1. Witches", "2. Refuse" }, GUI.LastFrameButtons.Where(b => b.Contains(". ")));
+        SmallScene.Click("1. Witches");
+        SmallScene.Click("Confirm");
+        Assert.Equal(FactionsEnum.WITCHES, GlobalOrdersHandler.Instance.GetLastOrder().faction.faction);
+        Assert.True(QuestsHandler.Instance.QuestExists(1004));
+        Assert.NotEmpty(game.items);
     }
 
     // H5, the Christmas orders, cannot run: GameHandler.IsChristmas() holds only in the Christmas build's own scene,

@@ -217,11 +217,9 @@ public class WorkerJobsTests : Engine
     public void NewWorkerEventSpawnsThePickedStoryWorker()
     {
         Open();
-        var choice = new NewWorker { cemetery = new GameObject("Cemetery") };
-        EventHandler.Instance.allEvents.Add(choice);
         List<Portrait> portraits = DialogueManager.Instance.portraitsList;   // the speaker's portrait in the scene
         portraits.Add(new Portrait { name = "Arthur", rightPortraits = portraits[0].rightPortraits });
-        EventHandler.Instance.StartEvent(0);               // the first dialogue, then the choice
+        EventHandler.Instance.StartEvent(4);               // the new worker, at its id: the first dialogue, then the choice
         CloseDialogues();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, Game.menuType);
         int france = FactionScript.Instance.GetFaction("France").Fame;
