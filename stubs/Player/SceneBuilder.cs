@@ -179,16 +179,8 @@ public static partial class SceneBuilder
         [(typeof(SpellsHandler), "pictures")] = (Func<object, object>)(handler =>
             ((SpellsHandler)handler).factionSpells.Values.SelectMany(spells => spells).Select(spell => spell.picture).ToList()),
         [(typeof(InterfaceHandler), "filterButtons")] = 4, [(typeof(InterfaceHandler), "openFilterButtons")] = 4,   // by OrderFilter
-        // One customer kind, the peasant; SetSpawnRate gives it the modifier's peasant weight.
-        [(typeof(SpawnHandler), "customers")] = (Func<object>)(() => new List<CustomerScript> { new Peasant { title = Titles.PEASANT, customer = Customer() } }),
-        // A customer's art. A peasant takes the ruler's side (bandits, England or France) and one of six looks per side;
-        // its order picks the item's small picture by the item's place in its item file (one item).
+        // A customer's order picks the item's small picture by the item's place in its item file (one item).
         [(typeof(NPCScript), "portraits")] = 18,
-        [(typeof(NPCScript), "smallTextures")] = (Func<object>)(() => Commoners(1)),
-        [(typeof(NPCScript), "itemFactionTextures")] = (Func<object>)(() => Commoners(0)),
-        [(typeof(NPCScript), "ironFactionParts")] = (Func<object>)(() => Commoners(0)),
-        [(typeof(NPCScript), "woodenFactionParts")] = (Func<object>)(() => Commoners(0)),
-        [(typeof(NPCScript), "woodenTextures")] = (Func<object>)(() => Commoners(0)),
         [(typeof(NPCScript), "orderMenus")] = 1, [(typeof(NPCScript), "orderMenusProfitable")] = 1,   // by the item's type (steel)
         [(typeof(NPCScript), "emotionsTextures")] = (int)CustomerEmotions.NONE + 1,
         [(typeof(NPCScript), "pleasedSounds")] = 1, [(typeof(NPCScript), "displeasedSounds")] = 1,
@@ -196,29 +188,6 @@ public static partial class SceneBuilder
         [(typeof(GlobalOrdersHandler), "items")] = (Func<object>)(() => new Dictionary<string, List<Item>>
             { ["Witches1"] = new List<Item> { new Item { name = "Sword (Witches)" } } }),
     };
-
-    static Dictionary<FactionsEnum, List<Texture2D>> Commoners(int pictures) =>
-        new[] { FactionsEnum.BANDITS, FactionsEnum.ENGLAND, FactionsEnum.FRANCE }
-            .ToDictionary(f => f, f => (List<Texture2D>)Blanks(typeof(List<Texture2D>), pictures, null, null, 0));
-
-    static GameObject peasant;
-
-    /// <summary>The customer prefab: a peasant ordering from Items/Peasant. It walks at 1, the customer speed
-    /// NPCScript.Start itself gives.</summary>
-    static GameObject Customer()
-    {
-        if (peasant != null) return peasant;
-        peasant = new GameObject("Peasant");
-        EngineHost.MakePrefab(peasant);
-        peasant.AddComponent<Animator>();
-        peasant.AddComponent<AudioSource>();
-        NPCScript npc = peasant.AddComponent<NPCScript>();
-        npc.title = Titles.PEASANT;
-        npc.itemsFolder = "Peasant";
-        npc.speed = 1f;
-        FillFields(npc, peasant, 1);
-        return peasant;
-    }
 
     /// <summary>Fields a scene leaves empty: the game sets them as it plays (the furniture a worker works at).</summary>
     static readonly HashSet<(Type, string)> Empty = new HashSet<(Type, string)>
