@@ -1,7 +1,7 @@
 // The start (stand-in for the Unity player): loads the first scene, runs the frame loop at 60 frames a second of
 // game time and plays the player's input given as commands, on the command line or one a line on standard input:
 //   frames N | click Type.Method [args] | key K | hold K | release K | mouse Type Event | point X Y | point Type [n]
-//   | drag Type | button LABEL|#n | screen | wheel V | set Type.member[.member] value | print Type.member
+//   | drag Type | button LABEL|#n | screen | wheel V | set Type.member[.member] value | print Type.member[.member]
 // Application.Quit ends the run.
 using System;
 using System.Collections.Generic;
@@ -107,8 +107,7 @@ public static class Program
                     EngineHost.SendMouse(Live(words[1]).gameObject, message);
                     break;
                 case "print":
-                    (string owner, string member) = Split(words[1]);
-                    Console.WriteLine(words[1] + " = " + Format(Read(owner, member)));
+                    Console.WriteLine(words[1] + " = " + Format(Print(words[1])));
                     break;
                 default:
                     Console.WriteLine("unknown command: " + words[0]);
@@ -191,6 +190,24 @@ public static class Program
         return (on ? on.GetComponent(type) : null)
             ?? EngineHost.AllObjects.Select(go => go.GetComponent(type)).Where(c => c != null).Skip(n).FirstOrDefault()
             ?? throw new ArgumentException("no live " + typeName);
+    }
+
+    /// <summary>A member of the live component (or a static one), or a path through what it holds; a list on the way
+    /// gives that member of each entry (print MenuScript.runNames.text.text: each run slot's label).</summary>
+    static object Print(string path)
+    {
+        string[] parts = path.Split('.');
+        if (parts.Length == 2 || !typeof(GameHandler).Assembly.GetTypes().Any(t => t.Name == parts[0]))
+        {
+            (string owner, string member) = Split(path);
+            return Read(owner, member);
+        }
+        object value = Read(parts[0], parts[1]);
+        foreach (string member in parts.Skip(2))
+            value = value is System.Collections.IList list
+                ? list.Cast<object>().Select(x => Member(x.GetType(), member).get(x)).ToList()
+                : Member(value.GetType(), member).get(value);
+        return value;
     }
 
     static object Read(string typeName, string member)

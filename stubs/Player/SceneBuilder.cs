@@ -276,7 +276,7 @@ public static partial class SceneBuilder
                 f.SetValue(target, value);
                 if (value is Component c && Carries.TryGetValue((t, f.Name), out Type[] extra))
                     foreach (Type e in extra) if (c.gameObject.GetComponent(e) == null) c.gameObject.AddComponent(e);
-                if (value is Component panel && Closed.Contains((t, f.Name))) panel.gameObject.SetActive(false);
+                if (Closed.Contains((t, f.Name))) (value as GameObject ?? ((Component)value).gameObject).SetActive(false);
             }
     }
 
