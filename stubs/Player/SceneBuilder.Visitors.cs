@@ -49,7 +49,47 @@ public static partial class SceneBuilder
             npc.itemTextures = Enumerable.Range(0, 6).Select(i => new Texture2D()).ToList();
         }, typeof(Animator), typeof(AudioSource)));
         SceneData[(typeof(SpawnHandler), "midgets")] = (Func<object>)(() => Visitor<DaughterScript>("midgets", d => d.type = 1, typeof(Animator)));
+
+        // The bandits come from the left (-30) and go back there: the leader a headman of the bandits' type 5
+        // (SpawnBanditLeader) whom the dialogues send home by his tag, his two thugs, and the punisher, a thief like the
+        // one a refused tax brings, who takes a free piece of furniture out by the left exit.
+        Tags[typeof(BanditThugScript)] = "banditthug";
+        Tags[typeof(BanditScript)] = "bandit";
+        SceneData[(typeof(SpawnHandler), "banditLeader")] = (Func<object>)(() => Visitor<MidgetScript>("banditLeader", leader =>
+        {
+            leader.gameObject.tag = "banditambassador";
+            leader.SetType(5);
+        }, typeof(Animator)));
+        SceneData[(typeof(SpawnHandler), "banditThug")] = (Func<object>)(() => Visitor<BanditThugScript>("banditThug", thug => thug.awayPos = -30f, typeof(Animator)));
+        SceneData[(typeof(SpawnHandler), "banditPunisher")] = (Func<object>)(() => Visitor<BanditScript>("banditPunisher", null, typeof(Animator), typeof(AudioSource)));
+        AfterFill.Add(scene =>
+        {
+            if (scene.name != "SampleScene") return;
+            var exit = new GameObject("exitleft") { tag = "exitleft" };
+            exit.transform.position = new Vector3(-30f, -2.26f, 0f);
+            FillFields(exit.AddComponent<FurnitureScript>(), exit);
+            exit.GetComponent<FurnitureScript>().locationRoom = null;   // out in the yard, in no room
+            new GameObject("Campfire") { tag = "campfire" };
+        });
+
+        // The village SampleScene's code walks in: a villager and the house it goes home to at night, the ruler's flag
+        // and a soldiers' tent, and the soldiers the flag's raising (and the scene's start) sends, who leave to the left.
+        Tags[typeof(VillagerScript)] = "villager";
+        Tags[typeof(HouseScript)] = "house";
+        Tags[typeof(BackgroundTentScript)] = "tent";
+        Tags[typeof(SoldierScript)] = "soldier";
+        AddTo("SampleScene", new[] { typeof(VillagerScript), typeof(SpriteRenderer), typeof(Animator) }, new[] { typeof(HouseScript), typeof(Animator) },
+            new[] { typeof(FlagScript), typeof(Animator) }, new[] { typeof(BackgroundTentScript), typeof(Animator) },
+            new[] { typeof(ChickenScript), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D) });
+        SceneData[(typeof(FactionScript), "flags")] = (Func<object, object>)(_ => Object.FindObjectsOfType<FlagScript>().Select(f => f.gameObject).ToList());
+        SceneData[(typeof(FactionScript), "tents")] = (Func<object, object>)(_ => Object.FindObjectsOfType<BackgroundTentScript>().ToList());
+        SceneData[(typeof(SpawnHandler), "soldier")] = (Func<object>)(() => Visitor<SoldierScript>("soldier", soldier =>
+            typeof(SoldierScript).GetField("leftBorder", Hidden).SetValue(soldier, -30f), typeof(SpriteRenderer), typeof(Animator)));
+        // The chicken of the easter egg (five quick clicks), with its explosion's sound.
+        SceneData[(typeof(ChickenScript), "explosions")] = 1;
     }
+
+    const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 
     static readonly Dictionary<string, GameObject> visitors = new Dictionary<string, GameObject>();
 

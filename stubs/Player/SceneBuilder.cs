@@ -68,7 +68,7 @@ public static partial class SceneBuilder
     /// <summary>Tags the scripts look their scene objects up by.</summary>
     static readonly Dictionary<Type, string> Tags = new Dictionary<Type, string>
     {
-        [typeof(TentScript)] = "tent", [typeof(SmithScript)] = "smith", [typeof(MidgetScript)] = "headman",
+        [typeof(SmithScript)] = "smith", [typeof(MidgetScript)] = "headman",
     };
 
     /// <summary>The game scenes' objects whose scripts the auto save writes (they carry ES3AutoSave).</summary>
