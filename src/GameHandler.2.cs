@@ -159,6 +159,9 @@ public partial class GameHandler
         {
             campaign = PlayerPrefs.GetString("Mode", campaign ? "campaign" : "sandbox") == "campaign";
             Singleton<SaveHandler>.Instance.Load();
+            // Back from the fair, its prize (DialogueManager's task 127) is paid into the loaded coins.
+            if (PlayerPrefs.GetInt("Fromfair", 0) == 1)
+                SerializedSingleton<ResourcesAdder>.Instance.AddResources(ResourcesType.COINS, PlayerPrefs.GetInt("Faircoins", 0), true);
             // The save may hold this object's own flags as they were when it was written.
             isSave = true;
             tutorial = false;

@@ -1567,6 +1567,11 @@ public partial class NPCScript : SerializedMonoBehaviour
 	public void AnimShown()
 	{
 		this.animShown = true;
+		// A guessing visitor leaving the line ends its turn of the fair's guessing round.
+		if (this.guessing)
+		{
+			SerializedSingleton<SpawnHandler>.Instance.AddSpawnCounter();
+		}
 		// Removing this customer before the loop keeps it from being re-queued by its own call.
 		Singleton<GameHandler>.Instance.queue.Remove(this);
 		using (List<NPCScript>.Enumerator enumerator = Singleton<GameHandler>.Instance.queue.GetEnumerator())

@@ -172,9 +172,9 @@ public class SpawnHandler : SerializedSingleton<SpawnHandler> {
                             } else if(guessNumbers.Contains(spawnCounter)) {
                                 SpawnGuessing(spawnCounter);
                                 // The timer is effectively infinite, so the fair waits on the
-                                // guessing round. It only resumes when something calls
-                                // AddSpawnCounter, which increments the counter and zeroes the
-                                // timer.
+                                // guessing visitor. It resumes when the visitor leaves the line
+                                // (NPCScript.AnimShown calls AddSpawnCounter, which increments the
+                                // counter and zeroes the timer).
                                 spawnTimer = 1e9f;
                             } else if(mixedNumbers.Contains(spawnCounter)) {
                                 if(GameHandler.Instance.IsSecondFair()) {

@@ -87,7 +87,92 @@ public static partial class SceneBuilder
             typeof(SoldierScript).GetField("leftBorder", Hidden).SetValue(soldier, -30f), typeof(SpriteRenderer), typeof(Animator)));
         // The chicken of the easter egg (five quick clicks), with its explosion's sound.
         SceneData[(typeof(ChickenScript), "explosions")] = 1;
+
+        // The unique visitor whose order is in Items/ComplexOrders (Link), by the name the day's draw and the cheats
+        // use; no visitor's complex order is open at the start (DayNightHandler.CalculateComplexOrder waits for none).
+        SceneData[(typeof(SpawnHandler), "uniqueCustomers")] = (Func<object>)(() => new Dictionary<string, UniqueCustomer>
+        {
+            ["Link"] = new UniqueCustomer { name = "Link", prefab = Unique("Link") },
+        });
+        SceneData[(typeof(SpawnHandler), "uniqueCustomerPrefabs")] = (Func<object>)(() => new List<NPCScript> { Unique("Link").GetComponent<NPCScript>() });
+        Empty.Add((typeof(GameHandler), "orderNPC"));
+
+        // The dialogues' speakers: a portrait for each name their lines carry (none, and Arthur).
+        SceneData[(typeof(DialogueManager), "portraitsList")] = (Func<object>)(() => new[] { "", "Arthur" }.Select(name =>
+        {
+            var portrait = new Portrait { name = name };
+            FillFields(portrait, null);
+            return portrait;
+        }).ToList());
+
+        // The fairs: the shop sign, the tent, Arthur (the run's smith, loaded from the trip's save) with one helper the
+        // tent's level may bring (FairInitialize, inactive until then), Jean calling out at his stall, the walkers who
+        // take Jean's orders (a customer kind's fakeCustomer), and the slideshow's paintings, the last one's text the
+        // robbery's dialogue.
+        foreach (string fair in new[] { "Fair", "Fair2" })
+            AddTo(fair, new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) }, new[] { typeof(TentScript), typeof(SpriteRenderer) },
+                Worker, Worker, new[] { typeof(FairSpeaker) });
+        SceneData[(typeof(TentScript), "furnaceColliderSizes")] = 4;     // by the fair's tent level 0-3 (FairState)
+        SceneData[(typeof(TentScript), "furnaceColliderOffsets")] = 4;
+        AfterFill.Add(scene =>
+        {
+            if (!scene.name.StartsWith("Fair")) return;
+            SmithScript[] smiths = Object.FindObjectsOfType<SmithScript>();
+            smiths[0].name = "Arthur";
+            smiths[1].gameObject.SetActive(false);
+            typeof(SpawnHandler).GetField("fairWorkers", Hidden).SetValue(Object.FindObjectOfType<SpawnHandler>(), new List<SmithScript> { smiths[1] });
+            Object.FindObjectOfType<FairSpeaker>().type = SpeakerType.JEAN;
+        });
+        SceneData[(typeof(FairArtsController), "allArts")] = (Func<object>)(() => new List<Art>
+        {
+            new DefaultArt { ID = 0, name = "", text = "" },
+            new DefaultArt { ID = 1, name = "", text = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Fair2"
+                ? "Dialogues/Chapter2Fair/Robbery" : "Dialogues/Chapter1Fair/Robbery" },
+        });
+        // Fair2 carries its test panel (it reloads Fair2).
+        AddTo("Fair2", new[] { typeof(Fair2Cheats) });
+
+        // The campaign's prologue (Tutorial): the father watching, and the trader, his daughter and Jean whom its first
+        // task brings (DialogueManager's trader, daughter, jean); the baron's guard, whom its tasks send off by his tag.
+        Tags[typeof(LookingScript)] = "father";
+        AddTo("Tutorial", new[] { typeof(LookingScript), typeof(Animator) });
+        SceneData[(typeof(DialogueManager), "trader")] = (Func<object>)(() => Visitor<NPCScript>("trader", npc =>
+        {
+            npc.gameObject.tag = "tutorialmerchant";
+            npc.title = Titles.TUTORIALMERCHANT;
+            npc.itemsFolder = "Peasant";
+            npc.speed = 1f;
+            npc.produceTime = 10f;
+        }, typeof(Animator), typeof(AudioSource)));
+        SceneData[(typeof(DialogueManager), "daughter")] = (Func<object>)(() => Visitor<DaughterScript>("daughter", d => d.gameObject.tag = "tutorialdaughter", typeof(Animator)));
+        SceneData[(typeof(DialogueManager), "jean")] = (Func<object>)(() => Visitor<DaughterScript>("jean", d =>
+        {
+            d.gameObject.tag = "tutorialjean";
+            d.type = 3;
+        }, typeof(Animator)));
+        SceneData[(typeof(SpawnHandler), "guard")] = (Func<object>)(() => Visitor<DaughterScript>("guard", d =>
+        {
+            d.gameObject.tag = "ambassador";
+            d.type = 2;
+        }, typeof(Animator)));
+        // The father's tutorial greys out all but the part of the interface each step needs: one for each tip it shows.
+        SceneData[(typeof(TutorialHandler), "tutorialDictionary")] = (Func<object, object>)(handler =>
+            new[] { TutorialType.BUILDING, TutorialType.MARKET, TutorialType.LIST, TutorialType.FURNITURE, TutorialType.CONSTRUCTION,
+                TutorialType.ORDER, TutorialType.ORDERARROW, TutorialType.CAMERA, TutorialType.LEFTCLICK, TutorialType.RIGHTCLICK }
+                .ToDictionary(type => type, type => new List<GameObject> { Child(((Component)handler).gameObject, type.ToString()) }));
     }
+
+    /// <summary>A worker of the scene, as SampleScene's (tagged smith).</summary>
+    static readonly Type[] Worker = { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) };
+
+    /// <summary>A unique visitor's prefab: an NPCScript titled UNIQUE ordering from Items/ComplexOrders/<name>.</summary>
+    static GameObject Unique(string name) => Visitor<NPCScript>(name, npc =>
+    {
+        npc.title = Titles.UNIQUE;
+        npc.itemsFolder = name;
+        npc.speed = 1f;
+        npc.produceTime = 10f;
+    }, typeof(Animator), typeof(AudioSource));
 
     const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 
@@ -110,7 +195,7 @@ public static partial class SceneBuilder
     }
 
     /// <summary>A customer kind: its prefab an NPCScript with its title and items folder, walking at 1 and patient for a
-    /// work time of 10 (patience 100, NPCScript.Start).</summary>
+    /// work time of 10 (patience 100, NPCScript.Start); at the fairs a walker of its kind takes Jean's orders.</summary>
     static CustomerScript Kind<T>(Titles title, string folder) where T : CustomerScript, new() => new T
     {
         title = title,
@@ -121,6 +206,7 @@ public static partial class SceneBuilder
             npc.speed = 1f;
             npc.produceTime = 10f;
         }, typeof(Animator), typeof(AudioSource)),
+        fakeCustomer = Visitor<MidgetScript>("fakeCustomer", null, typeof(Animator)).GetComponent<MidgetScript>(),
     };
 
     static Dictionary<FactionsEnum, List<Texture2D>> Sides(int pictures) =>
