@@ -38,12 +38,43 @@ public class MenuJobsTests : Engine
         (PlayerPrefs.GetInt("RunID", -1), PlayerPrefs.GetInt("Campaign", -1), PlayerPrefs.GetInt("Tutorial", -1));
 
     [Fact]
+    public void SplashPlaysItsAnvilHitsIntoTheMenu()
+    {
+        EngineHost.LoadScene("StartScreen");
+        EngineHost.RunFrames(30);
+        Click<StartscreenScript>("AnvilHit");            // the apprentice's animation events
+        Click<StartscreenScript>("OnAnimationEnd");
+        EngineHost.RunFrames(120);                       // the fade, then scene 1
+        Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+    }
+
+    static List<string> Slots(MenuScript menu) => Field<List<Run>>(menu, "runNames").ConvertAll(run => run.text.text);
+
+    [Fact]
+    public void MenuLabelsEachRunSlotByItsRunAndDeletesOne()
+    {
+        PlayerPrefs.SetInt("RunID", 1);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.Step();
+        Singleton<SaveHandler>.Instance.Save();          // slot 1 holds a sandbox run
+        MenuScript menu = OpenMenu();
+        Assert.Equal(new List<string> { "New Game", "sandbox" }, Slots(menu));
+        Assert.False(Field<List<Run>>(menu, "runNames")[0].deleteButton.interactable);
+        Assert.False(Field<GameObject>(menu, "chooseRun").activeSelf);   // the panels open as the buttons open them
+
+        Click<MenuScript>("OpenRuns");
+        Click<MenuScript>("DeleteRun", 1);
+        Assert.True(Field<GameObject>(menu, "runDeleteSure").activeSelf);
+        Click<MenuScript>("DeleteRunAccept");
+        Assert.Equal(new List<string> { "New Game", "New Game" }, Slots(menu));
+    }
+
+    [Fact]
     public void NewCampaignOnAnEmptySlotOpensThePrologue()
     {
         MenuScript menu = OpenMenu();
         GameObject chooseType = Field<GameObject>(menu, "chooseType"), chooseTutorial = Field<GameObject>(menu, "chooseTutorial");
-        chooseType.SetActive(false);
-        chooseTutorial.SetActive(false);
+        Assert.False(chooseType.activeSelf);
 
         Click<MenuScript>("LoadGame", 1);
         Assert.True(chooseType.activeSelf);
@@ -56,6 +87,29 @@ public class MenuJobsTests : Engine
         Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
         Assert.True(Singleton<GameHandler>.Instance.campaign);
         Assert.Equal(GameHandler.GameModes.campaign, Singleton<GameHandler>.Instance.gameMode);
+    }
+
+    [Fact]
+    public void CampaignFromTheMenuPassesDayThreeWithTheMerchant()
+    {
+        OpenMenu();
+        Click<MenuScript>("LoadGame", 0);
+        Click<MenuScript>("TutorialChoice", 0);
+        Click<MenuScript>("StartGame");
+        EngineHost.RunFrames(3);
+        Space();                                         // the prologue ends in the village
+        Space();
+        DayNightHandler clock = SerializedSingleton<DayNightHandler>.Instance;
+        clock.Days = 2;
+        clock.Timer = 3001f;                             // the second night
+        EngineHost.RunFrames(5500);                      // day 3 at 900: the merchant
+        NPCScript merchant = Object.FindObjectOfType<NPCScript>();
+        Assert.Equal(Titles.CAMPAIGNMERCHANT, merchant.title);
+        Assert.NotNull(Object.FindObjectOfType<DaughterScript>());   // the midgets with him
+        Assert.True(Singleton<DialogueManager>.Instance.IsDialogueShown("Dialogues/Chapter1/FourthDialogueTherys"));
+        Space();
+        EngineHost.RunFrames(12700);
+        Assert.Equal(4, clock.Days);
     }
 
     [Fact]
@@ -184,10 +238,8 @@ public class MenuJobsTests : Engine
         Click<InterfaceHandler>("LoadMenu");
         EngineHost.Step();
         menu = Object.FindObjectOfType<MenuScript>();
-        var slot = new Run { text = Label(""), deleteButton = new GameObject("Delete").AddComponent<Button>() };
-        SmallScene.SetSerialized(menu, "runNames", new List<Run> { slot });
         EngineHost.Step();
-        Assert.Equal((0, "New Game"), (Field<TMP_Dropdown>(menu, "languageDropdown").value, slot.text.text));
+        Assert.Equal((0, "New Game"), (Field<TMP_Dropdown>(menu, "languageDropdown").value, Slots(menu)[1]));
     }
 
     [Fact]
