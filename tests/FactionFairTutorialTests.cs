@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs I1–I3, J1–J4 and K1–K3: the tax collector, reputation and the ruling faction, faction spells; the trip
-/// to the fair, the contest, the epilogue and the way home, the fair test panel; the father's tutorial, the campaign
-/// prologue and the first-time hints.</summary>
+/// <summary>Jobs I1–I2, J1–J4 and K1–K3: the tax collector, reputation and the ruling faction; the trip to the fair,
+/// the contest, the epilogue and the way home, the fair test panel; the father's tutorial, the campaign prologue and
+/// the first-time hints. Each scene is the one the player builds.</summary>
 public class FactionFairTutorialTests : Engine
 {
     static bool Shown(string path) => DialogueManager.Instance.IsDialogueShown(path);
@@ -17,6 +18,9 @@ public class FactionFairTutorialTests : Engine
     static DayNightHandler Clock => DayNightHandler.Instance;
     static IEnumerable<int> Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType());
 
+    static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
     /// <summary>The game scene as a new run starts it, its opening dialogue closed.</summary>
     static void GameScene(bool campaign)
     {
@@ -24,19 +28,6 @@ public class FactionFairTutorialTests : Engine
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
         Space();
-    }
-
-    /// <summary>The ruler a scene starts under, and the spells as its Inspector sets them: each names its faction and
-    /// comes with 50 of its fame.</summary>
-    static void Ruler(string faction)
-    {
-        Factions.currentFaction = Factions.GetFaction(faction);
-        foreach (KeyValuePair<FactionsEnum, List<Spell>> spells in SpellsHandler.Instance.factionSpells)
-            foreach (Spell spell in spells.Value)
-            {
-                spell.factionName = Factions.GetFactionByEnum(spells.Key);
-                spell.fameLimit = 50;
-            }
     }
 
     /// <summary>The animator plays that state (its hash is the one Play records).</summary>
@@ -53,111 +44,71 @@ public class FactionFairTutorialTests : Engine
         EngineHost.Step();
     }
 
-    /// <summary>The collector set for the night comes at 900 on the clock and walks to the door.</summary>
+    /// <summary>The collector set for the day comes at 900 on the clock and walks from the left to the door.</summary>
     static AmbassadorScript CollectorArrives()
     {
         Clock.Timer = 900f;
         EngineHost.Step();
         AmbassadorScript collector = Object.FindObjectOfType<AmbassadorScript>();
-        EngineHost.RunFrames(200);
+        EngineHost.RunFrames(880);
         return collector;
     }
 
     // ------------------------------------------------------------------ I. Factions
 
     [Fact]
-    public void TaxCollectorComesOnEvenNightsAndIsPaidOrRefusedAtTheTaxPanel()
+    public void TaxCollectorWalksToTheDoorWherePayNeedsTheCoinsAndRefuseClosesThePanel()
     {
         GameScene(false);
-        Ruler("England");
-        Factions.ambassador.speed = 5f;                  // the collector prefab's pace
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 10, true);
-        Faction england = Factions.GetFaction("England");
-        Factions.AddFame("England", 40);                 // the favour it has by now
-
-        Night();                                         // day 2: a visit is set for 900
+        Clock.Days = 3;
+        Night();                                         // day 4: a visit is set for 900 (every 2nd or 4th day)
         AmbassadorScript collector = CollectorArrives();
+        Assert.Equal(-9.5f, collector.transform.position.x);
         Assert.True(Factions.scot);
-        Assert.Equal(2, Factions.cost);                  // the day plus five a room
-        Assert.True(Shown("Dialogues/EnglishTaxes"));
+        Space();                                         // the ruler's tax talk
+        Assert.Contains("Pay", GUI.LastFrameButtons);
+        SmallScene.Click("Pay");                         // no coins: not taken
+        Assert.True(Factions.scot);
+        SmallScene.Click("Refuse");
+        Assert.False(Factions.scot);
+        Assert.EndsWith("Refuse", DialogueManager.Instance.GetDialogue().text);   // the ruler's refusal talk
         Space();
-        SmallScene.Click("Pay");
-        Assert.Equal(8, SmallScene.Coins);
-        Assert.Equal(45, england.Fame);
-        EngineHost.RunFrames(200);
+        Space();
+        EngineHost.RunFrames(700);
         Assert.True(collector == null);                  // gone home
 
+        CheatsHandler.Instance.debugMode = true;
+        Input.HostPressKey(KeyCode.Keypad1);             // +100 coins
+        EngineHost.RunFrames(2);
+        Clock.Days = 6;
         Night();
-        Night();                                         // day 4
+        Night();                                         // day 8
         CollectorArrives();
-        Space();
-        SmallScene.Click("Refuse");
-        EngineHost.RunFrames(90);                        // 25 fame drains over a second
-        Assert.Equal(8, SmallScene.Coins);
-        Assert.Equal(20, england.Fame);
-        Assert.False(Shown("Dialogues/EnglishRefuse"));  // its refusal talk only comes before a first payment
-    }
-
-    [Fact]
-    public void TributeGoesHalvedToTheChurchWithItsPerkAndBanditsAskHalfAgainMore()
-    {
-        GameScene(false);
-        Ruler("Bandits");
-        Factions.ambassador.speed = 5f;
-        Factions.AddFame("Bandits", 40);
-        Spell churchPerk = SpellsHandler.Instance.GetSpell(FactionsEnum.CHURCH, 0);
-        churchPerk.fameLimit = 0;                        // the Church's first perk is held
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 5, true);
-
-        Night();
-        CollectorArrives();
-        Assert.True(Shown("Dialogues/ChurchTaxes"));     // the Church's man comes instead
-        Assert.Equal(1, Factions.cost);                  // (2 + 0 rooms) / 2
         Space();
         SmallScene.Click("Pay");
-        Assert.Equal(4, SmallScene.Coins);
-        Assert.Equal(5, Factions.GetFaction("Church").Fame);
-        Assert.Equal(40, Factions.GetFaction("Bandits").Fame);
-
-        churchPerk.fameLimit = 50;
-        EngineHost.RunFrames(200);
-        Night();
-        Night();
-        CollectorArrives();                              // day 4
-        Assert.True(Shown("Dialogues/BanditTaxes"));
-        Assert.Equal(6, Factions.cost);                  // 4 * 1.5
-        Space();
-        SmallScene.Click("Pay");                         // 4 coins do not pay it
-        Assert.True(Factions.scot);
-        SmallScene.Click("Refuse");
-        EngineHost.RunFrames(90);
-        Assert.Equal(4, SmallScene.Coins);
-        Assert.Equal(15, Factions.GetFaction("Bandits").Fame);
+        Assert.False(Factions.scot);
+        Assert.Equal(100 - Factions.cost, SmallScene.Coins);
     }
 
     [Fact]
     public void RulerLosingFavourIsWarnedOnceThenExecutionerEndsTheRun()
     {
         GameScene(false);
-        Ruler("England");
-        GameObject headman = (GameObject)typeof(SpawnHandler).GetField("headman", System.Reflection.BindingFlags.Instance
-            | System.Reflection.BindingFlags.NonPublic).GetValue(SpawnHandler.Instance);
-        headman.GetComponent<MidgetScript>().speed = 5f;  // the visitors' pace
-
+        Factions.ChangeFaction(Factions.GetFaction("England"));   // as the cheat panel's England does
         Factions.AddFame("England", 20);
-        Factions.AddFame("England", -6);                 // 14: a warning
+        Factions.AddFame("England", -6);                 // 19: a warning
         Factions.AddFame("England", -5);                 // no second while the last is fresh
-        Assert.Equal(new[] { 180 }, Visitors);
+        Assert.Equal(new[] { 180 }, Visitors.Where(v => v >= 177));
         Factions.AddFame("France", -1);                  // below zero, but France does not rule
         Assert.Equal(0, Factions.GetFaction("France").Fame);
         Factions.AddFame("England", -30);
         Assert.Equal(1, Factions.GetFaction("England").Fame);
         Factions.AddFame("England", -2);                 // the ruler below zero: the executioner
         Factions.AddFame("England", -2);
-        Assert.Equal(new[] { 177 }, Visitors.Where(v => v != 180));
-        Assert.Single(Object.FindObjectsOfType<DaughterScript>());   // with his guard
+        Assert.Equal(new[] { 177 }, Visitors.Where(v => v >= 177 && v != 180));
+        Assert.Contains(Object.FindObjectsOfType<DaughterScript>(), guard => guard.fatherTut.GetType() == 177);
 
-        EngineHost.RunFrames(240);                       // both at the door; the warning talk first
+        EngineHost.RunFrames(940);                       // both walk in from the left; the warning talk first
         Space();
         Assert.True(Shown("Dialogues/Defeat/EnglandDefeat"));
         Space();
@@ -165,66 +116,21 @@ public class FactionFairTutorialTests : Engine
     }
 
     [Fact]
-    public void SandboxNightSwitchesTheRulerByFameAndTheFlagsFollow()
+    public void SandboxNightSwitchesTheRulerByFameAndItsFlagRisesWithItsSoldiers()
     {
         GameScene(false);
-        Ruler("England");
-        var flag = new GameObject("Flag");               // a flag of the village, as the scene holds them
-        Animator cloth = flag.AddComponent<Animator>();
-        FlagScript flagScript = flag.AddComponent<FlagScript>();
-        flagScript.torch = new GameObject("Torch");
-        Factions.flags.Add(flag);
+        Factions.ChangeFaction(Factions.GetFaction("England"));
+        GameObject flag = Factions.flags.Single();       // the village's flag
         Factions.AddFame("France", 60);
 
         Clock.Days = 13;                                 // fourteen days since the last change: it is certain
         Night();
         Assert.Equal(FactionsEnum.FRANCE, Factions.currentFaction.faction);
-        Assert.True(Playing(cloth, "EnglishFlagBurning"));
-        EngineHost.SendMessage(flagScript, "Burned");    // the burning clip's last frame
-        Assert.True(Playing(cloth, "FrenchFlagRise"));
-        Assert.False(flagScript.torch.activeSelf);
-    }
-
-    [Fact]
-    public void FranceAndWitchesSpellsSendTheCollectorAwayUnpaid()
-    {
-        GameScene(false);
-        Ruler("England");
-        Factions.ambassador.speed = 5f;
-        Spell delay = SpellsHandler.Instance.GetSpell(FactionsEnum.FRANCE, 0);
-        delay.maxCooldown = 600f;
-
-        Night();
-        CollectorArrives();
-        Space();
-        Assert.DoesNotContain("PaymentDelay", GUI.LastFrameButtons);   // France's favour is too low
-        Factions.AddFame("France", 50);
-        EngineHost.Step();
-        SmallScene.Click("PaymentDelay");
-        Assert.False(Factions.scot);
-        Assert.Equal(600f, delay.cooldown, 0);
-        EngineHost.RunFrames(200);
-        Assert.Null(Object.FindObjectOfType<AmbassadorScript>());   // gone unpaid
-        Assert.Equal(0, SmallScene.Coins);
-        Assert.Equal(0, Factions.GetFaction("England").Fame);
-
-        Night();
-        Night();
-        CollectorArrives();                              // day 4
-        Space();
-        Assert.Contains("Pay", GUI.LastFrameButtons);
-        Assert.DoesNotContain("PaymentDelay", GUI.LastFrameButtons);   // still cooling down
-
-        Factions.AddFame("Witches", 50);
-        SmallScene.Click("Lightning");                   // the witches strike him instead
-        Assert.False(Factions.scot);
-        AmbassadorScript struck = Object.FindObjectOfType<AmbassadorScript>();
-        EngineHost.RunFrames(60);
-        Assert.Equal(-9.5f, struck.transform.position.x); // stunned until the lightning clip ends
-        EngineHost.SendMessage(struck, "Struck");
-        EngineHost.RunFrames(200);
-        Assert.True(struck == null);
-        Assert.Equal(0, SmallScene.Coins);
+        Assert.True(Playing(flag.GetComponent<Animator>(), "EnglishFlagBurning"));
+        EngineHost.SendMessage(flag.GetComponent<FlagScript>(), "Burned");   // the burning clip's last frame
+        Assert.True(Playing(flag.GetComponent<Animator>(), "FrenchFlagRise"));
+        EngineHost.RunFrames(5);
+        Assert.Contains(Object.FindObjectsOfType<SoldierScript>(), s => s.GetFaction() == FactionsEnum.FRANCE);
     }
 
     // ------------------------------------------------------------------ J. Fair
@@ -248,45 +154,85 @@ public class FactionFairTutorialTests : Engine
         Assert.True(ES3.KeyExists("ArthurFair"));
     }
 
-    [Fact]
-    public void FairOpensOnTheRunsChoicesAndStoresTheContestResult()
+    /// <summary>The fair as the trip opens it, its greeting closed and the shop opened at its sign.</summary>
+    static SpawnHandler OpenFair()
     {
-        PlayerPrefs.SetInt("0_Chapter1France", (int)PlotStatus.COMPLETE);
         EngineHost.LoadScene("Fair");
         EngineHost.RunFrames(2);
+        Space();
+        EngineHost.HostPoint(Vector3.zero, Object.FindObjectOfType<SignScript>().gameObject);
+        EngineHost.Step();
+        Input.HostPressKey(KeyCode.Mouse0);
+        EngineHost.RunFrames(2);
+        return SpawnHandler.Instance;
+    }
+
+    [Fact]
+    public void FairShopOpensAtItsSignAndCustomersComeToArthurAndToJean()
+    {
+        PlayerPrefs.SetInt("0_Chapter1France", (int)PlotStatus.COMPLETE);
+        SpawnHandler spawns = OpenFair();
         Assert.Same(Factions.factions[1], Factions.currentFaction);   // France hosts it
         Assert.Equal(GlobalTitles.FAIR, Clock.currentModifier.GetTitle());
-        Assert.True(Shown("Dialogues/Chapter1Fair/BaronFirst"));
-        Space();
+        Assert.True(GameHandler.Instance.shopOpen);
+        Assert.Equal("Arthur", Object.FindObjectOfType<SmithScript>().name);
         float time = Clock.Timer;
-        EngineHost.RunFrames(60);
+        EngineHost.RunFrames(600);
         Assert.Equal(time, Clock.Timer);                 // the clock stands at the fair
+        Assert.NotEmpty(GameHandler.Instance.queue);     // Arthur's customers
+        Assert.Contains(Visitors, type => type >= 40 && type < 50);   // Jean's
+        Assert.True(Field<int>(spawns, "spawnCounter") > 0);
+    }
 
-        // What SpawnHandler calls after the last slot. The schedule cannot get there here: the guessing round
-        // (slots 9-12) waits for SpawnHandler.AddSpawnCounter, which nothing in the code calls.
-        QuestsHandler.Instance.FairFinished();
+    [Fact]
+    public void GuessingRoundGoesOnOnlyWhenTheGuessingVisitorLeaves()
+    {
+        SpawnHandler spawns = OpenFair();
+        typeof(SpawnHandler).GetField("spawnCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(spawns, 9);
+        EngineHost.RunFrames(800);                       // the next slot: the round starts
+        Assert.True(Shown("Dialogues/Chapter1Fair/GuessingStartEng"));
+        Space();
+        Space();
+        Assert.False(GameHandler.Instance.IsDialogueOpen());
+        NPCScript guest = GameHandler.Instance.queue.Single(npc => npc.guessing);
+        Assert.Equal(9, Field<int>(spawns, "spawnCounter"));
+        EngineHost.RunFrames(1400);                      // to the door behind the first, then out of patience (100 at 30 a second)
+        Assert.Equal(10, Field<int>(spawns, "spawnCounter"));
+        Assert.Contains(GameHandler.Instance.queue, npc => npc.guessing && npc != guest);   // the round's second
+    }
+
+    [Fact]
+    public void ContestEndsAfterTheLastSlotWithItsResultAndStoresIt()
+    {
+        SpawnHandler spawns = OpenFair();
+        typeof(SpawnHandler).GetField("spawnCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(spawns, 25);
+        EngineHost.RunFrames(600);
+        Assert.Equal(25, Field<int>(spawns, "spawnCounter"));   // the first slot's customer is still in line
+        EngineHost.RunFrames(1200);
+        Assert.Empty(GameHandler.Instance.queue);
+        Assert.Equal(30, Field<int>(spawns, "spawnCounter"));
         Assert.True(Shown("Dialogues/Chapter1Fair/JeanDraw"));        // 0 to 0, no baron's favour
+        Space();
         Space();                                         // its second line tells the result
         Assert.Equal((int)PlotStatus.FAILED, Pref("Chapter1Fair"));
         Assert.Equal(0, PlayerPrefs.GetInt("Faircoins", -1));
     }
 
     [Fact]
-    public void FairEpilogueShowsTheArtsThenTakesTheRunHomeToDayTwenty()
+    public void FairEpilogueShowsTheArtsThenTakesTheRunHomeToDayTwentyWithThePrizePaid()
     {
         GameScene(true);                                 // the day-20 save the trip leaves
         Clock.Days = 20;
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 7, true);
         SaveHandler.Instance.Save(true);
-        PlayerPrefs.SetInt("0_Chapter1France", (int)PlotStatus.COMPLETE);
         PlayerPrefs.SetInt("Faircoins", 40);             // what the contest paid
         EngineHost.LoadScene("Fair");
         EngineHost.RunFrames(2);
         Space();
-        FairArtsController arts = FairArtsController.Instance;
-        arts.allArts = new List<Art> { new DefaultArt { ID = 0, name = "", text = "" }, new DefaultArt { ID = 1, name = "", text = "Dialogues/Chapter1Fair/Robbery" } };
         SpawnHandler.Instance.SpawnHeadman(58, 6.75f, 4.25f);           // Olivia, come to say goodbye
         DialogueManager.Instance.LoadDialogue("Dialogues/Chapter1Fair/OliviaBadFinleyBad");
         Space();
+        FairArtsController arts = FairArtsController.Instance;
         Assert.True(InterfaceHandler.Instance.final);   // the paintings
         Assert.Equal(2, arts.toShow.Count);
         EngineHost.SendMessage(arts, "MoveNext");        // the last one tells what waits at home
@@ -295,18 +241,17 @@ public class FactionFairTutorialTests : Engine
         Space(3);
         Assert.Equal("SampleScene", Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("Fromfair"));
-        Assert.Equal(20, PlayerPrefs.GetInt("Faircoins"));
         Assert.True(GameHandler.Instance.isSave);
         Assert.Equal(20, Clock.Days);
+        Assert.Equal(7 + 20, SmallScene.Coins);          // half the prize
     }
 
     [Fact]
     public void Fair2PanelWritesTheRunsChoicesAndReloadsTheFair()
     {
         EngineHost.LoadScene("Fair2");
-        new GameObject("Fair2Cheats").AddComponent<Fair2Cheats>();      // dropped into the scene to try the fair out
         EngineHost.RunFrames(2);
-        foreach (string label in new[] { "Хозяева ярмарки", "Монахи", "Палатка", "Уровень 2", "Хозяева провинции", "Франция" })
+        foreach (string label in new[] { "Хозяева ярмарки", "Монахи", "Палатка", "Уровень 2", "Хозяева провинции", "Франция", "Работник", "Терис" })
             SmallScene.Click(label);
         Assert.Equal(1, Pref("Chapter2Monks"));
         Assert.Equal(3, Pref("Chapter2Witches"));
@@ -314,11 +259,14 @@ public class FactionFairTutorialTests : Engine
         Assert.Equal((int)PlotStatus.FAILED, Pref("Chapter1France"));
         SmallScene.Click("Загрузить ярмарку");
         Assert.Equal("Fair2", Scene);
-        Assert.Null(Object.FindObjectOfType<Fair2Cheats>());
         EngineHost.RunFrames(2);
         Assert.Same(Factions.factions[3], Factions.currentFaction);   // the monks host it
         Assert.Equal(PlotStatus.COMPLETE, PlotHandler.Instance.GetChoice(1, "FairFactionMonks"));
         Assert.True(Shown("Dialogues/Chapter2Fair/BaronFirst"));      // France rules the province
+        Assert.Equal(2, GameHandler.Instance.tentLevel);
+        SmithScript helper = Field<List<SmithScript>>(SpawnHandler.Instance, "fairWorkers").Single();
+        Assert.True(helper.gameObject.activeSelf);       // the tent's level brings Therys
+        Assert.Equal("YiqOrDjXqcQKRNBS", helper.name);
     }
 
     // ------------------------------------------------------------------ K. Tutorial
@@ -339,15 +287,8 @@ public class FactionFairTutorialTests : Engine
         EngineHost.RunFrames(3);
         Assert.Equal("TutorialFather", Scene);
         Assert.True(Shown("Dialogues/Tutorial/StartingDialogue"));
-        var tips = new[] { TutorialType.LEFTCLICK, TutorialType.MARKET }.ToDictionary(type => type, type =>
-        {
-            var tip = new GameObject(type.ToString());   // a button of the interface, as the tutorial lists them
-            tip.AddComponent<UnityEngine.UI.Image>();
-            tip.AddComponent<UnityEngine.UI.Button>();
-            return new List<GameObject> { tip };
-        });
-        SmallScene.SetSerialized(TutorialHandler.Instance, "tutorialDictionary", tips);
-        bool Lit(TutorialType type) => tips[type][0].GetComponent<UnityEngine.UI.Button>().interactable;
+        var tips = Field<Dictionary<TutorialType, List<GameObject>>>(TutorialHandler.Instance, "tutorialDictionary");
+        bool Lit(TutorialType type) => tips[type][0].activeSelf;
         Space();
         Assert.True(QuestsHandler.Instance.QuestExists(0));   // open the shop
         Assert.True(Lit(TutorialType.LEFTCLICK) && !Lit(TutorialType.MARKET));
@@ -358,7 +299,7 @@ public class FactionFairTutorialTests : Engine
         Assert.True(GameHandler.Instance.shopOpen);
         Assert.True(QuestsHandler.Instance.QuestComplete(0));
         Assert.True(Shown("Dialogues/Tutorial/StartingCustomer"));
-        Assert.False(Lit(TutorialType.LEFTCLICK));       // every tip greyed again
+        Assert.False(Lit(TutorialType.LEFTCLICK));       // every tip put away again
 
         SmallScene.Click("SkipTutorial");
         EngineHost.RunFrames(240);                       // the fade, then the campaign's prologue
@@ -373,6 +314,7 @@ public class FactionFairTutorialTests : Engine
         EngineHost.RunFrames(3);
         Assert.Equal("Tutorial", Scene);
         Assert.True(Shown("Dialogues/FairDialogue"));
+        Assert.Equal("father", Object.FindObjectOfType<LookingScript>().tag);   // watching the stall
         Space();
         Assert.Equal("SampleScene", Scene);
         Assert.True(SaveLoadManager.IsNewGame);

@@ -165,10 +165,12 @@ public static partial class SceneBuilder
     /// <summary>A worker of the scene, as SampleScene's (tagged smith).</summary>
     static readonly Type[] Worker = { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) };
 
-    /// <summary>A unique visitor's prefab: an NPCScript titled UNIQUE ordering from Items/ComplexOrders/<name>.</summary>
+    /// <summary>A unique visitor's prefab: an NPCScript titled UNIQUE ordering from Items/ComplexOrders/<name>, with its
+    /// iron item's picture (NPCScript.Start takes it from christmasItemTextures by the item's place).</summary>
     static GameObject Unique(string name) => Visitor<NPCScript>(name, npc =>
     {
         npc.title = Titles.UNIQUE;
+        npc.christmasItemTextures = new List<Texture2D> { new Texture2D() };
         npc.itemsFolder = name;
         npc.speed = 1f;
         npc.produceTime = 10f;
