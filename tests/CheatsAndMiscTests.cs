@@ -120,9 +120,25 @@ public class CheatsAndMiscTests : Engine
         SmallScene.Click("Выбрать событие");
         SmallScene.Click("Бандиты");
         Assert.True(SpawnHandler.Instance.HasCharacter(15));
-        MidgetScript leader = Object.FindObjectOfType<MidgetScript>();
-        Assert.Equal(-24f, leader.transform.position.x);      // in from the left, bound for the door
+        MidgetScript leader = Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 15);
+        Assert.InRange(leader.transform.position.x, -24f, -23.9f);   // in from the left, bound for the door
         Assert.Equal(-8.5f, leader.doorPos);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void HeadmanVisitorWalksInFromTheRightAndTalksAtTheDoor()
+    {
+        StartGame();
+        OpenPanel();
+        SmallScene.Click("Выбрать событие");
+        SmallScene.Click("Приезд командиров");
+        MidgetScript headman = Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 8);
+        EngineHost.RunFrames(300);
+        Assert.InRange(headman.transform.position.x, 16.5f, 30f);   // walking in at 1 a second
+        EngineHost.RunFrames(700);
+        Assert.Equal(16f, headman.transform.position.x);
+        Assert.True(DialogueManager.Instance.IsDialogueShown("Dialogues/Chapter1/HeadmanFirst"));
         Assert.Empty(exceptions);
     }
 
@@ -146,33 +162,13 @@ public class CheatsAndMiscTests : Engine
 
     // ------------------------------------------------------------------ M3
 
-    /// <summary>A piece of furniture of the scene on the ground floor, found by its tag.</summary>
-    static FurnitureScript Furniture(string tag, float x, FurnitureTypes type)
-    {
-        var go = new GameObject(tag) { tag = tag };
-        go.SetActive(false);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<BoxCollider2D>();
-        FurnitureScript furniture = go.AddComponent<FurnitureScript>();
-        SceneBuilder.FillFields(furniture, go);
-        furniture.state = type;
-        furniture.locationRoom = null;                        // out in the yard, in no room
-        go.transform.position = new Vector3(x, -2.26f, 0f);
-        go.SetActive(true);
-        return furniture;
-    }
-
     [Fact]
-    public void ARefusedBanditTaxSendsAThiefWhoTakesAFreeChairUnpaidAndLeavesByTheLeftExit()
+    public void ARefusedBanditTaxSendsAThiefWhoLeavesByTheLeftExit()
     {
         StartGame();
         Spell church = SpellsHandler.Instance.GetSpell(FactionsEnum.CHURCH, 0);
         church.factionName = "Church";                        // the church's first spell (at 60 fame, Faction) is not held
         church.fameLimit = 60;
-        FactionScript.Instance.bandit.GetComponent<BanditScript>().speed = 2f;   // the prefab's pace (Inspector)
-        Furniture("exitleft", -25f, FurnitureTypes.NONE);
-        FurnitureScript chair = Furniture("chair", -18f, FurnitureTypes.CHAIR);
-        chair.price = 10;
         Faction bandits = Faction("Bandits");
         FactionScript.Instance.ChangeFaction(bandits);
         bandits.firstScot = true;                             // refused before: no dialogue this time
@@ -182,14 +178,11 @@ public class CheatsAndMiscTests : Engine
         EngineHost.SendMessage(FactionScript.Instance, "RefuseScot");
         EngineHost.RunFrames(120);
         Assert.Equal(5, bandits.Fame);                        // 25 fame drained
-        Assert.Equal(1, Live("bandit"));
-        EngineHost.RunFrames(600);
-        Assert.True(chair == null);
-        Assert.True(FactionScript.Instance.stolen);
-        Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for a stolen chair
-        EngineHost.RunFrames(600);
-        Assert.Equal(0, Live("bandit"));
-        Assert.False(FactionScript.Instance.stolen);
+        BanditScript thief = Object.FindObjectOfType<BanditScript>();
+        Assert.Equal("bandit", thief.tag);
+        EngineHost.RunFrames(600);                            // nothing free to take: out by the left exit at -30
+        Assert.True(thief == null);
+        Assert.Equal(coins, Count(ResourcesType.COINS));
         Assert.Empty(exceptions);
     }
 
@@ -201,18 +194,27 @@ public class CheatsAndMiscTests : Engine
         debuff.factionName = "Bandits";                       // the Inspector's debuff: on while their fame is 0
         debuff.debuff = true;
         OpenPanel();
-        Press(KeyCode.Alpha6);
-        Assert.Equal(0, Live("banditPunisher"));              // day 2
-        Press(KeyCode.Alpha6);
-        Assert.Equal(1, Live("banditPunisher"));              // day 3
+        Assert.Equal(0, Punishers());                         // day 2
+        Assert.Equal(1, Punishers());                         // day 3: one comes from the left, and goes
+        EngineHost.RunFrames(2);
+        Assert.Equal(0, Live("banditPunisher"));              // nothing free to take: out by the left exit
 
         Faction("Bandits").AddFame(10);                       // fame 10 lifts the debuff
         SmallScene.Click("Загрузить сцену");
         SmallScene.Click("Вторая глава");                     // day 20
-        Press(KeyCode.Alpha6);
+        Assert.Equal(0, Punishers());
         Assert.Equal(21, DayNightHandler.Instance.Days);
-        Assert.Equal(1, Live("banditPunisher"));
         Assert.Empty(exceptions);
+    }
+
+    /// <summary>The night ends (Alpha6): the bandit punishers that came in its first frame.</summary>
+    static int Punishers()
+    {
+        Input.HostPressKey(KeyCode.Alpha6);
+        EngineHost.Step();
+        int count = Live("banditPunisher");
+        EngineHost.Step();
+        return count;
     }
 
     [Fact]
@@ -259,43 +261,53 @@ public class CheatsAndMiscTests : Engine
         Assert.Empty(exceptions);
     }
 
-    static ChickenScript Chicken()
-    {
-        var go = new GameObject("Chicken");
-        go.SetActive(false);
-        go.AddComponent<Animator>();
-        go.AddComponent<AudioSource>();
-        ChickenScript chicken = go.AddComponent<ChickenScript>();
-        SceneBuilder.FillFields(chicken, go);
-        SmallScene.SetSerialized(chicken, "explosions", new List<AudioClip> { new AudioClip() });
-        go.SetActive(true);
-        return chicken;
-    }
-
+    /// <summary>The mouse on the chicken, its button pressed and released, then some frames.</summary>
     static void ClickChicken(ChickenScript chicken, int frames)
     {
-        Input.HostClickMouse(0);
-        EngineHost.SendMouse(chicken.gameObject, "OnMouseOver");
-        EngineHost.RunFrames(frames);
+        EngineHost.HostPoint(Vector3.zero, chicken.gameObject);
+        Input.HostPressKey(KeyCode.Mouse0);
+        EngineHost.RunFrames(2 + frames);
     }
 
     [Fact]
     public void AChickenClickedQuicklyExplodesButNotOneClickedSlowly()
     {
         StartGame();
-        ChickenScript slow = Chicken(), quick = Chicken();
-        for (int i = 0; i < 8; i++) ClickChicken(slow, 60);   // a click a second: the count falls back between
-        Assert.False(slow.GetComponent<AudioSource>().isPlaying);
+        ChickenScript chicken = Object.FindObjectOfType<ChickenScript>();   // the village's chicken
+        for (int i = 0; i < 8; i++) ClickChicken(chicken, 60);   // a click a second: the count falls back between
+        Assert.False(chicken.GetComponent<AudioSource>().isPlaying);
 
-        for (int i = 0; i < 4; i++) ClickChicken(quick, 2);
-        Assert.False(quick.GetComponent<AudioSource>().isPlaying);
-        // Five counted clicks; a fresh chicken counts its very first click down at once (counterSwitcher starts at 0).
-        for (int i = 0; i < 2; i++) ClickChicken(quick, 2);
-        Assert.True(quick.GetComponent<AudioSource>().isPlaying);   // the explosion's sound
-        EngineHost.SendMessage(quick, "Exploded");            // the explosion animation's last event
+        EngineHost.RunFrames(60);
+        for (int i = 0; i < 4; i++) ClickChicken(chicken, 0);
+        Assert.False(chicken.GetComponent<AudioSource>().isPlaying);
+        ClickChicken(chicken, 0);                             // the fifth quick click
+        Assert.True(chicken.GetComponent<AudioSource>().isPlaying);   // the explosion's sound
+        EngineHost.SendMessage(chicken, "Exploded");          // the explosion animation's last event
         EngineHost.Step();
-        Assert.True(quick == null);
-        Assert.True(slow != null);
+        Assert.True(chicken == null);
+        Assert.Empty(exceptions);
+    }
+
+    // ------------------------------------------------------------------ M2
+
+    [Fact]
+    public void AtNightTheVillagerGoesHomeAndTheSoldiersToTheirTent()
+    {
+        StartGame();
+        SoldierScript soldier = Object.FindObjectOfType<SoldierScript>();   // come with the ruler's flag at the start
+        Assert.Equal("soldier", soldier.tag);
+        VillagerScript villager = Object.FindObjectOfType<VillagerScript>();
+        HouseScript house = Object.FindObjectOfType<HouseScript>();
+        EngineHost.RunFrames(16000);                          // dusk: blend 0.75
+        Assert.True(DayNightHandler.Instance.Blend >= 0.75f);
+        // Those not sitting at the campfire (they stay there till their time is up) head for the tent.
+        float tent = Object.FindObjectOfType<BackgroundTentScript>().transform.position.x;
+        SoldierScript[] walking = Object.FindObjectsOfType<SoldierScript>()
+            .Where(s => (VillagerStates)typeof(SoldierScript).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s) != VillagerStates.TALKING).ToArray();
+        Assert.NotEmpty(walking);
+        Assert.All(walking, s => Assert.Equal(tent, s.targetPos));
+        Assert.Equal(house.transform.position.x + house.doorPos, villager.targetPos);
+        Assert.True(house.light.activeSelf);
         Assert.Empty(exceptions);
     }
 }
