@@ -205,7 +205,7 @@ public class CustomerJobsTests : Engine
         Press(customer, accept: true);
         Assert.Single(Cards());
 
-        EngineHost.RunFrames(180);                          // 50 of patience at 30 a second, then the cards' check each second
+        EngineHost.RunFrames(270);                          // 100 of patience at 30 a second, then the cards' check each second
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (customer.state, customer.emotionsInt));
         Assert.Empty(game.items);
         Assert.Empty(Cards());

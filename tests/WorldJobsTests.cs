@@ -270,10 +270,12 @@ public class WorldJobsTests : Engine
     public void AtNightTorchesAndHouseLightsComeOnAndAVillagerGoesIndoorsToComeOutInTheMorning()
     {
         DayNightHandler clock = Sandbox();
-        HouseScript house = Place("House", "house", new Vector3(3f, 0f, 0f), typeof(Animator), typeof(HouseScript)).GetComponent<HouseScript>();
+        HouseScript house = Object.FindObjectOfType<HouseScript>();       // the village's house and villager
+        float door = house.transform.position.x + house.doorPos;
         TorchScript torch = Place("Torch", "Untagged", Vector3.zero, typeof(Animator), typeof(TorchScript)).GetComponent<TorchScript>();
-        VillagerScript villager = Place("Villager", "villager", Vector3.zero, typeof(Animator), typeof(SpriteRenderer), typeof(VillagerScript))
-            .GetComponent<VillagerScript>();
+        VillagerScript villager = Object.FindObjectOfType<VillagerScript>();
+        villager.transform.position = new Vector3(door + 3f, 0f, 0f);      // out in the village, three steps from its door
+        villager.GetComponent<SpriteRenderer>().enabled = true;            // (it went in in the dark before the day began)
         clock.Timer = 1000f;
         EngineHost.RunFrames(2);
         Assert.False(house.light.activeSelf);
@@ -283,8 +285,8 @@ public class WorldJobsTests : Engine
         EngineHost.RunFrames(2);
         Assert.True(house.light.activeSelf);
         Assert.True(Playing(torch, "TorchAnimation"));
-        Assert.Equal((VillagerStates.WALKING, 3f), (villager.state, villager.targetPos));   // to its door
-        for (int i = 0; i < 600 && Mathf.Abs(villager.transform.position.x - 3f) >= 0.9f; i++) EngineHost.Step();
+        Assert.Equal((VillagerStates.WALKING, door), (villager.state, villager.targetPos));   // to its door
+        for (int i = 0; i < 600 && Mathf.Abs(villager.transform.position.x - door) >= 0.9f; i++) EngineHost.Step();
         EngineHost.Step();
         Assert.True(Playing(house, "HouseOpen"));                        // the door opens for it
         for (int i = 0; i < 120 && villager.GetComponent<SpriteRenderer>().enabled; i++) EngineHost.Step();
