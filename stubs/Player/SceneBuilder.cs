@@ -95,7 +95,6 @@ public static partial class SceneBuilder
     static readonly Dictionary<(Type, string), Type[]> Prefabs = new Dictionary<(Type, string), Type[]>
     {
         [(typeof(SpawnHandler), "headman")] = new[] { typeof(MidgetScript), typeof(Animator) },
-        [(typeof(SpawnHandler), "guard")] = new[] { typeof(DaughterScript), typeof(Animator) },
         // A hired worker is the scene's worker again; the doctor comes when an ill worker needs him.
         [(typeof(SpawnHandler), "smith")] = new[] { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) },
         [(typeof(SpawnHandler), "doctor")] = new[] { typeof(HealerScript), typeof(Animator) },
