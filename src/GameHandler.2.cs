@@ -1254,7 +1254,8 @@ public partial class GameHandler
     /// <summary>
     /// The prefab a kind of furniture is made from. The grindstone, fireplace and punching bag are
     /// designs of the workbench list (FurnitureScript.SetType reads them there), so they come from
-    /// the workbench prefab.
+    /// the workbench prefab; a shelf is made from the crate prefab, as a chest is (both are tagged
+    /// "crate").
     /// </summary>
     FurnitureScript FurniturePrefab(FurnitureTypes _state)
     {
@@ -1264,7 +1265,8 @@ public partial class GameHandler
             case FurnitureTypes.BED: prefab = bed; break;
             case FurnitureTypes.CHAIR: prefab = chair; break;
             case FurnitureTypes.TABLE: prefab = table; break;
-            case FurnitureTypes.CHEST: prefab = chest; break;
+            case FurnitureTypes.CHEST:
+            case FurnitureTypes.SHELF: prefab = chest; break;
             case FurnitureTypes.BOOKSHELF: prefab = bookshelf; break;
             case FurnitureTypes.WORKBENCH:
             case FurnitureTypes.GRINDSTONE:
@@ -2005,26 +2007,7 @@ public partial class GameHandler
         {
             yield return new WaitForSeconds(_delay);
         }
-        HorseScript courier = null;
-        if (horse != null)
-        {
-            GameObject spawned = Instantiate(horse);
-            courier = spawned.GetComponent<HorseScript>();
-            if (courier == null)
-            {
-                Destroy(spawned);
-            }
-        }
-        if (courier != null)
-        {
-            courier.SetState(HorseStates.WALK);
-        }
-        else
-        {
-            // No courier to walk the goods in: they are delivered at once.
-            PC.AddResources();
-            OnTraderLeft();
-        }
+        Instantiate(horse).GetComponent<HorseScript>().SetState(HorseStates.WALK);
     }
 
     void CloseMarket()
@@ -2493,7 +2476,7 @@ public partial class GameHandler
                 foreach (Equipment tool in equipment)
                 {
                     // The basic tool every worker has is not sold.
-                    if (tool == null || !tool.IsAvailable() || tool.count > 900) continue;
+                    if (tool == null || !tool.IsAvailable() || tool == equipment[0]) continue;
                     GUI.Label(Cell(1, row), string.Format("{0}: {1}", tool.Description(), tool.price));
                     if (GUI.Button(Cell(0, row), L.G("Buy") + " " + L.G(tool.title))) BuyEquipment(tool);
                     row++;
