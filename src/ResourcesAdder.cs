@@ -48,6 +48,22 @@ public class ResourcesAdder : SerializedSingleton<ResourcesAdder>
 		}
 		this.resources[_type] = amount;
 		this.UpdateCounter(_type);
+		// Food is kept on the kitchen shelves (crates in the SHELF state), where the workers take it
+		// to cook: a gain fills them in turn, each up to what it holds.
+		if (_type == ResourcesType.FOOD)
+		{
+			foreach (GameObject crate in GameObject.FindGameObjectsWithTag("crate"))
+			{
+				FurnitureScript shelf = crate.GetComponent<FurnitureScript>();
+				int put = Mathf.Min(_amount, shelf.maxCapacity - shelf.capacity);
+				if (shelf.state == FurnitureTypes.SHELF && put > 0)
+				{
+					shelf.capacity += put;
+					_amount -= put;
+					shelf.SetSprite();
+				}
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,7 +1,8 @@
 // Stand-in for Easy Save 3 (ES3, ES3AutoSaveMgr, ES3Settings and the attributes): keys are saved
 // into real JSON files under Application.persistentDataPath (paths are relative to it, default
 // "SaveFile.es3"). Each file is one JSON object from key to value; the values are written and read
-// by the ES3Type for their type (see ES3Type.cs).
+// by the ES3Type for their type (see ES3Type.cs). The auto save also writes the live copies of the
+// prefabs marked for Easy Save and makes them again on load.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,19 +47,38 @@ public class ES3Settings
 
 public class ES3SerializableSettings : ES3Settings { }
 
+namespace ES3Internal
+{
+    /// <summary>Marks a prefab for Easy Save: its live copies are saved with the scene and made again on load.</summary>
+    public class ES3Prefab : MonoBehaviour
+    {
+        public long prefabId;
+    }
+}
+
 /// <summary>Saves and loads every live component whose type has an Easy Save component converter
 /// (an ES3UserType_X deriving from ES3ComponentType), and the scripts on objects that a scene marks
 /// with ES3AutoSave, by their saved fields. Each is keyed by its game object's name, its type and its
-/// order among the same, so Load fills the matching live component.</summary>
+/// order among the same, so Load fills the matching live component. The live copies of prefabs marked
+/// with ES3Prefab are listed first (their prefab, position and the references they were saved under),
+/// and Load makes each again before it fills the components.</summary>
 public class ES3AutoSaveMgr
 {
     public static ES3AutoSaveMgr Current { get; } = new ES3AutoSaveMgr();
 
     public ES3SerializableSettings settings = new ES3SerializableSettings();
 
+    const string PrefabsKey = "__prefabInstances";
+
     public void Save()
     {
         JObject file = ES3File.Read(settings.path) ?? new JObject();
+        file[PrefabsKey] = new JArray(PrefabCopies().Select(copy => new JObject
+        {
+            ["prefab"] = copy.GetComponent<ES3Prefab>().prefabId,
+            ["position"] = new JArray(copy.transform.position.x, copy.transform.position.y, copy.transform.position.z),
+            ["refs"] = new JArray(Tree(copy).Select(o => ES3Refs.ToToken(o)["__ref"])),
+        }));
         foreach (var (key, component, type) in SavedComponents())
             file[key] = ES3Writer.Root(component, type);
         ES3File.Write(settings.path, file);
@@ -68,6 +88,21 @@ public class ES3AutoSaveMgr
     {
         JObject file = ES3File.Read(settings.path);
         if (file == null) return;
+        var live = PrefabCopies().ToList();
+        foreach (JToken saved in file[PrefabsKey] as JArray ?? new JArray())
+        {
+            long id = (long)saved["prefab"];
+            GameObject copy = live.FirstOrDefault(c => c.GetComponent<ES3Prefab>().prefabId == id);
+            if (copy != null) live.Remove(copy);
+            else
+            {
+                GameObject prefab = EngineHost.objects.FirstOrDefault(go => go.isPrefab && !go.destroyed && go.GetComponent<ES3Prefab>()?.prefabId == id);
+                if (prefab == null) continue;
+                var at = saved["position"].Select(v => (float)v).ToArray();
+                copy = UnityEngine.Object.Instantiate(prefab, new Vector3(at[0], at[1], at[2]), prefab.transform.rotation);
+            }
+            foreach (var (token, obj) in saved["refs"].Zip(Tree(copy))) ES3Refs.Register((string)token, obj);
+        }
         foreach (var (key, component, type) in SavedComponents())
         {
             if (file[key] == null) continue;
@@ -75,6 +110,14 @@ public class ES3AutoSaveMgr
             catch (Exception e) { Debug.LogException(e); }
         }
     }
+
+    static IEnumerable<GameObject> PrefabCopies() =>
+        EngineHost.AllObjects.Where(go => go.transform.parent == null && go.GetComponent<ES3Prefab>() != null).ToList();
+
+    /// <summary>A copy's objects and components, in the same order in every copy of its prefab.</summary>
+    static IEnumerable<UnityEngine.Object> Tree(GameObject go) =>
+        new UnityEngine.Object[] { go }.Concat(go.GetComponents<Component>())
+            .Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Tree(go.transform.GetChild(i).gameObject)));
 
     static List<(string, Component, ES3Type)> SavedComponents()
     {

@@ -102,6 +102,13 @@ internal static class ES3Refs
         return new JObject { ["__ref"] = id, ["name"] = obj.name };
     }
 
+    /// <summary>An object made again on load answers to the id it was saved under.</summary>
+    internal static void Register(string id, UnityEngine.Object obj)
+    {
+        ids.AddOrUpdate(obj, id);
+        objects[id] = new WeakReference<UnityEngine.Object>(obj);
+    }
+
     internal static bool IsRef(JToken token) => token is JObject obj && obj["__ref"] != null;
 
     internal static UnityEngine.Object Resolve(JToken token, Type type)

@@ -68,7 +68,7 @@ public static class Program
                     break;
                 case "click":
                     (string type, string method) = Split(words[1]);
-                    EngineHost.SendMessage(Live(type), method, words.Skip(2).Cast<object>().ToArray());
+                    EngineHost.SendMessage(Live(type, EngineHost.MouseOver), method, words.Skip(2).Cast<object>().ToArray());
                     break;
                 case "key":   // the frame it goes down and the frame it comes up
                     Input.HostPressKey(Enum.Parse<KeyCode>(words[1], true));

@@ -184,14 +184,20 @@ public static partial class SceneBuilder
         // The hired worker (the scene's worker again) and the doctor, who cures an ill worker (HealerScript).
         var prefab = (GameObject)typeof(SpawnHandler).GetField("smith", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spawner);
         Worker(prefab.GetComponent<SmithScript>());
+        if (prefab.GetComponent<ES3Internal.ES3Prefab>() == null)   // hired workers are saved with the scene and made again on load
+        {
+            prefab.AddComponent<ES3AutoSave>();
+            prefab.AddComponent<ES3Internal.ES3Prefab>().prefabId = 1;
+        }
         var doctor = (GameObject)typeof(SpawnHandler).GetField("doctor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spawner);
         doctor.GetComponent<HealerScript>().speed = 1f;
     }
 
-    /// <summary>The protagonist's health (SmithScript.Cure gives back 60 of it) and the floor he walks.</summary>
+    /// <summary>The protagonist's health (SmithScript.Cure gives back 60 of it) and the floor he walks; left to himself he
+    /// goes to eat and to sleep (SmithScript.AutoEatController, AutoSleepController).</summary>
     static void Worker(SmithScript smith)
     {
-        smith.hp = smith.maxhp = 100f;
+        (smith.hp, smith.maxhp, smith.autoSleep) = (100f, 100f, true);
         (smith.leftBorder, smith.rightBorder) = (GroundSpan.x, GroundSpan.y);
     }
 
