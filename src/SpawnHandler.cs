@@ -833,6 +833,7 @@ public class SpawnHandler : SerializedSingleton<SpawnHandler> {
         spawnedSmith.GetComponent<SmithScript>().skillLevels.Find(x => x.type == SkillType.ORE).SetLevel(smithCharacter.oreLevel);
         spawnedSmith.GetComponent<SmithScript>().skillLevels.Find(x => x.type == SkillType.MELT).SetLevel(smithCharacter.meltLevel);
         spawnedSmith.GetComponent<SmithScript>().skillLevels.Find(x => x.type == SkillType.GRIND).SetLevel(smithCharacter.grindLevel);
+        spawnedSmith.GetComponent<SmithScript>().skillLevels.Find(x => x.type == SkillType.WOOD).SetLevel(smithCharacter.woodLevel);
         spawnedSmith.GetComponent<SmithScript>().SetState(SmithScript.States.MOVING);
         spawnedSmith.GetComponent<SmithScript>().target = new Vector2(0f, -2.26f);
         if(smithCharacter.name == "YiqOrDjXqcQKRNBS" || smithCharacter.name == "Bryan") {

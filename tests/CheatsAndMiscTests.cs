@@ -163,7 +163,7 @@ public class CheatsAndMiscTests : Engine
     }
 
     [Fact]
-    public void ARefusedBanditTaxSendsAThiefWhoTakesAFreeChairUnpaidAndLeavesByTheLeftExit()
+    public void ARefusedBanditTaxSendsAThiefWhoTakesFreeFurnitureUnpaidAndLeavesByTheLeftExit()
     {
         StartGame();
         Spell church = SpellsHandler.Instance.GetSpell(FactionsEnum.CHURCH, 0);
@@ -171,8 +171,7 @@ public class CheatsAndMiscTests : Engine
         church.fameLimit = 60;
         FactionScript.Instance.bandit.GetComponent<BanditScript>().speed = 2f;   // the prefab's pace (Inspector)
         Furniture("exitleft", -25f, FurnitureTypes.NONE);
-        FurnitureScript chair = Furniture("chair", -18f, FurnitureTypes.CHAIR);
-        chair.price = 10;
+        int furniture = Object.FindObjectsOfType<FurnitureScript>().Length;   // the house's and the kitchen's
         Faction bandits = Faction("Bandits");
         FactionScript.Instance.ChangeFaction(bandits);
         bandits.firstScot = true;                             // refused before: no dialogue this time
@@ -183,11 +182,11 @@ public class CheatsAndMiscTests : Engine
         EngineHost.RunFrames(120);
         Assert.Equal(5, bandits.Fame);                        // 25 fame drained
         Assert.Equal(1, Live("bandit"));
-        EngineHost.RunFrames(600);
-        Assert.True(chair == null);
+        EngineHost.RunFrames(1200);                           // to the house, at its pace
+        Assert.Equal(furniture - 1, Object.FindObjectsOfType<FurnitureScript>().Length);   // a chair, table or bed taken
         Assert.True(FactionScript.Instance.stolen);
-        Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for a stolen chair
-        EngineHost.RunFrames(600);
+        Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for stolen furniture
+        EngineHost.RunFrames(1500);
         Assert.Equal(0, Live("bandit"));
         Assert.False(FactionScript.Instance.stolen);
         Assert.Empty(exceptions);
@@ -199,7 +198,7 @@ public class CheatsAndMiscTests : Engine
         StartGame();
         Spell debuff = SpellsHandler.Instance.FirstDebuff(FactionsEnum.BANDITS);
         debuff.factionName = "Bandits";                       // the Inspector's debuff: on while their fame is 0
-        debuff.debuff = true;
+        (debuff.debuff, debuff.fameLimit) = (true, 0);
         OpenPanel();
         Press(KeyCode.Alpha6);
         Assert.Equal(0, Live("banditPunisher"));              // day 2

@@ -385,7 +385,8 @@ public class FactionFairTutorialTests : Engine
     public void FirstChosenApprenticeBringsItsHintOnlyOnce()
     {
         GameScene(false);
-        GameObject smith = Object.FindObjectOfType<SmithScript>().gameObject;
+        GameObject smith = SpawnHandler.Instance.SpawnSmith(new Smith("", 5, 0, 0, 1, 0, 0, 0, 0, null, null)).gameObject;   // not the protagonist
+        EngineHost.RunFrames(2);
         Input.HostClickMouse(0);
         EngineHost.SendMouse(smith, "OnMouseOver");
         Assert.True(GameHandler.Instance.IsDialogueOpen());

@@ -178,7 +178,7 @@ public static partial class SceneBuilder
 
         SmithScript smith = Live<SmithScript>();
         smith.transform.position = new Vector3(-3f, Ground, 0f);
-        smith.name = "Arthur";
+        (smith.name, smith.hasSalary) = ("Arthur", true);   // the protagonist; this period's pay he has (he first asks a period on)
         Worker(smith);
 
         // The hired worker (the scene's worker again) and the doctor, who cures an ill worker (HealerScript).
