@@ -62,27 +62,12 @@ public class CustomerJobsTests : Engine
 
     static int Coins => ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS);
 
-    /// <summary>An anvil beside the scene's worker, who is chosen (its first-time hint closed) and sent to it with the
-    /// right mouse button, where it waits for work.</summary>
+    /// <summary>The scene's worker, chosen from the start, sent to the tent's anvil with the right mouse button, where
+    /// he waits for work.</summary>
     static void AtTheAnvil(GameHandler game)
     {
-        SmithScript smith = game.smiths[0];
-        var anvil = new GameObject("Anvil") { tag = "anvil" };
-        anvil.SetActive(false);
-        anvil.transform.position = new Vector3(smith.transform.position.x + 2f, smith.transform.position.y, 0f);
-        anvil.AddComponent<SpriteRenderer>();
-        anvil.AddComponent<BoxCollider2D>();
-        SceneBuilder.FillFields(anvil.AddComponent<FurnitureScript>(), anvil);
-        anvil.SetActive(true);
-
-        Input.HostClickMouse(0);
-        EngineHost.SendMouse(smith.gameObject, "OnMouseOver");
-        EngineHost.RunFrames(2);
-        Space();
-        Input.HostClickMouse(1);
-        EngineHost.SendMouse(anvil, "OnMouseOver");
-        EngineHost.RunFrames(300);
-        Assert.Equal(SmithScript.States.WORKING, smith.GetState());
+        Smithy.Click(Smithy.Named<FurnitureScript>("Anvil"), 1);
+        Smithy.Until(() => game.smiths[0].GetState() == SmithScript.States.WORKING, 600);
     }
 
     [Fact]
@@ -290,50 +275,30 @@ public class CustomerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
-    /// <summary>A prefab as the Inspector sets it: its component (with an animator), walking at the given speed.</summary>
-    static T Prefab<T>(float speed) where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        EngineHost.MakePrefab(go);
-        go.AddComponent<Animator>();
-        T prefab = go.AddComponent<T>();
-        SceneBuilder.FillFields(prefab, go);
-        SmallScene.SetSerialized(prefab, "speed", speed);
-        return prefab;
-    }
-
     [Fact]
-    public void BoughtGoodsComeWithTheCourierAndTheMarketReopensWhenItHasGone()
+    public void AToolBoughtAtTheMarketComesWithTheCourierAndTheMarketReopensWhenItHasGone()
     {
         GameHandler game = GameScene();
-        var hammer = new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 1, 0, 0, 0, 0, 30, null, "", "Hammer");
-        game.equipment.Add(hammer);
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 50, true);
-        new GameObject("TentChest") { tag = "tentchest" };
-        HorseScript horse = Prefab<HorseScript>(1f);
-        SmallScene.SetSerialized(horse, "porter", Prefab<PorterScript>(1f).gameObject);
-        game.horse = horse.gameObject;
-
-        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Hammer", "Order" }) SmallScene.Click(button);
+        Equipment tool = game.equipment[1];
+        Smithy.Cheat(KeyCode.Keypad1);
+        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Equipment1", "Order" }) Smithy.Button(button);
+        Assert.Equal(90, Coins);
         Assert.True(game.horseArrived);
-        PorterScript porter = null;
-        for (int i = 0; i < 900 && porter == null; i++, EngineHost.Step()) porter = Object.FindObjectOfType<PorterScript>();
-        Assert.NotNull(porter);                             // the cart stopped and the porter climbed down
+        Smithy.Until(() => Object.FindObjectOfType<PorterScript>() != null, 1200);   // the cart stopped, its porter climbs down
+        PorterScript porter = Object.FindObjectOfType<PorterScript>();
 
-        // The porter's animation events: down from the cart, a load taken, put down at the tent, back up.
+        // The porter's animation events: down from the cart, a load taken, put down at the tent's chest, back up.
         EngineHost.SendMessage(porter, "StartTaking");
         EngineHost.RunFrames(30);
         EngineHost.SendMessage(porter, "StartCarrying");
-        for (int i = 0; i < 900 && porter.transform.position.x > 0.5f; i++) EngineHost.Step();
-        Assert.Equal(1, hammer.count);
+        Smithy.Until(() => porter.transform.position.x <= Smithy.Named<FurnitureScript>("Chest").transform.position.x + 0.5f, 1200);
+        Assert.Equal(0, tool.count);
         EngineHost.SendMessage(porter, "GiveResources");
-        Assert.Equal(2, hammer.count);
-        Assert.Equal(PorterStates.RETURN, porter.state);
-        EngineHost.RunFrames(600);
+        Assert.Equal(1, tool.count);
+        Assert.True(game.horseArrived);                     // no more trade until the courier has gone
+        Smithy.Until(() => porter.state == PorterStates.RETURN && porter.transform.position.x >= Object.FindObjectOfType<HorseScript>().transform.position.x + 2f, 1200);
         EngineHost.SendMessage(porter, "GetAway");
-        EngineHost.RunFrames(600);
-
-        Assert.False(game.horseArrived);
+        Smithy.Until(() => !game.horseArrived, 1200);
         Assert.Null(Object.FindObjectOfType<HorseScript>());
         Assert.Empty(exceptions);
     }
