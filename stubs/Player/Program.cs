@@ -199,7 +199,7 @@ public static class Program
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
         MemberInfo m = type.GetMember(member, all).FirstOrDefault() ?? throw new ArgumentException("no member " + member);
         bool isStatic = m is FieldInfo fi ? fi.IsStatic : m is PropertyInfo pi ? pi.GetMethod.IsStatic : ((MethodInfo)m).IsStatic;
-        object target = isStatic ? null : Live(typeName);
+        object target = isStatic ? null : Live(typeName, EngineHost.MouseOver);
         switch (m)
         {
             case FieldInfo f: return f.GetValue(target);
