@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using Object = UnityEngine.Object;
 
 public static partial class SceneBuilder
 {
@@ -42,17 +40,18 @@ public static partial class SceneBuilder
 
         // Furniture: a prefab for each kind the code spawns or sells, and the designs the shop lists; a design's place in
         // its list is its place in its prefab's states (FurnitureScript.SetType). The shelf is a state of the crate
-        // prefab (shelves and chests are both tagged "crate"); a log rack is design 5 of the chests (SetType: t - 5).
-        SceneData[(typeof(GameHandler), "bed")] = (Func<object>)(() => FurniturePrefab("bed", "bed", 1, FurnitureTypes.BED));
-        SceneData[(typeof(GameHandler), "chair")] = (Func<object>)(() => FurniturePrefab("chair", "chair", 1, FurnitureTypes.CHAIR));
-        SceneData[(typeof(GameHandler), "table")] = (Func<object>)(() => FurniturePrefab("table", "table", 1, FurnitureTypes.TABLE));
-        SceneData[(typeof(GameHandler), "chest")] = (Func<object>)(() => FurniturePrefab("chest", "crate", 6, FurnitureTypes.CHEST, FurnitureTypes.SHELF));
-        SceneData[(typeof(GameHandler), "bookshelf")] = (Func<object>)(() => FurniturePrefab("bookshelf", "bookshelf", 1, FurnitureTypes.BOOKSHELF));
-        SceneData[(typeof(GameHandler), "workbench")] = (Func<object>)(() => FurniturePrefab("workbench", "workbench", 4,
+        // prefab (shelves and chests are both tagged "crate"); a log rack is design 5 of the chests (SetType: t - 5);
+        // a place no design of a list's kinds takes holds one of NONE.
+        SceneData[(typeof(GameHandler), "bed")] = (Func<object>)(() => FurniturePrefab("bed", "bed", 1, FurnitureTypes.BED, FurnitureTypes.BED));
+        SceneData[(typeof(GameHandler), "chair")] = (Func<object>)(() => FurniturePrefab("chair", "chair", 1, FurnitureTypes.CHAIR, FurnitureTypes.CHAIR));
+        SceneData[(typeof(GameHandler), "table")] = (Func<object>)(() => FurniturePrefab("table", "table", 1, FurnitureTypes.TABLE, FurnitureTypes.TABLE));
+        SceneData[(typeof(GameHandler), "chest")] = (Func<object>)(() => FurniturePrefab("chest", "crate", 6, FurnitureTypes.CHEST, FurnitureTypes.CHEST, FurnitureTypes.SHELF));
+        SceneData[(typeof(GameHandler), "bookshelf")] = (Func<object>)(() => FurniturePrefab("bookshelf", "bookshelf", 1, FurnitureTypes.BOOKSHELF, FurnitureTypes.BOOKSHELF));
+        SceneData[(typeof(GameHandler), "workbench")] = (Func<object>)(() => FurniturePrefab("workbench", "workbench", 4, FurnitureTypes.WORKBENCH,
             FurnitureTypes.WORKBENCH, FurnitureTypes.GRINDSTONE, FurnitureTypes.FIREPLACE, FurnitureTypes.PUNCHINGBAG));
-        SceneData[(typeof(GameHandler), "woodworkbench")] = (Func<object>)(() => FurniturePrefab("woodworkbench", "workbench", 0, FurnitureTypes.WOODWORKBENCH));
-        SceneData[(typeof(GameHandler), "lograck")] = (Func<object>)(() => FurniturePrefab("lograck", "lograck", 0, FurnitureTypes.LOGRACK));
-        SceneData[(typeof(GameHandler), "mineEntrance")] = (Func<object>)(() => FurniturePrefab("mineEntrance", "mine", 1, FurnitureTypes.MINE));
+        SceneData[(typeof(GameHandler), "woodworkbench")] = (Func<object>)(() => FurniturePrefab("woodworkbench", "workbench", 1, FurnitureTypes.WOODWORKBENCH));
+        SceneData[(typeof(GameHandler), "lograck")] = (Func<object>)(() => FurniturePrefab("lograck", "lograck", 1, FurnitureTypes.LOGRACK));
+        SceneData[(typeof(GameHandler), "mineEntrance")] = (Func<object>)(() => FurniturePrefab("mineEntrance", "mine", 1, FurnitureTypes.MINE, FurnitureTypes.MINE));
         SceneData[(typeof(GameHandler), "beds")] = (Func<object>)(() => Designs(FurnitureTypes.BED));
         SceneData[(typeof(GameHandler), "chairs")] = (Func<object>)(() => Designs(FurnitureTypes.CHAIR));
         SceneData[(typeof(GameHandler), "tables")] = (Func<object>)(() => Designs(FurnitureTypes.TABLE));
@@ -229,17 +228,19 @@ public static partial class SceneBuilder
 
     static readonly Dictionary<string, GameObject> furniturePrefabs = new Dictionary<string, GameObject>();
 
-    static GameObject FurniturePrefab(string name, string tag, int sprites, params FurnitureTypes[] states)
+    /// <summary>A furniture prefab of that kind; with the kinds it is made as, by their place (SetType's states[t]), or
+    /// none for one made for its own kind alone (the wood bench, the log rack: GameHandler.SpawnFurniture).</summary>
+    static GameObject FurniturePrefab(string name, string tag, int sprites, FurnitureTypes state, params FurnitureTypes[] states)
     {
         if (furniturePrefabs.TryGetValue(name, out GameObject go) && go != null) return go;
         go = new GameObject(name);
         EngineHost.MakePrefab(go);
         foreach (Type part in new[] { typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource) }) go.AddComponent(part);
-        Furniture(go, tag, states[0], Math.Max(1, sprites), sprites > 0 ? states : new FurnitureTypes[0]);
+        Furniture(go, tag, state, sprites, states);
         return furniturePrefabs[name] = go;
     }
 
-    /// <summary>A design for each kind, at its place; NONE keeps a place no design of the list's kinds takes.</summary>
+    /// <summary>A design for each kind, at its place.</summary>
     static List<Furniture> Designs(params FurnitureTypes[] kinds) => kinds.Select(kind => new Furniture
     {
         name = kind.ToString(), furnitureType = kind, price = kind == FurnitureTypes.NONE ? 0 : 10, maxCapacity = 10,
