@@ -88,7 +88,7 @@ public class ES3AutoSaveMgr
     {
         JObject file = ES3File.Read(settings.path);
         if (file == null) return;
-        var live = PrefabCopies().ToList();
+        List<GameObject> live = PrefabCopies();
         foreach (JToken saved in file[PrefabsKey] as JArray ?? new JArray())
         {
             long id = (long)saved["prefab"];
@@ -96,8 +96,7 @@ public class ES3AutoSaveMgr
             if (copy != null) live.Remove(copy);
             else
             {
-                GameObject prefab = EngineHost.objects.FirstOrDefault(go => go.isPrefab && !go.destroyed && go.GetComponent<ES3Prefab>()?.prefabId == id);
-                if (prefab == null) continue;
+                GameObject prefab = EngineHost.objects.First(go => go.isPrefab && !go.destroyed && go.GetComponent<ES3Prefab>()?.prefabId == id);
                 var at = saved["position"].Select(v => (float)v).ToArray();
                 copy = UnityEngine.Object.Instantiate(prefab, new Vector3(at[0], at[1], at[2]), prefab.transform.rotation);
             }
@@ -111,7 +110,7 @@ public class ES3AutoSaveMgr
         }
     }
 
-    static IEnumerable<GameObject> PrefabCopies() =>
+    static List<GameObject> PrefabCopies() =>
         EngineHost.AllObjects.Where(go => go.transform.parent == null && go.GetComponent<ES3Prefab>() != null).ToList();
 
     /// <summary>A copy's objects and components, in the same order in every copy of its prefab.</summary>
