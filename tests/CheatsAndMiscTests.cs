@@ -163,12 +163,13 @@ public class CheatsAndMiscTests : Engine
     // ------------------------------------------------------------------ M3
 
     [Fact]
-    public void ARefusedBanditTaxSendsAThiefWhoLeavesByTheLeftExit()
+    public void ARefusedBanditTaxSendsAThiefWhoTakesFreeFurnitureUnpaidAndLeavesByTheLeftExit()
     {
         StartGame();
         Spell church = SpellsHandler.Instance.GetSpell(FactionsEnum.CHURCH, 0);
         church.factionName = "Church";                        // the church's first spell (at 60 fame, Faction) is not held
         church.fameLimit = 60;
+        int furniture = Object.FindObjectsOfType<FurnitureScript>().Length;   // the house's and the kitchen's
         Faction bandits = Faction("Bandits");
         FactionScript.Instance.ChangeFaction(bandits);
         bandits.firstScot = true;                             // refused before: no dialogue this time
@@ -178,11 +179,14 @@ public class CheatsAndMiscTests : Engine
         EngineHost.SendMessage(FactionScript.Instance, "RefuseScot");
         EngineHost.RunFrames(120);
         Assert.Equal(5, bandits.Fame);                        // 25 fame drained
-        BanditScript thief = Object.FindObjectOfType<BanditScript>();
-        Assert.Equal("bandit", thief.tag);
-        EngineHost.RunFrames(600);                            // nothing free to take: out by the left exit at -30
-        Assert.True(thief == null);
-        Assert.Equal(coins, Count(ResourcesType.COINS));
+        Assert.Equal(1, Live("bandit"));
+        EngineHost.RunFrames(1200);                           // to the house, at its pace
+        Assert.Equal(furniture - 1, Object.FindObjectsOfType<FurnitureScript>().Length);   // a chair, table or bed taken
+        Assert.True(FactionScript.Instance.stolen);
+        Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for stolen furniture
+        EngineHost.RunFrames(1500);
+        Assert.Equal(0, Live("bandit"));
+        Assert.False(FactionScript.Instance.stolen);
         Assert.Empty(exceptions);
     }
 
@@ -192,7 +196,7 @@ public class CheatsAndMiscTests : Engine
         StartGame();
         Spell debuff = SpellsHandler.Instance.FirstDebuff(FactionsEnum.BANDITS);
         debuff.factionName = "Bandits";                       // the Inspector's debuff: on while their fame is 0
-        debuff.debuff = true;
+        (debuff.debuff, debuff.fameLimit) = (true, 0);
         OpenPanel();
         Assert.Equal(0, Punishers());                         // day 2
         Assert.Equal(1, Punishers());                         // day 3: one comes from the left, and goes

@@ -68,7 +68,7 @@ public static class Program
                     break;
                 case "click":
                     (string type, string method) = Split(words[1]);
-                    EngineHost.SendMessage(Live(type), method, words.Skip(2).Cast<object>().ToArray());
+                    EngineHost.SendMessage(Live(type, EngineHost.MouseOver), method, words.Skip(2).Cast<object>().ToArray());
                     break;
                 case "key":   // the frame it goes down and the frame it comes up
                     Input.HostPressKey(Enum.Parse<KeyCode>(words[1], true));
@@ -216,7 +216,7 @@ public static class Program
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
         MemberInfo m = type.GetMember(member, all).FirstOrDefault() ?? throw new ArgumentException("no member " + member);
         bool isStatic = m is FieldInfo fi ? fi.IsStatic : m is PropertyInfo pi ? pi.GetMethod.IsStatic : ((MethodInfo)m).IsStatic;
-        object target = isStatic ? null : Live(typeName);
+        object target = isStatic ? null : Live(typeName, EngineHost.MouseOver);
         switch (m)
         {
             case FieldInfo f: return f.GetValue(target);
