@@ -111,7 +111,7 @@ public static partial class SceneBuilder
         // robbery's dialogue.
         foreach (string fair in new[] { "Fair", "Fair2" })
             AddTo(fair, new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) }, new[] { typeof(TentScript), typeof(SpriteRenderer) },
-                Worker, Worker, new[] { typeof(FairSpeaker) });
+                WorkerParts, WorkerParts, new[] { typeof(FairSpeaker) });
         SceneData[(typeof(TentScript), "furnaceColliderSizes")] = 4;     // by the fair's tent level 0-3 (FairState)
         SceneData[(typeof(TentScript), "furnaceColliderOffsets")] = 4;
         AfterFill.Add(scene =>
@@ -163,7 +163,7 @@ public static partial class SceneBuilder
     }
 
     /// <summary>A worker of the scene, as SampleScene's (tagged smith).</summary>
-    static readonly Type[] Worker = { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) };
+    static readonly Type[] WorkerParts = { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) };
 
     /// <summary>A unique visitor's prefab: an NPCScript titled UNIQUE ordering from Items/ComplexOrders/<name>, with its
     /// iron item's picture (NPCScript.Start takes it from christmasItemTextures by the item's place).</summary>
