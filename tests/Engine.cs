@@ -33,7 +33,7 @@ public abstract class Engine : IDisposable
         EngineHost.RunFrames(frames);
     }
 
-    static bool Typing(DialogueManager dialogues) =>
+    internal static bool Typing(DialogueManager dialogues) =>
         (bool)typeof(DialogueManager).GetField("isFilling", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialogues);
 
     public void Dispose()

@@ -8,14 +8,20 @@ using Object = UnityEngine.Object;
 /// point of the ground, its buttons, the IMGUI buttons, the cheat keys of a developer build.</summary>
 static class Smithy
 {
-    /// <summary>A new sandbox game, its starting dialogue closed.</summary>
+    /// <summary>A new sandbox game, its starting dialogue closed (once its line has finished typing).</summary>
     public static GameHandler Start()
     {
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
-        Input.HostPressKey(KeyCode.Space);
-        EngineHost.RunFrames(2);
+        Space();
         return GameHandler.Instance;
+    }
+
+    /// <summary>Space pressed once the dialogue's line has finished typing (each line names its dialogue): on.</summary>
+    public static void Space()
+    {
+        for (int i = 0; i < 600 && Engine.Typing(Object.FindObjectOfType<DialogueManager>()); i++) EngineHost.Step();
+        Press(KeyCode.Space);
     }
 
     /// <summary>The n-th live object with that component (as the player's "point Type n").</summary>
@@ -141,7 +147,7 @@ public class WorkerJobsTests : Engine
         SmithScript newcomer = Smithy.Newcomer();
         Smithy.Click(newcomer);
         Assert.Same(newcomer, Game.chosenSmith);
-        Smithy.Press(KeyCode.Space);                      // an apprentice's first choice explains it
+        Smithy.Space();                                   // an apprentice's first choice explains it
         Smithy.Click(Arthur);
         Assert.Same(Arthur, Game.chosenSmith);
         Smithy.ClickGround(2f, 1);
@@ -230,7 +236,7 @@ public class WorkerJobsTests : Engine
         tool.count = 1;
         Game.GiveEquipment(tool, newcomer);
         Smithy.Click(newcomer);
-        Smithy.Press(KeyCode.Space);
+        Smithy.Space();
         Smithy.Button("Workers");
         Smithy.Button("Fire");
         Smithy.Button("Fire");                            // confirmed
@@ -256,7 +262,7 @@ public class WorkerJobsTests : Engine
         Assert.Equal(10, shelf.capacity);
         newcomer.satiety = 25;                            // hungry after a day's work
         Smithy.Until(() => Game.IsDialogueOpen(), 700);
-        Smithy.Press(KeyCode.Space);                      // hunger explained
+        Smithy.Space();                                   // hunger explained
         Smithy.Until(() => newcomer.GetState() == SmithScript.States.EATING, 4000);
         Assert.Equal(9, shelf.capacity);                  // taken, cooked at the fireplace, served on the table
         Smithy.Until(() => newcomer.GetState() != SmithScript.States.EATING, 1200);
@@ -264,7 +270,7 @@ public class WorkerJobsTests : Engine
 
         newcomer.sleep = 15;                              // tired too
         Smithy.Until(() => newcomer.GetState() == SmithScript.States.SLEEPING || Game.IsDialogueOpen(), 1500);
-        Smithy.Press(KeyCode.Space);                      // the first night explains sleep
+        Smithy.Space();                                   // the first night explains sleep
         Smithy.Until(() => newcomer.GetState() == SmithScript.States.SLEEPING, 1500);
         Assert.Same(Smithy.Named<RoomScript>("House").GetComponentsInChildren<FurnitureScript>().Single(f => f.state == FurnitureTypes.BED).gameObject,
             newcomer.workObject);
@@ -298,7 +304,7 @@ public class WorkerJobsTests : Engine
         (newcomer.hp, newcomer.satiety) = (1f, 21f);
         EngineHost.RunFrames(620);                        // hungry: damage it cannot take while others work
         Assert.True(newcomer.Ill());
-        while (Game.IsDialogueOpen()) Smithy.Press(KeyCode.Space);
+        while (Game.IsDialogueOpen()) Smithy.Space();
         Smithy.Night();
         Smithy.Night();
         Assert.True(newcomer.IsDead());
