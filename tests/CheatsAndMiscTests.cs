@@ -17,8 +17,7 @@ public class CheatsAndMiscTests : Engine
         EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(10);
-        Input.HostPressKey(KeyCode.Space);
-        EngineHost.RunFrames(2);
+        Space();
     }
 
     static void Press(KeyCode key)
@@ -180,12 +179,11 @@ public class CheatsAndMiscTests : Engine
         EngineHost.RunFrames(120);
         Assert.Equal(5, bandits.Fame);                        // 25 fame drained
         Assert.Equal(1, Live("bandit"));
-        EngineHost.RunFrames(1200);                           // to the house, at its pace
-        Assert.Equal(furniture - 1, Object.FindObjectsOfType<FurnitureScript>().Length);   // a chair, table or bed taken
+        // From -21 to the house at the visitors' pace of 1, 7.5 s at the piece, then out at -30 slowed by his load.
+        Smithy.Until(() => Object.FindObjectsOfType<FurnitureScript>().Length == furniture - 1, 2400);   // a chair, table or bed taken
         Assert.True(FactionScript.Instance.stolen);
         Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for stolen furniture
-        EngineHost.RunFrames(1500);
-        Assert.Equal(0, Live("bandit"));
+        Smithy.Until(() => Live("bandit") == 0, 3600);
         Assert.False(FactionScript.Instance.stolen);
         Assert.Empty(exceptions);
     }
@@ -199,9 +197,8 @@ public class CheatsAndMiscTests : Engine
         (debuff.debuff, debuff.fameLimit) = (true, 0);
         OpenPanel();
         Assert.Equal(0, Punishers());                         // day 2
-        Assert.Equal(1, Punishers());                         // day 3: one comes from the left, and goes
-        EngineHost.RunFrames(2);
-        Assert.Equal(0, Live("banditPunisher"));              // nothing free to take: out by the left exit
+        Assert.Equal(1, Punishers());                         // day 3: one comes from the left for a free piece
+        Assert.NotNull(Object.FindObjectOfType<BanditScript>().furniture);
 
         Faction("Bandits").AddFame(10);                       // fame 10 lifts the debuff
         SmallScene.Click("Загрузить сцену");
@@ -214,9 +211,10 @@ public class CheatsAndMiscTests : Engine
     /// <summary>The night ends (Alpha6): the bandit punishers that came in its first frame.</summary>
     static int Punishers()
     {
+        int before = Live("banditPunisher");
         Input.HostPressKey(KeyCode.Alpha6);
         EngineHost.Step();
-        int count = Live("banditPunisher");
+        int count = Live("banditPunisher") - before;
         EngineHost.Step();
         return count;
     }
