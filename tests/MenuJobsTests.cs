@@ -97,10 +97,21 @@ public class MenuJobsTests : Engine
         Click<MenuScript>("TutorialChoice", 0);
         Click<MenuScript>("StartGame");
         EngineHost.RunFrames(3);
-        Space();                                         // the prologue ends in the village
-        Space();
+        Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);   // the prologue (its chain: ChainTests)
+        SaveLoadManager.IsNewGame = true;                // its end (task 9008): the run goes on in the village, new
+        SceneManager.LoadScene("SampleScene");
+        EngineHost.RunFrames(3);
+        Space();                                         // the village's starting dialogue
         DayNightHandler clock = SerializedSingleton<DayNightHandler>.Instance;
+        DialogueManager dialogues = Singleton<DialogueManager>.Instance;
         clock.Days = 2;
+        clock.Timer = 899f;                              // day 2 at 900: the new worker's choice
+        for (int i = 0; i < 600 && !dialogues.IsDialogueShown("Dialogues/Chapter1/FirstDialogue"); i++) EngineHost.Step();
+        Space();
+        Space();                                         // its last line opens the choice
+        SmallScene.Click("1. YiqOrDjXqcQKRNBS");
+        SmallScene.Click("Confirm");
+        Space();
         clock.Timer = 3001f;                             // the second night
         EngineHost.RunFrames(5500);                      // day 3 at 900: the merchant
         NPCScript merchant = Object.FindObjectOfType<NPCScript>();
