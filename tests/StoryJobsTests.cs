@@ -100,6 +100,7 @@ public class StoryJobsTests : Engine
     /// Inspector gives the visitor prefab.</summary>
     static int[] Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType()).ToArray();
 
+    /// <summary>The visitors walk at 5, five times the scene's pace, to keep the tests short in frames.</summary>
     static void VisitorsWalk() =>
         ((GameObject)typeof(SpawnHandler).GetField("headman", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .GetValue(SpawnHandler.Instance)).GetComponent<MidgetScript>().speed = 5f;
@@ -261,7 +262,7 @@ public class StoryJobsTests : Engine
     {
         GameHandler game = Scene(false);
         VisitorsWalk();
-        Random.InitState(6);                             // the night's rolls are random: on this one the modifier changes
+        Random.InitState(96);                            // the night's rolls are random: on this one the modifier changes
         Night(4);                                        // and the draw lands on construction, whose headman comes
         DayNightHandler.Instance.Timer = 1500f;
         EngineHost.Step();
