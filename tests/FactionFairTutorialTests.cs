@@ -251,11 +251,11 @@ public class FactionFairTutorialTests : Engine
     {
         EngineHost.LoadScene("Fair2");
         EngineHost.RunFrames(2);
-        foreach (string label in new[] { "Хозяева ярмарки", "Монахи", "Палатка", "Уровень 2", "Хозяева провинции", "Франция", "Работник", "Терис" })
+        foreach (string label in new[] { "Хозяева ярмарки", "Монахи", "Палатка", "Уровень 3", "Хозяева провинции", "Франция", "Работник", "Терис" })
             SmallScene.Click(label);
         Assert.Equal(1, Pref("Chapter2Monks"));
         Assert.Equal(3, Pref("Chapter2Witches"));
-        Assert.Equal(2, Pref("FairState"));
+        Assert.Equal(3, Pref("FairState"));
         Assert.Equal((int)PlotStatus.FAILED, Pref("Chapter1France"));
         SmallScene.Click("Загрузить ярмарку");
         Assert.Equal("Fair2", Scene);
@@ -263,7 +263,9 @@ public class FactionFairTutorialTests : Engine
         Assert.Same(Factions.factions[3], Factions.currentFaction);   // the monks host it
         Assert.Equal(PlotStatus.COMPLETE, PlotHandler.Instance.GetChoice(1, "FairFactionMonks"));
         Assert.True(Shown("Dialogues/Chapter2Fair/BaronFirst"));      // France rules the province
-        Assert.Equal(2, GameHandler.Instance.tentLevel);
+        Assert.Equal(3, GameHandler.Instance.tentLevel);   // the top level, which the tent shows
+        TentScript tent = Object.FindObjectOfType<TentScript>();
+        Assert.Same(tent.levelSprites[3], tent.GetComponent<SpriteRenderer>().sprite);
         SmithScript helper = Field<List<SmithScript>>(SpawnHandler.Instance, "fairWorkers").Single();
         Assert.True(helper.gameObject.activeSelf);       // the tent's level brings Therys
         Assert.Equal("YiqOrDjXqcQKRNBS", helper.name);

@@ -20,12 +20,13 @@ public static partial class SceneBuilder
 
     static partial void Smithy()
     {
-        // The tent's levels (0 to 2): an upgrade's price and renown, and the rooms, ingots and wood each level allows.
+        // The tent's levels: an upgrade's price and renown (the smithy's tent goes up to 2), and the rooms, ingots and
+        // wood each level allows, for the levels 0 to 3 a fair's tent takes (its FairState, TentScript.SetVisual).
         SceneData[(typeof(GameHandler), "tentPrices")] = (Func<object>)(() => new List<int> { 10, 10 });
         SceneData[(typeof(GameHandler), "tentReknown")] = (Func<object>)(() => new List<int> { 1, 1 });
-        SceneData[(typeof(TentScript), "roomLevels")] = (Func<object>)(() => new List<int> { 1, 2, 3 });
-        SceneData[(typeof(TentScript), "ingotsLimit")] = (Func<object>)(() => new List<int> { 10, 20, 30 });
-        SceneData[(typeof(TentScript), "woodLimit")] = (Func<object>)(() => new List<int> { 10, 20, 30 });
+        SceneData[(typeof(TentScript), "roomLevels")] = (Func<object>)(() => new List<int> { 1, 2, 3, 4 });
+        SceneData[(typeof(TentScript), "ingotsLimit")] = (Func<object>)(() => new List<int> { 10, 20, 30, 40 });
+        SceneData[(typeof(TentScript), "woodLimit")] = (Func<object>)(() => new List<int> { 10, 20, 30, 40 });
         // The stores at level 0 (the chests and racks give ore and logs theirs, GameHandler.CountMaxore).
         SceneData[(typeof(ResourcesAdder), "maxResources")] = (Func<object>)(() =>
             new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 10, [ResourcesType.WOOD] = 10 });
@@ -135,6 +136,23 @@ public static partial class SceneBuilder
                 .ToDictionary(f => f, f => (TMPro.TMP_Text)Child(((Component)ui).gameObject, f + "Counter").AddComponent<TMPro.TextMeshProUGUI>()));
 
         AfterFill.Add(scene => { if (scene.name == "SampleScene") FurnishSmithy(); });
+        AfterFill.Add(scene => { if (scene.name.StartsWith("Fair")) FurnishTent(); });   // the fairs' tent works as the smithy's
+    }
+
+    /// <summary>The tent (x -6) with its anvil, furnace and chest as furniture the workers use. The anvil stands in no
+    /// room, so it has no room-purpose hint (the second fair makes it a workbench, whose hint reads its room).</summary>
+    static void FurnishTent()
+    {
+        TentScript tent = Live<TentScript>();
+        tent.transform.position = new Vector3(-6f, RoomY, 0f);
+        FurnitureScript anvil = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE);
+        anvil.unconditionalSR = null;
+        tent.anvilSR = anvil.GetComponent<SpriteRenderer>();
+        tent.furnaceCollider = Furniture(Put("Furnace", tent.transform, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)),
+            "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
+        FurnitureScript chest = Furniture(Put("Chest", tent.transform, -7f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "tentchest", FurnitureTypes.CHEST);
+        chest.maxCapacity = 10;
+        tent.chestSR = chest.GetComponent<SpriteRenderer>();
     }
 
     /// <summary>The scene's smithy: the tent's furniture, the two starting rooms and a free slot, the exit; the worker as
@@ -145,15 +163,7 @@ public static partial class SceneBuilder
         Camera.main.transform.position = new Vector3(-2f, 0f, Camera.main.transform.position.z);   // over the tent, its door and the rooms
         SpawnHandler spawner = Live<SpawnHandler>();
 
-        TentScript tent = Live<TentScript>();
-        tent.transform.position = new Vector3(-6f, RoomY, 0f);
-        tent.anvilSR = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE)
-            .GetComponent<SpriteRenderer>();
-        tent.furnaceCollider = Furniture(Put("Furnace", tent.transform, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)),
-            "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
-        FurnitureScript chest = Furniture(Put("Chest", tent.transform, -7f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "tentchest", FurnitureTypes.CHEST);
-        chest.maxCapacity = 10;
-        tent.chestSR = chest.GetComponent<SpriteRenderer>();
+        FurnishTent();
         Live<SignScript>().transform.position = new Vector3(-8f, RoomY, 0f);
         Furniture(Put("Exit", null, 12f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "exit", FurnitureTypes.EXIT);
 

@@ -123,7 +123,7 @@ public static partial class SceneBuilder
     /// gives a list made of its other entries.</summary>
     static readonly Dictionary<(Type, string), object> SceneData = new Dictionary<(Type, string), object>
     {
-        [(typeof(TentScript), "levelSprites")] = 3, [(typeof(TentScript), "anvilSprites")] = 3, [(typeof(TentScript), "chestSprites")] = 3,
+        [(typeof(TentScript), "levelSprites")] = 4, [(typeof(TentScript), "anvilSprites")] = 4, [(typeof(TentScript), "chestSprites")] = 4,   // levels 0-3
         [(typeof(InterfaceHandler), "seasonTextures")] = 4,
         // Pause, play and fast (InterfaceHandler.SetTime, GameHandler.SetTime), each with its pressed image.
         [(typeof(InterfaceHandler), "speedButtons")] = 3, [(typeof(InterfaceHandler), "speedButtonsPressed")] = 3,
