@@ -223,6 +223,24 @@ public class WorkerJobsTests : Engine
     }
 
     [Fact]
+    public void AToolCardDraggedOntoAWorkersFreeSlotIsFittedToHim()
+    {
+        Smithy.Start();
+        Equipment tool = Game.equipment[1];
+        tool.count = 1;
+        InterfaceHandler.Instance.OpenSmithEquipment();
+        InstrumentChoiceUI card = Object.FindObjectsOfType<InstrumentChoiceUI>().Single(c => c.tool == tool);
+        Transform slot = Object.FindObjectsOfType<WorkerEquipmentUI>().Single().GetEquipmentList()[1].transform;   // his free one
+        var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = slot.position };
+        EngineHost.SendMessage(card, "OnBeginDrag", pointer);
+        EngineHost.SendMessage(card, "OnDrag", pointer);
+        EngineHost.SendMessage(card, "OnEndDrag", pointer);
+        Assert.Equal(new[] { Game.equipment[0], tool }, Arthur.preferredEquipment);
+        Assert.Equal(0, tool.count);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
     public void OnlyAHiredWorkerOutOfTheStoryAndWellIsFiredItGivesBackItsToolAndWalksOutOfTheExit()
     {
         Smithy.Start();

@@ -98,6 +98,14 @@ public static partial class SceneBuilder
             new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 0, 0, 0, 0, 0, 0, Sprites(1)[0], "", "") { count = 901 },
             new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 1, 0, 0, 0, 0, 10, Sprites(1)[0], "", "Equipment1") { count = 0 },
         });
+        // The picture a tool card shows under the mouse while it is dragged: the tool's own on its child (OnBeginDrag).
+        foreach (Type card in new[] { typeof(InstrumentChoiceUI), typeof(EquipmentChoiceUI) })
+            SceneData[(card, "instrumentDragPrefab")] = (Func<object>)(() =>
+            {
+                GameObject drag = Prefab("instrumentDrag", new[] { typeof(UnityEngine.UI.Image) }, 0);
+                if (drag.transform.childCount == 0) Child(drag, "Picture").AddComponent<UnityEngine.UI.Image>();
+                return drag.GetComponent<UnityEngine.UI.Image>();
+            });
         // A slot's pictures: by wall type (a room's shape) and by roof type.
         (SceneData[(typeof(BuildRoom), "roomSprites")], SceneData[(typeof(BuildRoom), "roofSprites")]) = (2, 4);
         // The builder who builds a bought room, walking in from the right.

@@ -158,12 +158,13 @@ public static partial class SceneBuilder
             return tools;
         }),
         // A worker's row in the equipment panel: a slot (the tool's picture on it) for each tool the worker keeps, its
-        // basic one and one more.
+        // basic one and one more, side by side (a tool dragged onto one lands there).
         [(typeof(WorkerEquipmentUI), "equipmentList")] = (Func<object, object>)(row => Enumerable.Range(0, 2).Select(i =>
         {
             GameObject slot = Child(((Component)row).gameObject, "Slot" + i);
+            slot.AddComponent<RectTransform>().anchoredPosition = new Vector2(100f * i, 0f);
             Child(slot, "Picture").AddComponent<UnityEngine.UI.Image>();
-            slot.AddComponent<EquipmentChoiceUI>();
+            FillFields(slot.AddComponent<EquipmentChoiceUI>(), slot);
             return slot.AddComponent<CanvasGroup>();
         }).ToList()),
         // A trait or modifier takes its type again from typeSetter when a worker starts with it (Initialize).
