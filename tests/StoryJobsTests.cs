@@ -96,8 +96,7 @@ public class StoryJobsTests : Engine
 
     // ------------------------------------------------------------------ G3
 
-    /// <summary>The visitors about (SpawnHandler.SpawnHeadman's), by their type; they walk at the pace the
-    /// Inspector gives the visitor prefab.</summary>
+    /// <summary>The visitors about (SpawnHandler.SpawnHeadman's), by their type.</summary>
     static int[] Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType()).ToArray();
 
     /// <summary>The visitors walk at 5, five times the scene's pace, to keep the tests short in frames.</summary>
