@@ -64,7 +64,7 @@ public static partial class SceneBuilder
         SceneData[(typeof(SpawnHandler), "banditPunisher")] = (Func<object>)(() => Visitor<BanditScript>("banditPunisher", null, typeof(Animator), typeof(AudioSource)));
         AfterFill.Add(scene =>
         {
-            if (scene.name != "SampleScene") return;
+            if (scene.name != "SampleScene" && scene.name != "Christmas") return;
             var exit = new GameObject("exitleft") { tag = "exitleft" };
             exit.transform.position = new Vector3(-30f, -2.26f, 0f);
             FillFields(exit.AddComponent<FurnitureScript>(), exit);

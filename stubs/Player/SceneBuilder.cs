@@ -18,17 +18,19 @@ public static partial class SceneBuilder
         Smithy();
         Visitors();
         Events();
+        Christmas();
     }
 
     static partial void Smithy();     // SceneBuilder.Smithy.cs: SampleScene's smithy (tent, rooms, furniture, market, workers)
     static partial void Visitors();   // SceneBuilder.Visitors.cs: the visitors, the menu, the fairs and the tutorials
     static partial void Events();     // SceneBuilder.Events.cs: the events at their ids
+    static partial void Christmas();  // SceneBuilder.Christmas.cs: the Christmas build's scene
 
     /// <summary>Run after a scene is filled (its fields given), before Awake: what a part sets up on the scene's objects.</summary>
     static readonly List<Action<Scene>> AfterFill = new List<Action<Scene>>();
 
     /// <summary>Build index order: 0 the start screen, 1 the menu, then the game scenes.</summary>
-    public static readonly string[] BuildList = { "StartScreen", "MenuScene", "Tutorial", "TutorialFather", "SampleScene", "Fair", "Fair2" };
+    public static readonly string[] BuildList = { "StartScreen", "MenuScene", "Tutorial", "TutorialFather", "SampleScene", "Fair", "Fair2", "Christmas" };
 
     static readonly Type[] Handlers =
     {

@@ -1,0 +1,31 @@
+// The start (stand-in for the Unity player): the Christmas build's scene (GameHandler.IsChristmas: the scene named
+// "Christmas"). It holds what SampleScene holds, built the same way, with what the Christmas branches of the code look
+// up there: the worker is Oscar (DialogueManager.IsSkippable, task 2030), a mine for the first quest's ore (quest 0:
+// OreGained, FurnitureScript's arrow over the mine), the three orders stand at the ids its
+// dialogues start them by (tasks 2006, 2013 and 2021: QueenOrder 0, SantaOrder 1, KrampusOrder 2), and the music has
+// the four tracks SetModifier plays by title (DayNightHandler: 0-2, the rain's ambience 3).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class SceneBuilder
+{
+    static partial void Christmas()
+    {
+        Scenes["Christmas"] = Scenes["SampleScene"];
+        SceneEvents["Christmas"] = () => new LocalEvent[] { new QueenOrder(), new SantaOrder(), new KrampusOrder() };
+        SceneData[(typeof(AudioController), "soundtracks")] = (Func<object, object>)(audio =>
+            Blanks(typeof(List<AudioClip>), SceneManager.GetActiveScene().name == "Christmas" ? 4 : 1, null, ((Component)audio).gameObject, 0));
+        AfterFill.Add(scene =>
+        {
+            if (scene.name != "Christmas") return;
+            FurnishSmithy();
+            Live<SmithScript>().name = "Oscar";
+            // The mine, in the house (a mine's room must meet its needs: FurnitureScript.OnMouseDown).
+            RoomScript house = GameObject.Find("House").GetComponent<RoomScript>();
+            Furniture(Put("Mine", house.transform, 0.5f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator)), "mine",
+                FurnitureTypes.MINE, 1, FurnitureTypes.MINE).locationRoom = house;
+        });
+    }
+}
