@@ -389,11 +389,12 @@ public partial class GameHandler
     }
 
     /// <summary>
-    /// Both tutorial scenes: the prologue at the fair and the lesson with the father.
+    /// Both tutorial scenes: the prologue at the fair and the lesson with the father; and the
+    /// Christmas build, whose visitors walk in while a dialogue waits for them (tasks 2031, 20032).
     /// </summary>
     public bool IsTutorial()
     {
-        return SceneName() == "Tutorial" || IsFatherTutorial();
+        return SceneName() == "Tutorial" || IsFatherTutorial() || IsChristmas();
     }
 
     public bool IsDialogueOpen()
