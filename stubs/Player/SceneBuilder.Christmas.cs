@@ -17,6 +17,9 @@ public static partial class SceneBuilder
         SceneEvents["Christmas"] = () => new LocalEvent[] { new QueenOrder(), new SantaOrder(), new KrampusOrder() };
         SceneData[(typeof(AudioController), "soundtracks")] = (Func<object, object>)(audio =>
             Blanks(typeof(List<AudioClip>), SceneManager.GetActiveScene().name == "Christmas" ? 4 : 1, null, ((Component)audio).gameObject, 0));
+        // A Christmas customer's item and its picture, five for each side's customers (NPCScript.Start: bandits 0-4,
+        // England 5-9, France 10-14); the soldiers', hunters' and knights' item lists hold as many.
+        SceneData[(typeof(NPCScript), "christmasItemTextures")] = 15;
         AfterFill.Add(scene =>
         {
             if (scene.name != "Christmas") return;

@@ -38,8 +38,8 @@ public static partial class SceneBuilder
         new TrueKingArthurFirst(), new TrueKingArthurSecond(),                                         // 80-81
         new KingArthurFirst(), new KingArthurSecond(), new KingArthurThird(), new KingArthurFourth(),  // 82-85
         new Dwarves(), new Chapter2Fair(), new Chapter1Louis(), new Chapter2Louis(),                   // 86-89
-        // No id in the code: the free places after the last.
-        new IllWorker(), new SantaOrder(), new QueenOrder(), new KrampusOrder(),                       // 90-93
+        // No id in the code: the free place after the last (the Christmas orders are the Christmas scene's 0-2).
+        new IllWorker(),                                                                               // 90
     };
 
     /// <summary>Each game scene's list: the fairs keep their three orders at 0-2 and the Tutorial scene its fair at 0.</summary>

@@ -33,7 +33,7 @@ public static partial class SceneBuilder
         });
         // A customer's art by the side it takes: the ruler's (bandits, England, France), the church's or the witches'.
         foreach (string field in new[] { "smallTextures", "itemFactionTextures", "ironFactionParts", "woodenFactionParts", "woodenTextures" })
-            SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(field == "smallTextures" ? 1 : 0));
+            SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(field == "smallTextures" ? 15 : 0));
         // The order window of an order of more items (the merchant's), by the first item's type (steel).
         SceneData[(typeof(NPCScript), "orderMenusBig")] = 1;
         SceneData[(typeof(NPCScript), "orderMenusBigProfitable")] = 1;

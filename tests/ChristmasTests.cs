@@ -1,0 +1,90 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job H5: the Christmas build's game, in its own scene as the player builds it: the starting dialogue, the
+/// order of the side with the most fame on day 3 (Krampus' while no side has any), its result and the demo's end.</summary>
+public class ChristmasTests : Engine
+{
+    static GameHandler Game => GameHandler.Instance;
+
+    static bool Shown(string path) => DialogueManager.Instance.IsDialogueShown(path);
+
+    static MidgetScript Visitor(int type) => Object.FindObjectsOfType<MidgetScript>().FirstOrDefault(m => m.GetType() == type);
+
+    static void Talk()
+    {
+        while (Game.IsDialogueOpen()) Space();
+    }
+
+    /// <summary>Frames run, the dialogues that open on the way read to their end, until it is done.</summary>
+    static void Until(System.Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+            if (Game.IsDialogueOpen()) Space();
+            else EngineHost.Step();
+        Assert.True(done());
+    }
+
+    /// <summary>A Christmas game to day 3, when Krampus comes with his order and its first choice is taken.</summary>
+    static void KrampusOrderTaken()
+    {
+        EngineHost.LoadScene("Christmas");
+        EngineHost.RunFrames(2);
+        Assert.True(Shown("Dialogues/Christmas/StartingDialogue"));
+        Talk();
+        Smithy.Night();                                  // day 2: Krampus comes to greet
+        Until(() => Shown("Dialogues/Christmas/StartingDialogueKrampus") && !Game.IsDialogueOpen(), 3000);
+        Smithy.Night();                                  // day 3: his order
+        Until(() => Game.menuType == GameHandler.BuildTypes.DECISIONCHOICE, 3000);
+        Assert.Equal("KrampusOrder", EventHandler.Instance.GetCurrentEvent().ClassSaveName);
+        Smithy.Button("1. Choice1");
+        Smithy.Button("Confirm");
+        Talk();
+        Assert.True(QuestsHandler.Instance.QuestExists(13));
+        Assert.Equal(new[] { "Cage", "Cage" }, Game.items.Select(i => i.name));
+    }
+
+    [Fact]
+    public void KrampusOrderForgedBringsItsResultAndTheWorkersNightEndsTheDemo()
+    {
+        KrampusOrderTaken();
+        SmithScript oscar = Smithy.Live<SmithScript>();
+        Smithy.Click(oscar);
+        Talk();                                          // the apprentice's hint
+        foreach (int cage in new[] { 1, 0 })
+        {
+            Smithy.Cheat(KeyCode.Keypad3);               // 10 ingots: a cage takes 7
+            Smithy.Click(Smithy.Named<FurnitureScript>("Anvil"), 1);
+            Smithy.Until(() => oscar.GetState() == SmithScript.States.WORKING, 600);
+            for (int hit = 0; hit < 40 && Game.items.Count > cage; hit++)   // the hammer's blows (the animation's event)
+            {
+                EngineHost.SendMessage(oscar, "AnvilWorking");
+                EngineHost.RunFrames(20);
+            }
+        }
+        Until(() => Shown("Dialogues/Christmas/KrampusOrder/OrderComplete"), 1500);   // Krampus comes back pleased
+        Talk();
+        Assert.True(QuestsHandler.Instance.QuestExists(16));
+        Smithy.Click(Smithy.Named<FurnitureScript>("bed(Clone)"), 1);                     // to bed: the night's quest
+        Smithy.Until(() => InterfaceHandler.Instance.final, 900);
+        Smithy.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
+    }
+
+    [Fact]
+    public void KrampusOrderNotForgedBringsHimForTheWorkerAndHisWayHomeEndsTheDemo()
+    {
+        KrampusOrderTaken();
+        Smithy.Night();                                  // day 4: the order's day is over
+        Until(() => Shown("Dialogues/Christmas/KrampusOrder/OrderFailed"), 1500);
+        Space();                                         // his next line sends him for the worker, and waits
+        MidgetScript krampus = Visitor(16);
+        Smithy.Until(() => krampus.GetType() == 22, 600);   // reached him: the alarm branch
+        Assert.True(Game.IsDialogueOpen());
+        EngineHost.SendMessage(krampus, "Bagging");      // the bag animation's events
+        EngineHost.SendMessage(krampus, "AlarmedAction");
+        Assert.False(Game.smiths[0].gameObject.activeSelf);
+        Smithy.Until(() => InterfaceHandler.Instance.final, 1500);   // home with him
+        Smithy.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
+    }
+}
