@@ -31,7 +31,8 @@ public static partial class SceneBuilder
             Kind<Monk>(Titles.MONK, "Monk"), Kind<Torturer>(Titles.CUSTOMER, "Torturer"), Kind<Witch>(Titles.WITCH, "Witch"),
             Kind<Vlad>(Titles.VLAD, "Vlad"), Kind<Aristocracy>(Titles.ARISTOCRACY, "Aristocracy"),
         });
-        // A customer's art by the side it takes: the ruler's (bandits, England, France), the church's or the witches'.
+        // A customer's art by the side it takes: the ruler's (bandits, England, France), the church's or the witches'; a
+        // small picture for each item of a kind's list (the soldiers', hunters' and knights' 15, the Christmas customers').
         foreach (string field in new[] { "smallTextures", "itemFactionTextures", "ironFactionParts", "woodenFactionParts", "woodenTextures" })
             SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(field == "smallTextures" ? 15 : 0));
         // The order window of an order of more items (the merchant's), by the first item's type (steel).
