@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs G1–G4 and H1–H5: dialogues, quests and the journal, the campaign story and its choices, the end
-/// screens, decision events, modifier intros, side quests, village incidents, the Christmas orders.</summary>
+/// <summary>Jobs G1–G4 and H1–H4: dialogues, quests and the journal, the campaign story and its choices, the end
+/// screens, decision events, modifier intros, side quests, village incidents (H5, Christmas: ChristmasTests).</summary>
 public class StoryJobsTests : Engine
 {
     /// <summary>A new game scene as the player builds it (its events at their ids in EventHandler.allEvents), its
@@ -362,7 +362,4 @@ public class StoryJobsTests : Engine
         Assert.True(QuestsHandler.Instance.QuestExists(1004));
         Assert.NotEmpty(game.items);
     }
-
-    // H5, the Christmas orders, cannot run: GameHandler.IsChristmas() holds only in the Christmas build's own scene,
-    // which no build list here has and no code loads.
 }
