@@ -155,6 +155,17 @@ public static partial class SceneBuilder
             d.gameObject.tag = "ambassador";
             d.type = 2;
         }, typeof(Animator)));
+        // The father's tutorial is played in the smithy: its tent with the anvil and furnace, the worker who takes the
+        // orders (chosenSmith), the rooms with their free slot to build.
+        AddTo("TutorialFather", new[] { typeof(TentScript), typeof(SpriteRenderer) }, new[] { typeof(BuildRoom), typeof(SpriteRenderer), typeof(BoxCollider2D) },
+            WorkerParts, new[] { typeof(RoomConstructionUI), typeof(AnchorUI) }, new[] { typeof(RoomTypeUI), typeof(AnchorUI) }, new[] { typeof(RoomColorUI), typeof(AnchorUI) });
+        AfterFill.Add(scene =>
+        {
+            if (scene.name != "TutorialFather") return;
+            FurnishSmithy();
+            // The ingots of the first order (an item of the tutorial takes 3, NPCScript.2.cs:503).
+            SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 3 });
+        });
         // The father's tutorial greys out all but the part of the interface each step needs: one for each tip it shows.
         SceneData[(typeof(TutorialHandler), "tutorialDictionary")] = (Func<object, object>)(handler =>
             new[] { TutorialType.BUILDING, TutorialType.MARKET, TutorialType.LIST, TutorialType.FURNITURE, TutorialType.CONSTRUCTION,
