@@ -135,7 +135,21 @@ public static partial class SceneBuilder
         // The campaign's prologue (Tutorial): the father watching, and the trader, his daughter and Jean whom its first
         // task brings (DialogueManager's trader, daughter, jean); the baron's guard, whom its tasks send off by his tag.
         Tags[typeof(LookingScript)] = "father";
-        AddTo("Tutorial", new[] { typeof(LookingScript), typeof(Animator) });
+        AddTo("Tutorial", new[] { typeof(LookingScript), typeof(Animator) }, WorkerParts);
+        // His son, the worker, smelts at the stall's furnace (task 1) and forges the baron's orders at its anvil; the
+        // orders' items are the scene's own (QuestsHandler's list, read from no file in this scene).
+        AfterFill.Add(scene =>
+        {
+            if (scene.name != "Tutorial") return;
+            SmithScript son = Live<SmithScript>();
+            son.transform.position = new Vector3(-3f, Ground, 0f);
+            (son.name, son.plot) = ("Arthur", true);   // the protagonist, who asks no pay (SmithScript.SalaryController)
+            Worker(son);
+            Furniture(Put("Furnace", null, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)), "furnace", FurnitureTypes.FURNACE);
+            Furniture(Put("Anvil", null, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE);
+            SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.ORE] = 1 });   // the ingot quest 10000 asks
+            SetField(Live<QuestsHandler>(), "ironItems", new[] { "Brooch", "BroochEmpty", "BroochFake", "Ring", "RingFake" }.Select(n => new Item { name = n }).ToList());
+        });
         SceneData[(typeof(DialogueManager), "trader")] = (Func<object>)(() => Visitor<NPCScript>("trader", npc =>
         {
             npc.gameObject.tag = "tutorialmerchant";
