@@ -105,13 +105,15 @@ public static partial class SceneBuilder
             return portrait;
         }).ToList());
 
-        // The fairs: the shop sign, the tent, Arthur (the run's smith, loaded from the trip's save) with one helper the
-        // tent's level may bring (FairInitialize, inactive until then), Jean calling out at his stall, the walkers who
-        // take Jean's orders (a customer kind's fakeCustomer), and the slideshow's paintings, the last one's text the
-        // robbery's dialogue.
+        // The fairs: the shop sign, the tent with its anvil and furnace, Arthur (the run's smith, loaded from the trip's
+        // save) with one helper the tent's level may bring (FairInitialize, inactive until then), Jean calling out at his
+        // stall (the headman of type 34 the contest's start sends off speaking, DialogueManager task 95) and his two
+        // workers (types 35 and 36) with his furnace, the walkers who take Jean's orders (a customer kind's fakeCustomer), and the
+        // slideshow's paintings, the last one's text the robbery's dialogue.
         foreach (string fair in new[] { "Fair", "Fair2" })
             AddTo(fair, new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) }, new[] { typeof(TentScript), typeof(SpriteRenderer) },
-                WorkerParts, WorkerParts, new[] { typeof(FairSpeaker) });
+                WorkerParts, WorkerParts, new[] { typeof(MidgetScript), typeof(Animator), typeof(FairSpeaker) },
+                new[] { typeof(MidgetScript), typeof(Animator) }, new[] { typeof(MidgetScript), typeof(Animator) });
         SceneData[(typeof(TentScript), "furnaceColliderSizes")] = 4;     // by the fair's tent level 0-3 (FairState)
         SceneData[(typeof(TentScript), "furnaceColliderOffsets")] = 4;
         AfterFill.Add(scene =>
@@ -122,6 +124,19 @@ public static partial class SceneBuilder
             smiths[1].gameObject.SetActive(false);
             typeof(SpawnHandler).GetField("fairWorkers", Hidden).SetValue(Object.FindObjectOfType<SpawnHandler>(), new List<SmithScript> { smiths[1] });
             Object.FindObjectOfType<FairSpeaker>().type = SpeakerType.JEAN;
+            MidgetScript[] jeans = EngineHost.AllObjects.Select(go => go.GetComponent<MidgetScript>()).Where(m => m != null).ToArray();
+            for (int i = 0; i < jeans.Length; i++)
+            {
+                jeans[i].transform.position = new Vector3(10f - i, Ground, 0f);
+                jeans[i].SetType(34 + i, 10f - i);
+            }
+            TentScript tent = Live<TentScript>();
+            tent.anvilSR = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE).GetComponent<SpriteRenderer>();
+            tent.furnaceCollider = Furniture(Put("Furnace", tent.transform, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)),
+                "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
+            // Jean's furnace his worker lights (type 38, MidgetScript), at the second fair fed from his log rack.
+            Put("FairFurnace", null, 13f, typeof(Animator)).AddComponent<FairFurnace>();
+            if (scene.name == "Fair2") Furniture(Put("LogRack", null, 6.8f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "lograck", FurnitureTypes.LOGRACK);
         });
         SceneData[(typeof(FairArtsController), "allArts")] = (Func<object>)(() => new List<Art>
         {
