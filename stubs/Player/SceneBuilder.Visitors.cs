@@ -33,10 +33,12 @@ public static partial class SceneBuilder
         });
         // A customer's art by the side it takes: the ruler's (bandits, England, France), the church's or the witches'.
         foreach (string field in new[] { "smallTextures", "itemFactionTextures", "ironFactionParts", "woodenFactionParts", "woodenTextures" })
-            SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(field == "smallTextures" ? 1 : 0));
+            SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(1));
         // The order window of an order of more items (the merchant's), by the first item's type (steel).
         SceneData[(typeof(NPCScript), "orderMenusBig")] = 1;
         SceneData[(typeof(NPCScript), "orderMenusBigProfitable")] = 1;
+        // The order window by the item's type: the fairs' customers also order wooden, rusty and mixed items.
+        SceneData[(typeof(NPCScript), "orderMenus")] = SceneData[(typeof(NPCScript), "orderMenusProfitable")] = (int)ItemTypes.NONE;
 
         // The campaign's merchant of day 3 (SpawnMerchant) with the midgets walking with him: his fifteen orders are
         // three items by name (names 0-2) with their pictures (itemTextures 3-5).
@@ -124,14 +126,17 @@ public static partial class SceneBuilder
             smiths[1].gameObject.SetActive(false);
             typeof(SpawnHandler).GetField("fairWorkers", Hidden).SetValue(Object.FindObjectOfType<SpawnHandler>(), new List<SmithScript> { smiths[1] });
             Object.FindObjectOfType<FairSpeaker>().type = SpeakerType.JEAN;
-            MidgetScript[] jeans = EngineHost.AllObjects.Select(go => go.GetComponent<MidgetScript>()).Where(m => m != null).ToArray();
+            MidgetScript[] jeans = EngineHost.AllObjects.Select(go => go.GetComponent<MidgetScript>()).Where(m => m != null)
+                .OrderBy(m => m.GetComponent<FairSpeaker>() == null).ToArray();   // Jean first
             for (int i = 0; i < jeans.Length; i++)
             {
                 jeans[i].transform.position = new Vector3(10f - i, Ground, 0f);
                 jeans[i].SetType(34 + i, 10f - i);
             }
             TentScript tent = Live<TentScript>();
-            tent.anvilSR = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE).GetComponent<SpriteRenderer>();
+            FurnitureScript anvil = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE);
+            SetField(anvil, "unconditionalSR", null);   // no warning sign: at the second fair it is a workbench in no room
+            tent.anvilSR = anvil.GetComponent<SpriteRenderer>();
             tent.furnaceCollider = Furniture(Put("Furnace", tent.transform, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)),
                 "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
             // Jean's furnace his worker lights (type 38, MidgetScript), at the second fair fed from his log rack.
