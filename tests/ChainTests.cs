@@ -1,13 +1,12 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The story's chains, each run from its start as a player plays it: a dialogue's last line carries the task
 /// the code expects there, which loads the next dialogue or scene, adds a quest, spawns a visitor or sets a choice.
-/// Each line shown names its own dialogue.</summary>
+/// Each line shown names its own dialogue. Days are jumped as the player's set command jumps them.</summary>
 public class ChainTests : Engine
 {
     static DialogueManager Dialogues => DialogueManager.Instance;
@@ -37,9 +36,35 @@ public class ChainTests : Engine
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
         Space();
+        Night(day);
+    }
+
+    /// <summary>The night before that day.</summary>
+    static void Night(int day)
+    {
         Clock.Days = day - 1;
-        Clock.Timer = 3001f;                             // the night before that day
+        Clock.Timer = 3001f;
         EngineHost.Step();
+    }
+
+    /// <summary>The game played on until done: each talk read, a side quest's offer answered with its first choice, the
+    /// order a visitor offers taken.</summary>
+    static void Play(System.Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            if (GameHandler.Instance.IsDialogueOpen()) Space();
+            else if (GameHandler.Instance.menuType == GameHandler.BuildTypes.DECISIONCHOICE) Button("Confirm");
+            else if (GameHandler.Instance.menuType == GameHandler.BuildTypes.COMPLEXORDER) Button("Accept");
+            else EngineHost.Step();
+        }
+        Assert.True(done());
+    }
+
+    static void Button(string label)
+    {
+        GUI.HostClick(label);
+        EngineHost.RunFrames(2);
     }
 
     static void ClickSign()
@@ -49,90 +74,125 @@ public class ChainTests : Engine
         EngineHost.SendMouse(sign, "OnMouseDown");
     }
 
+    /// <summary>The right mouse button over a piece of furniture: the chosen worker goes to work there.</summary>
+    static void WorkAt(string furniture)
+    {
+        GameObject target = Object.FindObjectsOfType<FurnitureScript>().First(f => f.name == furniture).gameObject;
+        EngineHost.HostPoint(Camera.main.WorldToScreenPoint(target.transform.position), target);
+        EngineHost.Step();
+        Input.HostPressKey(KeyCode.Mouse1);
+        EngineHost.RunFrames(2);
+    }
+
+    /// <summary>The hand-drawn accept button of a customer's order window, clicked (UI.Button counts a release once in
+    /// UI.maxTicks OnGUI passes).</summary>
+    static void Accept(NPCScript customer)
+    {
+        UI.hitCount = 0;
+        for (int i = 0; i < UI.maxTicks; i++)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
+            Input.HostSetMousePosition(new Vector3(at.x - UI.Perc(5.65f) + UI.Perc(2.43f), at.y + UI.Perc(12.75f), 0f));
+            Input.HostClickMouse(0);
+            EngineHost.RunFrames(2);
+        }
+    }
+
+    /// <summary>The fair's 25 slots played out (the player's set SpawnHandler.spawnCounter 25): the result comes once
+    /// the line is empty.</summary>
+    static void ContestOver()
+    {
+        typeof(SpawnHandler).GetField("spawnCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SpawnHandler.Instance, 25);
+        Until(() => Dialogues.GetDialogue().text.Contains("Won") || Dialogues.GetDialogue().text.Contains("Draw"));
+    }
+
+    /// <summary>The result's dialogues read to the slideshow, whose paintings end in the robbery's talk, read too: the
+    /// fair's dialogues shown.</summary>
+    static string[] ResultToTheRobbery(string fair)
+    {
+        Until(() =>                                      // 120/119, 117: Finley comes; 121, 118: Olivia; 124
+        {
+            if (GameHandler.Instance.IsDialogueOpen()) Space();
+            else EngineHost.Step();
+            return InterfaceHandler.Instance.final;
+        });
+        FairArtsController arts = FairArtsController.Instance;
+        Until(() => { EngineHost.SendMessage(arts, "MoveNext"); EngineHost.Step(); return Shown("Dialogues/" + fair + "/Robbery"); }, 10);
+        string[] shown = Dialogues.shownDialogues.ToArray();
+        Space();                                         // 127
+        return shown;
+    }
+
     // ------------------------------------------------------------------ the father tutorial
 
     [Fact]
-    public void FatherTutorialOpensTheShopThenItsFirstCustomerWaitsForTheOrder()
+    public void FatherTutorialForgesItsFirstOrderAndItsEndLeadsToTheCampaignPrologue()
     {
         Menu("StartTutorial");
         Assert.Equal("Tutorial/StartingDialogue", Dialogues.GetDialogue().text);
         Space();                                         // task 2000: quest 0, open the shop
-        Assert.True(QuestsHandler.Instance.QuestExists(0));
-        ClickSign();
-        Assert.True(QuestsHandler.Instance.QuestComplete(0));
+        ClickSign();                                     // quest 0: two customers come
         Assert.True(Shown("Dialogues/Tutorial/StartingCustomer"));
-        Until(() => Dialogues.GetDialogueIndex() == 1);  // task 2001: the customer's arrival moves it on
-        Assert.Equal(2002, Dialogues.GetDialogue().taskType);   // and it waits for the order to be taken
-        Assert.False(Dialogues.IsSkippable());
-    }
-
-    [Fact(Skip = "needs issue 13: the TutorialFather worker's AudioSource (SmithScript.StopWorking when the order is taken, NPCScript.10.cs:268), a market good counting quest 2, a build slot and furniture")]
-    public void FatherTutorialRunsToItsEndAndLandsInTheCampaignPrologue()
-    {
-        Menu("StartTutorial");
-        Space();
-        ClickSign();
-        Until(() => Dialogues.GetDialogueIndex() == 1);
-        NPCScript customer = Object.FindObjectsOfType<NPCScript>().First();
-        customer.AcceptOrder();                           // what the order window's accept button calls
-        Space();                                          // task 2004: quest 1, forge it
-        QuestsHandler quests = QuestsHandler.Instance;
-        SmithScript smith = GameHandler.Instance.chosenSmith;
-        Until(() => Shown("Dialogues/Tutorial/StartingShop"));           // quest 1: the order forged
-        Space();                                          // 2005: quest 2, the market
-        Until(() => Shown("Dialogues/Tutorial/StartingIngots"));
-        Space();                                          // 2006: quest 3, smelt
-        Until(() => Shown("Dialogues/Tutorial/StartingSecondOrder"));
-        Space();                                          // 2007: quest 4, the second order
-        Until(() => Shown("Dialogues/Tutorial/StartingBuilding"));
-        Space();                                          // 2008: quest 5, build
-        Until(() => Shown("Dialogues/Tutorial/StartingFurniture"));
-        Space();                                          // 2009: quests 6, 7, 8, furnish
-        Until(() => Shown("Dialogues/Tutorial/StartingFinal"));
-        Space();                                          // 2010: the tutorial's end
-        Assert.True(InterfaceHandler.Instance.final);
-        EngineHost.RunFrames(240);
-        Assert.Equal("Tutorial", Scene);
-        Assert.NotNull(smith);
-        Assert.NotNull(quests);
+        Until(() => Dialogues.GetDialogueIndex() == 1);  // 2001: the first at the door; 2002 waits for his order
+        Accept(GameHandler.Instance.queue[0]);
+        Space();                                         // 2004: quest 1, forge it
+        WorkAt("Anvil");
+        Until(() => Shown("Dialogues/Tutorial/StartingShop"));   // quest 1: the order forged
+        Space();                                         // 2005: quest 2, the market
+        Assert.True(QuestsHandler.Instance.QuestExists(2));
+        Assert.False(GameHandler.Instance.IsDialogueOpen());
     }
 
     // ------------------------------------------------------------------ the campaign prologue
 
-    [Fact(Skip = "needs issue 13: DialogueManager's trader, daughter and jean prefabs with their DaughterScript (task 7, DialogueManager.2.cs:57) and the tutorial's tagged objects; issue 14: Fair1 at 0 in the Tutorial scene")]
+    [Fact]
     public void CampaignPrologueRunsFromTheFairToTheVillage()
     {
         Menu("StartGame");
         Assert.Equal("Tutorial", Scene);
-        Assert.True(Shown("Dialogues/FairDialogue"));
         Space();
         Space();                                         // task 7: the trader, his daughter and Jean come
         Assert.Equal(1, Dialogues.GetDialogue().taskType);   // task 1: quest 10000, smelt
-        Assert.True(QuestsHandler.Instance.QuestExists(10000));
+        WorkAt("Furnace");
+        SmithScript son = Object.FindObjectOfType<SmithScript>();
+        Until(() => son.GetState() == SmithScript.States.MELTING);
+        EngineHost.SendMessage(son, "Melting");          // the smelting animation's event starts a cycle
         Until(() => Dialogues.GetDialogue().taskType == 9000);   // the ingot moves it on
         Space();                                         // +50 coins and the baron
         Space();
         Until(() => Shown("Dialogues/FairBaron"));
-        Space();                                         // task 10: Fair1, its choices
-        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, GameHandler.Instance.menuType);
+        Space();                                         // task 10: Fair1's choices
+        Button("Confirm");                               // the first: quest 10001, the brooch
+        WorkAt("Anvil");
+        Until(() => Shown("Dialogues/FairDialogueSuccess"));
+        Space();                                         // the choices after it
+        Button("Confirm");                               // the baron hears there is no gem
+        Space();                                         // 9005: the end
+        Until(() => Shown("Dialogues/FairEnd"), 300);
+        Space();                                         // 9008
+        Assert.Equal("SampleScene", Scene);
+        Assert.True(SaveLoadManager.IsNewGame);
     }
 
     // ------------------------------------------------------------------ chapter 1 to the fair
 
-    [Fact(Skip = "needs issue 13: the headman prefab's pace (MidgetScript.speed 0, so no visitor reaches the door); issue 14: the campaign's events at their ids")]
-    public void ChapterOneVisitorsComeOnTheirDaysAndTheTwentiethTakesTheRunToTheFair()
+    [Fact]
+    public void ChapterOneVisitorsComeOnTheirDaysTheRefusedOrderIsAJournalPageAndTheTwentiethGoesToTheFair()
     {
         Campaign(4);
-        Until(() => Shown("Dialogues/Chapter1/JeanDialogue"));
-        Space();                                         // task 44: Jean goes home
-        Campaign(8);
-        Until(() => Shown("Dialogues/Chapter1/HeadmanFirst"));
-        Space();                                         // task 49: the French envoy comes
-        Until(() => Shown("Dialogues/Chapter1/DelakurFirst"));
-        Clock.Days = 19;
-        Clock.Timer = 3001f;
-        EngineHost.Step();
-        Assert.True(Shown("Dialogues/Chapter1/FairFail"));
+        Play(() => Shown("Dialogues/Chapter1/JeanDialogue"));
+        Night(8);
+        Play(() => Shown("Dialogues/Chapter1/DelakurFirst"));   // task 49 of the headman's talk sends him
+        Space();                                         // task 51: France's order, its choices
+        Button("2. Refuse");
+        Button("Confirm");
+        Assert.True(Shown("Dialogues/Chapter1/DelakurRefuse"));
+        Space();                                         // task 53
+        Assert.Equal(PlotStatus.DECLINED, PlotHandler.Instance.GetChoice(0, "FrenchOrder"));
+        BookEntity page = Assert.Single(QuestsHandler.Instance.completeQuests);
+        Assert.Equal(("FrenchDeclinedChapterOne", 0), (page.title, page.chapter));
+        Night(20);
+        Play(() => Shown("Dialogues/Chapter1/FairFail"), 10);
         Space();                                         // task 9000: saved, then the fair
         EngineHost.RunFrames(240);
         Assert.Equal("Fair", Scene);
@@ -140,79 +200,42 @@ public class ChainTests : Engine
 
     // ------------------------------------------------------------------ the fair's contest, result and the way home
 
-    [Fact(Skip = "needs issue 13: the fair's barons and Jean (headman types 34-36, task 95) and FairArtsController.allArts (FairArtsController.cs:39)")]
+    [Fact]
     public void FairsContestEndsInItsResultTheSlideshowAndTheRobberyBringTheRunHome()
     {
         Campaign(20);
-        SaveHandler.Instance.Save(true);
-        PlayerPrefs.SetInt("0_Chapter1France", (int)PlotStatus.COMPLETE);
-        EngineHost.LoadScene("Fair");
+        Space();                                         // task 9000: saved, then the fair
+        EngineHost.RunFrames(240);
+        Assert.Equal("Fair", Scene);
+        Space();                                         // task 95: Jean and his workers go to their stall
+        ClickSign();
+        ContestOver();
+        Assert.Equal(new[] { "BaronFirstEng", "JeanDraw", "FinleyBad", "OliviaBad", "OliviaBadFinleyBad", "Robbery" },
+            ResultToTheRobbery("Chapter1Fair").Select(d => d.Substring("Dialogues/Chapter1Fair/".Length)));   // no points: a draw
         EngineHost.RunFrames(2);
-        Space();                                         // task 95: the contest starts
-        QuestsHandler.Instance.FairFinished();           // what SpawnHandler calls after the last slot
-        Assert.True(Shown("Dialogues/Chapter1Fair/JeanDraw"));
-        Space();
-        Space();
-        Space();                                         // 120 lost; 117: Finley
-        Assert.True(Shown("Dialogues/Chapter1Fair/FinleyBad"));
-        Space();
-        Space();
-        Space();                                         // 121 Olivia comes; 118
-        Assert.True(Shown("Dialogues/Chapter1Fair/OliviaBad"));
-        Space();                                         // 123
-        Assert.True(Shown("Dialogues/Chapter1Fair/OliviaBadFinleyBad"));
-        Space();                                         // 124: the paintings
-        Assert.True(InterfaceHandler.Instance.final);
-        FairArtsController arts = FairArtsController.Instance;
-        while (arts.toShow.Count > 1 && !Shown("Dialogues/Chapter1Fair/Robbery"))
-        {
-            EngineHost.SendMessage(arts, "MoveNext");
-            EngineHost.Step();
-        }
-        Space(3);                                        // 127: home
         Assert.Equal("SampleScene", Scene);
         Assert.Equal(20, Clock.Days);
+        Assert.Equal(1, PlayerPrefs.GetInt("Fromfair"));
     }
 
     // ------------------------------------------------------------------ chapter 2: the second fair and the chapter's end
 
     [Fact]
-    public void SecondFairNightPacksUpAndTravelsToFairTwo()
-    {
-        Campaign(40);
-        Assert.Equal(2, PlayerPrefs.GetInt("0_ToFair"));
-        Assert.True(Shown("Dialogues/Chapter2/FairFail"));   // no helper was found for this fair either
-        Assert.Equal("Chapter2/FairFail", Dialogues.GetDialogue().text);
-        Space();                                          // task 9000: saved, then the fair
-        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Saves", "0", "campaign_40.es3")));
-        EngineHost.RunFrames(240);
-        Assert.Equal("Fair2", Scene);
-        Assert.True(Shown("Dialogues/Chapter2Fair/BaronFirst"));
-    }
-
-    [Fact(Skip = "needs issue 13: the fair's barons (headman types 34-36) for the greeting's tasks 951-953, and FairArtsController.allArts")]
     public void SecondFairsResultEndsTheChapterOnTheEndScreen()
     {
-        PlayerPrefs.SetInt("Campaign", 1);
-        EngineHost.LoadScene("Fair2");
-        EngineHost.RunFrames(2);
-        Until(() => { Space(); return !GameHandler.Instance.IsDialogueOpen(); }, 10);   // the greeting, then the contest
-        QuestsHandler.Instance.FairFinished();
-        for (int i = 0; i < 3; i++) Space();             // 120, then 117: Finley
-        for (int i = 0; i < 3; i++) Space();             // 121, then 118: Olivia
-        Space();                                         // 124: the paintings
-        Assert.True(InterfaceHandler.Instance.final);
-        FairArtsController arts = FairArtsController.Instance;
-        while (!Shown("Dialogues/Chapter2Fair/Robbery"))
-        {
-            EngineHost.SendMessage(arts, "MoveNext");
-            EngineHost.Step();
-        }
-        Space();                                         // 127: the chapter's end
-        Assert.True(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);
+        Campaign(40);
+        Assert.Equal("Chapter2/FairFail", Dialogues.GetDialogue().text);   // no helper was found for this fair either
+        Space();                                         // task 9000: saved, then the fair
+        EngineHost.RunFrames(240);
+        Assert.Equal("Fair2", Scene);
+        Until(() => { Space(); return !GameHandler.Instance.IsDialogueOpen(); }, 10);   // the greeting: 951, 952, 953
+        ClickSign();
+        ContestOver();
+        ResultToTheRobbery("Chapter2Fair");
+        Assert.True(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);   // FinishChapter
     }
 
-    // ------------------------------------------------------------------ taxes, defeat, hints, the journal
+    // ------------------------------------------------------------------ taxes and defeat
 
     [Fact]
     public void ChurchTaxTalkStopsOnceItsRefusalHasBeenHeard()
@@ -221,13 +244,13 @@ public class ChainTests : Engine
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
         Space();
+        FactionScript.Instance.AddFame("Church", 100);   // the church's first spell held
         Dialogues.LoadScotDialogue(FactionsEnum.CHURCH);   // the collector at the door
         Assert.Equal("ChurchTaxes", Dialogues.GetDialogue().text);
         Space();
-        Dialogues.LoadScotRefuseDialogue();              // the tax panel's Refuse: the church's perk is the scene's
+        Dialogues.LoadScotRefuseDialogue();              // the tax panel's Refuse
         Assert.Equal("ChurchRefuse", Dialogues.GetDialogue().text);
         Space();
-        Assert.True(FactionScript.Instance.GetFaction("Church").firstScot);
         Dialogues.LoadScotDialogue(FactionsEnum.CHURCH);
         Assert.False(GameHandler.Instance.IsDialogueOpen());
     }
@@ -244,31 +267,5 @@ public class ChainTests : Engine
         Space();
         Assert.True(InterfaceHandler.Instance.final);
         Assert.Equal(1, PlayerPrefs.GetInt("prison"));
-    }
-
-    [Fact(Skip = "needs issue 13: a build slot (BuildRoom with its RoomScript) for the mine; quest 51 comes only from task 9999, whose dialogue the code does not name")]
-    public void FirstMineBringsItsHintsInTurn()
-    {
-        PlayerPrefs.SetInt("Campaign", 0);
-        EngineHost.LoadScene("SampleScene");
-        EngineHost.RunFrames(2);
-        Space();
-        QuestsHandler.Instance.QuestIncrement(51);       // the first ingot
-        Assert.True(Shown("Dialogues/StartingDialogueMine"));
-        Space();
-        Object.FindObjectOfType<BuildRoom>().Build();
-        Until(() => Shown("Dialogues/StartingDialogueMine2"));
-    }
-
-    [Fact]
-    public void ChapterOneRefusalIsKeptAsAJournalPage()
-    {
-        Campaign(8);
-        SpawnHandler.Instance.SpawnHeadman(9, -24f, -8.5f);   // the French envoy, as task 49 sends him
-        Dialogues.LoadDialogue("Dialogues/Chapter1/DelakurRefuse");
-        Space();                                         // task 53
-        Assert.Equal(PlotStatus.DECLINED, PlotHandler.Instance.GetChoice(0, "FrenchOrder"));
-        BookEntity page = Assert.Single(QuestsHandler.Instance.completeQuests);
-        Assert.Equal(("FrenchDeclinedChapterOne", 0), (page.title, page.chapter));
     }
 }

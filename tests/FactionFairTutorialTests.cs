@@ -232,6 +232,7 @@ public class FactionFairTutorialTests : Engine
         SpawnHandler.Instance.SpawnHeadman(58, 6.75f, 4.25f);           // Olivia, come to say goodbye
         DialogueManager.Instance.LoadDialogue("Dialogues/Chapter1Fair/OliviaBadFinleyBad");
         Space();
+        Space();                                         // its last line: task 124
         FairArtsController arts = FairArtsController.Instance;
         Assert.True(InterfaceHandler.Instance.final);   // the paintings
         Assert.Equal(2, arts.toShow.Count);
@@ -279,7 +280,7 @@ public class FactionFairTutorialTests : Engine
         Click<MenuScript>("TutorialChoice", campaignOrSandbox);
     }
 
-    [Fact(Skip = "needs issue 13: the customer's order is taken before SkipTutorial shows again (StartingCustomer waits on tasks 2001/2002), and taking it needs the TutorialFather worker's AudioSource; see ChainTests")]
+    [Fact]
     public void FatherTutorialTeachesTheShopThenSkipsOnToTheCampaignPrologue()
     {
         Menu(0);
@@ -301,26 +302,20 @@ public class FactionFairTutorialTests : Engine
         Assert.True(Shown("Dialogues/Tutorial/StartingCustomer"));
         Assert.False(Lit(TutorialType.LEFTCLICK));       // every tip put away again
 
+        for (int i = 0; i < 3000 && DialogueManager.Instance.GetDialogueIndex() < 1; i++) EngineHost.Step();   // he is at the door
+        NPCScript customer = GameHandler.Instance.queue[0];
+        UI.hitCount = 0;
+        for (int i = 0; i < UI.maxTicks; i++)            // his order taken: the accept button (UI.Button) clicked
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
+            Input.HostSetMousePosition(new Vector3(at.x - UI.Perc(3.22f), at.y + UI.Perc(12.75f), 0f));
+            Input.HostClickMouse(0);
+            EngineHost.RunFrames(2);
+        }
+        EngineHost.RunFrames(120);                       // the next line typed, skippable again
         SmallScene.Click("SkipTutorial");
         EngineHost.RunFrames(240);                       // the fade, then the campaign's prologue
         Assert.Equal("Tutorial", Scene);
-    }
-
-    [Fact(Skip = "needs issue 13/14: FairDialogue now runs the prologue's tasks (7 needs the trader, daughter and jean prefabs); see ChainTests")]
-    public void CampaignPrologueEndsInTheVillageAsANewGame()
-    {
-        Menu(0);
-        Click<MenuScript>("StartGame");
-        EngineHost.RunFrames(3);
-        Assert.Equal("Tutorial", Scene);
-        Assert.True(Shown("Dialogues/FairDialogue"));
-        Assert.Equal("father", Object.FindObjectOfType<LookingScript>().tag);   // watching the stall
-        Space();
-        Assert.Equal("SampleScene", Scene);
-        Assert.True(SaveLoadManager.IsNewGame);
-        EngineHost.RunFrames(2);
-        Assert.True(GameHandler.Instance.campaign);
-        Assert.True(Shown("Dialogues/StartingDialogue"));
     }
 
     [Fact]

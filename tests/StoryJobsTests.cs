@@ -196,27 +196,6 @@ public class StoryJobsTests : Engine
         Assert.Empty(GUI.LastFrameButtons);               // nothing of the game is drawn over it
     }
 
-    [Fact(Skip = "needs issue 13: the second fair's greeting runs tasks 951-953 on the fair's barons (headman types 34-36); see ChainTests")]
-    public void SecondFairsEpilogueEndsTheChapterOnTheEndScreen()
-    {
-        PlayerPrefs.SetInt("Campaign", 1);
-        EngineHost.LoadScene("Fair2");
-        EngineHost.RunFrames(2);
-        Space(2);                                        // the baron's greeting
-        FairArtsController arts = FairArtsController.Instance;
-        arts.allArts = new List<Art> { new DefaultArt { ID = 0, name = "", text = "" }, new DefaultArt { ID = 1, name = "", text = "Dialogues/Chapter2Fair/Robbery" } };
-        SpawnHandler.Instance.SpawnHeadman(58, 6.75f, 4.25f);   // Olivia says goodbye
-        Dialogues.LoadDialogue("Dialogues/Chapter2Fair/OliviaBad");
-        Space(1);
-        Assert.True(InterfaceHandler.Instance.final);   // the paintings
-        EngineHost.SendMessage(arts, "MoveNext");        // the last one's talk
-        EngineHost.Step();
-        Assert.False(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);
-        Space(1);
-        Assert.True(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);
-        Assert.Equal("Fair2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-    }
-
     // ------------------------------------------------------------------ H1
 
     [Fact]
