@@ -98,11 +98,12 @@ public class ChainTests : Engine
         }
     }
 
-    /// <summary>The fair's 25 slots played out (the player's set SpawnHandler.spawnCounter 25): the result comes once
-    /// the line is empty.</summary>
+    /// <summary>The fair's 25 slots played out (the player's set SpawnHandler.spawnCounter 25) and the shop opened at its
+    /// sign: the result comes while the line is empty.</summary>
     static void ContestOver()
     {
         typeof(SpawnHandler).GetField("spawnCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SpawnHandler.Instance, 25);
+        ClickSign();
         Until(() => Dialogues.GetDialogue().text.Contains("Won") || Dialogues.GetDialogue().text.Contains("Draw"));
     }
 
@@ -208,7 +209,6 @@ public class ChainTests : Engine
         EngineHost.RunFrames(240);
         Assert.Equal("Fair", Scene);
         Space();                                         // task 95: Jean and his workers go to their stall
-        ClickSign();
         ContestOver();
         Assert.Equal(new[] { "BaronFirstEng", "JeanDraw", "FinleyBad", "OliviaBad", "OliviaBadFinleyBad", "Robbery" },
             ResultToTheRobbery("Chapter1Fair").Select(d => d.Substring("Dialogues/Chapter1Fair/".Length)));   // no points: a draw
@@ -229,7 +229,6 @@ public class ChainTests : Engine
         EngineHost.RunFrames(240);
         Assert.Equal("Fair2", Scene);
         Until(() => { Space(); return !GameHandler.Instance.IsDialogueOpen(); }, 10);   // the greeting: 951, 952, 953
-        ClickSign();
         ContestOver();
         ResultToTheRobbery("Chapter2Fair");
         Assert.True(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);   // FinishChapter

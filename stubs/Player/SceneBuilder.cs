@@ -131,9 +131,11 @@ public static partial class SceneBuilder
         // The story choices of each chapter, under the names the fairs keep for the run (PlotHandler.Start, FactionScript).
         [(typeof(PlotHandler), "keyChoices")] = (Func<object>)(() => new List<Dictionary<string, PlotStatus>>
         {
-            new[] { "FrenchOrder", "OliviaOrder", "OliviaOrderEarrings", "FinleyOrder", "BanditsOrder", "FairWin" }.ToDictionary(k => k, k => PlotStatus.NONE),
+            new[] { "FrenchOrder", "OliviaOrder", "OliviaOrderEarrings", "FinleyOrder", "BanditsOrder", "FairWin", "AntonioOrder", "BaronOrder",
+                "BaronOrderEngrave", "EnglishOrder" }.ToDictionary(k => k, k => PlotStatus.NONE),
             new[] { "BanditsBag", "BanditsOrder", "BaronOrder", "BaronSecondOrder", "FrenchOrder", "OliviaNecklace", "FinleyOrder",
-                "MonksThirdOrder", "WitchesThirdOrder", "FairFactionMonks", "FairWin" }.ToDictionary(k => k, k => PlotStatus.NONE),
+                "MonksThirdOrder", "WitchesThirdOrder", "FairFactionMonks", "FairWin", "JeanPari", "MonksOrder", "MonksSecondOrder",
+                "OliviaScalpels", "WitchesOrder", "WitchesSecondOrder" }.ToDictionary(k => k, k => PlotStatus.NONE),
         }),
         [(typeof(AudioController), "soundtracks")] = 1,
         // A decision's consequence pictures and texts, by the place Decision.AddConsequences gives each (coins 0-1, fames
