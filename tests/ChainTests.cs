@@ -127,7 +127,7 @@ public class ChainTests : Engine
     // ------------------------------------------------------------------ the father tutorial
 
     [Fact]
-    public void FatherTutorialForgesItsFirstOrderAndItsEndLeadsToTheCampaignPrologue()
+    public void FatherTutorialForgesItsFirstOrderThenSendsThePlayerToTheMarket()
     {
         Menu("StartTutorial");
         Assert.Equal("Tutorial/StartingDialogue", Dialogues.GetDialogue().text);
