@@ -34,10 +34,12 @@ public static partial class SceneBuilder
         // A customer's art by the side it takes: the ruler's (bandits, England, France), the church's or the witches'; a
         // small picture for each item of a kind's list (the soldiers', hunters' and knights' 15, the Christmas customers').
         foreach (string field in new[] { "smallTextures", "itemFactionTextures", "ironFactionParts", "woodenFactionParts", "woodenTextures" })
-            SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(field == "smallTextures" ? 15 : 0));
+            SceneData[(typeof(NPCScript), field)] = (Func<object>)(() => Sides(field == "smallTextures" ? 15 : 1));
         // The order window of an order of more items (the merchant's), by the first item's type (steel).
         SceneData[(typeof(NPCScript), "orderMenusBig")] = 1;
         SceneData[(typeof(NPCScript), "orderMenusBigProfitable")] = 1;
+        // The order window by the item's type: the fairs' customers also order wooden, rusty and mixed items.
+        SceneData[(typeof(NPCScript), "orderMenus")] = SceneData[(typeof(NPCScript), "orderMenusProfitable")] = (int)ItemTypes.NONE;
 
         // The campaign's merchant of day 3 (SpawnMerchant) with the midgets walking with him: his fifteen orders are
         // three items by name (names 0-2) with their pictures (itemTextures 3-5).
@@ -106,13 +108,15 @@ public static partial class SceneBuilder
             return portrait;
         }).ToList());
 
-        // The fairs: the shop sign, the tent, Arthur (the run's smith, loaded from the trip's save) with one helper the
-        // tent's level may bring (FairInitialize, inactive until then), Jean calling out at his stall, the walkers who
-        // take Jean's orders (a customer kind's fakeCustomer), and the slideshow's paintings, the last one's text the
-        // robbery's dialogue.
+        // The fairs: the shop sign, the tent with its anvil and furnace, Arthur (the run's smith, loaded from the trip's
+        // save) with one helper the tent's level may bring (FairInitialize, inactive until then), Jean calling out at his
+        // stall (the headman of type 34 the contest's start sends off speaking, DialogueManager task 95) and his two
+        // workers (types 35 and 36) with his furnace, the walkers who take Jean's orders (a customer kind's fakeCustomer), and the
+        // slideshow's paintings, the last one's text the robbery's dialogue.
         foreach (string fair in new[] { "Fair", "Fair2" })
             AddTo(fair, new[] { typeof(SignScript), typeof(SpriteRenderer), typeof(Animator) }, new[] { typeof(TentScript), typeof(SpriteRenderer) },
-                WorkerParts, WorkerParts, new[] { typeof(FairSpeaker) });
+                WorkerParts, WorkerParts, new[] { typeof(MidgetScript), typeof(Animator), typeof(FairSpeaker) },
+                new[] { typeof(MidgetScript), typeof(Animator) }, new[] { typeof(MidgetScript), typeof(Animator) });
         SceneData[(typeof(TentScript), "furnaceColliderSizes")] = 4;     // by the fair's tent level 0-3 (FairState)
         SceneData[(typeof(TentScript), "furnaceColliderOffsets")] = 4;
         AfterFill.Add(scene =>
@@ -123,6 +127,22 @@ public static partial class SceneBuilder
             smiths[1].gameObject.SetActive(false);
             typeof(SpawnHandler).GetField("fairWorkers", Hidden).SetValue(Object.FindObjectOfType<SpawnHandler>(), new List<SmithScript> { smiths[1] });
             Object.FindObjectOfType<FairSpeaker>().type = SpeakerType.JEAN;
+            MidgetScript[] jeans = EngineHost.AllObjects.Select(go => go.GetComponent<MidgetScript>()).Where(m => m != null)
+                .OrderBy(m => m.GetComponent<FairSpeaker>() == null).ToArray();   // Jean first
+            for (int i = 0; i < jeans.Length; i++)
+            {
+                jeans[i].transform.position = new Vector3(10f - i, Ground, 0f);
+                jeans[i].SetType(34 + i, 10f - i);
+            }
+            TentScript tent = Live<TentScript>();
+            FurnitureScript anvil = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE);
+            SetField(anvil, "unconditionalSR", null);   // no warning sign: at the second fair it is a workbench in no room
+            tent.anvilSR = anvil.GetComponent<SpriteRenderer>();
+            tent.furnaceCollider = Furniture(Put("Furnace", tent.transform, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)),
+                "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
+            // Jean's furnace his worker lights (type 38, MidgetScript), at the second fair fed from his log rack.
+            Put("FairFurnace", null, 13f, typeof(Animator)).AddComponent<FairFurnace>();
+            if (scene.name == "Fair2") Furniture(Put("LogRack", null, 6.8f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "lograck", FurnitureTypes.LOGRACK);
         });
         SceneData[(typeof(FairArtsController), "allArts")] = (Func<object>)(() => new List<Art>
         {
@@ -136,7 +156,21 @@ public static partial class SceneBuilder
         // The campaign's prologue (Tutorial): the father watching, and the trader, his daughter and Jean whom its first
         // task brings (DialogueManager's trader, daughter, jean); the baron's guard, whom its tasks send off by his tag.
         Tags[typeof(LookingScript)] = "father";
-        AddTo("Tutorial", new[] { typeof(LookingScript), typeof(Animator) });
+        AddTo("Tutorial", new[] { typeof(LookingScript), typeof(Animator) }, WorkerParts);
+        // His son, the worker, smelts at the stall's furnace (task 1) and forges the baron's orders at its anvil; the
+        // orders' items are the scene's own (QuestsHandler's list, read from no file in this scene).
+        AfterFill.Add(scene =>
+        {
+            if (scene.name != "Tutorial") return;
+            SmithScript son = Live<SmithScript>();
+            son.transform.position = new Vector3(-3f, Ground, 0f);
+            (son.name, son.plot) = ("Arthur", true);   // the protagonist, who asks no pay (SmithScript.SalaryController)
+            Worker(son);
+            Furniture(Put("Furnace", null, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)), "furnace", FurnitureTypes.FURNACE);
+            Furniture(Put("Anvil", null, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE);
+            SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.ORE] = 1 });   // the ingot quest 10000 asks
+            SetField(Live<QuestsHandler>(), "ironItems", new[] { "Brooch", "BroochEmpty", "BroochFake", "Ring", "RingFake" }.Select(n => new Item { name = n }).ToList());
+        });
         SceneData[(typeof(DialogueManager), "trader")] = (Func<object>)(() => Visitor<NPCScript>("trader", npc =>
         {
             npc.gameObject.tag = "tutorialmerchant";
@@ -156,6 +190,17 @@ public static partial class SceneBuilder
             d.gameObject.tag = "ambassador";
             d.type = 2;
         }, typeof(Animator)));
+        // The father's tutorial is played in the smithy: its tent with the anvil and furnace, the worker who takes the
+        // orders (chosenSmith), the rooms with their free slot to build.
+        AddTo("TutorialFather", new[] { typeof(TentScript), typeof(SpriteRenderer) }, new[] { typeof(BuildRoom), typeof(SpriteRenderer), typeof(BoxCollider2D) },
+            WorkerParts, new[] { typeof(RoomConstructionUI), typeof(AnchorUI) }, new[] { typeof(RoomTypeUI), typeof(AnchorUI) }, new[] { typeof(RoomColorUI), typeof(AnchorUI) });
+        AfterFill.Add(scene =>
+        {
+            if (scene.name != "TutorialFather") return;
+            FurnishSmithy();
+            // The ingots of the first order (an item of the tutorial takes 3, NPCScript.2.cs:503).
+            SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 3 });
+        });
         // The father's tutorial greys out all but the part of the interface each step needs: one for each tip it shows.
         SceneData[(typeof(TutorialHandler), "tutorialDictionary")] = (Func<object, object>)(handler =>
             new[] { TutorialType.BUILDING, TutorialType.MARKET, TutorialType.LIST, TutorialType.FURNITURE, TutorialType.CONSTRUCTION,
