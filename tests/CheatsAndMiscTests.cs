@@ -292,24 +292,4 @@ public class CheatsAndMiscTests : Engine
 
     // ------------------------------------------------------------------ M2
 
-    [Fact]
-    public void AtNightTheVillagerGoesHomeAndTheSoldiersToTheirTent()
-    {
-        StartGame();
-        SoldierScript soldier = Object.FindObjectOfType<SoldierScript>();   // come with the ruler's flag at the start
-        Assert.Equal("soldier", soldier.tag);
-        VillagerScript villager = Object.FindObjectOfType<VillagerScript>();
-        HouseScript house = Object.FindObjectOfType<HouseScript>();
-        EngineHost.RunFrames(16000);                          // dusk: blend 0.75
-        Assert.True(DayNightHandler.Instance.Blend >= 0.75f);
-        // Those not sitting at the campfire (they stay there till their time is up) head for the tent.
-        float tent = Object.FindObjectOfType<BackgroundTentScript>().transform.position.x;
-        SoldierScript[] walking = Object.FindObjectsOfType<SoldierScript>()
-            .Where(s => (VillagerStates)typeof(SoldierScript).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(s) != VillagerStates.TALKING).ToArray();
-        Assert.NotEmpty(walking);
-        Assert.All(walking, s => Assert.Equal(tent, s.targetPos));
-        Assert.Equal(house.transform.position.x + house.doorPos, villager.targetPos);
-        Assert.True(house.light.activeSelf);
-        Assert.Empty(exceptions);
-    }
 }

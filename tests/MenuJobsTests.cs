@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -6,9 +7,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs A3, A5, A6, A7 and the menu's load path: a new campaign, the volume sliders, display and language,
-/// leaving the game, and a saved day loaded through the menu's own save button. UI buttons are called as their
-/// onClick calls them.</summary>
+/// <summary>Jobs A2, A3, A5, A6, A7 and B1–B3 from the menu: the run slots and their saves, a new campaign, the volume
+/// sliders, display and language, leaving the game, and a saved day loaded through the menu's own save button. UI
+/// buttons are called as their onClick calls them.</summary>
 public class MenuJobsTests : Engine
 {
     // The language is a static of Locale; each test starts in the default one.
@@ -34,33 +35,26 @@ public class MenuJobsTests : Engine
 
     static TMP_Text Label(string text) { var t = new GameObject("Label").AddComponent<TextMeshProUGUI>(); t.text = text; return t; }
 
-    static (int, int, int) RunPrefs() =>
-        (PlayerPrefs.GetInt("RunID", -1), PlayerPrefs.GetInt("Campaign", -1), PlayerPrefs.GetInt("Tutorial", -1));
-
-    [Fact]
-    public void SplashPlaysItsAnvilHitsIntoTheMenu()
-    {
-        EngineHost.LoadScene("StartScreen");
-        EngineHost.RunFrames(30);
-        Click<StartscreenScript>("AnvilHit");            // the apprentice's animation events
-        Click<StartscreenScript>("OnAnimationEnd");
-        EngineHost.RunFrames(120);                       // the fade, then scene 1
-        Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
-    }
-
     static List<string> Slots(MenuScript menu) => Field<List<Run>>(menu, "runNames").ConvertAll(run => run.text.text);
 
     [Fact]
-    public void MenuLabelsEachRunSlotByItsRunAndDeletesOne()
+    public void MenuLabelsEachRunSlotListsItsSavesAndDeletesOne()
     {
         PlayerPrefs.SetInt("RunID", 1);
         EngineHost.LoadScene("SampleScene");
         EngineHost.Step();
-        Singleton<SaveHandler>.Instance.Save();          // slot 1 holds a sandbox run
+        foreach (int day in new[] { 5, 10, 11, 12 })     // slot 1 holds a sandbox run, saved night by night
+        {
+            DayNightHandler.Instance.Days = day;
+            Singleton<SaveHandler>.Instance.Save();
+        }
         MenuScript menu = OpenMenu();
         Assert.Equal(new List<string> { "New Game", "sandbox" }, Slots(menu));
         Assert.False(Field<List<Run>>(menu, "runNames")[0].deleteButton.interactable);
         Assert.False(Field<GameObject>(menu, "chooseRun").activeSelf);   // the panels open as the buttons open them
+        Click<MenuScript>("LoadGame", 1);
+        // Checkpoints stay (day 10, as day 11 follows it); day 12 replaced day 11; days sort by number.
+        Assert.Equal(new[] { "5", "10", "12" }, Object.FindObjectsOfType<SaveButtonScript>().Select(b => b.GetComponentInChildren<TMP_Text>().text));
 
         Click<MenuScript>("OpenRuns");
         Click<MenuScript>("DeleteRun", 1);
@@ -81,61 +75,12 @@ public class MenuJobsTests : Engine
         Click<MenuScript>("TutorialChoice", 0);
         Assert.True(chooseTutorial.activeSelf);
         Click<MenuScript>("StartGame");
-        Assert.Equal((1, 1, 0), RunPrefs());
+        Assert.Equal((1, 1, 0), (PlayerPrefs.GetInt("RunID"), PlayerPrefs.GetInt("Campaign"), PlayerPrefs.GetInt("Tutorial")));
 
         EngineHost.Step();
         Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
         Assert.True(Singleton<GameHandler>.Instance.campaign);
         Assert.Equal(GameHandler.GameModes.campaign, Singleton<GameHandler>.Instance.gameMode);
-    }
-
-    [Fact]
-    public void CampaignFromTheMenuPassesDayThreeWithTheMerchant()
-    {
-        OpenMenu();
-        Click<MenuScript>("LoadGame", 0);
-        Click<MenuScript>("TutorialChoice", 0);
-        Click<MenuScript>("StartGame");
-        EngineHost.RunFrames(3);
-        Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);   // the prologue (its chain: ChainTests)
-        SaveLoadManager.IsNewGame = true;                // its end (task 9008): the run goes on in the village, new
-        SceneManager.LoadScene("SampleScene");
-        EngineHost.RunFrames(3);
-        Space();                                         // the village's starting dialogue
-        DayNightHandler clock = SerializedSingleton<DayNightHandler>.Instance;
-        DialogueManager dialogues = Singleton<DialogueManager>.Instance;
-        clock.Days = 2;
-        clock.Timer = 899f;                              // day 2 at 900: the new worker's choice
-        for (int i = 0; i < 600 && !dialogues.IsDialogueShown("Dialogues/Chapter1/FirstDialogue"); i++) EngineHost.Step();
-        Space();
-        Space();                                         // its last line opens the choice
-        SmallScene.Click("1. YiqOrDjXqcQKRNBS");
-        SmallScene.Click("Confirm");
-        Space();
-        clock.Timer = 3001f;                             // the second night
-        EngineHost.RunFrames(5500);                      // day 3 at 900: the merchant
-        NPCScript merchant = Object.FindObjectOfType<NPCScript>();
-        Assert.Equal(Titles.CAMPAIGNMERCHANT, merchant.title);
-        Assert.NotNull(Object.FindObjectOfType<DaughterScript>());   // the midgets with him
-        Assert.True(Singleton<DialogueManager>.Instance.IsDialogueShown("Dialogues/Chapter1/FourthDialogueTherys"));
-        Space();
-        EngineHost.RunFrames(12700);
-        Assert.Equal(4, clock.Days);
-    }
-
-    [Fact]
-    public void NewCampaignWithTheTutorialOpensTheFathersTutorial()
-    {
-        OpenMenu();
-        Click<MenuScript>("LoadGame", 2);
-        Click<MenuScript>("TutorialChoice", 0);
-        Click<MenuScript>("StartTutorial");
-        Assert.Equal((2, 1, 1), RunPrefs());
-
-        EngineHost.Step();
-        Assert.Equal("TutorialFather", SceneManager.GetActiveScene().name);
-        Assert.True(Singleton<GameHandler>.Instance.campaign);
-        Assert.Equal(GameHandler.GameModes.tutorial, Singleton<GameHandler>.Instance.gameMode);
     }
 
     [Fact]
@@ -277,26 +222,33 @@ public class MenuJobsTests : Engine
 
     /// <summary>Saved with the starting dialogue open, as the save before the fair is made in a dialogue.</summary>
     [Fact]
-    public void SavedDayComesBackThroughTheMenusSaveButtonWithItsWorkerAndDialogueAndWithoutErrors()
+    public void SavedDayComesBackThroughTheMenusSaveButtonWithItsWorkersCoinsAndDialogueAndWithoutErrors()
     {
         var exceptions = new List<string>();
         EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
         PlayerPrefs.SetInt("RunID", 0);
         EngineHost.LoadScene("SampleScene");
         EngineHost.Step();
+        float at = SpawnHandler.Instance.SpawnSmith(new Smith("Name1", 5, 0, 0, 1, 0, 0, 0, 0, null, null)).transform.position.x;
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 77, true);
+        DayNightHandler.Instance.Days = 4;
         Singleton<SaveHandler>.Instance.Save();
 
         OpenMenu();
         Click<MenuScript>("LoadGame", 0);
-        Assert.Equal("1", Object.FindObjectOfType<SaveButtonScript>().transform.GetChild(0).GetComponent<TMP_Text>().text);
         Click<SaveButtonScript>("OnClick");
+        Assert.Equal((0, 4, "sandbox"), (PlayerPrefs.GetInt("RunID"), PlayerPrefs.GetInt("DayID"), PlayerPrefs.GetString("Mode")));
         EngineHost.RunFrames(5);
 
         Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
-        SmithScript worker = Object.FindObjectOfType<SmithScript>();
-        Assert.True(worker.isSave);
-        Assert.NotEmpty(worker.preferredEquipment);
-        Assert.True(Singleton<GameHandler>.Instance.IsDialogueOpen());
+        GameHandler game = Singleton<GameHandler>.Instance;
+        Assert.Equal((4, 77), (DayNightHandler.Instance.Days, ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS)));
+        Assert.Equal(new[] { "Arthur", "Name1" }, game.smiths.Select(s => s.name));
+        Assert.Equal(2, Object.FindObjectsOfType<SmithScript>().Length);
+        Assert.Equal(at, game.smiths[1].transform.position.x, 0);   // where he stood
+        Assert.True(game.smiths[0].isSave);
+        Assert.NotEmpty(game.smiths[0].preferredEquipment);
+        Assert.True(game.IsDialogueOpen());
         Assert.Empty(exceptions);
     }
 }

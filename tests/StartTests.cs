@@ -15,6 +15,7 @@ public class StartTests : Engine
 
         EngineHost.LoadScene(0);
         EngineHost.RunFrames(30);
+        Click<StartscreenScript>("AnvilHit");            // the apprentice's animation events
         Click<StartscreenScript>("OnAnimationEnd");
         EngineHost.RunFrames(120);
         Click<MenuScript>("LoadGame", 0);

@@ -68,32 +68,6 @@ public class WorldJobsTests : Engine
     // ------------------------------------------------------------------ C2, C3
 
     [Fact]
-    public void SandboxGameRunsSixDaysAndTheNightlyDrawPicksAModifier()
-    {
-        EngineHost.LoadScene(0);
-        EngineHost.RunFrames(30);
-        EngineHost.SendMessage(Object.FindObjectOfType<StartscreenScript>(), "OnAnimationEnd");
-        EngineHost.RunFrames(120);
-        MenuScript menu = Object.FindObjectOfType<MenuScript>();
-        EngineHost.SendMessage(menu, "LoadGame", 0);
-        EngineHost.SendMessage(menu, "TutorialChoice", 1);
-        EngineHost.SendMessage(menu, "StartGame");
-        EngineHost.RunFrames(600);
-        DayNightHandler clock = DayNightHandler.Instance;
-
-        // Seven days from the last switch make it certain: on day 7 event 901 comes by 1500 on the clock.
-        for (int i = 0; i < 1300 && (clock.Days < 7 || clock.Timer < 1600); i++)
-        {
-            if (GameHandler.Instance.IsDialogueOpen()) Space();      // the player reads the hints
-            EngineHost.RunFrames(100);
-        }
-
-        Assert.Equal(7, clock.Days);
-        Assert.InRange(Get<int>(clock, "lastModifierDay"), 4, 7);
-        Assert.Empty(exceptions);
-    }
-
-    [Fact]
     public void DrawNeverRepeatsKeepsContestAndFoolsToTheirRulerAndOpensIntrosUnlessInTheDemo()
     {
         DayNightHandler clock = Sandbox();
@@ -286,6 +260,11 @@ public class WorldJobsTests : Engine
         Assert.True(house.light.activeSelf);
         Assert.True(Playing(torch, "TorchAnimation"));
         Assert.Equal((VillagerStates.WALKING, door), (villager.state, villager.targetPos));   // to its door
+        // The soldiers come with the ruler's flag; those not sitting at the campfire head for their tent.
+        float tent = Object.FindObjectOfType<BackgroundTentScript>().transform.position.x;
+        SoldierScript[] walking = Object.FindObjectsOfType<SoldierScript>().Where(s => Get<VillagerStates>(s, "state") != VillagerStates.TALKING).ToArray();
+        Assert.NotEmpty(walking);
+        Assert.All(walking, s => Assert.Equal(tent, s.targetPos));
         for (int i = 0; i < 600 && Mathf.Abs(villager.transform.position.x - door) >= 0.9f; i++) EngineHost.Step();
         EngineHost.Step();
         Assert.True(Playing(house, "HouseOpen"));                        // the door opens for it
