@@ -280,8 +280,16 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         Equipment tool = game.equipment[1];
+        List<Equipment> basket = Camera.main.GetComponent<PorterContainer>().equipmentList;
+        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Equipment1" }) Smithy.Button(button);
+        Assert.Empty(basket);                               // no coins to pay for it
         Smithy.Cheat(KeyCode.Keypad1);
-        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Equipment1", "Order" }) Smithy.Button(button);
+        Smithy.Button("Buy Equipment1");
+        Assert.Equal((90, 1), (Coins, basket.Single().count));
+        Smithy.Button("ClearBasket");                       // paid back
+        Assert.Equal(100, Coins);
+        Assert.Empty(basket);
+        foreach (string button in new[] { "Buy Equipment1", "Order" }) Smithy.Button(button);
         Assert.Equal(90, Coins);
         Assert.True(game.horseArrived);
         Smithy.Until(() => Object.FindObjectOfType<PorterScript>() != null, 1200);   // the cart stopped, its porter climbs down

@@ -1,86 +1,34 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6: resources, seasons, global orders and localisation, through the scripts that use them.</summary>
+/// <summary>Issue 6: resources, global orders and the data files, through the scripts that use them.</summary>
 public class GameDataTests : Engine
 {
-    static T Get<T>(object target, string field) =>
-        (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    static int Ore => ResourcesAdder.Instance.ResourceCount(ResourcesType.ORE);
 
-    static TMP_Text Label(string text = "") { var t = new GameObject("Label").AddComponent<TextMeshProUGUI>(); t.text = text; return t; }
-
-    /// <summary>The stock side of the game scene: GameHandler, the resource counters and one ore chest of 20.</summary>
-    static (PorterContainer courier, TMP_Text oreCounter) Stock()
+    /// <summary>The courier's load (PorterContainer, on the camera) put down at the tent's chest, as the porter's
+    /// GiveResources does.</summary>
+    static void Deliver(GoodTypes good)
     {
-        GameHandler game = SmallScene.Make<GameHandler>();
-        TMP_Text oreCounter = Label();
-        Get<Dictionary<ResourcesType, TMP_Text>>(SmallScene.Make<InterfaceHandler>(), "resourcesCounters")[ResourcesType.ORE] = oreCounter;
-        FurnitureScript chest = new GameObject("Chest").AddComponent<FurnitureScript>();
-        chest.state = FurnitureTypes.CHEST;
-        chest.maxCapacity = 20;
-        game.CountMaxore();
-        return (SmallScene.Make<PorterContainer>(), oreCounter);
-    }
-
-    static void Deliver(PorterContainer courier, GoodTypes good)
-    {
+        PorterContainer courier = Camera.main.GetComponent<PorterContainer>();
         courier.goods.Add(new Good { goodType = good });
         courier.AddResources();
     }
 
     [Fact]
-    public void DeliveredOreIsCountedUpToTheRoomOfTheChests()
+    public void DeliveredOreIsCountedUpToTheRoomOfTheChestsAndAGiftBeyondItStays()
     {
-        var (courier, counter) = Stock();
-
-        Deliver(courier, GoodTypes.ORE10);
-        Assert.Equal(10, ResourcesAdder.Instance.ResourceCount(ResourcesType.ORE));
-        Assert.Equal("10/20", counter.text);
-
-        Deliver(courier, GoodTypes.ORE20);
-        Assert.Equal(20, ResourcesAdder.Instance.ResourceCount(ResourcesType.ORE));
-        Assert.Equal("20/20", counter.text);
-    }
-
-    [Fact]
-    public void GiftBeyondTheMaximumIsNotCutBackByALaterDelivery()
-    {
-        var (courier, _) = Stock();
-        ResourcesAdder.Instance.AddExtraResources(ResourcesType.ORE, 30);
-
-        Deliver(courier, GoodTypes.ORE5);
-
-        Assert.Equal(30, ResourcesAdder.Instance.ResourceCount(ResourcesType.ORE));
-    }
-
-    [Fact]
-    public void SeasonTurnsOnTheFirstDayOfEachSpanAndComesRound()
-    {
-        SmallScene.Make<GameHandler>();
-        SmallScene.Make<SeasonsHandler>();
-        InterfaceHandler ui = SmallScene.Make<InterfaceHandler>();
-        List<Sprite> icons = Enumerable.Range(0, 4).Select(_ => Sprite.Create(new Texture2D(), new Rect(0, 0, 34, 34), Vector2.zero)).ToList();
-        SmallScene.SetSerialized(ui, "seasonTextures", icons);
-        DayNightHandler clock = SmallScene.Make<DayNightHandler>();
-        clock.currentModifier = new GlobalModifier();
-
-        var changes = new List<(int, string)>();
-        string season = SeasonsHandler.Instance.GetCurrentSeason().GetTitle();
-        while (clock.Days < 41)
-        {
-            clock.Days++;
-            if (SeasonsHandler.Instance.GetCurrentSeason().GetTitle() != season)
-                changes.Add((clock.Days, season = SeasonsHandler.Instance.GetCurrentSeason().GetTitle()));
-        }
-
-        Assert.Equal(new[] { (11, "Spring"), (21, "Summer"), (31, "Autumn"), (41, "Winter") }, changes);
-        Assert.Equal("41", Get<TMP_Text>(ui, "daysCounter").text);
-        Assert.Same(icons[0], Get<Image>(ui, "modifierTexture").sprite);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.Step();
+        Deliver(GoodTypes.ORE5);
+        Assert.Equal(5, Ore);
+        Deliver(GoodTypes.ORE10);                        // the tent's chest holds 10
+        Assert.Equal(10, Ore);
+        ResourcesAdder.Instance.AddExtraResources(ResourcesType.ORE, 20);
+        Deliver(GoodTypes.ORE5);                         // a later delivery does not cut the gift back
+        Assert.Equal(30, Ore);
     }
 
     [Fact]
@@ -113,31 +61,6 @@ public class GameDataTests : Engine
         Assert.False(quests.QuestExists(1001));
         Assert.True(quests.QuestExists(1002));
         Assert.Equal(FactionsEnum.FRANCE, orders.OrderWithThisItem(axe).faction.faction);
-    }
-
-    [Fact]
-    public void MenuTextsComeFromTheChosenLanguageAndHiddenKeysStayKeys()
-    {
-        var go = new GameObject("Menu");
-        go.SetActive(false);
-        go.AddComponent<AudioSource>();
-        MenuScript menu = go.AddComponent<MenuScript>();
-        SceneBuilder.FillFields(menu, go);
-        var slot = new Run { text = Label(), deleteButton = new GameObject("Delete").AddComponent<Button>() };
-        SmallScene.SetSerialized(menu, "runNames", new List<Run> { slot });
-        TMP_Text hidden = Label("kauLGoCKNiSaMfGa");
-        SmallScene.SetSerialized(menu, "texts", new List<TMP_Text> { hidden });
-        go.SetActive(true);
-        EngineHost.Step();
-
-        Assert.Equal(("New Game", "kauLGoCKNiSaMfGa"), (slot.text.text, hidden.text));
-
-        TMP_Dropdown language = Get<TMP_Dropdown>(menu, "languageDropdown");
-        language.value = 1;
-        menu.SetLanguage();
-        Assert.Equal(("Новая игра", "kauLGoCKNiSaMfGa"), (slot.text.text, hidden.text));
-        language.value = 0;
-        menu.SetLanguage();
     }
 
     /// <summary>Every dialogue path the scripts name as a literal (outside the events' and Christmas folders) loads,

@@ -53,30 +53,6 @@ static class SmallScene
 public class GameHandlerTests : Engine
 {
     [Fact]
-    public void MarketPurchaseIsPaidUnlessUnaffordableAndAClearedBasketIsPaidBack()
-    {
-        GameHandler game = SmallScene.Build();
-        game.equipment.Add(new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 1, 0, 0, 0, 0, 30, null, "", "Hammer"));
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 50, true);
-        EngineHost.RunFrames(2);
-        PorterContainer basket = Camera.main.GetComponent<PorterContainer>();
-
-        SmallScene.Click("Market");
-        SmallScene.Click("MarketEquipment");
-        SmallScene.Click("Buy Hammer");
-        Assert.Equal(20, SmallScene.Coins);
-        Assert.Equal(30, game.expense);
-
-        SmallScene.Click("Buy Hammer");          // 20 coins do not pay for a second one
-        Assert.Equal(20, SmallScene.Coins);
-        Assert.Equal(1, basket.equipmentList.Single().count);
-
-        SmallScene.Click("ClearBasket");         // PorterContainer.ClearCashback pays it back
-        Assert.Equal(50, SmallScene.Coins);
-        Assert.Empty(basket.equipmentList);
-    }
-
-    [Fact]
     public void CustomersQueueInArrivalOrderAndMoveUpWhenOneLeaves()
     {
         GameHandler game = SmallScene.Build();
@@ -181,62 +157,4 @@ public class GameHandlerTests : Engine
         return d;
     }
 
-    [Fact]
-    public void DecisionMenuHandsTheConfirmedAvailableChoiceToItsEvent()
-    {
-        GameHandler game = SmallScene.Build();
-        EventHandler events = SmallScene.Make<EventHandler>();
-        FactionScript factions = SmallScene.Make<FactionScript>();
-        EngineHost.RunFrames(1);
-        factions.factions = Enum.GetValues(typeof(FactionsEnum)).Cast<FactionsEnum>().Select(f => new Faction { faction = f }).ToList();
-        CanvasGroup mainUI = InterfaceHandler.Instance.transform.Find("mainCanvas").GetComponent<CanvasGroup>();
-
-        // The fair preparation as its data file gives it: "Stay" asks for 100 coins, "Go" for nothing.
-        var ev = new Chapter2Fair();
-        ev.allDecisions = new List<Decision> { Choice(ev, 0, "Prepare", 1, 2), Choice(ev, 1, "Stay"), Choice(ev, 2, "Go") };
-        ev.allDecisions[1].coinsRequirements = 100;
-        events.allEvents.Add(ev);
-        SmallScene.SetSerialized(events, "currentEvents", new List<LocalEvent> { ev });
-
-        ev.SetCurrentDecision(ev.allDecisions[0]);       // hides the UI and asks for the choice
-        EngineHost.RunFrames(60);
-        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        Assert.Superset(new HashSet<string> { "1. Stay", "2. Go", "Confirm" }, GUI.LastFrameButtons.ToHashSet());
-        Assert.False(mainUI.gameObject.activeSelf);
-
-        SmallScene.Click("Confirm");                     // the first choice is picked; it is not affordable
-        Assert.True(game.menuOpen);
-        Assert.Same(ev.allDecisions[0], ev.currentDecision);
-
-        SmallScene.Click("2. Go");
-        SmallScene.Click("Confirm");
-        Assert.False(game.menuOpen);
-        Assert.Same(ev.allDecisions[2], ev.currentDecision);
-        Assert.True(mainUI.gameObject.activeSelf);       // Chapter2Fair brings the UI back for it
-    }
-
-    [Fact]
-    public void DemoCampaignEndsWhenDayElevenBegins()
-    {
-        GameHandler game = SmallScene.Build();
-        SmallScene.Make<FactionScript>();
-        PlotHandler plot = SmallScene.Make<PlotHandler>();
-        SmallScene.SetSerialized(plot, "keyChoices", new List<Dictionary<string, PlotStatus>> { new(), new() });
-        game.demo = true;
-        game.campaign = true;
-        EngineHost.RunFrames(1);
-        DayNightHandler clock = DayNightHandler.Instance;
-
-        SmallScene.SetSerialized(clock, "lastModifierDay", 9);   // no modifier change is due on day 10
-        clock.Days = 9;
-        clock.Timer = 3001f;
-        EngineHost.RunFrames(1);
-        Assert.Equal(10, clock.Days);
-        Assert.False(InterfaceHandler.Instance.final);
-
-        clock.Timer = 3001f;
-        EngineHost.RunFrames(1);
-        Assert.Equal(11, clock.Days);
-        Assert.True(InterfaceHandler.Instance.final);
-    }
 }

@@ -139,6 +139,26 @@ public class WorldJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
+    [Fact]
+    public void DemoCampaignEndsWhenDayElevenBegins()
+    {
+        PlayerPrefs.SetInt("Campaign", 1);
+        EngineHost.LoadScene("SampleScene");
+        EngineHost.RunFrames(2);
+        Space();
+        GameHandler.Instance.demo = true;                                // the Inspector's demo build
+        DayNightHandler clock = DayNightHandler.Instance;
+        clock.Days = 9;
+        clock.Timer = 3001f;
+        EngineHost.Step();
+        Assert.Equal(10, clock.Days);
+        Assert.False(InterfaceHandler.Instance.final);
+        clock.Timer = 3001f;
+        EngineHost.Step();
+        Assert.Equal(11, clock.Days);
+        Assert.True(InterfaceHandler.Instance.final);
+    }
+
     // ------------------------------------------------------------------ C1
 
     [Fact]
