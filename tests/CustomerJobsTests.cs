@@ -92,20 +92,6 @@ public class CustomerJobsTests : Engine
     }
 
     [Fact]
-    public void AcceptedOrderJoinsTheWorkWithItsCard()
-    {
-        GameHandler game = GameScene();
-        NPCScript customer = AtTheDoor();
-
-        Press(customer, accept: true);
-
-        Assert.Equal(customer.items, game.items);
-        Assert.Equal(States.WAITING, customer.state);
-        Assert.Same(customer.items[0], Assert.Single(Cards()).item);
-        Assert.Empty(exceptions);
-    }
-
-    [Fact]
     public void RefusalHagglesOnceWithATraderWhenAMentorWorksThenSendsTheCustomerAway()
     {
         GameHandler game = GameScene();
@@ -188,7 +174,9 @@ public class CustomerJobsTests : Engine
         GameHandler game = GameScene();
         NPCScript customer = AtTheDoor();
         Press(customer, accept: true);
-        Assert.Single(Cards());
+        Assert.Equal(customer.items, game.items);           // the order joins the work with its card
+        Assert.Equal(States.WAITING, customer.state);
+        Assert.Same(customer.items[0], Assert.Single(Cards()).item);
 
         EngineHost.RunFrames(270);                          // 100 of patience at 30 a second, then the cards' check each second
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (customer.state, customer.emotionsInt));
@@ -319,15 +307,15 @@ public class CustomerJobsTests : Engine
         Item goods = GlobalOrdersHandler.Instance.items["Witches1"][0];
         goods.minValue = goods.maxValue = 1;               // the Inspector's ingots for it, which the reward counts
         ResourcesAdder.Instance.AddResources(ResourcesType.INGOTS, 10, true);
-        var offer = new GlobalOrderEvent { textureID = 47 };
-        EventHandler.Instance.allEvents = Enumerable.Range(0, 48).Select(i => i == 47 ? offer : (LocalEvent)new IllWorker()).ToList();
         int coins = Coins;
 
-        EventHandler.Instance.StartEvent(47);              // its night-scheduled event: Antonio's words, then the offer
-        EngineHost.Step();
+        DayNightHandler.Instance.Days = 7;                 // four days after the last: the offer is certain tomorrow
+        Smithy.Night();
+        DayNightHandler.Instance.Timer = 2300f;            // its time, 450 to 2300: Antonio's words, then the offer
+        Smithy.Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"), 600);
         Space();                                           // the whole line, then on
         Space();
-        Assert.Contains("1. Witches", GUI.LastFrameButtons);
+        Assert.Equal(new[] { "1. Witches", "2. Refuse" }, GUI.LastFrameButtons.Where(b => b.Contains(". ")));
         SmallScene.Click("1. Witches");
         SmallScene.Click("Confirm");
         GlobalOrder order = GlobalOrdersHandler.Instance.GetLastOrder();
@@ -336,14 +324,21 @@ public class CustomerJobsTests : Engine
         Assert.Equal(order.orderItems.Count, game.items.Count);
         Assert.Single(Cards());                             // one card counts them all
 
-        for (int i = 0; i < 600 && GlobalOrdersHandler.Instance.currentOrders.Count > 0; i++)
-            if (game.IsDialogueOpen()) Space(); else EngineHost.Step();
+        const string thanks = "Dialogues/GlobalOrders/1/Witches/CompleteDialogue";
+        for (int i = 0; i < 600 && !DialogueManager.Instance.IsDialogueShown(thanks); i++)
+            if (game.IsDialogueOpen()) Space();
+            else if (game.menuType == GameHandler.BuildTypes.DECISIONCHOICE)
+            {
+                SmallScene.Click("1. MoneyChoice");                             // the reward asked for next (event 48)
+                SmallScene.Click("Confirm");
+            }
+            else EngineHost.Step();
 
+        Assert.True(DialogueManager.Instance.IsDialogueShown(thanks));
         Assert.Empty(GlobalOrdersHandler.Instance.currentOrders);
         Assert.Equal(coins + order.CoinCount(), Coins);
         Assert.True(order.CoinCount() > 0);
         Assert.False(QuestsHandler.Instance.QuestExists(1004));
-        Assert.True(DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/1/Witches/CompleteDialogue"));
         Assert.Empty(game.items);
         Assert.Empty(Cards());
         Assert.Empty(exceptions);

@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs G1–G4 and H1–H4: dialogues, quests and the journal, the campaign story and its choices, the end
-/// screens, decision events, modifier intros, side quests, village incidents (H5, Christmas: ChristmasTests).</summary>
+/// <summary>Jobs G1–G3 and H1–H4: dialogues, quests and the journal, the campaign story and its choices, decision
+/// events, modifier intros, side quests, village incidents (the chains and the end screens: ChainTests; H5, Christmas:
+/// ChristmasTests).</summary>
 public class StoryJobsTests : Engine
 {
     /// <summary>A new game scene as the player builds it (its events at their ids in EventHandler.allEvents), its
@@ -128,31 +129,6 @@ public class StoryJobsTests : Engine
     }
 
     [Fact]
-    public void ChapterOneFrenchOrderComesOnItsDayAndARefusalIsKeptForTheRun()
-    {
-        GameHandler game = Scene(true);
-        VisitorsWalk();
-        Night(8);                                        // the baron's man comes on day 8
-        Assert.Contains(8, Visitors);
-        Until(() => Shown("Dialogues/Chapter1/HeadmanFirst"));
-        Space(1);                                         // he sends the French envoy, and the English one later today
-        Assert.Contains(9, Visitors);
-        Until(() => Shown("Dialogues/Sidequests/Monk/StartingDialogue"));   // day 7's monk, come late, is heard out
-        Read();
-        SmallScene.Click("Confirm");
-        Until(() => Shown("Dialogues/Chapter1/DelakurFirst"));
-        Space(1);                                         // the envoy's order: a choice
-        Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        SmallScene.Click("2. Refuse");
-        SmallScene.Click("Confirm");
-        Assert.True(Shown("Dialogues/Chapter1/DelakurRefuse"));
-        Space(1);
-        Assert.Equal(PlotStatus.DECLINED, PlotHandler.Instance.GetChoice(0, "FrenchOrder"));
-        Assert.Equal((int)PlotStatus.DECLINED, PlayerPrefs.GetInt("0_Chapter1France"));   // for the fair to read
-        Until(() => Visitors.Contains(10), 4000);        // the English envoy, 500 on the clock after the first talk
-    }
-
-    [Fact]
     public void CampaignsSecondDayBringsTheNewWorkerChoiceAndThePickIsKeptForTheRun()
     {
         GameHandler game = Scene(true);
@@ -168,35 +144,21 @@ public class StoryJobsTests : Engine
         Assert.True(Shown("Dialogues/Chapter1/SecondDialogueMonty"));
         Assert.True(game.GetSmith("ZcTQBsgVyiIjBraF").plot);
         Assert.Equal("Monty", PlayerPrefs.GetString("3_FairWorker"));   // for the fair to take along
-    }
-
-    // ------------------------------------------------------------------ G4
-
-    static T Field<T>(object target, string name) =>
-        (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-
-    static bool Drawn(string text) => GUI.LastFrameLabels.Any(l => l != null && l.Contains(text));
-
-    [Fact]
-    public void PrisonEndsTheRunBehindTheImprisonmentArtAndIsRemembered()
-    {
-        Scene(false);
-        VisitorsWalk();
-        InterfaceHandler ui = InterfaceHandler.Instance;
-        SpawnHandler.Instance.SpawnHeadman(178, -24f, -8.5f);   // France's executioner, as its ruler sends him
-        Until(() => Shown("Dialogues/Defeat/FranceDefeat"));
-        Space(1);
-        Assert.True(ui.final);
-        Assert.Same(Field<Sprite>(ui, "imprisonmentArt"), Field<UnityEngine.UI.Image>(ui, "deathArt").sprite);
-        Assert.Equal(1, PlayerPrefs.GetInt("prison"));   // the next run knows (a second time is an achievement)
-        Assert.Equal(0, PlayerPrefs.GetInt("death"));
-        Assert.False(ui.deathCanvas.gameObject.activeSelf);
-        EngineHost.RunFrames(130);                       // the screen goes black, then the end screen shows
-        Assert.True(ui.deathCanvas.gameObject.activeSelf);
-        Assert.Empty(GUI.LastFrameButtons);               // nothing of the game is drawn over it
+        Read();
+        Night(3);
+        DayNightHandler.Instance.Timer = 899f;           // day 3 at 900: the merchant, and the midgets with him
+        Until(() => Object.FindObjectOfType<DaughterScript>() != null);
+        Assert.Contains(Object.FindObjectsOfType<NPCScript>(), npc => npc.title == Titles.CAMPAIGNMERCHANT);
+        Assert.True(Shown("Dialogues/Chapter1/FourthDialogueMonty"));
+        Read();
+        DayNightHandler.Instance.Timer = 3001f;          // and the day ends
+        EngineHost.Step();
+        Assert.Equal(4, DayNightHandler.Instance.Days);
     }
 
     // ------------------------------------------------------------------ H1
+
+    static bool Drawn(string text) => GUI.LastFrameLabels.Any(l => l != null && l.Contains(text));
 
     [Fact]
     public void DecisionEventOffersTheRulersChoicesAndTakesOnlyAnAffordableOne()
@@ -301,44 +263,12 @@ public class StoryJobsTests : Engine
         Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));   // the first to come asks
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        Assert.Contains("1. Nothing", GUI.LastFrameButtons);
         Assert.Equal(3, EventHandler.Instance.allEvents.Count(e => e.eventState == EventStates.HAPPENING));
-    }
-
-    [Fact]
-    public void FloodLeftAloneBringsRefugeesSoOnlyPeasantsCome()
-    {
-        Scene(false);
-        VisitorsWalk();
-        EventHandler.Instance.StartEvent(0);
-        Assert.Equal(new[] { 105 }, Visitors);
-        Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));
-        Read();
-        SmallScene.Click("1. Nothing");
+        SmallScene.Click("1. Nothing");                  // the flood left alone brings refugees: only peasants come
         SmallScene.Click("Confirm");
         Until(() => Shown("Dialogues/Events/Flood1/NothingFirst"));
         Assert.False(SpawnHandler.Instance.onlyPeasants);
         Read();
         Assert.True(SpawnHandler.Instance.onlyPeasants);
-        Until(() => Visitors.Length == 0);
-    }
-
-    // ------------------------------------------------------------------ F7
-
-    [Fact]
-    public void TradingHouseOfferComesOnItsNightAndGivesTheOrderAndItsQuest()
-    {
-        GameHandler game = Scene(false);
-        Night(8);                                        // four days after the last: the offer is certain today
-        DayNightHandler.Instance.Timer = 2300f;          // its time, 450 to 2300
-        EngineHost.Step();
-        Until(() => Shown("Dialogues/GlobalOrders/StartingDialogue1"));
-        Read();
-        Assert.Equal(new[] { "1. Witches", "2. Refuse" }, GUI.LastFrameButtons.Where(b => b.Contains(". ")));
-        SmallScene.Click("1. Witches");
-        SmallScene.Click("Confirm");
-        Assert.Equal(FactionsEnum.WITCHES, GlobalOrdersHandler.Instance.GetLastOrder().faction.faction);
-        Assert.True(QuestsHandler.Instance.QuestExists(1004));
-        Assert.NotEmpty(game.items);
     }
 }
