@@ -131,9 +131,14 @@ public class ChainTests : Engine
     {
         Menu("StartTutorial");
         Assert.Equal("Tutorial/StartingDialogue", Dialogues.GetDialogue().text);
+        var tips = (System.Collections.Generic.Dictionary<TutorialType, System.Collections.Generic.List<GameObject>>)typeof(TutorialHandler)
+            .GetField("tutorialDictionary", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TutorialHandler.Instance);
+        bool Lit(TutorialType type) => tips[type][0].activeSelf;
         Space();                                         // task 2000: quest 0, open the shop
+        Assert.True(Lit(TutorialType.LEFTCLICK) && !Lit(TutorialType.MARKET));
         ClickSign();                                     // quest 0: two customers come
         Assert.True(Shown("Dialogues/Tutorial/StartingCustomer"));
+        Assert.False(Lit(TutorialType.LEFTCLICK));       // every tip put away again
         Until(() => Dialogues.GetDialogueIndex() == 1);  // 2001: the first at the door; 2002 waits for his order
         Accept(GameHandler.Instance.queue[0]);
         Space();                                         // 2004: quest 1, forge it
@@ -141,6 +146,7 @@ public class ChainTests : Engine
         Until(() => Shown("Dialogues/Tutorial/StartingShop"));   // quest 1: the order forged
         Space();                                         // 2005: quest 2, the market
         Assert.True(QuestsHandler.Instance.QuestExists(2));
+        Assert.True(Lit(TutorialType.MARKET));
         Assert.False(GameHandler.Instance.IsDialogueOpen());
     }
 
@@ -205,7 +211,9 @@ public class ChainTests : Engine
     public void FairsContestEndsInItsResultTheSlideshowAndTheRobberyBringTheRunHome()
     {
         Campaign(20);
+        Assert.False(ES3.FileExists("Saves/0/campaign_20.es3"));   // no nightly save on day 20
         Space();                                         // task 9000: saved, then the fair
+        Assert.True(ES3.FileExists("Saves/0/campaign_20.es3"));
         EngineHost.RunFrames(240);
         Assert.Equal("Fair", Scene);
         Space();                                         // task 95: Jean and his workers go to their stall
@@ -216,6 +224,7 @@ public class ChainTests : Engine
         Assert.Equal("SampleScene", Scene);
         Assert.Equal(20, Clock.Days);
         Assert.Equal(1, PlayerPrefs.GetInt("Fromfair"));
+        Assert.Equal((int)PlotStatus.FAILED, PlayerPrefs.GetInt("0_Chapter1Fair"));   // the result kept for the run
     }
 
     // ------------------------------------------------------------------ chapter 2: the second fair and the chapter's end

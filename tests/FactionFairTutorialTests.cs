@@ -1,14 +1,13 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs I1–I2, J1–J4 and K1–K3: the tax collector, reputation and the ruling faction; the trip to the fair,
-/// the contest, the epilogue and the way home, the fair test panel; the father's tutorial, the campaign prologue and
-/// the first-time hints. Each scene is the one the player builds.</summary>
+/// <summary>Jobs I1–I2, J2–J4 and K1, K3: the tax collector, reputation and the ruling faction; the fair's customers,
+/// its guessing round, the prize paid at home, the fair test panel; the father's tutorial skipped, the first-time hints
+/// (the trip to the fair, the contest's result and the prologue: ChainTests). Each scene is the one the player builds.</summary>
 public class FactionFairTutorialTests : Engine
 {
     static bool Shown(string path) => DialogueManager.Instance.IsDialogueShown(path);
@@ -135,25 +134,6 @@ public class FactionFairTutorialTests : Engine
 
     // ------------------------------------------------------------------ J. Fair
 
-    [Fact]
-    public void DayTwentySavesTheRunThenTravelsToTheFair()
-    {
-        GameScene(true);
-        Clock.Days = 19;
-        Night();
-        Assert.True(Shown("Dialogues/Chapter1/FairFail"));   // no helper was found for the fair
-        Assert.Equal(1, Pref("ToFair"));
-        Assert.Equal(1, Pref("FairState"));
-        Assert.Equal("None", PlayerPrefs.GetString("0_FairWorker"));
-        string save = Path.Combine(Application.persistentDataPath, "Saves", "0", "campaign_20.es3");
-        Assert.False(File.Exists(save));                 // no nightly save on day 20
-        Space();                                         // the last line packs up
-        Assert.True(File.Exists(save));
-        EngineHost.RunFrames(240);                       // the fade, then the fair
-        Assert.Equal("Fair", Scene);
-        Assert.True(ES3.KeyExists("ArthurFair"));
-    }
-
     /// <summary>The fair as the trip opens it, its greeting closed and the shop opened at its sign.</summary>
     static SpawnHandler OpenFair()
     {
@@ -199,23 +179,6 @@ public class FactionFairTutorialTests : Engine
         EngineHost.RunFrames(1400);                      // to the door behind the first, then out of patience (100 at 30 a second)
         Assert.Equal(10, Field<int>(spawns, "spawnCounter"));
         Assert.Contains(GameHandler.Instance.queue, npc => npc.guessing && npc != guest);   // the round's second
-    }
-
-    [Fact]
-    public void ContestEndsAfterTheLastSlotWithItsResultAndStoresIt()
-    {
-        SpawnHandler spawns = OpenFair();
-        typeof(SpawnHandler).GetField("spawnCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(spawns, 25);
-        EngineHost.RunFrames(600);
-        Assert.Equal(25, Field<int>(spawns, "spawnCounter"));   // the first slot's customer is still in line
-        EngineHost.RunFrames(1200);
-        Assert.Empty(GameHandler.Instance.queue);
-        Assert.Equal(30, Field<int>(spawns, "spawnCounter"));
-        Assert.True(Shown("Dialogues/Chapter1Fair/JeanDraw"));        // 0 to 0, no baron's favour
-        Space();
-        Space();                                         // its second line tells the result
-        Assert.Equal((int)PlotStatus.FAILED, Pref("Chapter1Fair"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Faircoins", -1));
     }
 
     [Fact]
@@ -283,38 +246,16 @@ public class FactionFairTutorialTests : Engine
     }
 
     [Fact]
-    public void FatherTutorialTeachesTheShopThenSkipsOnToTheCampaignPrologue()
+    public void FatherTutorialStartsFromTheMenuAndIsSkippedOnToTheCampaignPrologue()
     {
         Menu(0);
         Click<MenuScript>("StartTutorial");
+        Assert.Equal((0, 1, 1), (PlayerPrefs.GetInt("RunID"), PlayerPrefs.GetInt("Campaign"), PlayerPrefs.GetInt("Tutorial")));
         EngineHost.RunFrames(3);
         Assert.Equal("TutorialFather", Scene);
+        Assert.True(GameHandler.Instance.campaign && GameHandler.Instance.tutorial);
         Assert.True(Shown("Dialogues/Tutorial/StartingDialogue"));
-        var tips = Field<Dictionary<TutorialType, List<GameObject>>>(TutorialHandler.Instance, "tutorialDictionary");
-        bool Lit(TutorialType type) => tips[type][0].activeSelf;
-        Space();
-        Assert.True(QuestsHandler.Instance.QuestExists(0));   // open the shop
-        Assert.True(Lit(TutorialType.LEFTCLICK) && !Lit(TutorialType.MARKET));
-
-        GameObject sign = Object.FindObjectOfType<SignScript>().gameObject;
-        EngineHost.SendMouse(sign, "OnMouseOver");
-        EngineHost.SendMouse(sign, "OnMouseDown");
-        Assert.True(GameHandler.Instance.shopOpen);
-        Assert.True(QuestsHandler.Instance.QuestComplete(0));
-        Assert.True(Shown("Dialogues/Tutorial/StartingCustomer"));
-        Assert.False(Lit(TutorialType.LEFTCLICK));       // every tip put away again
-
-        for (int i = 0; i < 3000 && DialogueManager.Instance.GetDialogueIndex() < 1; i++) EngineHost.Step();   // he is at the door
-        NPCScript customer = GameHandler.Instance.queue[0];
-        UI.hitCount = 0;
-        for (int i = 0; i < UI.maxTicks; i++)            // his order taken: the accept button (UI.Button) clicked
-        {
-            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
-            Input.HostSetMousePosition(new Vector3(at.x - UI.Perc(3.22f), at.y + UI.Perc(12.75f), 0f));
-            Input.HostClickMouse(0);
-            EngineHost.RunFrames(2);
-        }
-        EngineHost.RunFrames(120);                       // the next line typed, skippable again
+        for (int i = 0; i < 600 && Typing(DialogueManager.Instance); i++) EngineHost.Step();   // the line typed: skippable
         SmallScene.Click("SkipTutorial");
         EngineHost.RunFrames(240);                       // the fade, then the campaign's prologue
         Assert.Equal("Tutorial", Scene);
