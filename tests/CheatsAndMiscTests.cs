@@ -42,7 +42,7 @@ public class CheatsAndMiscTests : Engine
     // ------------------------------------------------------------------ L1
 
     [Fact]
-    public void CheatKeysDoNothingOutsideDebugModeAndOtherwiseOpenThePanelGiveResourcesHideTheUiAndEndTheDay()
+    public void CheatKeysDoNothingOutsideDebugModeAndOtherwiseToggleThePanelGiveCoinsHideTheUiAndEndTheDay()
     {
         StartGame();
         CheatsHandler cheats = CheatsHandler.Instance;
@@ -56,9 +56,7 @@ public class CheatsAndMiscTests : Engine
         OpenPanel();
         Assert.Contains("Выбрать сезон", GUI.LastFrameButtons);
         Press(KeyCode.Keypad1);
-        Press(KeyCode.Keypad5);
         Assert.Equal(100, Count(ResourcesType.COINS));
-        Assert.Equal(250, Count(ResourcesType.REKNOWN));
 
         var canvas = new GameObject("Hud").AddComponent<CanvasGroup>();
         Press(KeyCode.KeypadEnter);

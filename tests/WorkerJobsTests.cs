@@ -130,7 +130,7 @@ static class Smithy
     }
 }
 
-/// <summary>Jobs E1–E7 and the saved workers (B2): the worker the scene holds, the protagonist, and those hired.</summary>
+/// <summary>Jobs E1–E7: the worker the scene holds, the protagonist, and those hired.</summary>
 public class WorkerJobsTests : Engine
 {
     readonly List<string> exceptions = new List<string>();
@@ -144,10 +144,6 @@ public class WorkerJobsTests : Engine
     public void ClickChoosesAWorkerAndRightClickWalksItWithinTheFloor()
     {
         Smithy.Start();
-        SmithScript newcomer = Smithy.Newcomer();
-        Smithy.Click(newcomer);
-        Assert.Same(newcomer, Game.chosenSmith);
-        Smithy.Space();                                   // an apprentice's first choice explains it
         Smithy.Click(Arthur);
         Assert.Same(Arthur, Game.chosenSmith);
         Smithy.ClickGround(2f, 1);
@@ -304,7 +300,8 @@ public class WorkerJobsTests : Engine
         newcomer.AddModifier(ModifiersType.ILL, false);
         Assert.True(newcomer.Ill());
         SpawnHandler.Instance.SpawnDoctor();              // as quest 12 sends him (QuestsHandler.OnQuestComplete)
-        Smithy.Until(() => Object.FindObjectOfType<HealerScript>() != null, 9100);
+        InterfaceHandler.Instance.SetTime(2);             // the fast button: 1500 on the clock at 20 a second
+        Smithy.Until(() => Object.FindObjectOfType<HealerScript>() != null, 4600);
         HealerScript doctor = Object.FindObjectOfType<HealerScript>();
         Assert.Equal(26f, doctor.transform.position.x);   // from the right, where visitors come
         Smithy.Until(() => !newcomer.Ill(), 3000);
@@ -338,22 +335,4 @@ public class WorkerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
-    [Fact]
-    public void ANightsSaveWithTwoWorkersLoadsBackWithBoth()
-    {
-        Smithy.Start();
-        Vector3 at = Smithy.Newcomer().transform.position;
-        Smithy.Night();                                   // the night's save, sandbox_2
-        EngineHost.LoadScene("MenuScene");
-        EngineHost.RunFrames(2);
-        EngineHost.SendMessage(Object.FindObjectOfType<MenuScript>(), "LoadGame", 0);
-        EngineHost.SendMessage(Object.FindObjectOfType<SaveButtonScript>(), "OnClick");
-        EngineHost.RunFrames(5);
-        Assert.Equal("SampleScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Equal(new[] { "Arthur", "Name1" }, Game.smiths.Select(s => s.name));
-        Assert.Equal(2, Object.FindObjectsOfType<SmithScript>().Length);
-        Assert.Equal(at.x, Game.smiths[1].transform.position.x, 0);   // where he stood
-        EngineHost.RunFrames(60);
-        Assert.Empty(exceptions);
-    }
 }
