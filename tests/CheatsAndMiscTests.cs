@@ -79,29 +79,29 @@ public class CheatsAndMiscTests : Engine
     {
         StartGame();
         OpenPanel();
-        SmallScene.Click("Выбрать сезон");
-        SmallScene.Click("Лето");
+        Smithy.Button("Выбрать сезон");
+        Smithy.Button("Лето");
         Assert.Equal(2, SeasonsHandler.Instance.GetCurrentSeason().SeasonID);
 
-        SmallScene.Click("Выбрать модификатор");
-        SmallScene.Click("Урожай");
+        Smithy.Button("Выбрать модификатор");
+        Smithy.Button("Урожай");
         Assert.Equal(GlobalTitles.HARVEST, DayNightHandler.Instance.currentModifier.GetTitle());
 
-        SmallScene.Click("Выбрать фракцию");
-        SmallScene.Click("Англия");
+        Smithy.Button("Выбрать фракцию");
+        Smithy.Button("Англия");
         Assert.Equal(FactionsEnum.ENGLAND, FactionScript.Instance.currentFaction.faction);
         Assert.Equal(5, Faction("England").Fame);            // a new ruler without fame starts at 5
 
-        SmallScene.Click("Добавить ресурсы");
-        SmallScene.Click("10 руды");
-        SmallScene.Click("10 еды");
+        Smithy.Button("Добавить ресурсы");
+        Smithy.Button("10 руды");
+        Smithy.Button("10 еды");
         Assert.Equal(10, Count(ResourcesType.ORE));
         Assert.Equal(10, Count(ResourcesType.FOOD));
 
-        SmallScene.Click("Добавить репутацию");
-        SmallScene.Click("+ репутация с Францией");
+        Smithy.Button("Добавить репутацию");
+        Smithy.Button("+ репутация с Францией");
         Assert.Equal(10, Faction("France").Fame);
-        SmallScene.Click("- репутация с Францией");
+        Smithy.Button("- репутация с Францией");
         Assert.Equal(1, Faction("France").Fame);             // a fall from above 1 stops at 1
         Assert.Empty(exceptions);
     }
@@ -113,8 +113,8 @@ public class CheatsAndMiscTests : Engine
     {
         StartGame();
         OpenPanel();
-        SmallScene.Click("Выбрать событие");
-        SmallScene.Click("Бандиты");
+        Smithy.Button("Выбрать событие");
+        Smithy.Button("Бандиты");
         Assert.True(SpawnHandler.Instance.HasCharacter(15));
         MidgetScript leader = Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 15);
         Assert.InRange(leader.transform.position.x, -24f, -23.9f);   // in from the left, bound for the door
@@ -127,8 +127,8 @@ public class CheatsAndMiscTests : Engine
     {
         StartGame();
         OpenPanel();
-        SmallScene.Click("Выбрать событие");
-        SmallScene.Click("Приезд командиров");
+        Smithy.Button("Выбрать событие");
+        Smithy.Button("Приезд командиров");
         MidgetScript headman = Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 8);
         EngineHost.RunFrames(300);
         Assert.InRange(headman.transform.position.x, 16.5f, 30f);   // walking in at 1 a second
@@ -146,12 +146,12 @@ public class CheatsAndMiscTests : Engine
         StartGame();
         PlayerPrefs.SetInt("RunID", 3);
         OpenPanel();
-        SmallScene.Click("Загрузить сцену");
-        SmallScene.Click("Вторая глава");
+        Smithy.Button("Загрузить сцену");
+        Smithy.Button("Вторая глава");
         Assert.Equal(20, DayNightHandler.Instance.Days);
         Assert.True(DayNightHandler.Instance.Timer < 10f);    // set back to 1, the start of the night
 
-        SmallScene.Click("Ярмарка 2");
+        Smithy.Button("Ярмарка 2");
         Assert.Equal("Fair2", SceneManager.GetActiveScene().name);
         Assert.Equal(2, PlayerPrefs.GetInt("3_ToFair"));
     }
@@ -198,8 +198,8 @@ public class CheatsAndMiscTests : Engine
         Assert.NotNull(Object.FindObjectOfType<BanditScript>().furniture);
 
         Faction("Bandits").AddFame(10);                       // fame 10 lifts the debuff
-        SmallScene.Click("Загрузить сцену");
-        SmallScene.Click("Вторая глава");                     // day 20
+        Smithy.Button("Загрузить сцену");
+        Smithy.Button("Вторая глава");                     // day 20
         Assert.Equal(0, Punishers());
         Assert.Equal(21, DayNightHandler.Instance.Days);
         Assert.Empty(exceptions);
@@ -224,15 +224,15 @@ public class CheatsAndMiscTests : Engine
         grunt.factionName = "Bandits";                        // their second spell, unlocked at 80 fame (Faction)
         grunt.fameLimit = 80;
         OpenPanel();
-        SmallScene.Click("Добавить репутацию");
-        for (int i = 0; i < 8; i++) SmallScene.Click("+ репутация с бандитами");
+        Smithy.Button("Добавить репутацию");
+        for (int i = 0; i < 8; i++) Smithy.Button("+ репутация с бандитами");
         BeggarScript beggar = FactionScript.Instance.currentBeggar;
         Assert.Equal(FactionsEnum.BANDITS, beggar.GetFaction());
         Assert.True(grunt.IsActive());
         EngineHost.RunFrames(1300);
         Assert.Equal(States.WAITING, beggar.state);           // walked in from the left and sat down
 
-        SmallScene.Click("- репутация с бандитами");
+        Smithy.Button("- репутация с бандитами");
         Assert.Equal(States.RETURNING, beggar.state);
         EngineHost.RunFrames(10);
         Assert.True(beggar != null);                          // still getting up
@@ -254,8 +254,8 @@ public class CheatsAndMiscTests : Engine
         Assert.Contains("Eng_top", System.IO.File.ReadAllLines(stats));
 
         OpenPanel();
-        SmallScene.Click("Разное");
-        SmallScene.Click("Очистка достижений");
+        Smithy.Button("Разное");
+        Smithy.Button("Очистка достижений");
         Assert.Empty(System.IO.File.ReadAllLines(stats));
         Assert.Empty(exceptions);
     }

@@ -218,7 +218,7 @@ public class CustomerJobsTests : Engine
         ComplexOrder order = ComplexOrdersHandler.Instance.allOrders.Single();
         Assert.Same(visitor, order.customer);
 
-        SmallScene.Click("Accept");                         // its accept dialogue is said and closed
+        Smithy.Button("Accept");                         // its accept dialogue is said and closed
         Assert.Contains(order, game.complexOrders);
         Space();
         EngineHost.RunFrames(10);
@@ -236,7 +236,7 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         NPCScript visitor = UniqueVisitor();
-        SmallScene.Click("Refuse");                         // its refusal dialogue ends in the visitor leaving
+        Smithy.Button("Refuse");                         // its refusal dialogue ends in the visitor leaving
         Space();
 
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
@@ -251,7 +251,7 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         NPCScript visitor = UniqueVisitor();
-        SmallScene.Click("Accept");
+        Smithy.Button("Accept");
         Space();
         Assert.NotEmpty(game.items);
 
@@ -316,8 +316,8 @@ public class CustomerJobsTests : Engine
         Space();                                           // the whole line, then on
         Space();
         Assert.Equal(new[] { "1. Witches", "2. Refuse" }, GUI.LastFrameButtons.Where(b => b.Contains(". ")));
-        SmallScene.Click("1. Witches");
-        SmallScene.Click("Confirm");
+        Smithy.Button("1. Witches");
+        Smithy.Button("Confirm");
         GlobalOrder order = GlobalOrdersHandler.Instance.GetLastOrder();
         Assert.Equal(FactionsEnum.WITCHES, order.faction.faction);
         Assert.True(QuestsHandler.Instance.QuestExists(1004));
@@ -329,8 +329,8 @@ public class CustomerJobsTests : Engine
             if (game.IsDialogueOpen()) Space();
             else if (game.menuType == GameHandler.BuildTypes.DECISIONCHOICE)
             {
-                SmallScene.Click("1. MoneyChoice");                             // the reward asked for next (event 48)
-                SmallScene.Click("Confirm");
+                Smithy.Button("1. MoneyChoice");                             // the reward asked for next (event 48)
+                Smithy.Button("Confirm");
             }
             else EngineHost.Step();
 

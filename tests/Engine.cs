@@ -33,6 +33,14 @@ public abstract class Engine : IDisposable
         EngineHost.RunFrames(frames);
     }
 
+    /// <summary>The object's animator plays that state (its hash is the one Play records).</summary>
+    protected static bool Playing(Component c, string state)
+    {
+        Animator probe = new GameObject("Probe").AddComponent<Animator>();
+        probe.Play(state);
+        return c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == probe.GetCurrentAnimatorStateInfo(0).fullPathHash;
+    }
+
     internal static bool Typing(DialogueManager dialogues) =>
         (bool)typeof(DialogueManager).GetField("isFilling", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialogues);
 

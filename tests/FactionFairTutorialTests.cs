@@ -29,14 +29,6 @@ public class FactionFairTutorialTests : Engine
         Space();
     }
 
-    /// <summary>The animator plays that state (its hash is the one Play records).</summary>
-    static bool Playing(Animator animator, string state)
-    {
-        Animator probe = new GameObject("Probe").AddComponent<Animator>();
-        probe.Play(state);
-        return animator.GetCurrentAnimatorStateInfo(0).fullPathHash == probe.GetCurrentAnimatorStateInfo(0).fullPathHash;
-    }
-
     static void Night()
     {
         Clock.Timer = 3001f;
@@ -66,9 +58,9 @@ public class FactionFairTutorialTests : Engine
         Assert.True(Factions.scot);
         Space();                                         // the ruler's tax talk
         Assert.Contains("Pay", GUI.LastFrameButtons);
-        SmallScene.Click("Pay");                         // no coins: not taken
+        Smithy.Button("Pay");                         // no coins: not taken
         Assert.True(Factions.scot);
-        SmallScene.Click("Refuse");
+        Smithy.Button("Refuse");
         Assert.False(Factions.scot);
         Assert.EndsWith("Refuse", DialogueManager.Instance.GetDialogue().text);   // the ruler's refusal talk
         Space();
@@ -84,9 +76,9 @@ public class FactionFairTutorialTests : Engine
         Night();                                         // day 8
         CollectorArrives();
         Space();
-        SmallScene.Click("Pay");
+        Smithy.Button("Pay");
         Assert.False(Factions.scot);
-        Assert.Equal(100 - Factions.cost, SmallScene.Coins);
+        Assert.Equal(100 - Factions.cost, Smithy.Count(ResourcesType.COINS));
     }
 
     [Fact]
@@ -125,9 +117,9 @@ public class FactionFairTutorialTests : Engine
         Clock.Days = 13;                                 // fourteen days since the last change: it is certain
         Night();
         Assert.Equal(FactionsEnum.FRANCE, Factions.currentFaction.faction);
-        Assert.True(Playing(flag.GetComponent<Animator>(), "EnglishFlagBurning"));
+        Assert.True(Playing(flag.transform, "EnglishFlagBurning"));
         EngineHost.SendMessage(flag.GetComponent<FlagScript>(), "Burned");   // the burning clip's last frame
-        Assert.True(Playing(flag.GetComponent<Animator>(), "FrenchFlagRise"));
+        Assert.True(Playing(flag.transform, "FrenchFlagRise"));
         EngineHost.RunFrames(5);
         Assert.Contains(Object.FindObjectsOfType<SoldierScript>(), s => s.GetFaction() == FactionsEnum.FRANCE);
     }
@@ -207,7 +199,7 @@ public class FactionFairTutorialTests : Engine
         Assert.Equal(1, PlayerPrefs.GetInt("Fromfair"));
         Assert.True(GameHandler.Instance.isSave);
         Assert.Equal(20, Clock.Days);
-        Assert.Equal(7 + 20, SmallScene.Coins);          // half the prize
+        Assert.Equal(7 + 20, Smithy.Count(ResourcesType.COINS));          // half the prize
     }
 
     [Fact]
@@ -216,12 +208,12 @@ public class FactionFairTutorialTests : Engine
         EngineHost.LoadScene("Fair2");
         EngineHost.RunFrames(2);
         foreach (string label in new[] { "Хозяева ярмарки", "Монахи", "Палатка", "Уровень 3", "Хозяева провинции", "Франция", "Работник", "Терис" })
-            SmallScene.Click(label);
+            Smithy.Button(label);
         Assert.Equal(1, Pref("Chapter2Monks"));
         Assert.Equal(3, Pref("Chapter2Witches"));
         Assert.Equal(3, Pref("FairState"));
         Assert.Equal((int)PlotStatus.FAILED, Pref("Chapter1France"));
-        SmallScene.Click("Загрузить ярмарку");
+        Smithy.Button("Загрузить ярмарку");
         Assert.Equal("Fair2", Scene);
         EngineHost.RunFrames(2);
         Assert.Same(Factions.factions[3], Factions.currentFaction);   // the monks host it
@@ -256,7 +248,7 @@ public class FactionFairTutorialTests : Engine
         Assert.True(GameHandler.Instance.campaign && GameHandler.Instance.tutorial);
         Assert.True(Shown("Dialogues/Tutorial/StartingDialogue"));
         for (int i = 0; i < 600 && Typing(DialogueManager.Instance); i++) EngineHost.Step();   // the line typed: skippable
-        SmallScene.Click("SkipTutorial");
+        Smithy.Button("SkipTutorial");
         EngineHost.RunFrames(240);                       // the fade, then the campaign's prologue
         Assert.Equal("Tutorial", Scene);
     }

@@ -39,15 +39,6 @@ static class SmallScene
     /// <summary>A private serialized field, as the Inspector or a save fills it.</summary>
     public static void SetSerialized(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
-    public static int Coins => ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS);
-
-    /// <summary>Clicks an IMGUI button the next frame and lets the frame after it run.</summary>
-    public static void Click(string label)
-    {
-        GUI.HostClick(label);
-        EngineHost.RunFrames(2);
-    }
 }
 
 public class GameHandlerTests : Engine
@@ -129,16 +120,16 @@ public class GameHandlerTests : Engine
         game.tutorial = false;                            // the opening dialogue is over
         Assert.Equal(1, game.roomsLimit);                 // tent level 0
 
-        SmallScene.Click("Build");
+        Smithy.Button("Build");
         ClickSlot(first);
         Assert.Equal(GameHandler.BuildTypes.ROOMTYPECHOICE, game.menuType);
         shapes.Apply();
         Assert.Equal(1, game.roomsCount);
-        Assert.Equal(150, SmallScene.Coins);
+        Assert.Equal(150, Smithy.Count(ResourcesType.COINS));
         Assert.Equal(new[] { first }, game.roomsBuilding);
         Assert.True(second.shown);                        // the neighbour of a bought room can be built on
 
-        SmallScene.Click("Build");
+        Smithy.Button("Build");
         ClickSlot(second);                                // 150 coins would pay, the limit says no
         Assert.Equal(GameHandler.BuildTypes.DEFAULT, game.menuType);
 

@@ -45,7 +45,7 @@ public class StoryJobsTests : Engine
         Assert.Contains("<color=yellow>:</color> Chapter3/FirstDialogue", GUI.LastFrameLabels);
         Assert.Contains("", GUI.LastFrameButtons);
 
-        SmallScene.Click("");                                                   // the continue button
+        Smithy.Button("");                                                   // the continue button
         Assert.Equal(1, Dialogues.GetDialogueIndex());
         Space(1);                                                                // the last line closes it
         Assert.True(Shown("Dialogues/Chapter3/FourthDialogue"));                 // and the waiting one opens
@@ -78,7 +78,7 @@ public class StoryJobsTests : Engine
         Assert.True(game.journalMenu);
         EngineHost.Step();
         Assert.Contains(GUI.LastFrameLabels, l => l.StartsWith("Quests/57\n"));
-        SmallScene.Click("Close");
+        Smithy.Button("Close");
         Assert.False(game.journalMenu);
 
         quests.QuestIncrement(57);                       // the tent is upgraded
@@ -139,8 +139,8 @@ public class StoryJobsTests : Engine
         Until(() => Shown("Dialogues/Chapter1/FirstDialogue"));
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        SmallScene.Click("2. ZcTQBsgVyiIjBraF");
-        SmallScene.Click("Confirm");
+        Smithy.Button("2. ZcTQBsgVyiIjBraF");
+        Smithy.Button("Confirm");
         Assert.True(Shown("Dialogues/Chapter1/SecondDialogueMonty"));
         Assert.True(game.GetSmith("ZcTQBsgVyiIjBraF").plot);
         Assert.Equal("Monty", PlayerPrefs.GetString("3_FairWorker"));   // for the fair to take along
@@ -166,7 +166,7 @@ public class StoryJobsTests : Engine
         GameHandler game = Scene(false);
         VisitorsWalk();
         FactionScript.Instance.currentFaction = FactionScript.Instance.GetFaction("England");
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - SmallScene.Coins, true);
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - Smithy.Count(ResourcesType.COINS), true);
         game.horseArrived = true;                        // the courier is out: the broken cart cannot come
         EventHandler.Instance.StartEvent(1);
         Assert.False(EventHandler.Instance.EventInProcess());
@@ -179,20 +179,20 @@ public class StoryJobsTests : Engine
         Assert.Contains("2. Money", GUI.LastFrameButtons);
         Assert.DoesNotContain("3. French", GUI.LastFrameButtons);   // France does not rule
 
-        SmallScene.Click("2. Money");
+        Smithy.Button("2. Money");
         Assert.True(Drawn("<color=red>30</color>"));   // 20 coins do not pay for it
-        SmallScene.Click("Confirm");
+        Smithy.Button("Confirm");
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        SmallScene.Click("1. Nothing");
+        Smithy.Button("1. Nothing");
         Assert.True(Drawn("RandomConsequences"));   // no known consequence
 
         ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 10, true);
-        SmallScene.Click("2. Money");
-        SmallScene.Click("Confirm");
+        Smithy.Button("2. Money");
+        Smithy.Button("Confirm");
         Assert.True(Shown("Dialogues/Events/Flood2/MoneyFirst"));
         Assert.Equal(2, EventHandler.Instance.GetCurrentEvent().currentDecision.ID);
         Read();
-        Assert.Equal(0, SmallScene.Coins);               // paid to the carter, who goes his way
+        Assert.Equal(0, Smithy.Count(ResourcesType.COINS));               // paid to the carter, who goes his way
     }
 
     // ------------------------------------------------------------------ H2
@@ -210,8 +210,8 @@ public class StoryJobsTests : Engine
         Until(() => Shown("Dialogues/Modifiers/Building/StartingDialogue"));
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        SmallScene.Click("2. RefuseOrder");
-        SmallScene.Click("Confirm");
+        Smithy.Button("2. RefuseOrder");
+        Smithy.Button("Confirm");
         Until(() => Shown("Dialogues/Modifiers/Building/RefuseOrder"));
         Read();
         Until(() => !Visitors.Contains(1292));           // home again
@@ -234,12 +234,12 @@ public class StoryJobsTests : Engine
         Assert.Contains(147, Visitors);
         Until(() => Shown("Dialogues/Sidequests/Hobin/StartingDialogue"));
         Read();
-        int coins = SmallScene.Coins;
-        SmallScene.Click("1. Help");
-        SmallScene.Click("Confirm");
+        int coins = Smithy.Count(ResourcesType.COINS);
+        Smithy.Button("1. Help");
+        Smithy.Button("Confirm");
         Until(() => Shown("Dialogues/Sidequests/Hobin/FirstChoice"));
         Read();
-        Assert.Equal(coins + 300, SmallScene.Coins);
+        Assert.Equal(coins + 300, Smithy.Count(ResourcesType.COINS));
         Until(() => Visitors.Contains(151));             // 300 on the clock later, the next step's visitor
         Assert.Equal(EventStates.HAPPENING, EventHandler.Instance.allEvents[28].eventState);
     }
@@ -254,18 +254,18 @@ public class StoryJobsTests : Engine
         CheatsHandler.Instance.debugMode = true;
         Input.HostPressKey(KeyCode.KeypadPlus);
         EngineHost.RunFrames(2);
-        SmallScene.Click("Выбрать событие");
-        SmallScene.Click("Беженцы");
-        SmallScene.Click("Сломанная телега");
-        SmallScene.Click("Комета");
+        Smithy.Button("Выбрать событие");
+        Smithy.Button("Беженцы");
+        Smithy.Button("Сломанная телега");
+        Smithy.Button("Комета");
         Assert.Equal(new[] { 105, 111, 121 }, Visitors.OrderBy(t => t));   // the flood's, the carter, the comet's watcher
         Input.HostPressKey(KeyCode.KeypadPlus);          // the panel closes
         Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));   // the first to come asks
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
         Assert.Equal(3, EventHandler.Instance.allEvents.Count(e => e.eventState == EventStates.HAPPENING));
-        SmallScene.Click("1. Nothing");                  // the flood left alone brings refugees: only peasants come
-        SmallScene.Click("Confirm");
+        Smithy.Button("1. Nothing");                  // the flood left alone brings refugees: only peasants come
+        Smithy.Button("Confirm");
         Until(() => Shown("Dialogues/Events/Flood1/NothingFirst"));
         Assert.False(SpawnHandler.Instance.onlyPeasants);
         Read();

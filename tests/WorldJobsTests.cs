@@ -58,13 +58,6 @@ public class WorldJobsTests : Engine
         return go;
     }
 
-    static bool Playing(Component c, string state)
-    {
-        Animator probe = new GameObject("Probe").AddComponent<Animator>();
-        probe.Play(state);
-        return c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == probe.GetCurrentAnimatorStateInfo(0).fullPathHash;
-    }
-
     // ------------------------------------------------------------------ C2, C3
 
     [Fact]
@@ -251,7 +244,7 @@ public class WorldJobsTests : Engine
         for (int i = 0; i < 30; i++) { Input.HostSetAxis("Mouse ScrollWheel", 0.1f); EngineHost.Step(); }
         Assert.InRange(view.orthographicSize, 4.8f, 5f);
 
-        SmallScene.Click("Pause");
+        Smithy.Button("Pause");
         Vector3 paused = camera.transform.position;
         Hold(KeyCode.D, 60);
         Assert.Equal(paused, camera.transform.position);
