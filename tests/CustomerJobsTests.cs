@@ -92,6 +92,26 @@ public class CustomerJobsTests : Engine
     }
 
     [Fact]
+    public void CustomersQueueInArrivalOrderAndMoveUpWhenOneLeaves()
+    {
+        GameHandler game = GameScene();
+        CustomerScript peasant = ((List<CustomerScript>)typeof(SpawnHandler).GetField("customers", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(SpawnHandler.Instance))[0];                       // the scene's customer
+        NPCScript first = SpawnHandler.Instance.Spawn(peasant, peasant.spawnPos).GetComponent<NPCScript>();
+        NPCScript second = SpawnHandler.Instance.Spawn(peasant, peasant.spawnPos).GetComponent<NPCScript>();
+        EngineHost.RunFrames(2);
+        Assert.Equal(new[] { first, second }, game.queue);
+
+        first.AnimShown();                                  // its animation event: it leaves the line, the next steps to the door
+        Assert.Equal(new[] { second }, game.queue);
+        Assert.Equal(-9.5f, second.doorPos);
+        Object.Destroy(second.gameObject);                  // gone at the frame's end, out of line the next
+        EngineHost.RunFrames(2);
+        Assert.Empty(game.queue);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
     public void RefusalHagglesOnceWithATraderWhenAMentorWorksThenSendsTheCustomerAway()
     {
         GameHandler game = GameScene();
@@ -185,21 +205,10 @@ public class CustomerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
-    /// <summary>The unique visitor "Link" as the scene lists it (SpawnHandler.uniqueCustomers and its prefab), with
-    /// the Inspector's walk and patience (produceTime 10, NPCScript's own example), called by its daily event.</summary>
+    /// <summary>The scene's unique visitor "Link" (SpawnHandler.uniqueCustomers), called by its daily event, at the door
+    /// with his order.</summary>
     static NPCScript UniqueVisitor()
     {
-        var prefab = new GameObject("Link");
-        EngineHost.MakePrefab(prefab);
-        prefab.AddComponent<Animator>();
-        prefab.AddComponent<AudioSource>();
-        NPCScript template = prefab.AddComponent<NPCScript>();
-        (template.title, template.itemsFolder, template.speed, template.produceTime) = (Titles.UNIQUE, "Link", 1f, 10f);
-        SceneBuilder.FillFields(template, prefab);
-        template.christmasItemTextures.Add(new Texture2D());   // its item's picture
-        typeof(SpawnHandler).GetField("uniqueCustomers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SpawnHandler.Instance,
-            new Dictionary<string, UniqueCustomer> { ["Link"] = new UniqueCustomer { name = "Link", prefab = prefab } });
-
         SpawnHandler.Instance.SpawnUniqueCustomer("Link");
         EngineHost.RunFrames(2);
         NPCScript visitor = Object.FindObjectsOfType<NPCScript>().Single(n => n.title == Titles.UNIQUE);

@@ -43,34 +43,6 @@ static class SmallScene
 
 public class GameHandlerTests : Engine
 {
-    [Fact]
-    public void CustomersQueueInArrivalOrderAndMoveUpWhenOneLeaves()
-    {
-        GameHandler game = SmallScene.Build();
-        var prefab = new GameObject("Peasant");
-        prefab.SetActive(false);
-        prefab.AddComponent<AudioSource>();
-        prefab.AddComponent<Animator>();
-        NPCScript template = prefab.AddComponent<NPCScript>();
-        template.title = Titles.PEASANT;
-        SceneBuilder.FillFields(template, prefab);
-        EngineHost.MakePrefab(prefab);
-        prefab.SetActive(true);
-
-        NPCScript first = SpawnHandler.Instance.Spawn(prefab, new Vector3(-21f, -2.27f, 8f)).GetComponent<NPCScript>();
-        NPCScript second = SpawnHandler.Instance.Spawn(prefab, new Vector3(-21f, -2.27f, 8f)).GetComponent<NPCScript>();
-        EngineHost.RunFrames(2);
-        Assert.Equal(new[] { first, second }, game.queue);
-
-        first.AnimShown();                       // its animation event: it leaves the line, the next steps to the door
-        Assert.Equal(new[] { second }, game.queue);
-        Assert.Equal(-9.5f, second.doorPos);
-
-        UnityEngine.Object.Destroy(second.gameObject);   // gone at the frame's end, out of line the next
-        EngineHost.RunFrames(2);
-        Assert.Empty(game.queue);
-    }
-
     static BuildRoom Slot(int index, bool shown)
     {
         var room = new GameObject("Room" + index);
