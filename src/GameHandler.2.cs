@@ -120,11 +120,6 @@ public partial class GameHandler
     protected override void Awake()
     {
         base.Awake();
-        if (Singleton<GameHandler>.Instance != this)
-        {
-            return;
-        }
-        EnsureLists();
 
         campaign = PlayerPrefs.GetInt("Campaign", campaign ? 1 : 0) == 1;
         bool startedWithTutorial = PlayerPrefs.GetInt("Tutorial", 0) == 1;
@@ -149,11 +144,8 @@ public partial class GameHandler
         // Every scene starts with all menus closed, the options panel too.
         menuOpen = false;
         menuType = BuildTypes.none;
-        marketMenu = unitMenu = journalMenu = false;
-        if (optionsCanvas != null)
-        {
-            optionsCanvas.SetActive(false);
-        }
+        CloseMenus();
+        optionsCanvas.SetActive(false);
 
         if (isSave)
         {
@@ -173,7 +165,6 @@ public partial class GameHandler
     void Start()
     {
         AC = FindObjectOfType<AudioController>();
-        FindPorterContainer();
         SyncSmiths();
 
         // The market's base prices are the ones it starts with; modifiers and factions change
@@ -185,9 +176,10 @@ public partial class GameHandler
 
         if (!isSave)
         {
-            // The tent sets how many rooms may be built (TentScript.UpgradeTent raises it later).
+            // The tent sets how many rooms may be built (TentScript.UpgradeTent raises it later);
+            // Tutorial and the fairs have none.
             TentScript tent = FindObjectOfType<TentScript>();
-            if (tent != null && tent.roomLevels != null && tentLevel >= 0 && tentLevel < tent.roomLevels.Count)
+            if (tent != null)
             {
                 roomsLimit = tent.roomLevels[tentLevel];
             }
@@ -237,8 +229,7 @@ public partial class GameHandler
         }
 
         // A timed decision that ran out closes its menu; OnTimeOut has already acted.
-        if (menuOpen && menuType == BuildTypes.DECISIONCHOICE && decisionTimed && currentEvent != null
-            && currentEvent.currentDecision != null && currentEvent.currentDecision.timer <= -1f)
+        if (menuOpen && menuType == BuildTypes.DECISIONCHOICE && decisionTimed && currentEvent.currentDecision.timer <= -1f)
         {
             CloseDecisionMenu();
         }
@@ -255,10 +246,7 @@ public partial class GameHandler
         {
             FollowMouse();
         }
-        if (furnitureObject != null && furnitureObject.activeSelf != placing)
-        {
-            furnitureObject.SetActive(placing);
-        }
+        furnitureObject.SetActive(placing);
 
         if (storeStats && SteamManager.Initialized)
         {
@@ -281,10 +269,7 @@ public partial class GameHandler
 
     void OnGUI()
     {
-        if (main != null)
-        {
-            GUI.skin = main;
-        }
+        GUI.skin = main;
         SetButtonLayout();
         // Below the dialogue (-1), which also shows over a screen faded to black, and above the
         // customers' order windows (1).
@@ -361,7 +346,7 @@ public partial class GameHandler
     #region Mode and scene questions
     string SceneName()
     {
-        return SceneManager.GetActiveScene().name ?? string.Empty;
+        return SceneManager.GetActiveScene().name;
     }
 
     /// <summary>
@@ -412,7 +397,7 @@ public partial class GameHandler
     /// </summary>
     public bool InterfaceOpen()
     {
-        return menuOpen || marketMenu || unitMenu || journalMenu || confirmationOpen || (optionsCanvas != null && optionsCanvas.activeSelf);
+        return menuOpen || marketMenu || unitMenu || journalMenu || confirmationOpen || optionsCanvas.activeSelf;
     }
 
     /// <summary>
@@ -422,7 +407,7 @@ public partial class GameHandler
     public bool IsTradingUnavailable()
     {
         GlobalModifier modifier = SerializedSingleton<DayNightHandler>.Instance.currentModifier;
-        return (modifier != null && modifier.TradingForbidden()) || horseArrived;
+        return modifier.TradingForbidden() || horseArrived;
     }
 
     public bool HasSmith(string _name)
@@ -481,10 +466,7 @@ public partial class GameHandler
 
     public void PlayPaymentSound()
     {
-        if (soundSource != null)
-        {
-            soundSource.PlayOneShot(paymentSound);
-        }
+        soundSource.PlayOneShot(paymentSound);
     }
 
     /// <summary>
@@ -562,20 +544,7 @@ public partial class GameHandler
 
     IEnumerable<Good> AllGoods()
     {
-        foreach (List<Good> list in new[] { consumables, foods, woods })
-        {
-            if (list == null)
-            {
-                continue;
-            }
-            foreach (Good good in list)
-            {
-                if (good != null)
-                {
-                    yield return good;
-                }
-            }
-        }
+        return consumables.Concat(foods).Concat(woods);
     }
     #endregion
 
@@ -601,13 +570,9 @@ public partial class GameHandler
     /// </summary>
     public NPCScript FindOrderNPC(string _name)
     {
-        if (string.IsNullOrEmpty(_name))
-        {
-            return null;
-        }
         foreach (ComplexOrder order in complexOrders)
         {
-            if (order != null && order.customer != null && order.customer.itemsFolder == _name)
+            if (order.customer.itemsFolder == _name)
             {
                 return order.customer;
             }
@@ -640,12 +605,13 @@ public partial class GameHandler
 
         if (type == 3)
         {
-            if (_accepted && chosenSmith != null && chosenSmith.CanFire())
+            if (_accepted && chosenSmith.CanFire())
             {
                 chosenSmith.Fired();
             }
             return;
         }
+        // The customer may have left while the question was open.
         if (npc == null)
         {
             return;
@@ -667,10 +633,6 @@ public partial class GameHandler
     /// </summary>
     public void LoadComplexMenu(NPCScript _npc, string _folder)
     {
-        if (_npc == null)
-        {
-            return;
-        }
         ComplexOrder order = SerializedSingleton<ComplexOrdersHandler>.Instance.allOrders.Find(x => x.itemsFolder == _folder);
         if (order == null)
         {
@@ -686,7 +648,7 @@ public partial class GameHandler
         orderNPC = _npc;
         complexOrder = order;
         order.customer = _npc;
-        marketMenu = unitMenu = journalMenu = false;
+        CloseMenus();
         if (!menuOpen || (menuType != BuildTypes.DECISIONCHOICE && menuType != BuildTypes.PAUSED))
         {
             menuOpen = true;
@@ -739,11 +701,10 @@ public partial class GameHandler
         {
             orderNPC = null;
         }
-        else if (!IsDialogueOpen())
+        else
         {
             // Without a refuse dialogue the refusal is settled at once.
-            SerializedSingleton<QuestsHandler>.Instance.AddCompletePage(npc.itemsFolder + "OrderDeclined");
-            npc.DeclineComplex();
+            SettleComplex(npc, null, "OrderDeclined", npc.DeclineComplex);
         }
     }
 
@@ -753,12 +714,8 @@ public partial class GameHandler
     /// </summary>
     public void FinishComplex(NPCScript _npc)
     {
-        ComplexOrder order = complexOrders.Find(x => x != null && x.customer == _npc);
-        if (order == null)
-        {
-            return;
-        }
-        if (_npc.items.Count > 0 || _npc.uniqueItems.Exists(x => !x.bought))
+        ComplexOrder order = complexOrders.Find(x => x.customer == _npc);
+        if (order == null || _npc.items.Count > 0 || _npc.uniqueItems.Exists(x => !x.bought))
         {
             return;
         }
@@ -768,16 +725,7 @@ public partial class GameHandler
         }
         order.GiveReward();
         SerializedSingleton<ComplexOrdersHandler>.Instance.RemoveOrder(order);
-
-        if (!string.IsNullOrEmpty(order.completeDialogue))
-        {
-            Singleton<DialogueManager>.Instance.LoadDialogue(order.completeDialogue, true, false);
-        }
-        if (!IsDialogueOpen())
-        {
-            SerializedSingleton<QuestsHandler>.Instance.AddCompletePage(_npc.itemsFolder + "Order");
-            _npc.FinishComplex();
-        }
+        SettleComplex(_npc, order.completeDialogue, "Order", _npc.FinishComplex);
     }
 
     /// <summary>
@@ -790,33 +738,32 @@ public partial class GameHandler
         {
             CloseComplexMenu();
         }
-        ComplexOrder order = complexOrders.Find(x => x != null && x.customer == _npc);
-        if (order == null)
+        ComplexOrder order = complexOrders.Find(x => x.customer == _npc) ?? SerializedSingleton<ComplexOrdersHandler>.Instance.allOrders.Find(x => x.customer == _npc);
+        // A visitor whose folder has no order (LoadComplexMenu found none) still leaves.
+        order?.Decline();
+        SettleComplex(_npc, order?.failDialogue, "OrderFailed", _npc.DeclineComplex);
+    }
+
+    /// <summary>
+    /// The order's closing dialogue, where it has one, settles the visitor as it ends; without it the
+    /// journal page is added and the visitor is settled at once.
+    /// </summary>
+    void SettleComplex(NPCScript _npc, string _dialogue, string _page, Action _settle)
+    {
+        if (!string.IsNullOrEmpty(_dialogue))
         {
-            order = SerializedSingleton<ComplexOrdersHandler>.Instance.allOrders.Find(x => x.customer == _npc);
-        }
-        if (order != null)
-        {
-            order.Decline();
-            if (!string.IsNullOrEmpty(order.failDialogue))
-            {
-                Singleton<DialogueManager>.Instance.LoadDialogue(order.failDialogue, true, false);
-            }
+            Singleton<DialogueManager>.Instance.LoadDialogue(_dialogue, true, false);
         }
         if (!IsDialogueOpen())
         {
-            SerializedSingleton<QuestsHandler>.Instance.AddCompletePage(_npc.itemsFolder + "OrderFailed");
-            _npc.DeclineComplex();
+            SerializedSingleton<QuestsHandler>.Instance.AddCompletePage(_npc.itemsFolder + _page);
+            _settle();
         }
     }
 
     public UniqueItem GetUniqueItem(string _name)
     {
-        if (string.IsNullOrEmpty(_name))
-        {
-            return null;
-        }
-        return uniqueItems.Find(x => x != null && x.name == _name);
+        return uniqueItems.Find(x => x.name == _name);
     }
 
     /// <summary>
@@ -824,7 +771,7 @@ public partial class GameHandler
     /// </summary>
     public UniqueItem GetUniqueItem(int _questID)
     {
-        return uniqueItems.Find(x => x != null && string.IsNullOrEmpty(x.customerTitle) && x.questID == _questID);
+        return uniqueItems.Find(x => string.IsNullOrEmpty(x.customerTitle) && x.questID == _questID);
     }
 
     /// <summary>
@@ -833,10 +780,6 @@ public partial class GameHandler
     /// </summary>
     public void AddUniqueItem(UniqueItem _item)
     {
-        if (_item == null)
-        {
-            return;
-        }
         UniqueItem own = GetUniqueItem(_item.name) ?? _item;
         own.bought = true;
         _item.bought = true;
@@ -859,14 +802,10 @@ public partial class GameHandler
     /// </summary>
     public void AddItem(Equipment _tool)
     {
-        if (_tool == null)
-        {
-            return;
-        }
-        Equipment stored = equipment.Find(x => x != null && x.title == _tool.title && x.title != "");
+        Equipment stored = equipment.Find(x => x.title == _tool.title && x.title != "");
         if (stored != null)
         {
-            stored.count += Mathf.Max(1, _tool.count);
+            stored.count += _tool.count;
         }
         else
         {
@@ -877,7 +816,7 @@ public partial class GameHandler
 
     public void AddItem(string _title)
     {
-        Equipment stored = equipment.Find(x => x != null && x.title == _title);
+        Equipment stored = equipment.Find(x => x.title == _title);
         if (stored == null)
         {
             Debug.LogWarning(string.Format("There is no equipment with {0} title", _title));
@@ -901,10 +840,6 @@ public partial class GameHandler
     /// </summary>
     public void Sell(FurnitureScript _furniture)
     {
-        if (_furniture == null)
-        {
-            return;
-        }
         RoomScript room = _furniture.locationRoom;
         if (_furniture.price > 0)
         {
@@ -912,55 +847,39 @@ public partial class GameHandler
             PlayPaymentSound();
         }
 
-        switch (_furniture.state)
+        // The scene's own pieces (the tent's chest) stand in no room.
+        if (room != null)
         {
-            case FurnitureTypes.BED:
-                if (room != null) room.beds = Mathf.Max(0, room.beds - 1);
-                break;
-            case FurnitureTypes.CHAIR:
-                if (room != null) room.chairs = Mathf.Max(0, room.chairs - 1);
-                break;
-            case FurnitureTypes.TABLE:
-                if (room != null) room.tables = Mathf.Max(0, room.tables - 1);
-                break;
-            case FurnitureTypes.CHEST:
-                if (room != null) room.chests = Mathf.Max(0, room.chests - 1);
-                break;
-            case FurnitureTypes.LOGRACK:
-                if (room != null) room.logracks = Mathf.Max(0, room.logracks - 1);
-                break;
-            case FurnitureTypes.SHELF:
-                if (room != null) room.shelves = Mathf.Max(0, room.shelves - 1);
-                break;
-            case FurnitureTypes.BOOKSHELF:
-                if (room != null) room.bookshelves = Mathf.Max(0, room.bookshelves - 1);
-                break;
-            case FurnitureTypes.WORKBENCH:
-                if (room != null) room.workbenches = Mathf.Max(0, room.workbenches - 1);
-                break;
-            case FurnitureTypes.GRINDSTONE:
-                if (room != null) room.grindstones = Mathf.Max(0, room.grindstones - 1);
-                grindStonesCount = Mathf.Max(0, grindStonesCount - 1);
-                grindItems = grindStonesCount > 0;
-                break;
-            case FurnitureTypes.FIREPLACE:
-                if (room != null) room.fireplaces = Mathf.Max(0, room.fireplaces - 1);
-                break;
-            case FurnitureTypes.PUNCHINGBAG:
-                if (room != null) room.bags = Mathf.Max(0, room.bags - 1);
-                break;
-            case FurnitureTypes.MINE:
-                if (room != null) room.basements = Mathf.Max(0, room.basements - 1);
-                break;
-            case FurnitureTypes.WOODWORKBENCH:
-                if (room != null) room.woodworkbenches = Mathf.Max(0, room.woodworkbenches - 1);
-                workbenchesCount = Mathf.Max(0, workbenchesCount - 1);
-                break;
+            switch (_furniture.state)
+            {
+                case FurnitureTypes.BED: room.beds--; break;
+                case FurnitureTypes.CHAIR: room.chairs--; break;
+                case FurnitureTypes.TABLE: room.tables--; break;
+                case FurnitureTypes.CHEST: room.chests--; break;
+                case FurnitureTypes.LOGRACK: room.logracks--; break;
+                case FurnitureTypes.SHELF: room.shelves--; break;
+                case FurnitureTypes.BOOKSHELF: room.bookshelves--; break;
+                case FurnitureTypes.WORKBENCH: room.workbenches--; break;
+                case FurnitureTypes.GRINDSTONE: room.grindstones--; break;
+                case FurnitureTypes.FIREPLACE: room.fireplaces--; break;
+                case FurnitureTypes.PUNCHINGBAG: room.bags--; break;
+                case FurnitureTypes.MINE: room.basements--; break;
+                case FurnitureTypes.WOODWORKBENCH: room.woodworkbenches--; break;
+            }
+        }
+        if (_furniture.state == FurnitureTypes.GRINDSTONE)
+        {
+            grindStonesCount--;
+            grindItems = grindStonesCount > 0;
+        }
+        if (_furniture.state == FurnitureTypes.WOODWORKBENCH)
+        {
+            workbenchesCount--;
         }
 
         foreach (SmithScript smith in smiths)
         {
-            if (smith != null && smith.workObject == _furniture.gameObject)
+            if (smith.workObject == _furniture.gameObject)
             {
                 smith.StopWorking(false);
             }
@@ -987,15 +906,11 @@ public partial class GameHandler
 
     void ThrowFood(FoodScript _food)
     {
-        if (_food.table != null)
+        for (int i = 0; i < _food.table.foodList.Length; i++)
         {
-            for (int i = 0; i < _food.table.foodList.Length; i++)
+            if (_food.table.foodList[i] == _food)
             {
-                if (_food.table.foodList[i] == _food)
-                {
-                    _food.table.foodList[i] = null;
-                    _food.table.capacity = Mathf.Max(0, _food.table.capacity - 1);
-                }
+                _food.table.foodList[i] = null;
             }
         }
         Destroy(_food.gameObject);
@@ -1034,16 +949,11 @@ public partial class GameHandler
     {
         SyncSmiths();
         smithsForHire.Clear();
-        if (portraits == null || portraits.Count <= 5 || names == null || names.Count < 2)
-        {
-            return;
-        }
-
         for (int i = 0; i < CandidatesCount; i++)
         {
             int type = UnityEngine.Random.Range(5, portraits.Count);
             string name;
-            if (type == 7 && femaleNames != null && femaleNames.Count > 0)
+            if (type == 7)
             {
                 name = femaleNames[UnityEngine.Random.Range(0, femaleNames.Count)];
             }
@@ -1058,8 +968,7 @@ public partial class GameHandler
                 levels[UnityEngine.Random.Range(0, levels.Length)]++;
             }
             int salary = 10 + 2 * levels.Sum();
-            Sprite illPortrait = illPortraits != null && type < illPortraits.Count ? illPortraits[type] : null;
-            smithsForHire.Add(new Smith(name, type, salary * 5, salary, levels[0], levels[1], levels[2], levels[3], levels[4], portraits[type], illPortrait));
+            smithsForHire.Add(new Smith(name, type, salary * 5, salary, levels[0], levels[1], levels[2], levels[3], levels[4], portraits[type], illPortraits[type]));
         }
     }
 
@@ -1068,7 +977,7 @@ public partial class GameHandler
     /// </summary>
     void HireSmith(Smith _candidate)
     {
-        if (_candidate.bought || smiths.Count >= workersCount)
+        if (smiths.Count >= workersCount)
         {
             return;
         }
@@ -1084,6 +993,7 @@ public partial class GameHandler
 
     public SmithScript GetSmith(string _name)
     {
+        // A worker gone this frame stays in the list until the next Update.
         return smiths.Find(x => x != null && x.name == _name);
     }
 
@@ -1093,10 +1003,6 @@ public partial class GameHandler
     /// </summary>
     public void GiveEquipment(Equipment _tool, SmithScript _smith)
     {
-        if (_tool == null || _smith == null)
-        {
-            return;
-        }
         Equipment owned = _smith.preferredEquipment.Find(x => x == _tool || (x.title == _tool.title && x.title != ""));
         if (owned != null)
         {
@@ -1120,10 +1026,6 @@ public partial class GameHandler
     /// </summary>
     public void RemoveEquipment(Equipment _tool, SmithScript _smith, bool _replaced = false)
     {
-        if (_tool == null || _smith == null)
-        {
-            return;
-        }
         if (!_smith.preferredEquipment.Remove(_tool))
         {
             Equipment same = _smith.preferredEquipment.Find(x => x.title == _tool.title && x.title != "");
@@ -1134,7 +1036,7 @@ public partial class GameHandler
             _smith.preferredEquipment.Remove(same);
         }
 
-        Equipment stored = equipment.Find(x => x == _tool) ?? equipment.Find(x => x != null && x.title == _tool.title && x.title != "");
+        Equipment stored = equipment.Find(x => x == _tool) ?? equipment.Find(x => x.title == _tool.title && x.title != "");
         if (stored != null)
         {
             stored.count++;
@@ -1152,35 +1054,12 @@ public partial class GameHandler
     #endregion
 
     #region Building
-    bool IsBuilt(int _index)
-    {
-        return _index >= 0 && _index < roomsBuilt.Count && roomsBuilt[_index];
-    }
-
     /// <summary>
     /// Every room of the house: the listed ones, those of the building slots and those in the scene.
     /// </summary>
     List<RoomScript> Rooms()
     {
-        List<RoomScript> list = new List<RoomScript>();
-        if (rooms != null)
-        {
-            foreach (RoomScript room in rooms)
-            {
-                if (room != null && !list.Contains(room)) list.Add(room);
-            }
-        }
-        foreach (GameObject slot in roomsAdder)
-        {
-            BuildRoom build = slot != null ? slot.GetComponent<BuildRoom>() : null;
-            RoomScript room = build != null && build.room != null ? build.room.GetComponent<RoomScript>() : null;
-            if (room != null && !list.Contains(room)) list.Add(room);
-        }
-        foreach (RoomScript room in FindObjectsOfType<RoomScript>())
-        {
-            if (!list.Contains(room)) list.Add(room);
-        }
-        return list;
+        return rooms.Concat(roomsAdder.Select(x => x.GetComponent<BuildRoom>().room.GetComponent<RoomScript>())).Concat(FindObjectsOfType<RoomScript>()).Distinct().ToList();
     }
 
     /// <summary>
@@ -1190,15 +1069,15 @@ public partial class GameHandler
     {
         foreach (GameObject slot in roomsAdder)
         {
-            BuildRoom build = slot != null ? slot.GetComponent<BuildRoom>() : null;
-            if (build == null || !IsBuilt(build.index) || build.neighbours == null)
+            BuildRoom build = slot.GetComponent<BuildRoom>();
+            if (!roomsBuilt[build.index])
             {
                 continue;
             }
             foreach (GameObject neighbour in build.neighbours)
             {
-                BuildRoom next = neighbour != null ? neighbour.GetComponent<BuildRoom>() : null;
-                if (next != null && !IsBuilt(next.index))
+                BuildRoom next = neighbour.GetComponent<BuildRoom>();
+                if (!roomsBuilt[next.index])
                 {
                     next.shown = true;
                 }
@@ -1218,17 +1097,9 @@ public partial class GameHandler
     /// </summary>
     public void SpawnFurniture(FurnitureType _type, RoomScript _room, Vector3 _position, Vector3 _rotation)
     {
-        if (_room == null)
-        {
-            return;
-        }
         FurnitureTypes state = ToFurnitureTypes(_type);
         FurnitureScript prefab = FurniturePrefab(state);
-        if (prefab == null)
-        {
-            return;
-        }
-        int index = prefab.states != null ? prefab.states.IndexOf(state) : -1;
+        int index = prefab.states.IndexOf(state);
         if (index < 0)
         {
             // Prefabs made for one kind (log rack, wood bench) carry their state already.
@@ -1239,8 +1110,7 @@ public partial class GameHandler
             }
             index = state == FurnitureTypes.LOGRACK ? 5 : 0;
         }
-        Furniture design = FurnitureDesigns(state).Find(x => x != null && x.furnitureType == state);
-        SpawnFurniture(prefab, index, design != null ? design.price : 0, _room, _position, _rotation);
+        SpawnFurniture(prefab, index, FurnitureDesigns(state).Find(x => x.furnitureType == state).price, _room, _position, _rotation);
     }
 
     /// <summary>
@@ -1280,12 +1150,7 @@ public partial class GameHandler
             case FurnitureTypes.LOGRACK: prefab = lograck; break;
             case FurnitureTypes.MINE: prefab = mineEntrance; break;
         }
-        FurnitureScript furniture = prefab != null ? prefab.GetComponent<FurnitureScript>() : null;
-        if (furniture == null)
-        {
-            Debug.LogWarning(string.Format("No furniture prefab for {0}", _state));
-        }
-        return furniture;
+        return prefab.GetComponent<FurnitureScript>();
     }
 
     static FurnitureTypes ToFurnitureTypes(FurnitureType _type)
@@ -1313,7 +1178,7 @@ public partial class GameHandler
     /// </summary>
     List<Furniture> FurnitureDesigns(FurnitureTypes _state)
     {
-        return ByKind(_state, beds, chairs, tables, chests, bookshelves, minebenches, foodracks, workbenches) ?? new List<Furniture>();
+        return ByKind(_state, beds, chairs, tables, chests, bookshelves, minebenches, foodracks, workbenches);
     }
 
     /// <summary>
@@ -1321,7 +1186,7 @@ public partial class GameHandler
     /// </summary>
     List<Sprite> FurnitureSprites(FurnitureTypes _state)
     {
-        return ByKind(_state, bedss, chairss, tabless, chestss, bookshelvess, minebenchess, foodrackss, workbenchess) ?? new List<Sprite>();
+        return ByKind(_state, bedss, chairss, tabless, chestss, bookshelvess, minebenchess, foodrackss, workbenchess);
     }
 
     static T ByKind<T>(FurnitureTypes _state, T _beds, T _chairs, T _tables, T _chests, T _bookshelves, T _mine, T _shelves, T _workbenches)
@@ -1371,7 +1236,8 @@ public partial class GameHandler
         forbiddenToPlace = false;
         menuType = BuildTypes.PLACEMENT;
 
-        SpriteRenderer shown = furnitureObject != null ? furnitureObject.GetComponent<SpriteRenderer>() : null;
+        // The scene's piece at the mouse is a blank object, with no renderer.
+        SpriteRenderer shown = furnitureObject.GetComponent<SpriteRenderer>();
         if (shown != null)
         {
             List<Sprite> sprites = FurnitureSprites(_design.furnitureType);
@@ -1385,21 +1251,13 @@ public partial class GameHandler
     /// </summary>
     void FollowMouse()
     {
-        Camera view = Camera.main;
-        if (view == null)
-        {
-            return;
-        }
-        mousePosX = Mathf.Clamp(view.ScreenToWorldPoint(Input.mousePosition).x, leftBorderPlacement, rightBorderPlacement);
+        mousePosX = Mathf.Clamp(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, leftBorderPlacement, rightBorderPlacement);
         forbiddenToPlace = FurnitureOverlaps(roomToCustomize, PlacementX(roomToCustomize));
-        if (furnitureObject != null)
+        furnitureObject.transform.position = new Vector3(mousePosX, lowerPos, furnitureObject.transform.position.z);
+        SpriteRenderer shown = furnitureObject.GetComponent<SpriteRenderer>();
+        if (shown != null)
         {
-            furnitureObject.transform.position = new Vector3(mousePosX, lowerPos, furnitureObject.transform.position.z);
-            SpriteRenderer shown = furnitureObject.GetComponent<SpriteRenderer>();
-            if (shown != null)
-            {
-                shown.color = forbiddenToPlace ? forbiddenColor : allowedColor;
-            }
+            shown.color = forbiddenToPlace ? forbiddenColor : allowedColor;
         }
     }
 
@@ -1442,12 +1300,8 @@ public partial class GameHandler
     void PlaceFurniture()
     {
         RoomScript room = roomToCustomize;
-        FurnitureScript prefab = FurniturePrefab((FurnitureTypes)furnitureType);
-        if (prefab != null)
-        {
-            SpawnFurniture(prefab, furnitureIndex, furniturePrice, room, new Vector3(PlacementX(room), FurnitureFloor.y, FurnitureFloor.z), Vector3.zero);
-            MoneySpent(furniturePrice);
-        }
+        SpawnFurniture(FurniturePrefab((FurnitureTypes)furnitureType), furnitureIndex, furniturePrice, room, new Vector3(PlacementX(room), FurnitureFloor.y, FurnitureFloor.z), Vector3.zero);
+        MoneySpent(furniturePrice);
         menuType = BuildTypes.furniture;
     }
 
@@ -1467,10 +1321,7 @@ public partial class GameHandler
     /// </summary>
     public void CloseRoomColorCustomize(RoomScript _room)
     {
-        if (_room != null)
-        {
-            _room.tempType = 0;
-        }
+        _room.tempType = 0;
         roomToCustomize = null;
         customInt = 0;
         menuOpen = true;
@@ -1483,15 +1334,12 @@ public partial class GameHandler
     /// </summary>
     public void CloseRoomConstruction()
     {
-        if (roomToBuild != null && IsBuilt(roomToBuild.index) && roomToBuild.room != null)
+        if (roomToBuild != null && roomsBuilt[roomToBuild.index])
         {
             RoomScript room = roomToBuild.room.GetComponent<RoomScript>();
-            if (room != null)
-            {
-                roomToBuild.shownType = (int)room.wallType;
-                roomToBuild.roofType = (int)room.roofType;
-                room.SetUpdateRoof();
-            }
+            roomToBuild.shownType = (int)room.wallType;
+            roomToBuild.roofType = (int)room.roofType;
+            room.SetUpdateRoof();
         }
         roomToBuild = null;
         customInt = 0;
@@ -1524,11 +1372,8 @@ public partial class GameHandler
     /// </summary>
     public void CloseAll(GameModes _mode, bool _exitMode = false)
     {
-        if (marketMenu && !horseArrived && PC != null)
-        {
-            PC.ClearCashback();
-        }
-        marketMenu = unitMenu = journalMenu = false;
+        CloseMarket();
+        CloseMenus();
         confirmationOpen = false;
         confirmationNPC = null;
         complexOrder = null;
@@ -1551,9 +1396,14 @@ public partial class GameHandler
         }
     }
 
-    void EnterMode(GameModes _mode, BuildTypes _type)
+    void CloseMenus()
     {
         marketMenu = unitMenu = journalMenu = false;
+    }
+
+    void EnterMode(GameModes _mode, BuildTypes _type)
+    {
+        CloseMenus();
         roomToCustomize = null;
         customInt = 0;
         menuOpen = true;
@@ -1575,6 +1425,7 @@ public partial class GameHandler
     /// </summary>
     public void LoadDecisionsMenu(LocalEvent _event)
     {
+        // EventHandler gives null when no event runs; a scene's event has no decision until it starts.
         if (_event == null || _event.currentDecision == null)
         {
             return;
@@ -1586,12 +1437,13 @@ public partial class GameHandler
         decisionTimed = _event.currentDecision.timer > -1f;
         foreach (Decision next in _event.nextDecisions)
         {
-            if (next != null && next.workers != null)
+            // A follow-up the event's decisions do not hold is null (LocalEvent.SetCurrentDecision).
+            if (next != null)
             {
                 next.workers.Clear();
             }
         }
-        marketMenu = unitMenu = journalMenu = false;
+        CloseMenus();
         menuOpen = true;
         menuType = BuildTypes.DECISIONCHOICE;
     }
@@ -1614,10 +1466,6 @@ public partial class GameHandler
     void ConfirmDecision()
     {
         LocalEvent ev = currentEvent;
-        if (ev == null)
-        {
-            return;
-        }
         Decision current = ev.currentDecision;
         if (ev.nextDecisions.Count == 0)
         {
@@ -1645,10 +1493,6 @@ public partial class GameHandler
     /// </summary>
     void ToggleDecisionWorker(Decision _decision, SmithScript _smith)
     {
-        if (_decision.workers == null)
-        {
-            _decision.workers = new List<SmithScript>();
-        }
         if (_decision.workers.Contains(_smith))
         {
             _decision.workers.Remove(_smith);
@@ -1680,7 +1524,7 @@ public partial class GameHandler
         {
             List<QuestEntity> quests = SerializedSingleton<QuestsHandler>.Instance.GetQuests();
             int index = SerializedSingleton<QuestsHandler>.Instance.questIndex;
-            if (quests != null && index >= 0 && index < quests.Count)
+            if (index < quests.Count)
             {
                 int page = SerializedSingleton<QuestsHandler>.Instance.currentQuests.FindIndex(x => x.title == quests[index].title);
                 journalInt = Mathf.Max(0, page);
@@ -1694,10 +1538,6 @@ public partial class GameHandler
     public void OpenModifierInfo()
     {
         GlobalModifier modifier = SerializedSingleton<DayNightHandler>.Instance.currentModifier;
-        if (modifier == null)
-        {
-            return;
-        }
         SerializedSingleton<InterfaceHandler>.Instance.OpenModifierInfo(L.G(modifier.name) + "\n\n" + modifier.BigDescription(), modifier.modifierTexture);
     }
 
@@ -1721,7 +1561,7 @@ public partial class GameHandler
     /// </summary>
     public void Fade(float _duration, int _type)
     {
-        maxFadeDuration = Mathf.Max(1f, _duration);
+        maxFadeDuration = _duration;
         fadeDuration = maxFadeDuration;
         fadeType = _type;
         faded = false;
@@ -1734,7 +1574,7 @@ public partial class GameHandler
         {
             return 1f;
         }
-        if (!fadingOut || maxFadeDuration <= 0f)
+        if (!fadingOut)
         {
             return 0f;
         }
@@ -1752,9 +1592,7 @@ public partial class GameHandler
     /// </summary>
     public IEnumerator AudioStop()
     {
-        List<AudioSource> sources = new List<AudioSource>();
-        if (AC != null && AC.thissource != null) sources.Add(AC.thissource);
-        if (ambienceSource != null) sources.Add(ambienceSource);
+        List<AudioSource> sources = new List<AudioSource> { AC.thissource, ambienceSource };
         float[] volumes = sources.Select(x => x.volume).ToArray();
 
         float time = 0f;
@@ -1780,30 +1618,27 @@ public partial class GameHandler
     /// </summary>
     public void SetTime(int _time)
     {
-        curTime = Mathf.Max(0, _time);
-        Time.timeScale = curTime == 0 ? 0f : 1 << Mathf.Min(curTime - 1, 8);
+        curTime = _time;
+        Time.timeScale = curTime == 0 ? 0f : 1 << (curTime - 1);
     }
 
     void PauseGame()
     {
         prevTime = curTime;
         SetTime(0);
-        if (AC != null) AC.Pause();
-        marketMenu = unitMenu = journalMenu = false;
+        AC.Pause();
+        CloseMenus();
         menuOpen = true;
         menuType = BuildTypes.PAUSED;
     }
 
     void ResumeGame()
     {
-        if (optionsCanvas != null)
-        {
-            optionsCanvas.SetActive(false);
-        }
+        optionsCanvas.SetActive(false);
         menuOpen = false;
         menuType = BuildTypes.none;
         SetTime(prevTime > 0 ? prevTime : 1);
-        if (AC != null) AC.Unpause();
+        AC.Unpause();
     }
 
     void OnEscape()
@@ -1819,7 +1654,7 @@ public partial class GameHandler
         else if (marketMenu || unitMenu || journalMenu)
         {
             CloseMarket();
-            unitMenu = journalMenu = false;
+            CloseMenus();
         }
         else if (InBuildMode())
         {
@@ -1867,10 +1702,7 @@ public partial class GameHandler
         uiQuest = _quest;
         questNoteComplete = _complete;
         questNoteTimer = QuestNoteDuration;
-        if (soundSource != null)
-        {
-            soundSource.PlayOneShot(_complete ? questCompleteSound : questFailedSound);
-        }
+        soundSource.PlayOneShot(_complete ? questCompleteSound : questFailedSound);
     }
 
     /// <summary>
@@ -1878,7 +1710,7 @@ public partial class GameHandler
     /// </summary>
     public void GiveAchievement(string _id)
     {
-        if (string.IsNullOrEmpty(_id) || !SteamManager.Initialized)
+        if (!SteamManager.Initialized)
         {
             return;
         }
@@ -1890,27 +1722,6 @@ public partial class GameHandler
     #endregion
 
     #region Market
-    void FindPorterContainer()
-    {
-        if (PC != null)
-        {
-            return;
-        }
-        // The porter unloads the container on the main camera, so the market fills that one.
-        if (Camera.main != null)
-        {
-            PC = Camera.main.GetComponent<PorterContainer>();
-            if (PC == null)
-            {
-                PC = Camera.main.gameObject.AddComponent<PorterContainer>();
-            }
-        }
-        else
-        {
-            PC = FindObjectOfType<PorterContainer>();
-        }
-    }
-
     bool CanAfford(int _price)
     {
         return SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.COINS) >= _price;
@@ -1981,7 +1792,7 @@ public partial class GameHandler
 
     bool BasketEmpty()
     {
-        return PC == null || (PC.goods.Count == 0 && PC.equipmentList.Count == 0 && PC.books.Count == 0 && PC.uniqueItems.Count == 0);
+        return PC.goods.Count == 0 && PC.equipmentList.Count == 0 && PC.books.Count == 0 && PC.uniqueItems.Count == 0;
     }
 
     /// <summary>
@@ -1997,12 +1808,12 @@ public partial class GameHandler
         horseArrived = true;
         marketMenu = false;
         GlobalModifier modifier = SerializedSingleton<DayNightHandler>.Instance.currentModifier;
-        if (modifier != null && modifier.TradingOnce())
+        if (modifier.TradingOnce())
         {
             modifier.tradingForbidden = 1;
             SerializedSingleton<InterfaceHandler>.Instance.SetTradingPermissions();
         }
-        StartCoroutine(CourierComing(modifier != null && modifier.LongDelivery() ? modifier.longDelivery : 0f));
+        StartCoroutine(CourierComing(modifier.LongDelivery() ? modifier.longDelivery : 0f));
     }
 
     IEnumerator CourierComing(float _delay)
@@ -2016,7 +1827,7 @@ public partial class GameHandler
 
     void CloseMarket()
     {
-        if (marketMenu && !horseArrived && PC != null)
+        if (marketMenu && !horseArrived)
         {
             PC.ClearCashback();
         }
@@ -2050,10 +1861,7 @@ public partial class GameHandler
 
     void Panel(Texture2D _background)
     {
-        if (_background != null)
-        {
-            GUI.DrawTexture(new Rect(buttonX - P(3f), buttonY - P(8f), 2f * buttonWidth + buttonGapX + P(6f), P(80f)), _background);
-        }
+        GUI.DrawTexture(new Rect(buttonX - P(3f), buttonY - P(8f), 2f * buttonWidth + buttonGapX + P(6f), P(80f)), _background);
     }
 
     void Title(string _text)
@@ -2064,7 +1872,7 @@ public partial class GameHandler
     void DrawFade()
     {
         float alpha = FadeAlpha();
-        if (alpha <= 0f || fadeTexture == null)
+        if (alpha <= 0f)
         {
             return;
         }
@@ -2076,14 +1884,13 @@ public partial class GameHandler
 
     void DrawQuestNote()
     {
-        if (questNoteTimer <= 0f || uiQuest == null)
+        if (questNoteTimer <= 0f)
         {
             return;
         }
         Rect rect = new Rect(Screen.width - P(40f), P(2f), P(38f), P(8f));
-        if (questBackground != null) GUI.DrawTexture(rect, questBackground);
-        Texture2D mark = questNoteComplete ? questComplete : questFailed;
-        if (mark != null) GUI.DrawTexture(new Rect(rect.x + P(1f), rect.y + P(1f), P(6f), P(6f)), mark);
+        GUI.DrawTexture(rect, questBackground);
+        GUI.DrawTexture(new Rect(rect.x + P(1f), rect.y + P(1f), P(6f), P(6f)), questNoteComplete ? questComplete : questFailed);
         GUI.Label(new Rect(rect.x + P(8f), rect.y + P(1f), P(29f), P(6f)), L.G(questNoteComplete ? "QuestComplete" : "QuestFailed") + "\n" + L.G(uiQuest.title));
     }
 
@@ -2113,7 +1920,7 @@ public partial class GameHandler
             if (GUI.Button(new Rect(x, y, w, h), L.G("SellFurniture"))) EnterMode(GameModes.PLACEMENT, BuildTypes.PLACEMENT);
             x += w + gap;
             GlobalModifier modifier = SerializedSingleton<DayNightHandler>.Instance.currentModifier;
-            if (GUI.Button(new Rect(x, y, w, h), L.G("Paint")) && (modifier == null || !modifier.DesignForbidden())) EnterMode(GameModes.DEFAULT, BuildTypes.CUSTOMIZATION);
+            if (GUI.Button(new Rect(x, y, w, h), L.G("Paint")) && !modifier.DesignForbidden()) EnterMode(GameModes.DEFAULT, BuildTypes.CUSTOMIZATION);
             x += w + gap;
             if (GUI.Button(new Rect(x, y, w, h), L.G("Close"))) CloseAll(gameMode, true);
             return;
@@ -2141,18 +1948,15 @@ public partial class GameHandler
 
     void DrawPauseMenu()
     {
-        if (pauseBackground != null)
-        {
-            GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), pauseBackground);
-        }
-        if (optionsCanvas != null && optionsCanvas.activeSelf)
+        GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), pauseBackground);
+        if (optionsCanvas.activeSelf)
         {
             if (GUI.Button(Cell(0, 5), L.G("Back"))) optionsCanvas.SetActive(false);
             return;
         }
         Title(L.G("Pause"));
         if (GUI.Button(Cell(0, 0), L.G("Resume"))) ResumeGame();
-        if (GUI.Button(Cell(0, 1), L.G("Options")) && optionsCanvas != null) optionsCanvas.SetActive(true);
+        if (GUI.Button(Cell(0, 1), L.G("Options"))) optionsCanvas.SetActive(true);
         if (GUI.Button(Cell(0, 2), L.G("MainMenu")))
         {
             SetTime(1);
@@ -2163,16 +1967,13 @@ public partial class GameHandler
 
     void DrawConfirmation()
     {
-        if (orderConfirmBackground != null)
-        {
-            GUI.DrawTexture(new Rect(Screen.width / 2f - P(25f), Screen.height / 2f - P(12f), P(50f), P(24f)), orderConfirmBackground);
-        }
+        GUI.DrawTexture(new Rect(Screen.width / 2f - P(25f), Screen.height / 2f - P(12f), P(50f), P(24f)), orderConfirmBackground);
         string text;
         switch (orderType)
         {
             case 0: text = L.G("OrderNotFitWorker"); break;
             case 1: text = L.G("OrderNoWorkerFits"); break;
-            case 3: text = string.Format(L.G("FireWorker") + " {0}?", chosenSmith != null ? L.N(chosenSmith.name) : string.Empty); break;
+            case 3: text = string.Format(L.G("FireWorker") + " {0}?", L.N(chosenSmith.name)); break;
             default: text = L.G("TakeOrder"); break;
         }
         GUI.Label(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f - P(10f), P(46f), P(12f)), text);
@@ -2189,10 +1990,7 @@ public partial class GameHandler
     {
         SpellsHandler spells = SerializedSingleton<SpellsHandler>.Instance;
         int amount = factions.scotSmith != null ? factions.scotSmith.salary : factions.cost;
-        if (taxConfirmBackground != null)
-        {
-            GUI.DrawTexture(new Rect(Screen.width / 2f - P(25f), Screen.height / 2f - P(12f), P(50f), P(24f)), taxConfirmBackground);
-        }
+        GUI.DrawTexture(new Rect(Screen.width / 2f - P(25f), Screen.height / 2f - P(12f), P(50f), P(24f)), taxConfirmBackground);
         GUI.Label(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f - P(10f), P(46f), P(12f)), string.Format(L.G(factions.scotSmith != null ? "Salary" : "Tax") + " {0}", amount));
         if (GUI.Button(new Rect(Screen.width / 2f - P(23f), Screen.height / 2f + P(4f), P(22f), P(5f)), L.G("Pay"))
             && SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.COINS) >= amount)
@@ -2220,6 +2018,7 @@ public partial class GameHandler
     {
         string text;
         string action;
+        // What was picked may be gone meanwhile (food eaten, a piece sold).
         if (menuType == BuildTypes.SELLITEM && itemToSell != null)
         {
             text = string.Format(L.G("SellFor") + " {0}", itemToSell.price);
@@ -2240,10 +2039,7 @@ public partial class GameHandler
             FinishSelling();
             return;
         }
-        if (sellTextureBack != null)
-        {
-            GUI.DrawTexture(new Rect(Screen.width / 2f - P(20f), Screen.height / 2f - P(10f), P(40f), P(20f)), sellTextureBack);
-        }
+        GUI.DrawTexture(new Rect(Screen.width / 2f - P(20f), Screen.height / 2f - P(10f), P(40f), P(20f)), sellTextureBack);
         GUI.Label(new Rect(Screen.width / 2f - P(18f), Screen.height / 2f - P(8f), P(36f), P(8f)), text);
         if (GUI.Button(new Rect(Screen.width / 2f - P(18f), Screen.height / 2f + P(3f), P(17f), P(5f)), action))
         {
@@ -2278,7 +2074,8 @@ public partial class GameHandler
     void DrawFurnitureMenu()
     {
         RoomScript room = roomToCustomize;
-        if (room == null || room.needs == null)
+        // The room panels clear the pick (RoomConstructionUI.Close) under the open shop.
+        if (room == null)
         {
             CloseFurnitureMenu();
             return;
@@ -2303,7 +2100,7 @@ public partial class GameHandler
             for (int i = 0; i < designs.Count; i++)
             {
                 Furniture design = designs[i];
-                if (design == null || design.furnitureType != kind) continue;
+                if (design.furnitureType != kind) continue;
                 GUI.Label(Cell(1, row), design.ToString());
                 if (GUI.Button(Cell(0, row), L.G(design.name)) && design.IsPossible() && design.IsEnoughLevel()) StartPlacement(design, i);
                 row++;
@@ -2332,11 +2129,6 @@ public partial class GameHandler
     void DrawDecisionMenu()
     {
         LocalEvent ev = currentEvent;
-        if (ev == null || ev.currentDecision == null)
-        {
-            CloseDecisionMenu();
-            return;
-        }
         Decision current = ev.currentDecision;
         Panel(ev.IsSmallInterface() ? decisionBackground : decisionBigBackground);
         Title(L.G(current.text));
@@ -2368,7 +2160,7 @@ public partial class GameHandler
         {
             Decision chosen = ev.nextDecisions[chosenDecision];
             string info = chosen.ToString();
-            if (chosen.changesDescriptions != null && chosen.changesDescriptions.Count > 0)
+            if (chosen.changesDescriptions != null)
             {
                 info += string.Join("\n", chosen.changesDescriptions);
             }
@@ -2384,11 +2176,11 @@ public partial class GameHandler
                 int workerRow = 8;
                 foreach (SmithScript smith in smiths)
                 {
-                    if (smith == null || smith.leaving)
+                    if (smith.leaving)
                     {
                         continue;
                     }
-                    bool sent = chosen.workers != null && chosen.workers.Contains(smith);
+                    bool sent = chosen.workers.Contains(smith);
                     if (GUI.Button(Cell(1, workerRow), (sent ? "- " : "+ ") + L.N(smith.name)))
                     {
                         ToggleDecisionWorker(chosen, smith);
@@ -2407,7 +2199,8 @@ public partial class GameHandler
     void DrawComplexMenu()
     {
         ComplexOrder order = complexOrder;
-        if (order == null || order.customer == null)
+        // A dialogue line can open the order menu (DialogueManager, complexOrder) with no order shown.
+        if (order == null)
         {
             CloseComplexMenu();
             return;
@@ -2436,12 +2229,6 @@ public partial class GameHandler
 
     void DrawMarket()
     {
-        FindPorterContainer();
-        if (PC == null)
-        {
-            marketMenu = false;
-            return;
-        }
         Panel(marketBackground);
         Title(L.G("Market") + "   " + string.Format(L.G("Basket") + " {0}", PC.PriceCount()));
 
@@ -2467,10 +2254,9 @@ public partial class GameHandler
             case MarketFood:
             case MarketWood:
                 List<Good> goods = marketInt == MarketOre ? consumables : marketInt == MarketFood ? foods : woods;
-                if (goods == null) break;
                 foreach (Good good in goods)
                 {
-                    if (good == null || !good.IsAvailable()) continue;
+                    if (!good.IsAvailable()) continue;
                     GUI.Label(Cell(1, row), string.Format("{0} x{1}: {2}", L.G(good.description), good.GetAmount(), good.GetPrice()));
                     if (GUI.Button(Cell(0, row), L.G("Buy") + " " + L.G(GoodLabel(good)))) BuyGood(good);
                     row++;
@@ -2480,7 +2266,7 @@ public partial class GameHandler
                 foreach (Equipment tool in equipment)
                 {
                     // The basic tool every worker has is not sold.
-                    if (tool == null || !tool.IsAvailable() || tool == equipment[0]) continue;
+                    if (!tool.IsAvailable() || tool == equipment[0]) continue;
                     GUI.Label(Cell(1, row), string.Format("{0}: {1}", tool.Description(), tool.price));
                     if (GUI.Button(Cell(0, row), L.G("Buy") + " " + L.G(tool.title))) BuyEquipment(tool);
                     row++;
@@ -2489,7 +2275,7 @@ public partial class GameHandler
             case MarketBooks:
                 foreach (Book book in books)
                 {
-                    if (book == null || !book.IsAvailable()) continue;
+                    if (!book.IsAvailable()) continue;
                     GUI.Label(Cell(1, row), book.price.ToString());
                     if (GUI.Button(Cell(0, row), L.G("Buy") + " " + L.G(book.name))) BuyBook(book);
                     row++;
@@ -2498,7 +2284,7 @@ public partial class GameHandler
             case MarketUnique:
                 foreach (UniqueItem unique in uniqueItems)
                 {
-                    if (unique == null || !unique.IsAvailable()) continue;
+                    if (!unique.IsAvailable()) continue;
                     GUI.Label(Cell(1, row), string.Format("{0}: {1}", unique.ToString(), unique.Price()));
                     if (GUI.Button(Cell(0, row), L.G("Buy") + " " + unique.Title())) BuyUniqueItem(unique);
                     row++;
@@ -2525,10 +2311,6 @@ public partial class GameHandler
         int row = 0;
         foreach (SmithScript smith in smiths.ToList())
         {
-            if (smith == null)
-            {
-                continue;
-            }
             string state = smith.Ill() ? " (" + L.G("Ill") + ")" : string.Empty;
             if (GUI.Button(Cell(0, row), (smith == chosenSmith ? "> " : string.Empty) + L.N(smith.name) + state))
             {
@@ -2537,7 +2319,7 @@ public partial class GameHandler
             GUI.Label(Cell(1, row), string.Format("{0} {1}", L.G("Salary"), smith.salary));
             row++;
         }
-        if (chosenSmith != null && chosenSmith.CanFire() && GUI.Button(Cell(0, row), L.G("Fire")))
+        if (chosenSmith.CanFire() && GUI.Button(Cell(0, row), L.G("Fire")))
         {
             OrderConfirmation(null, 3);
         }
@@ -2545,7 +2327,7 @@ public partial class GameHandler
 
         foreach (Smith candidate in smithsForHire.ToList())
         {
-            if (candidate == null || candidate.bought)
+            if (candidate.bought)
             {
                 continue;
             }
@@ -2582,8 +2364,7 @@ public partial class GameHandler
                 break;
             case JournalPages:
                 {
-                    List<BookEntity> chapter = quests.completeQuests == null ? new List<BookEntity>() : quests.completeQuests.FindAll(x => x.chapter == journalIntChapter);
-                    DrawBookPages(chapter, page);
+                    DrawBookPages(quests.completeQuests.FindAll(x => x.chapter == journalIntChapter), page);
                     if (GUI.Button(Cell(1, 12), L.G("Chapter") + " " + (journalIntChapter + 1)))
                     {
                         journalIntChapter = journalIntChapter == 0 ? 1 : 0;
@@ -2592,7 +2373,7 @@ public partial class GameHandler
                     break;
                 }
             case JournalStats:
-                if (stats != null && stats.Count > 0)
+                if (stats.Count > 0)
                 {
                     journalIntStats = Mathf.Clamp(journalIntStats, 0, stats.Count - 1);
                     Statistics s = stats[journalIntStats];
@@ -2611,7 +2392,6 @@ public partial class GameHandler
                     string text = string.Empty;
                     foreach (SmithScript smith in smiths)
                     {
-                        if (smith == null) continue;
                         text += L.N(smith.name);
                         foreach (SkillType skill in new[] { SkillType.SMITH, SkillType.ORE, SkillType.MELT, SkillType.GRIND, SkillType.WOOD })
                         {
@@ -2628,7 +2408,7 @@ public partial class GameHandler
                     string text = string.Empty;
                     foreach (Item item in items)
                     {
-                        if (item == null || item.finished) continue;
+                        if (item.finished) continue;
                         text += string.Format("{0}  {1}\n", L.G(item.name), item.FinalCost());
                     }
                     text += "\n" + string.Format(L.G("OrdersDone") + " {0}", previousItems.Count);
@@ -2654,9 +2434,9 @@ public partial class GameHandler
 
     void DrawBookPages(List<BookEntity> _pages, Rect _page)
     {
-        if (_pages == null || _pages.Count == 0)
+        if (_pages.Count == 0)
         {
-            if (noQuests != null) GUI.DrawTexture(_page, noQuests);
+            GUI.DrawTexture(_page, noQuests);
             GUI.Label(_page, L.G("NoPages"));
             return;
         }
@@ -2672,26 +2452,4 @@ public partial class GameHandler
         if (GUI.Button(Cell(1, 12), L.G("Next"))) journalInt = Mathf.Min(_pages.Count - 1, journalInt + 1);
     }
     #endregion
-
-    /// <summary>
-    /// A handler made on demand (Singleton) or filled with gaps has no lists yet.
-    /// </summary>
-    void EnsureLists()
-    {
-        if (smiths == null) smiths = new List<SmithScript>();
-        if (roomsBuilt == null) roomsBuilt = new List<bool>();
-        if (roomsAdder == null) roomsAdder = new List<GameObject>();
-        if (equipment == null) equipment = new List<Equipment>();
-        if (stats == null) stats = new List<Statistics>();
-        if (items == null) items = new List<Item>();
-        if (previousItems == null) previousItems = new List<Item>();
-        if (queue == null) queue = new List<NPCScript>();
-        if (roomsBuilding == null) roomsBuilding = new List<BuildRoom>();
-        if (modifiers == null) modifiers = new List<Modifier>();
-        if (traits == null) traits = new List<Trait>();
-        if (forbiddenGoods == null) forbiddenGoods = new List<GoodTypes>();
-        if (uniqueItems == null) uniqueItems = new List<UniqueItem>();
-        if (books == null) books = new List<Book>();
-        if (smithsForHire == null) smithsForHire = new List<Smith>();
-    }
 }
