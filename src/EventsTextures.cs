@@ -12,7 +12,7 @@ public static class EventsTextures
 
     public static Texture2D Get(int _id)
     {
-        if (_id >= 0 && _id < textures.Count && textures[_id] != null)
+        if (_id >= 0 && _id < textures.Count)
         {
             return textures[_id];
         }

@@ -97,8 +97,17 @@ public partial class GameHandler
     /// book button opens; the market tabs follow the order of the market skins (ore, equipment,
     /// food, books, Antonio's unique items, logs), so the food shelf opens 2 and the bookshelf 3.
     /// </summary>
-    const int JournalPages = 0, JournalStats = 1, JournalWorkers = 2, JournalOrders = 3, JournalQuests = 8;
-    const int MarketOre = 0, MarketEquipment = 1, MarketFood = 2, MarketBooks = 3, MarketUnique = 4, MarketWood = 5;
+    const int JournalPages = 0;
+    const int JournalStats = 1;
+    const int JournalWorkers = 2;
+    const int JournalOrders = 3;
+    const int JournalQuests = 8;
+    const int MarketOre = 0;
+    const int MarketEquipment = 1;
+    const int MarketFood = 2;
+    const int MarketBooks = 3;
+    const int MarketUnique = 4;
+    const int MarketWood = 5;
     const int CandidatesCount = 3;
     const float QuestNoteDuration = 4f;
 

@@ -12,7 +12,7 @@ public static class ItemsTextures
 
     public static Texture2D Get(int _id)
     {
-        if (_id >= 0 && _id < textures.Count && textures[_id] != null)
+        if (_id >= 0 && _id < textures.Count)
         {
             return textures[_id];
         }
@@ -24,7 +24,7 @@ public static class ItemsTextures
     /// </summary>
     public static int Get(string _name)
     {
-        return textures.FindIndex(x => x != null && x.name == _name);
+        return textures.FindIndex(x => x.name == _name);
     }
 
     /// <summary>

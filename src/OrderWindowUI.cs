@@ -46,13 +46,7 @@ public class OrderWindowUI : MonoBehaviour
 
     private void Start()
     {
-        try
-        {
-            canvas = GameObject.Find("ResourcesCanvas").GetComponent<Canvas>();
-        }
-        catch
-        {
-        }
+        canvas = GameObject.Find("ResourcesCanvas").GetComponent<Canvas>();
     }
 
     /// <summary>

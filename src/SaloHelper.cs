@@ -16,11 +16,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class SaloHelper
 {
-    /// <summary>
-    /// Which of the helper's messages are logged.
-    /// </summary>
-    public static SaLoInfoLevel infoLevel = SaLoInfoLevel.Warning | SaLoInfoLevel.Error;
-
     private ISaloObject target;
 
     private readonly Dictionary<string, object> fields = new Dictionary<string, object>();
@@ -35,11 +30,8 @@ public class SaloHelper
     public SaloHelper(ISaloObject target)
     {
         this.target = target;
-        State = HelperState.Save;
         RootGUID = target.GUID;
     }
-
-    public HelperState State { get; private set; }
 
     /// <summary>
     /// The GUID of the object that was saved; a loaded object takes it over as its own.
@@ -52,14 +44,10 @@ public class SaloHelper
     public void StartLoad(ISaloObject target)
     {
         this.target = target;
-        State = HelperState.Load;
     }
 
     public void DefaultSaveComponent()
     {
-        if (!InState(HelperState.Save, "DefaultSaveComponent"))
-            return;
-
         fields.Clear();
         foreach (FieldInfo field in SavedFields(target.GetType()))
         {
@@ -74,7 +62,7 @@ public class SaloHelper
     /// </summary>
     public bool DefaultLoadComponent()
     {
-        if (!InState(HelperState.Load, "DefaultLoadComponent") || !hasComponent)
+        if (!hasComponent)
             return false;
 
         foreach (FieldInfo field in SavedFields(target.GetType()))
@@ -84,7 +72,7 @@ public class SaloHelper
 
             if (value == null ? field.FieldType.IsValueType : !field.FieldType.IsInstanceOfType(value))
             {
-                Log(SaLoInfoLevel.Warning, target.ClassSaveName + ": saved " + field.Name + " does not fit the field");
+                Debug.LogWarning(target.ClassSaveName + ": saved " + field.Name + " does not fit the field");
                 continue;
             }
             field.SetValue(target, Copy(value));
@@ -148,13 +136,9 @@ public class SaloHelper
 
     internal bool TryGetSaved(string name, out object saved)
     {
-        saved = null;
-        if (!InState(HelperState.Load, "reading " + name))
-            return false;
-
         if (!fields.TryGetValue(name, out saved))
         {
-            Log(SaLoInfoLevel.Warning, target.ClassSaveName + ": nothing saved as " + name);
+            Debug.LogWarning(target.ClassSaveName + ": nothing saved as " + name);
             return false;
         }
         return true;
@@ -181,7 +165,7 @@ public class SaloHelper
 
         if (saved != null && found == null)
         {
-            Log(SaLoInfoLevel.Warning, "No GameObject found for " + saved);
+            Debug.LogWarning("No GameObject found for " + saved);
             return false;
         }
         return true;
@@ -198,15 +182,8 @@ public class SaloHelper
             found = registered;
             return true;
         }
-        Log(SaLoInfoLevel.Warning, "No " + typeof(T).Name + " registered as " + saved);
+        Debug.LogWarning("No " + typeof(T).Name + " registered as " + saved);
         return false;
-    }
-
-    private bool InState(HelperState state, string member)
-    {
-        if (State != state)
-            Log(SaLoInfoLevel.Error, target.ClassSaveName + ": " + member + " needs the " + state + " state");
-        return State == state;
     }
 
     /// <summary>
@@ -290,18 +267,5 @@ public class SaloHelper
         if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
             return Activator.CreateInstance(value.GetType(), value);
         return value;
-    }
-
-    private static void Log(SaLoInfoLevel level, string message)
-    {
-        if ((infoLevel & level) == 0)
-            return;
-
-        if (level == SaLoInfoLevel.Error)
-            Debug.LogError(message);
-        else if (level == SaLoInfoLevel.Warning)
-            Debug.LogWarning(message);
-        else
-            Debug.Log(message);
     }
 }

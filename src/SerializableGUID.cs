@@ -6,7 +6,7 @@ using UnityEngine;
 /// value is the empty GUID; two values are equal when their text is.
 /// </summary>
 [Serializable]
-public struct SerializableGUID : IEquatable<SerializableGUID>, IComparable<SerializableGUID>
+public struct SerializableGUID : IEquatable<SerializableGUID>
 {
     [SerializeField]
     private string value;
@@ -31,11 +31,6 @@ public struct SerializableGUID : IEquatable<SerializableGUID>, IComparable<Seria
     public override int GetHashCode()
     {
         return Value.GetHashCode();
-    }
-
-    public int CompareTo(SerializableGUID other)
-    {
-        return string.CompareOrdinal(Value, other.Value);
     }
 
     public static bool operator ==(SerializableGUID a, SerializableGUID b)

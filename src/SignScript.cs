@@ -54,7 +54,10 @@ public class SignScript : MonoBehaviour, ISaloObject {
 		}
 	}
 
-	public static class WindowsTypes { public const int WOODENTOOLS = 1; }
+	public static class WindowsTypes {
+		public const int WOODENTOOLS = 1;
+	}
+
 	public int GetType() {
 		return type;
 	}

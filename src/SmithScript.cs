@@ -106,7 +106,29 @@ public partial class SmithScript : MonoBehaviour
 
     public bool shown;
 
-    public enum States {IDLE, CLIMBING, WORKING, SLEEPING, DEATH, MELTING, COOKING, MINING, EATING, TAKING, READING, TRAINING, MINEEATING, PRAYING, ITCHING, SCARED, LEAVING, FIGHTING, MOVING}
+    public enum States
+    {
+        IDLE,
+        CLIMBING,
+        WORKING,
+        SLEEPING,
+        DEATH,
+        MELTING,
+        COOKING,
+        MINING,
+        EATING,
+        TAKING,
+        READING,
+        TRAINING,
+        MINEEATING,
+        PRAYING,
+        ITCHING,
+        SCARED,
+        LEAVING,
+        FIGHTING,
+        MOVING
+    }
+
     [SerializeField] private States state;
 
     [SerializeField] private LadderStates ladderState;
@@ -202,7 +224,17 @@ public partial class SmithScript : MonoBehaviour
     [SerializeField] private float unsuitableTimer;
     [SerializeField] private float noReadingTimer;
     [SerializeField] private float darkTimer;
-    public List<Phrase> badOreDialogues, pacifistDialogues, twistDialogues, boughtItemDialogues, bookDialogues, unsuitableItemDialogues, noreadingDialogues, darkFearDialogues, gastroDialogues, buildingForbiddenDialogues, shoppingForbiddenDialogues;
+    public List<Phrase> badOreDialogues;
+    public List<Phrase> pacifistDialogues;
+    public List<Phrase> twistDialogues;
+    public List<Phrase> boughtItemDialogues;
+    public List<Phrase> bookDialogues;
+    public List<Phrase> unsuitableItemDialogues;
+    public List<Phrase> noreadingDialogues;
+    public List<Phrase> darkFearDialogues;
+    public List<Phrase> gastroDialogues;
+    public List<Phrase> buildingForbiddenDialogues;
+    public List<Phrase> shoppingForbiddenDialogues;
 
     [ES3NonSerializable] public GUISkin orderSkin;
     [ES3NonSerializable] public Texture2D bigBox;

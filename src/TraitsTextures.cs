@@ -12,7 +12,7 @@ public class TraitsTextures : Singleton<TraitsTextures>
 
     public Sprite Get(int _id)
     {
-        if (_id >= 0 && _id < textures.Count && textures[_id] != null)
+        if (_id >= 0 && _id < textures.Count)
         {
             return textures[_id];
         }
