@@ -1289,10 +1289,6 @@ public partial class GameHandler
         foreach (FurnitureScript piece in _room.GetComponentsInChildren<FurnitureScript>())
         {
             BoxCollider2D box = piece.GetComponent<BoxCollider2D>();
-            if (box == null || piece.transform.parent != _room.transform)
-            {
-                continue;
-            }
             Vector2 other = new Vector2(piece.transform.localPosition.x + box.offset.x, piece.transform.localPosition.y + box.offset.y);
             if (Mathf.Abs(center.x - other.x) * 2f < design.size.x + box.size.x && Mathf.Abs(center.y - other.y) * 2f < design.size.y + box.size.y)
             {
@@ -1343,7 +1339,7 @@ public partial class GameHandler
     /// </summary>
     public void CloseRoomConstruction()
     {
-        if (roomToBuild != null && roomsBuilt[roomToBuild.index])
+        if (roomsBuilt[roomToBuild.index])
         {
             RoomScript room = roomToBuild.room.GetComponent<RoomScript>();
             roomToBuild.shownType = (int)room.wallType;
@@ -2083,12 +2079,6 @@ public partial class GameHandler
     void DrawFurnitureMenu()
     {
         RoomScript room = roomToCustomize;
-        // The room panels clear the pick (RoomConstructionUI.Close) under the open shop.
-        if (room == null)
-        {
-            CloseFurnitureMenu();
-            return;
-        }
         Panel(furnitureBack);
         Title(L.G(room.roomTypeName));
 
