@@ -172,6 +172,5 @@ public class ES3Serializable : Attribute { }
 [AttributeUsage(AttributeTargets.Class)]
 public class ES3PropertiesAttribute : Attribute
 {
-    public readonly string[] members;
-    public ES3PropertiesAttribute(params string[] members) { this.members = members; }
+    public ES3PropertiesAttribute(params string[] members) { }
 }

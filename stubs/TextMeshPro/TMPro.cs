@@ -1,8 +1,7 @@
-// Stand-in for TextMeshPro (TMPro): text graphics and the dropdown. Texts keep their text, colour and size; nothing
-// is laid out or drawn. The dropdown's onValueChanged is raised when its value changes, as in TextMeshPro.
+// Stand-in for TextMeshPro (TMPro): text graphics and the dropdown. Texts keep their text and colour; nothing
+// is laid out or drawn.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace TMPro
@@ -10,9 +9,7 @@ namespace TMPro
     public abstract class TMP_Text : Graphic
     {
         public string text { get; set; } = "";
-        public float fontSize { get; set; } = 36f;
-        // The colour's alpha, as TextMeshPro keeps it.
-        public float alpha { get => color.a; set { Color c = color; c.a = value; color = c; } }
+        public float fontSize { get; set; }
     }
 
     public class TextMeshProUGUI : TMP_Text { }
@@ -22,19 +19,12 @@ namespace TMPro
         int current;
 
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        public UnityEvent<int> onValueChanged { get; } = new UnityEvent<int>();
 
         // Clamped to the options there are; with no options the value is kept as set.
         public int value
         {
             get => current;
-            set
-            {
-                int v = options.Count > 0 ? Mathf.Clamp(value, 0, options.Count - 1) : value;
-                if (v == current) return;
-                current = v;
-                onValueChanged.Invoke(v);
-            }
+            set => current = options.Count > 0 ? Mathf.Clamp(value, 0, options.Count - 1) : value;
         }
 
         public void ClearOptions() { options.Clear(); current = 0; }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     public struct AnimatorStateInfo
     {
@@ -29,7 +29,7 @@ namespace UnityEngine
         {
             bool same = stateName == this.stateName;
             this.stateName = stateName;
-            Record(StringToHash("Base Layer." + stateName), normalizedTime, same);
+            Record(StringToHash(stateName), normalizedTime, same);
         }
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -50,16 +50,12 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 
-        // A name's hash as Unity makes it: the CRC-32 of the text, so saved hashes are the same from run to run.
+        // A hash of the state's name that is the same from run to run, so that a saved hash plays the same state again.
         static int StringToHash(string name)
         {
-            uint crc = 0xFFFFFFFFu;
-            foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name))
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
-            }
-            return unchecked((int)~crc);
+            int hash = 0;
+            foreach (char c in name) hash = unchecked(hash * 31 + c);
+            return hash;
         }
     }
 }

@@ -6,12 +6,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SystemLanguage
-    {
-        Afrikaans = 0, Arabic = 1, Chinese = 6, Czech = 7, Danish = 8, Dutch = 9, English = 10, Finnish = 13, French = 14,
-        German = 15, Italian = 21, Japanese = 22, Korean = 23, Polish = 27, Portuguese = 28, Russian = 30, Spanish = 34,
-        Swedish = 35, Turkish = 37, Ukrainian = 38, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
-    }
+    public enum SystemLanguage { English, Russian }
 
     public static class Application
     {
@@ -33,7 +28,6 @@ namespace UnityEngine
         }
 
         public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
-        public static bool isPlaying => true;
 
         public static void Quit() => EngineHost.QuitRequested = true;
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);

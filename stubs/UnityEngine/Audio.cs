@@ -18,7 +18,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
             if (clip) { playing = true; paused = false; }
-            else Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
+            else Debug.LogWarning("PlayOneShot: no clip");
         }
         public void Stop() { playing = paused = false; }
         public void Pause() { if (playing) { playing = false; paused = true; } }

@@ -6,13 +6,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write("Log", message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Write("Warning", message?.ToString() ?? "Null");
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Write("Error", message?.ToString() ?? "Null");
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Write("Exception", exception?.ToString() ?? "Null");
-        public static void LogException(Exception exception, Object context) => LogException(exception);
 
         static void Write(string level, string text)
         {

@@ -95,7 +95,7 @@ namespace UnityEngine
             Send("OnGUI");
             RunCoroutines(true);
             ProcessDestroys();
-            if (SceneManager.pendingLoad >= 0 && SceneManager.pendingOps.TrueForAll(op => op.allowSceneActivation))
+            if (SceneManager.pendingLoad >= 0)
             {
                 PerformLoad(SceneManager.pendingLoad);
                 ProcessDestroys();
@@ -320,7 +320,7 @@ namespace UnityEngine
                     foreach (GameObject g in tree) Forget(g);
                     break;
                 case Transform t:
-                    Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject '" + t.name + "' instead.");
+                    Debug.LogError("A Transform is not destroyed alone: " + t.name);
                     return;
                 case Component c:
                     if (c is MonoBehaviour b && messages)
@@ -369,10 +369,8 @@ namespace UnityEngine
         static void PerformLoad(int index)
         {
             SceneManager.pendingLoad = -1;
-            AsyncOperation[] ops = SceneManager.pendingOps.ToArray();
-            SceneManager.pendingOps.Clear();
             foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.transform.parentTransform == null && !go.keepOnLoad && !go.isPrefab) DestroyNow(go, true, false);
+                if (!go.destroyed && go.transform.parentTransform == null && !go.isPrefab) DestroyNow(go, true, false);
             Purge();
             var scene = new Scene(SceneManager.buildList[index], index);
             SceneManager.active = scene;
@@ -381,8 +379,6 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); }
             finally { deferActivation--; }
             ActivateAll();
-            try { SceneManager.RaiseLoaded(scene); } catch (Exception e) { Debug.LogException(e); }
-            foreach (AsyncOperation op in ops) op.Complete();
         }
 
         // ---------------------------------------------------------------- invokes and coroutines
@@ -406,7 +402,7 @@ namespace UnityEngine
                 if (inv.repeat > 0f) inv.due += inv.repeat;
                 else invokes.Remove(inv);
                 MethodInfo m = FindMessage(inv.target.GetType(), inv.method);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
+                if (m == null) Debug.LogError("Invoke: no method " + inv.target.GetType().Name + "." + inv.method);
                 else Call(inv.target, inv.method);
             }
         }

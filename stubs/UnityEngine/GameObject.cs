@@ -11,7 +11,6 @@ namespace UnityEngine
         /// <summary>Components in order; index 0 is always the Transform (or RectTransform).</summary>
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
-        internal bool keepOnLoad;
         /// <summary>A template outside the scene (EngineHost.MakePrefab): never active, never found, kept across loads.</summary>
         internal bool isPrefab;
 
@@ -33,7 +32,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeInTree && !transform.root.gameObject.isPrefab;
         internal bool activeInTree => activeSelfValue && (transform.parentTransform == null || transform.parentTransform.gameObject.activeInTree);
-        public bool CompareTag(string tag) => this.tag == tag;
 
         /// <summary>Activating calls Awake/OnEnable (children follow activeInHierarchy); deactivating calls OnDisable and stops coroutines.</summary>
         public void SetActive(bool value)
@@ -50,7 +48,7 @@ namespace UnityEngine
         {
             if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract || componentType.IsInterface)
             {
-                Debug.LogError("AddComponent asking for invalid type " + componentType);
+                Debug.LogError("AddComponent: not a component type: " + componentType);
                 return null;
             }
             if (typeof(Transform).IsAssignableFrom(componentType))
@@ -101,15 +99,6 @@ namespace UnityEngine
                 foreach (T t in child.gameObject.InChildren<T>(includeInactive)) yield return t;
         }
 
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            for (Transform t = transform; t != null; t = t.parentTransform)
-                if (includeInactive || t.gameObject.activeInTree)
-                    foreach (Component c in t.gameObject.components) if (c is T found) return found;
-            return default;
-        }
-
         // ---- static lookups: active objects only, in creation order
         static IEnumerable<GameObject> Active => EngineHost.objects.Where(go => !go.destroyed && go.activeInHierarchy);
 
@@ -129,7 +118,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Active.FirstOrDefault(go => go.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Active.Where(go => go.tag == tag).ToArray();
     }

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum TextAnchor { UpperLeft, UpperCenter, LowerLeft }
+    public enum FontStyle { Normal }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

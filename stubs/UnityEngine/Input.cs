@@ -6,16 +6,8 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-        KeypadPeriod = 266, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306,
-        Mouse0 = 323, Mouse1, Mouse2
+        Backspace, Escape, Space, Alpha6, A, D, S, W, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, KeypadPlus, KeypadEnter,
+        UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2
     }
 
     public static class Input
@@ -44,7 +36,6 @@ namespace UnityEngine
         }
         /// <summary>Host: a click of mouse button 0/1/2 (down, held one frame, up the next).</summary>
         public static void HostClickMouse(int button) => HostPressKey(KeyCode.Mouse0 + button);
-        public static void HostHoldMouse(int button, bool pressed) => HostHoldKey(KeyCode.Mouse0 + button, pressed);
         public static void HostSetMousePosition(Vector3 position) => mousePosition = position;
         /// <summary>Host: an axis value (e.g. "Mouse ScrollWheel") for the next frame only.</summary>
         public static void HostSetAxis(string axisName, float value) => axes[axisName] = value;

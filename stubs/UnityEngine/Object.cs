@@ -39,12 +39,10 @@ namespace UnityEngine
             Clone(original, parent, instantiateInWorldSpace, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Clone(original, parent, true, position, rotation);
 
         static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation) where T : Object
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original == null) throw new ArgumentException("Instantiate: the original is null");
             GameObject sourceObject = original as GameObject ?? (original as Component)?.gameObject;
             if (sourceObject == null)
             {   // a plain asset (sprite, material, ...): a shallow copy
@@ -77,19 +75,10 @@ namespace UnityEngine
         }
         public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj, true);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go == null) return;
-            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
-            go.keepOnLoad = true;
-        }
-
         // ---- Find: active objects only, in creation order.
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T)).Cast<T>().ToArray();
         public static Object FindObjectOfType(Type type) => FindAll(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => FindAll(type).ToArray();
 
         static IEnumerable<Object> FindAll(Type type)
         {

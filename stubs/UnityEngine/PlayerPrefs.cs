@@ -39,10 +39,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { DeleteKeyOnly(key); Data.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { DeleteKeyOnly(key); Data.strings[key] = value ?? ""; Save(); }
 
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        public static void DeleteKey(string key) { DeleteKeyOnly(key); Save(); }
-        public static void DeleteAll() { store = new Store(); Save(); }
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

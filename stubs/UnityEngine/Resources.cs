@@ -10,14 +10,12 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(TextAsset));
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))

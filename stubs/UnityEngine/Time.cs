@@ -8,9 +8,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)gameTime;
-        public static float unscaledTime => (float)realtime;
-        public static float realtimeSinceStartup => (float)realtime;
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }

@@ -18,8 +18,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
-        public Vector3 localScale { get => localScl; set => localScl = value; }
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Vector3 position
@@ -65,7 +63,7 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index)
         {
-            if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
+            if (index < 0 || index >= children.Count) throw new System.ArgumentOutOfRangeException(nameof(index));
             return children[index];
         }
 
@@ -116,8 +114,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(index < 0 ? 0 : index > list.Count ? list.Count : index, this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         /// <summary>As Unity's: walks the children by index while iterating.</summary>
         public IEnumerator GetEnumerator()
@@ -157,17 +153,11 @@ namespace UnityEngine
         }
         public Vector2 sizeDelta { get => size; set => size = value; }
         public Vector2 pivot { get => pivotValue; set => pivotValue = value; }
-        public Rect rect => new Rect(-size.x * pivotValue.x, -size.y * pivotValue.y, size.x, size.y);
 
         internal override void CopyLocalFrom(Transform other)
         {
             base.CopyLocalFrom(other);
             if (other is RectTransform r) { size = r.size; pivotValue = r.pivotValue; }
         }
-    }
-
-    public class UnityException : System.Exception
-    {
-        public UnityException(string message) : base(message) { }
     }
 }

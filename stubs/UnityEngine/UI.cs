@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.UI): uGUI graphics, images, buttons, toggles, sliders, layout groups and
-// the canvas scaler. They keep their values and draw nothing; the onClick/onValueChanged events are the host's to invoke.
-using UnityEngine.Events;
+// the canvas scaler. They keep their values and draw nothing.
 
 namespace UnityEngine.UI
 {
@@ -25,16 +24,11 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable
-    {
-        public UnityEvent onClick { get; } = new UnityEvent();
-    }
+    public class Button : Selectable { }
 
     public class Toggle : Selectable
     {
-        bool on = true;
-        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
-        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+        public bool isOn { get; set; } = true;
     }
 
     public class Slider : Selectable
@@ -42,12 +36,7 @@ namespace UnityEngine.UI
         float current;
         public float minValue { get; set; } = 0f;
         public float maxValue { get; set; } = 1f;
-        public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
-        public float value
-        {
-            get => current;
-            set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == current) return; current = v; onValueChanged.Invoke(v); }
-        }
+        public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
     }
 
     public class HorizontalLayoutGroup : MonoBehaviour
