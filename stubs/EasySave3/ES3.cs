@@ -27,8 +27,8 @@ public static class ES3
     /// <summary>Loads the value saved under the key into an existing object (a component is filled, not replaced).</summary>
     public static void LoadInto<T>(string key, T obj) where T : class
     {
-        JObject file = ES3File.Read(DefaultPath) ?? throw new FileNotFoundException("File \"" + DefaultPath + "\" could not be found.");
-        JToken value = file[key] ?? throw new KeyNotFoundException("Key \"" + key + "\" was not found in file \"" + DefaultPath + "\".");
+        JObject file = ES3File.Read(DefaultPath) ?? throw new FileNotFoundException("No save file " + DefaultPath);
+        JToken value = file[key] ?? throw new KeyNotFoundException("No key " + key + " in " + DefaultPath);
         ES3TypeMgr.GetOrCreateES3Type(obj.GetType()).ReadInto<T>(new ES3Reader(value), obj);
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.EventSystems): the event system, pointer event data and the pointer
-// handler interfaces. Nothing raycasts; the host makes event data and calls the handlers.
+// handler interfaces the scripts declare. Nothing raycasts; the host makes event data for the drag handlers.
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
@@ -7,10 +7,9 @@ namespace UnityEngine.EventSystems
         static EventSystem currentSystem;
 
         // The last event system enabled; with none in the scene, a detached one so that selection calls still work.
-        public static EventSystem current { get => currentSystem ? currentSystem : currentSystem = new EventSystem(); set => currentSystem = value; }
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+        public static EventSystem current => currentSystem ? currentSystem : currentSystem = new EventSystem();
+        // Nothing is drawn, so a selection shows nowhere.
+        public void SetSelectedGameObject(GameObject selected) { }
         void OnEnable() => currentSystem = this;
     }
 

@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
     public static class Screen
@@ -29,7 +27,7 @@ namespace UnityEngine
             Screen.width = width; Screen.height = height; fullScreen = fullscreen;
         }
 
-        static Resolution R(int w, int h) => new Resolution { width = w, height = h, refreshRate = 60 };
+        static Resolution R(int w, int h) => new Resolution { width = w, height = h };
         internal static void Reset() { width = 1920; height = 1080; fullScreen = true; }
     }
 }

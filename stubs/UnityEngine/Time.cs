@@ -9,7 +9,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
 
         internal static void Advance(float step)
@@ -23,7 +22,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            scale = 1f; deltaTime = unscaledDeltaTime = 0f; gameTime = realtime = 0; frameCount = 0; fixedDeltaTime = 0.02f;
+            scale = 1f; deltaTime = unscaledDeltaTime = 0f; gameTime = realtime = 0; frameCount = 0;
         }
     }
 }
