@@ -65,7 +65,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
 
         /// <summary>Calls the parameterless method of that name after <paramref name="time"/> seconds of game time.</summary>
-        public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time, -1f);
+        public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => EngineHost.invokes.RemoveAll(i => i.target == this && i.method == methodName);
 
         public static void print(object message) => Debug.Log(message);

@@ -388,19 +388,17 @@ namespace UnityEngine
             internal MonoBehaviour target;
             internal string method;
             internal double due;
-            internal float repeat;
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat) =>
-            invokes.Add(new Invocation { target = mb, method = method, due = Time.gameTime + time, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time) =>
+            invokes.Add(new Invocation { target = mb, method = method, due = Time.gameTime + time });
 
         static void RunInvokes()
         {
             foreach (Invocation inv in invokes.ToArray())
             {
                 if (inv.target.destroyed || inv.due > Time.gameTime + 1e-6 || !invokes.Contains(inv)) continue;
-                if (inv.repeat > 0f) inv.due += inv.repeat;
-                else invokes.Remove(inv);
+                invokes.Remove(inv);
                 MethodInfo m = FindMessage(inv.target.GetType(), inv.method);
                 if (m == null) Debug.LogError("Invoke: no method " + inv.target.GetType().Name + "." + inv.method);
                 else Call(inv.target, inv.method);
