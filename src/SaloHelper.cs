@@ -25,26 +25,9 @@ public class SaloHelper
     private bool hasComponent;
 
     /// <summary>
-    /// Starts saving target; its GUID becomes RootGUID.
-    /// </summary>
-    public SaloHelper(ISaloObject target)
-    {
-        this.target = target;
-        RootGUID = target.GUID;
-    }
-
-    /// <summary>
     /// The GUID of the object that was saved; a loaded object takes it over as its own.
     /// </summary>
     public SerializableGUID RootGUID { get; private set; }
-
-    /// <summary>
-    /// Turns the saved data into the reader for target, the saved object or another of its class.
-    /// </summary>
-    public void StartLoad(ISaloObject target)
-    {
-        this.target = target;
-    }
 
     public void DefaultSaveComponent()
     {

@@ -73,7 +73,6 @@ namespace UnityEngine
             if (obj is null || obj.destroyed) return;
             EngineHost.QueueDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj, true);
 
         // ---- Find: active objects only, in creation order.
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
