@@ -304,7 +304,7 @@ public partial class GameHandler
             return;
         }
         FactionScript factions = FindObjectOfType<FactionScript>();
-        if (factions != null && factions.scot && !IsDialogueOpen())
+        if (factions.scot && !IsDialogueOpen())
         {
             DrawTaxMenu(factions);
             return;

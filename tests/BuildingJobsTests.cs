@@ -110,17 +110,32 @@ public class BuildingJobsTests : Engine
     }
 
     [Fact]
-    public void TheTentIsUpgradedWithItsPriceAndRenownAndAllowsMore()
+    public void TheTentIsUpgradedWithItsPriceAndRenownAndAllowsMoreRooms()
     {
         Smithy.Start();
-        Smithy.Cheat(KeyCode.Keypad1);
+        for (int i = 0; i < 3; i++) Smithy.Cheat(KeyCode.Keypad1);   // 300 coins
+        BuildRoom second = Smithy.Live<BuildRoom>(2), third = Smithy.Live<BuildRoom>(3);
+        Smithy.Button("Build");
+        Smithy.Click(second);
+        Object.FindObjectOfType<RoomConstructionUI>().Apply();
+        Assert.Equal((1, 200), (Game.roomsCount, Coins));
+        Assert.True(third.shown);                                   // the neighbour of a bought room can be built on
+        Smithy.Button("Build");
+        Smithy.Click(third);                                        // 100 coins it costs, 200 there: the limit says no
+        Assert.Equal(BuildTypes.DEFAULT, Game.menuType);
+
         Smithy.Sign("House", 3, "RoomType");                        // the tent's sign: renown 0 of 1
-        Assert.Equal((0, 100), (Game.tentLevel, Coins));
+        Assert.Equal((0, 200), (Game.tentLevel, Coins));
         Smithy.Cheat(KeyCode.Keypad5);
         Smithy.Click(Room("House").GetComponentsInChildren<RoomTypeChoiceScript>().First(s => s.name == "Sign3"));
-        Assert.Equal((1, 90), (Game.tentLevel, Coins));
+        Assert.Equal((1, 190), (Game.tentLevel, Coins));
         Assert.Equal(2, Game.roomsLimit);
         Assert.Equal((20, 20), (ResourcesAdder.Instance.ResourceMaxCount(ResourcesType.INGOTS), ResourcesAdder.Instance.ResourceMaxCount(ResourcesType.WOOD)));
+        Smithy.Button("Close");
+        Smithy.Button("Build");
+        Smithy.Click(third);
+        Assert.Equal(BuildTypes.ROOMTYPECHOICE, Game.menuType);
+        Assert.Same(third, Game.roomToBuild);
         Assert.Empty(exceptions);
     }
 }

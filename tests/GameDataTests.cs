@@ -34,14 +34,9 @@ public class GameDataTests : Engine
     [Fact]
     public void RecoveredOrderIsFoundByItsItemsAndDecliningRemovesItWithItsQuest()
     {
-        GameHandler game = SmallScene.Make<GameHandler>();
-        SmallScene.Make<FactionScript>().factions = new List<Faction>
-        {
-            new Faction { faction = FactionsEnum.ENGLAND, name = "England" }, new Faction { faction = FactionsEnum.FRANCE, name = "France" },
-        };
-        QuestsHandler quests = SmallScene.Make<QuestsHandler>();
-        SmallScene.Make<InterfaceHandler>();
-        GlobalOrdersHandler orders = SmallScene.Make<GlobalOrdersHandler>();
+        GameHandler game = Smithy.Start();
+        QuestsHandler quests = QuestsHandler.Instance;
+        GlobalOrdersHandler orders = GlobalOrdersHandler.Instance;
         var sword = new Item { name = "Sword (England)" };
         var axe = new Item { name = "Axe (France)" };
         game.items.AddRange(new[] { sword, axe });

@@ -110,7 +110,7 @@ public class MenuJobsTests : Engine
         EngineHost.LoadScene("SampleScene");
         var brook = new GameObject("Brook");
         AudioSource brookSource = brook.AddComponent<AudioSource>();
-        SmallScene.SetSerialized(brook.AddComponent<AudioEntity>(), "type", AudioType.AMBIENCE);
+        SetSerialized(brook.AddComponent<AudioEntity>(), "type", AudioType.AMBIENCE);
         EngineHost.Step();
         SettingsManager options = Object.FindObjectOfType<SettingsManager>();
         AudioSource music = Object.FindObjectOfType<AudioController>().GetComponent<AudioSource>();
@@ -182,7 +182,7 @@ public class MenuJobsTests : Engine
 
         SettingsManager options = Object.FindObjectOfType<SettingsManager>();
         TMP_Text label = Label("NewGameSlot");
-        SmallScene.SetSerialized(options, "texts", new List<TMP_Text> { label });
+        SetSerialized(options, "texts", new List<TMP_Text> { label });
         EngineHost.Step();
         TMP_Dropdown language = Field<TMP_Dropdown>(options, "languageDropdown");
         Assert.Equal((1, "Новая игра"), (language.value, label.text));

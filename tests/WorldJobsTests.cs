@@ -211,7 +211,7 @@ public class WorldJobsTests : Engine
         CameraController camera = CameraController.Instance;
         camera.speed = 10f;                                              // the Inspector's pan speed
         ParallaxVertical layer = Place("Hills", "Untagged", Vector3.zero, typeof(ParallaxVertical)).GetComponent<ParallaxVertical>();
-        SmallScene.SetSerialized(layer, "coefficientHorizontal", 0.1f);
+        SetSerialized(layer, "coefficientHorizontal", 0.1f);
         camera.parallaxes.Add(layer);
         void Hold(KeyCode key, int frames)
         {

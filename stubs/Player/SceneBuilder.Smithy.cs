@@ -1,6 +1,6 @@
 // The start (stand-in for the Unity player): SampleScene's smithy, as the scene holds it for the code that looks it up —
 // the tent with its anvil, furnace and chest and its level data; the house and the kitchen, built rooms of two slots,
-// and a free slot beside them; the panels these open; the furniture prefabs and designs; the exit door and the floor's
+// and two free slots beside them; the panels these open; the furniture prefabs and designs; the exit door and the floor's
 // span; the market's goods and tools; the courier; the builder; and the worker as the code expects the protagonist.
 // Plain numbers where the code gives none (a price of 10, a speed of 1), blank art.
 using System;
@@ -163,7 +163,7 @@ public static partial class SceneBuilder
         tent.chestSR = chest.GetComponent<SpriteRenderer>();
     }
 
-    /// <summary>The scene's smithy: the tent's furniture, the two starting rooms and a free slot, the exit; the worker as
+    /// <summary>The scene's smithy: the tent's furniture, the two starting rooms and two free slots, the exit; the worker as
     /// the protagonist; the builder, the doctor and the hired worker's prefabs.</summary>
     static void FurnishSmithy()
     {
@@ -175,12 +175,13 @@ public static partial class SceneBuilder
         Live<SignScript>().transform.position = new Vector3(-8f, RoomY, 0f);
         Furniture(Put("Exit", null, 12f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "exit", FurnitureTypes.EXIT);
 
-        // The house and the kitchen, furnished by RoomScript.Start by their names, and a free slot beside them. Each slot's
-        // neighbours are shown for building once it is built (GameHandler.RoomsChecker).
-        BuildRoom[] slots = { Live<BuildRoom>(), Slot(), Slot() };
+        // The house and the kitchen, furnished by RoomScript.Start by their names, and two free slots beside them. Each
+        // slot's neighbours are shown for building once it is built (GameHandler.RoomsChecker).
+        BuildRoom[] slots = { Live<BuildRoom>(), Slot(), Slot(), Slot() };
         RoomScript[] rooms =
         {
             Room("House", slots[0], 0f, RoomTypes.LIVINGROOM), Room("Kitchen", slots[1], 2f, RoomTypes.KITCHEN), Room("Room2", slots[2], 4f, RoomTypes.NONE),
+            Room("Room3", slots[3], 6f, RoomTypes.NONE),
         };
         for (int i = 0; i < slots.Length; i++)
         {
