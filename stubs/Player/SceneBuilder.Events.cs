@@ -1,7 +1,7 @@
 // The start (stand-in for the Unity player): the events of each game scene. EventHandler.allEvents is the scene's
 // Inspector list of events (Odin keeps plain classes in scene data); an event's id is its place in that list, and each
-// id below is the one the code starts, finishes or checks that event by (the table, with the line that gives each id,
-// is in the notes).
+// id below is the one the code starts, finishes or checks that event by (EventHandler.StartEvent, HasHappened and
+// IsHappening calls, the DailyEvent schedule, the nightly draw's intros, the cheat panel).
 using System;
 using System.Collections.Generic;
 using System.Linq;

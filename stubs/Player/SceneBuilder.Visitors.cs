@@ -98,6 +98,11 @@ public static partial class SceneBuilder
             ["Link"] = new UniqueCustomer { name = "Link", prefab = Unique("Link") },
         });
         SceneData[(typeof(SpawnHandler), "uniqueCustomerPrefabs")] = (Func<object>)(() => new List<NPCScript> { Unique("Link").GetComponent<NPCScript>() });
+        // Its order's art by its items folder: the item, the items and a picture for each season.
+        SceneData[(typeof(ComplexOrdersHandler), "itemTextures")] = (Func<object>)(() => new Dictionary<string, Texture2D> { ["Link"] = new Texture2D() });
+        SceneData[(typeof(ComplexOrdersHandler), "itemsArtTextures")] = (Func<object>)(() => new Dictionary<string, List<Texture2D>> { ["Link"] = new List<Texture2D> { new Texture2D() } });
+        SceneData[(typeof(ComplexOrdersHandler), "orderTextures")] = (Func<object>)(() => new Dictionary<string, List<Texture2D>>
+            { ["Link"] = Enumerable.Range(0, 4).Select(i => new Texture2D()).ToList() });
         Empty.Add((typeof(GameHandler), "orderNPC"));
 
         // The dialogues' speakers: a portrait for each name their lines carry (none, and Arthur).
