@@ -58,12 +58,13 @@ public class CheatsAndMiscTests : Engine
         Press(KeyCode.Keypad1);
         Assert.Equal(100, Count(ResourcesType.COINS));
 
-        var canvas = new GameObject("Hud").AddComponent<CanvasGroup>();
+        EngineHost.RunFrames(30);                                     // the interface fades back in after the dialogue
+        CanvasGroup[] canvases = Object.FindObjectsOfType<CanvasGroup>();   // the interface's panels
         Press(KeyCode.KeypadEnter);
         Assert.True(cheats.uiDisabled);
-        Assert.Equal(0f, canvas.alpha);
+        Assert.All(canvases, canvas => Assert.Equal(0f, canvas.alpha));
         Press(KeyCode.Backspace);
-        Assert.Equal(1f, canvas.alpha);
+        Assert.All(canvases, canvas => Assert.Equal(1f, canvas.alpha));
 
         Press(KeyCode.Alpha6);
         Assert.Equal(2, DayNightHandler.Instance.Days);

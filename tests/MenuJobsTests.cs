@@ -33,8 +33,6 @@ public class MenuJobsTests : Engine
         return slider;
     }
 
-    static TMP_Text Label(string text) { var t = new GameObject("Label").AddComponent<TextMeshProUGUI>(); t.text = text; return t; }
-
     static List<string> Slots(MenuScript menu) => Field<List<Run>>(menu, "runNames").ConvertAll(run => run.text.text);
 
     [Fact]
@@ -108,23 +106,21 @@ public class MenuJobsTests : Engine
     public void OptionsSlidersInGameSetTheMusicTheWorkersAndEachSoundOfItsKind()
     {
         EngineHost.LoadScene("SampleScene");
-        var brook = new GameObject("Brook");
-        AudioSource brookSource = brook.AddComponent<AudioSource>();
-        SetSerialized(brook.AddComponent<AudioEntity>(), "type", AudioType.AMBIENCE);
         EngineHost.Step();
+        AudioSource ambience = Object.FindObjectOfType<AudioEntity>().GetComponent<AudioSource>();   // the village's
         SettingsManager options = Object.FindObjectOfType<SettingsManager>();
         AudioSource music = Object.FindObjectOfType<AudioController>().GetComponent<AudioSource>();
         AudioSource worker = Object.FindObjectOfType<SmithScript>().GetComponent<AudioSource>();
 
         Click<SettingsManager>("SetOverall", Slide(options, "overallScroll", 0.5f));
-        Assert.Equal((0.25, 0.25, 0.25), ((double)music.volume, (double)worker.volume, (double)brookSource.volume));
+        Assert.Equal((0.25, 0.25, 0.25), ((double)music.volume, (double)worker.volume, (double)ambience.volume));
 
         Click<SettingsManager>("SetSound", Slide(options, "soundScroll", 0.8f));
         Click<SettingsManager>("SetMusic", Slide(options, "musicScroll", 0.2f));
         Click<SettingsManager>("SetAmbience", Slide(options, "ambienceScroll", 0.4f));
         Assert.Equal(0.1, music.volume, 3);
         Assert.Equal(0.4, worker.volume, 3);
-        Assert.Equal(0.2, brookSource.volume, 3);
+        Assert.Equal(0.2, ambience.volume, 3);
     }
 
     [Fact]
@@ -155,8 +151,8 @@ public class MenuJobsTests : Engine
     {
         Screen.SetResolution(1024, 768, true);   // a 4:3 screen
         EngineHost.LoadScene("SampleScene");
-        CanvasScaler scaler = new GameObject("Canvas").AddComponent<CanvasScaler>();
-        scaler.matchWidthOrHeight = 1f;
+        CanvasScaler scaler = Object.FindObjectOfType<CanvasScaler>();   // the interface's, matched on height
+        Assert.Equal(1f, scaler.matchWidthOrHeight);
         EngineHost.Step();
         Assert.Equal(0f, scaler.matchWidthOrHeight);   // narrower than 3:2 matches the width
 
@@ -181,8 +177,7 @@ public class MenuJobsTests : Engine
         EngineHost.Step();
 
         SettingsManager options = Object.FindObjectOfType<SettingsManager>();
-        TMP_Text label = Label("NewGameSlot");
-        SetSerialized(options, "texts", new List<TMP_Text> { label });
+        TMP_Text label = Field<List<TMP_Text>>(options, "texts")[0];   // the options' label
         EngineHost.Step();
         TMP_Dropdown language = Field<TMP_Dropdown>(options, "languageDropdown");
         Assert.Equal((1, "Новая игра"), (language.value, label.text));

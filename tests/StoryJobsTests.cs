@@ -9,13 +9,11 @@ using Xunit;
 public class StoryJobsTests : Engine
 {
     /// <summary>A new game scene as the player builds it (its events at their ids in EventHandler.allEvents), its
-    /// starting dialogue closed, and the speakers' portraits in DialogueManager.portraitsList.</summary>
+    /// starting dialogue closed.</summary>
     static GameHandler Scene(bool campaign)
     {
         PlayerPrefs.SetInt("Campaign", campaign ? 1 : 0);
         EngineHost.LoadScene("SampleScene");
-        List<Portrait> portraits = Dialogues.portraitsList;
-        portraits.Add(new Portrait { name = "Arthur", rightPortraits = portraits[0].rightPortraits });
         EngineHost.RunFrames(2);
         Space(2);
         return GameHandler.Instance;

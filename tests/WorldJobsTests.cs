@@ -13,49 +13,32 @@ public class WorldJobsTests : Engine
 
     public WorldJobsTests() => EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
 
-    /// <summary>An event of the scene's list (EventHandler.allEvents, set in the Inspector) that only notes its start:
-    /// the modifier intros and the global-order offer stand at their ids.</summary>
-    sealed class Listed : LocalEvent
-    {
-        public static readonly List<int> Started = new List<int>();
-        public override string ClassSaveName => "Listed";
-        public override void Invoke() => Started.Add(EventHandler.Instance.allEvents.IndexOf(this));
-        public override bool IsSmallInterface() => true;
-        protected override void InvokeDecision(Decision decision) { }
-        public override void FinishEvent(bool noAction = true) { }
-    }
-
     static T Get<T>(object target, string field) =>
         (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
-    /// <summary>A new sandbox SampleScene, its starting dialogue closed, the scene's event list holding 48 events.</summary>
+    /// <summary>A new sandbox SampleScene, its starting dialogue closed.</summary>
     static DayNightHandler Sandbox()
     {
         PlayerPrefs.SetInt("Campaign", 0);
         EngineHost.LoadScene("SampleScene");
-        EventHandler.Instance.allEvents = Enumerable.Range(0, 48).Select(_ => (LocalEvent)new Listed()).ToList();
-        Listed.Started.Clear();
         EngineHost.RunFrames(2);
         Space();
         return DayNightHandler.Instance;
     }
 
-    /// <summary>The night's random-modifier event (901) comes due.</summary>
-    static void Draw(DayNightHandler clock)
+    /// <summary>The night's random-modifier event (901) comes due: the id of the intro it starts (the scene's event that
+    /// becomes the current one), which is then finished as its end finishes it, so that it can come again; or -1.</summary>
+    static int Draw(DayNightHandler clock)
     {
         clock.ClearEvents();
         clock.SetEventToHappen(new DailyEvent(false, clock.Days, 0, 901));
         EngineHost.Step();
-    }
-
-    static GameObject Place(string name, string tag, Vector3 position, params System.Type[] parts)
-    {
-        var go = new GameObject(name) { tag = tag };
-        go.SetActive(false);
-        go.transform.position = position;
-        foreach (System.Type part in parts) SceneBuilder.FillFields(go.AddComponent(part), go);
-        go.SetActive(true);
-        return go;
+        LocalEvent intro = EventHandler.Instance.GetCurrentEvent();
+        if (intro == null) return -1;
+        Assert.Equal(EventStates.HAPPENING, intro.eventState);
+        int id = EventHandler.Instance.allEvents.IndexOf(intro);
+        EventHandler.Instance.FinishEvent(true, id);
+        return id;
     }
 
     // ------------------------------------------------------------------ C2, C3
@@ -70,12 +53,11 @@ public class WorldJobsTests : Engine
         for (int i = 0; i < 300; i++)
         {
             GlobalTitles before = clock.currentModifier.GetTitle();
-            int starts = Listed.Started.Count;
-            Draw(clock);
-            if (Listed.Started.Count > starts)
+            int intro = Draw(clock);
+            if (intro >= 0)
             {
                 Assert.Equal(before, clock.currentModifier.GetTitle());   // the intro's own decisions set it later
-                opened.Add(Listed.Started.Last());
+                opened.Add(intro);
             }
             else
             {
@@ -90,32 +72,45 @@ public class WorldJobsTests : Engine
 
         GameHandler.Instance.demo = true;                                // the demo build skips the intros
         applied.Clear();
-        int started = Listed.Started.Count;
         for (int i = 0; i < 200; i++)
         {
             GlobalTitles before = clock.currentModifier.GetTitle();
-            Draw(clock);
+            Assert.Equal(-1, Draw(clock));
             Assert.NotEqual(before, clock.currentModifier.GetTitle());
             applied.Add(clock.currentModifier.GetTitle());
         }
-        Assert.Equal(started, Listed.Started.Count);
         Assert.Contains(GlobalTitles.LONGRAIN, applied);
         Assert.Contains(GlobalTitles.CONTEST, applied);
         Assert.DoesNotContain(GlobalTitles.FOOLS, applied);
         Assert.Empty(exceptions);
     }
 
+    /// <summary>The trading house's offer (902, the scene's event 47) is read and refused, which sets it back (its
+    /// FinishEvent resets it) for the next one.</summary>
+    static void Refuse(LocalEvent offer)
+    {
+        Assert.Equal(EventStates.HAPPENING, offer.eventState);
+        Assert.True(DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"));
+        while (GameHandler.Instance.IsDialogueOpen()) Space();
+        Smithy.Button(GUI.LastFrameButtons.Single(b => b.EndsWith(". Refuse")));
+        Smithy.Button("Confirm");
+        while (GameHandler.Instance.IsDialogueOpen()) Space();
+        Assert.Equal(EventStates.NEVERHAPPENED, offer.eventState);
+    }
+
     [Fact]
     public void ScheduledEventComesOnceAtItsTimeOnItsDayAndTheNightClearsItAndAOnceOnlyTradingBan()
     {
         DayNightHandler clock = Sandbox();
-        clock.SetEventToHappen(new DailyEvent(false, 1, 500, 902));      // a global-order offer: event 47
+        LocalEvent offer = EventHandler.Instance.allEvents[47];
+        clock.SetEventToHappen(new DailyEvent(false, 1, 500, 902));      // a trading-house offer: event 47
         clock.SetEventToHappen(new DailyEvent(false, 2, 500, 902));      // dropped: one event an id
         clock.Timer = 490f;
         EngineHost.RunFrames(30);
-        Assert.Empty(Listed.Started);
+        Assert.Equal(EventStates.NEVERHAPPENED, offer.eventState);
         EngineHost.RunFrames(120);
-        Assert.Equal(new[] { 47 }, Listed.Started);
+        Assert.Same(offer, EventHandler.Instance.GetCurrentEvent());
+        Refuse(offer);
 
         clock.currentModifier.tradingOnce = clock.currentModifier.tradingForbidden = 1;
         clock.Timer = 3001f;                                             // the night comes
@@ -125,10 +120,10 @@ public class WorldJobsTests : Engine
 
         clock.Timer = 490f;
         EngineHost.RunFrames(120);
-        Assert.Single(Listed.Started);                                   // the dropped one never comes
+        Assert.Equal(EventStates.NEVERHAPPENED, offer.eventState);       // the dropped one never comes
         clock.SetEventToHappen(new DailyEvent(false, 2, 520, 902));      // the fired one was cleared at night
         EngineHost.RunFrames(120);
-        Assert.Equal(new[] { 47, 47 }, Listed.Started);
+        Refuse(offer);
         Assert.Empty(exceptions);
     }
 
@@ -210,9 +205,8 @@ public class WorldJobsTests : Engine
         Sandbox();
         CameraController camera = CameraController.Instance;
         camera.speed = 10f;                                              // the Inspector's pan speed
-        ParallaxVertical layer = Place("Hills", "Untagged", Vector3.zero, typeof(ParallaxVertical)).GetComponent<ParallaxVertical>();
-        SetSerialized(layer, "coefficientHorizontal", 0.1f);
-        camera.parallaxes.Add(layer);
+        ParallaxVertical layer = camera.parallaxes[0];                   // the scene's background layer
+        float hills = layer.transform.position.x;
         void Hold(KeyCode key, int frames)
         {
             Input.HostHoldKey(key, true);
@@ -224,7 +218,7 @@ public class WorldJobsTests : Engine
         float x = camera.transform.position.x;
         Hold(KeyCode.D, 30);
         Assert.Equal(x + 5f, camera.transform.position.x, 1);
-        Assert.True(layer.transform.position.x > 0f);                    // the hills follow
+        Assert.True(layer.transform.position.x > hills);                 // the layer follows
         Hold(KeyCode.RightArrow, 300);
         Assert.InRange(camera.transform.position.x, 12f, 12.2f);         // the right border
         Hold(KeyCode.A, 600);
@@ -259,7 +253,7 @@ public class WorldJobsTests : Engine
         DayNightHandler clock = Sandbox();
         HouseScript house = Object.FindObjectOfType<HouseScript>();       // the village's house and villager
         float door = house.transform.position.x + house.doorPos;
-        TorchScript torch = Place("Torch", "Untagged", Vector3.zero, typeof(Animator), typeof(TorchScript)).GetComponent<TorchScript>();
+        TorchScript torch = Object.FindObjectOfType<TorchScript>();
         VillagerScript villager = Object.FindObjectOfType<VillagerScript>();
         villager.transform.position = new Vector3(door + 3f, 0f, 0f);      // out in the village, three steps from its door
         villager.GetComponent<SpriteRenderer>().enabled = true;            // (it went in in the dark before the day began)

@@ -33,6 +33,14 @@ public static partial class SceneBuilder
         // One span per floor, by floor + 2 (floors -2 and -1 have no rooms).
         SceneData[(typeof(GameHandler), "borders")] = (Func<object>)(() => new List<Vector2> { Vector2.zero, Vector2.zero, GroundSpan });
         SceneData[(typeof(CameraController), "speed")] = (Func<object>)(() => 1f);
+        // A background layer the camera's pan moves along (CameraController.parallaxes), at the camera's own pace.
+        SceneData[(typeof(CameraController), "parallaxes")] = (Func<object>)(() =>
+        {
+            ParallaxVertical layer = new GameObject("Parallax").AddComponent<ParallaxVertical>();
+            SetField(layer, "coefficient", 1f);
+            SetField(layer, "coefficientHorizontal", 1f);
+            return new List<ParallaxVertical> { layer };
+        });
         SceneData[(typeof(GameHandler), "names")] = (Func<object>)(() => new List<string> { "Name0", "Name1" });   // SmithsAdder picks from 1 on
 
         // Room styles, each list two (the style a room has and one more), with a price and the renown cap they raise.

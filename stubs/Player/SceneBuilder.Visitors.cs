@@ -17,6 +17,14 @@ public static partial class SceneBuilder
         SceneData[(typeof(MenuScript), "runNames")] = 2;
         foreach (string panel in new[] { "loading", "chooseTutorial", "chooseRun", "chooseSave", "chooseType", "runDeleteSure" })
             Closed.Add((typeof(MenuScript), panel));
+        // The in-game options translate their labels (SettingsManager.texts): one, reading the one key the language
+        // tables hold.
+        SceneData[(typeof(SettingsManager), "texts")] = (Func<object, object>)(options =>
+        {
+            var label = Child(((Component)options).gameObject, "Label").AddComponent<TMPro.TextMeshProUGUI>();
+            label.text = "NewGameSlot";
+            return new List<TMPro.TMP_Text> { label };
+        });
 
         // The visitors walk at 1, the customers' speed (NPCScript.Start).
         foreach (Type walker in new[] { typeof(MidgetScript), typeof(AmbassadorScript), typeof(DaughterScript), typeof(BanditScript), typeof(BanditThugScript) })
@@ -83,7 +91,11 @@ public static partial class SceneBuilder
         Tags[typeof(SoldierScript)] = "soldier";
         AddTo("SampleScene", new[] { typeof(VillagerScript), typeof(SpriteRenderer), typeof(Animator) }, new[] { typeof(HouseScript), typeof(Animator) },
             new[] { typeof(FlagScript), typeof(Animator) }, new[] { typeof(BackgroundTentScript), typeof(Animator) },
-            new[] { typeof(ChickenScript), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D) });
+            new[] { typeof(ChickenScript), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D) },
+            new[] { typeof(TorchScript), typeof(Animator) }, new[] { typeof(AudioEntity), typeof(AudioSource) });
+        // A torch, lit at night, and the village's ambient sound, which the options' ambience level sets
+        // (AudioController.SetSound sets every AudioEntity by its kind).
+        SceneData[(typeof(AudioEntity), "type")] = (Func<object>)(() => AudioType.AMBIENCE);
         SceneData[(typeof(FactionScript), "flags")] = (Func<object, object>)(_ => Object.FindObjectsOfType<FlagScript>().Select(f => f.gameObject).ToList());
         SceneData[(typeof(FactionScript), "tents")] = (Func<object, object>)(_ => Object.FindObjectsOfType<BackgroundTentScript>().ToList());
         SceneData[(typeof(SpawnHandler), "soldier")] = (Func<object>)(() => Visitor<SoldierScript>("soldier", soldier =>

@@ -224,7 +224,9 @@ public static partial class SceneBuilder
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         new GameObject("WorldCanvas").AddComponent<Canvas>();
-        new GameObject("ResourcesCanvas").AddComponent<Canvas>();
+        var ui = new GameObject("ResourcesCanvas");
+        ui.AddComponent<Canvas>();
+        ui.AddComponent<UnityEngine.UI.CanvasScaler>().matchWidthOrHeight = 1f;   // on height; the options match a narrow screen on width
 
         var made = new List<Component>();
         if (Scenes.TryGetValue(scene.name, out Type[][] objects))
