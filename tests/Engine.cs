@@ -44,10 +44,6 @@ public abstract class Engine : IDisposable
     internal static bool Typing(DialogueManager dialogues) =>
         (bool)typeof(DialogueManager).GetField("isFilling", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialogues);
 
-    /// <summary>A private serialized field, as the Inspector or a save fills it.</summary>
-    protected static void SetSerialized(object target, string field, object value) =>
-        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-
     public void Dispose()
     {
         EngineHost.Reset(dataPath);
