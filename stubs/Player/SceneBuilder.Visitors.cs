@@ -99,7 +99,7 @@ public static partial class SceneBuilder
         SceneData[(typeof(FactionScript), "flags")] = (Func<object, object>)(_ => Object.FindObjectsOfType<FlagScript>().Select(f => f.gameObject).ToList());
         SceneData[(typeof(FactionScript), "tents")] = (Func<object, object>)(_ => Object.FindObjectsOfType<BackgroundTentScript>().ToList());
         SceneData[(typeof(SpawnHandler), "soldier")] = (Func<object>)(() => Visitor<SoldierScript>("soldier", soldier =>
-            typeof(SoldierScript).GetField("leftBorder", Hidden).SetValue(soldier, -30f), typeof(SpriteRenderer), typeof(Animator)));
+            SetField(soldier, "leftBorder", -30f), typeof(SpriteRenderer), typeof(Animator)));
         // The chicken of the easter egg (five quick clicks), with its explosion's sound.
         SceneData[(typeof(ChickenScript), "explosions")] = 1;
 
@@ -142,7 +142,7 @@ public static partial class SceneBuilder
             SmithScript[] smiths = Object.FindObjectsOfType<SmithScript>();
             smiths[0].name = "Arthur";
             smiths[1].gameObject.SetActive(false);
-            typeof(SpawnHandler).GetField("fairWorkers", Hidden).SetValue(Object.FindObjectOfType<SpawnHandler>(), new List<SmithScript> { smiths[1] });
+            SetField(Object.FindObjectOfType<SpawnHandler>(), "fairWorkers", new List<SmithScript> { smiths[1] });
             Object.FindObjectOfType<FairSpeaker>().type = SpeakerType.JEAN;
             MidgetScript[] jeans = EngineHost.AllObjects.Select(go => go.GetComponent<MidgetScript>()).Where(m => m != null)
                 .OrderBy(m => m.GetComponent<FairSpeaker>() == null).ToArray();   // Jean first
@@ -230,16 +230,19 @@ public static partial class SceneBuilder
 
     /// <summary>A unique visitor's prefab: an NPCScript titled UNIQUE ordering from Items/ComplexOrders/<name>, with its
     /// iron item's picture (NPCScript.Start takes it from christmasItemTextures by the item's place).</summary>
-    static GameObject Unique(string name) => Visitor<NPCScript>(name, npc =>
+    static GameObject Unique(string name) =>
+        CustomerPrefab(name, Titles.UNIQUE, npc => npc.christmasItemTextures = new List<Texture2D> { new Texture2D() });
+
+    /// <summary>A customer's prefab: an NPCScript with its title and items folder, walking at 1 and patient for a work time
+    /// of 10 (patience 100, NPCScript.Start).</summary>
+    static GameObject CustomerPrefab(string folder, Titles title, Action<NPCScript> more = null) => Visitor<NPCScript>(folder, npc =>
     {
-        npc.title = Titles.UNIQUE;
-        npc.christmasItemTextures = new List<Texture2D> { new Texture2D() };
-        npc.itemsFolder = name;
+        npc.title = title;
+        npc.itemsFolder = folder;
         npc.speed = 1f;
         npc.produceTime = 10f;
+        more?.Invoke(npc);
     }, typeof(Animator), typeof(AudioSource));
-
-    const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 
     static readonly Dictionary<string, GameObject> visitors = new Dictionary<string, GameObject>();
 
@@ -259,18 +262,11 @@ public static partial class SceneBuilder
         return go;
     }
 
-    /// <summary>A customer kind: its prefab an NPCScript with its title and items folder, walking at 1 and patient for a
-    /// work time of 10 (patience 100, NPCScript.Start); at the fairs a walker of its kind takes Jean's orders.</summary>
+    /// <summary>A customer kind: its prefab (CustomerPrefab); at the fairs a walker of its kind takes Jean's orders.</summary>
     static CustomerScript Kind<T>(Titles title, string folder) where T : CustomerScript, new() => new T
     {
         title = title,
-        customer = Visitor<NPCScript>(folder, npc =>
-        {
-            npc.title = title;
-            npc.itemsFolder = folder;
-            npc.speed = 1f;
-            npc.produceTime = 10f;
-        }, typeof(Animator), typeof(AudioSource)),
+        customer = CustomerPrefab(folder, title),
         fakeCustomer = Visitor<MidgetScript>("fakeCustomer", null, typeof(Animator)).GetComponent<MidgetScript>(),
     };
 

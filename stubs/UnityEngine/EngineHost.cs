@@ -118,6 +118,7 @@ namespace UnityEngine
             Random.InitState(0);
             QuitRequested = false;
             pointed = mouseOver = null;
+            mouseOnScreen = false;
             SystemLanguage = SystemLanguage.English;
             Application.SetPersistentDataPath(persistentDataPath);
             PlayerPrefs.Reset();
@@ -129,10 +130,11 @@ namespace UnityEngine
         public static void HostPoint(Vector3 screenPoint, GameObject over)
         {
             Input.HostSetMousePosition(screenPoint);
-            pointed = over;
+            (pointed, mouseOnScreen) = (over, true);
         }
 
         static GameObject pointed, mouseOver;
+        static bool mouseOnScreen;   // the host has put the mouse somewhere
         /// <summary>The object under the mouse in the last frame.</summary>
         public static GameObject MouseOver => mouseOver ? mouseOver : null;
 
@@ -151,6 +153,7 @@ namespace UnityEngine
         /// OnMouseExit when the mouse leaves it.</summary>
         static void SendMouseEvents()
         {
+            if (!mouseOnScreen) return;
             GameObject over = pointed ? (pointed.activeInHierarchy ? pointed : null) : ObjectAt(Input.mousePosition);
             if (over != mouseOver)
             {
