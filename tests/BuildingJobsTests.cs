@@ -13,7 +13,7 @@ public class BuildingJobsTests : Engine
     public BuildingJobsTests() => EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
 
     static GameHandler Game => GameHandler.Instance;
-    static int Coins => Smithy.Count(ResourcesType.COINS);
+    static int Coins => Count(ResourcesType.COINS);
     static RoomScript Room(string name) => Smithy.Named<RoomScript>(name);
 
     [Fact]
@@ -21,7 +21,7 @@ public class BuildingJobsTests : Engine
     {
         Smithy.Start();
         BuildRoom slot = Smithy.Live<BuildRoom>(2);
-        Smithy.Button("Build");
+        Button("Build");
         Assert.True(slot.GetComponent<BoxCollider2D>().enabled);   // beside the kitchen, shown to build on
         Smithy.Click(slot);
         Assert.Equal(BuildTypes.DEFAULT, Game.menuType);           // 100 coins it costs, none there
@@ -32,10 +32,10 @@ public class BuildingJobsTests : Engine
         Assert.Equal((1, 0), (Game.roomsCount, Coins));
         RoomScript room = Room("Room2");
         Assert.True(room.building);
-        Smithy.Until(() => room.occupied, 1800);                    // the builder walks in from the right
-        Smithy.Until(() => room.built, 1900);                       // 900 counted down at 30 a second
+        Until(() => room.occupied, 1800);                    // the builder walks in from the right
+        Until(() => room.built, 1900);                       // 900 counted down at 30 a second
         Assert.Equal((RoomTypes.NONE, true), (room.roomType, room.unconditional));   // its purpose is chosen next
-        Smithy.Until(() => GameObject.FindGameObjectsWithTag("builder").Length == 0, 1200);   // out of the exit
+        Until(() => GameObject.FindGameObjectsWithTag("builder").Length == 0, 1200);   // out of the exit
         Assert.Empty(exceptions);
     }
 
@@ -65,8 +65,8 @@ public class BuildingJobsTests : Engine
         RoomScript house = Room("House");
         RoomPartScript wall = house.GetComponentsInChildren<RoomPartScript>().Single(p => p.type == RoomPartType.WALLS);
         RoomColorUI styles = Object.FindObjectOfType<RoomColorUI>();
-        Smithy.Button("Build");
-        Smithy.Button("Paint");
+        Button("Build");
+        Button("Paint");
         Assert.Equal(BuildTypes.CUSTOMIZATION, Game.menuType);
         foreach (int style in new[] { 1, 0, 1 })                   // a new style, the old one again, the new one again
         {
@@ -99,11 +99,11 @@ public class BuildingJobsTests : Engine
         Smithy.ClickGround(0.55f, 1);                               // and is given up unpaid
         Assert.Equal((BuildTypes.furniture, 2, 90), (Game.menuType, house.beds, Coins));
 
-        Smithy.Button("Close");
-        Smithy.Button("SellFurniture");
+        Button("Close");
+        Button("SellFurniture");
         Smithy.Click(bed);
         Assert.Equal(BuildTypes.SELLITEM, Game.menuType);
-        Smithy.Button("Sell");
+        Button("Sell");
         Assert.Equal((95, 1), (Coins, house.beds));
         Assert.True(bed == null);
         Assert.Empty(exceptions);
@@ -115,12 +115,12 @@ public class BuildingJobsTests : Engine
         Smithy.Start();
         for (int i = 0; i < 3; i++) Smithy.Cheat(KeyCode.Keypad1);   // 300 coins
         BuildRoom second = Smithy.Live<BuildRoom>(2), third = Smithy.Live<BuildRoom>(3);
-        Smithy.Button("Build");
+        Button("Build");
         Smithy.Click(second);
         Object.FindObjectOfType<RoomConstructionUI>().Apply();
         Assert.Equal((1, 200), (Game.roomsCount, Coins));
         Assert.True(third.shown);                                   // the neighbour of a bought room can be built on
-        Smithy.Button("Build");
+        Button("Build");
         Smithy.Click(third);                                        // 100 coins it costs, 200 there: the limit says no
         Assert.Equal(BuildTypes.DEFAULT, Game.menuType);
 
@@ -131,8 +131,8 @@ public class BuildingJobsTests : Engine
         Assert.Equal((1, 190), (Game.tentLevel, Coins));
         Assert.Equal(2, Game.roomsLimit);
         Assert.Equal((20, 20), (ResourcesAdder.Instance.ResourceMaxCount(ResourcesType.INGOTS), ResourcesAdder.Instance.ResourceMaxCount(ResourcesType.WOOD)));
-        Smithy.Button("Close");
-        Smithy.Button("Build");
+        Button("Close");
+        Button("Build");
         Smithy.Click(third);
         Assert.Equal(BuildTypes.ROOMTYPECHOICE, Game.menuType);
         Assert.Same(third, Game.roomToBuild);

@@ -14,12 +14,6 @@ public class ChainTests : Engine
     static string Scene => SceneManager.GetActiveScene().name;
     static DayNightHandler Clock => DayNightHandler.Instance;
 
-    static void Until(System.Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
-        Assert.True(done());
-    }
-
     static void Menu(string start)
     {
         EngineHost.LoadScene("MenuScene");
@@ -39,14 +33,6 @@ public class ChainTests : Engine
         Night(day);
     }
 
-    /// <summary>The night before that day.</summary>
-    static void Night(int day)
-    {
-        Clock.Days = day - 1;
-        Clock.Timer = 3001f;
-        EngineHost.Step();
-    }
-
     /// <summary>The game played on until done: each talk read, a side quest's offer answered with its first choice, the
     /// order a visitor offers taken.</summary>
     static void Play(System.Func<bool> done, int frames = 3000)
@@ -59,12 +45,6 @@ public class ChainTests : Engine
             else EngineHost.Step();
         }
         Assert.True(done());
-    }
-
-    static void Button(string label)
-    {
-        GUI.HostClick(label);
-        EngineHost.RunFrames(2);
     }
 
     static void ClickSign()

@@ -19,12 +19,6 @@ public class CheatsAndMiscTests : Engine
         Space();
     }
 
-    static void Press(KeyCode key)
-    {
-        Input.HostPressKey(key);
-        EngineHost.RunFrames(2);
-    }
-
     /// <summary>A developer build (debugMode set in the Inspector) with the panel opened by its key.</summary>
     static CheatsHandler OpenPanel()
     {
@@ -34,7 +28,6 @@ public class CheatsAndMiscTests : Engine
         return cheats;
     }
 
-    static int Count(ResourcesType type) => ResourcesAdder.Instance.ResourceCount(type);
     static Faction Faction(string name) => FactionScript.Instance.GetFaction(name);
 
     static int Live(string name) => EngineHost.AllObjects.Count(go => go.name == name + "(Clone)");
@@ -80,29 +73,29 @@ public class CheatsAndMiscTests : Engine
     {
         StartGame();
         OpenPanel();
-        Smithy.Button("Выбрать сезон");
-        Smithy.Button("Лето");
+        Button("Выбрать сезон");
+        Button("Лето");
         Assert.Equal(2, SeasonsHandler.Instance.GetCurrentSeason().SeasonID);
 
-        Smithy.Button("Выбрать модификатор");
-        Smithy.Button("Урожай");
+        Button("Выбрать модификатор");
+        Button("Урожай");
         Assert.Equal(GlobalTitles.HARVEST, DayNightHandler.Instance.currentModifier.GetTitle());
 
-        Smithy.Button("Выбрать фракцию");
-        Smithy.Button("Англия");
+        Button("Выбрать фракцию");
+        Button("Англия");
         Assert.Equal(FactionsEnum.ENGLAND, FactionScript.Instance.currentFaction.faction);
         Assert.Equal(5, Faction("England").Fame);            // a new ruler without fame starts at 5
 
-        Smithy.Button("Добавить ресурсы");
-        Smithy.Button("10 руды");
-        Smithy.Button("10 еды");
+        Button("Добавить ресурсы");
+        Button("10 руды");
+        Button("10 еды");
         Assert.Equal(10, Count(ResourcesType.ORE));
         Assert.Equal(10, Count(ResourcesType.FOOD));
 
-        Smithy.Button("Добавить репутацию");
-        Smithy.Button("+ репутация с Францией");
+        Button("Добавить репутацию");
+        Button("+ репутация с Францией");
         Assert.Equal(10, Faction("France").Fame);
-        Smithy.Button("- репутация с Францией");
+        Button("- репутация с Францией");
         Assert.Equal(1, Faction("France").Fame);             // a fall from above 1 stops at 1
         Assert.Empty(exceptions);
     }
@@ -114,8 +107,8 @@ public class CheatsAndMiscTests : Engine
     {
         StartGame();
         OpenPanel();
-        Smithy.Button("Выбрать событие");
-        Smithy.Button("Бандиты");
+        Button("Выбрать событие");
+        Button("Бандиты");
         Assert.True(SpawnHandler.Instance.HasCharacter(15));
         MidgetScript leader = Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 15);
         Assert.InRange(leader.transform.position.x, -24f, -23.9f);   // in from the left, bound for the door
@@ -128,8 +121,8 @@ public class CheatsAndMiscTests : Engine
     {
         StartGame();
         OpenPanel();
-        Smithy.Button("Выбрать событие");
-        Smithy.Button("Приезд командиров");
+        Button("Выбрать событие");
+        Button("Приезд командиров");
         MidgetScript headman = Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 8);
         EngineHost.RunFrames(300);
         Assert.InRange(headman.transform.position.x, 16.5f, 30f);   // walking in at 1 a second
@@ -147,12 +140,12 @@ public class CheatsAndMiscTests : Engine
         StartGame();
         PlayerPrefs.SetInt("RunID", 3);
         OpenPanel();
-        Smithy.Button("Загрузить сцену");
-        Smithy.Button("Вторая глава");
+        Button("Загрузить сцену");
+        Button("Вторая глава");
         Assert.Equal(20, DayNightHandler.Instance.Days);
         Assert.True(DayNightHandler.Instance.Timer < 10f);    // set back to 1, the start of the night
 
-        Smithy.Button("Ярмарка 2");
+        Button("Ярмарка 2");
         Assert.Equal("Fair2", SceneManager.GetActiveScene().name);
         Assert.Equal(2, PlayerPrefs.GetInt("3_ToFair"));
     }
@@ -178,10 +171,10 @@ public class CheatsAndMiscTests : Engine
         Assert.Equal(5, bandits.Fame);                        // 25 fame drained
         Assert.Equal(1, Live("bandit"));
         // From -21 to the house at the visitors' pace of 1, 7.5 s at the piece, then out at -30 slowed by his load.
-        Smithy.Until(() => Object.FindObjectsOfType<FurnitureScript>().Length == furniture - 1, 2400);   // a chair, table or bed taken
+        Until(() => Object.FindObjectsOfType<FurnitureScript>().Length == furniture - 1, 2400);   // a chair, table or bed taken
         Assert.True(FactionScript.Instance.stolen);
         Assert.Equal(coins, Count(ResourcesType.COINS));      // nobody is paid for stolen furniture
-        Smithy.Until(() => Live("bandit") == 0, 3600);
+        Until(() => Live("bandit") == 0, 3600);
         Assert.False(FactionScript.Instance.stolen);
         Assert.Empty(exceptions);
     }
@@ -199,8 +192,8 @@ public class CheatsAndMiscTests : Engine
         Assert.NotNull(Object.FindObjectOfType<BanditScript>().furniture);
 
         Faction("Bandits").AddFame(10);                       // fame 10 lifts the debuff
-        Smithy.Button("Загрузить сцену");
-        Smithy.Button("Вторая глава");                     // day 20
+        Button("Загрузить сцену");
+        Button("Вторая глава");                     // day 20
         Assert.Equal(0, Punishers());
         Assert.Equal(21, DayNightHandler.Instance.Days);
         Assert.Empty(exceptions);
@@ -225,15 +218,15 @@ public class CheatsAndMiscTests : Engine
         grunt.factionName = "Bandits";                        // their second spell, unlocked at 80 fame (Faction)
         grunt.fameLimit = 80;
         OpenPanel();
-        Smithy.Button("Добавить репутацию");
-        for (int i = 0; i < 8; i++) Smithy.Button("+ репутация с бандитами");
+        Button("Добавить репутацию");
+        for (int i = 0; i < 8; i++) Button("+ репутация с бандитами");
         BeggarScript beggar = FactionScript.Instance.currentBeggar;
         Assert.Equal(FactionsEnum.BANDITS, beggar.GetFaction());
         Assert.True(grunt.IsActive());
         EngineHost.RunFrames(1300);
         Assert.Equal(States.WAITING, beggar.state);           // walked in from the left and sat down
 
-        Smithy.Button("- репутация с бандитами");
+        Button("- репутация с бандитами");
         Assert.Equal(States.RETURNING, beggar.state);
         EngineHost.RunFrames(10);
         Assert.True(beggar != null);                          // still getting up
@@ -255,8 +248,8 @@ public class CheatsAndMiscTests : Engine
         Assert.Contains("Eng_top", System.IO.File.ReadAllLines(stats));
 
         OpenPanel();
-        Smithy.Button("Разное");
-        Smithy.Button("Очистка достижений");
+        Button("Разное");
+        Button("Очистка достижений");
         Assert.Empty(System.IO.File.ReadAllLines(stats));
         Assert.Empty(exceptions);
     }

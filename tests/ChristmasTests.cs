@@ -38,8 +38,8 @@ public class ChristmasTests : Engine
         Smithy.Night();                                  // day 3: his order
         Until(() => Game.menuType == GameHandler.BuildTypes.DECISIONCHOICE, 3000);
         Assert.Equal("KrampusOrder", EventHandler.Instance.GetCurrentEvent().ClassSaveName);
-        Smithy.Button("1. Choice1");
-        Smithy.Button("Confirm");
+        Button("1. Choice1");
+        Button("Confirm");
         Talk();
         Assert.True(QuestsHandler.Instance.QuestExists(13));
         Assert.Equal(new[] { "Cage", "Cage" }, Game.items.Select(i => i.name));
@@ -56,7 +56,7 @@ public class ChristmasTests : Engine
         {
             Smithy.Cheat(KeyCode.Keypad3);               // 10 ingots: a cage takes 7
             Smithy.Click(Smithy.Named<FurnitureScript>("Anvil"), 1);
-            Smithy.Until(() => oscar.GetState() == SmithScript.States.WORKING, 600);
+            Engine.Until(() => oscar.GetState() == SmithScript.States.WORKING, 600);
             for (int hit = 0; hit < 40 && Game.items.Count > cage; hit++)   // the hammer's blows (the animation's event)
             {
                 EngineHost.SendMessage(oscar, "AnvilWorking");
@@ -67,8 +67,8 @@ public class ChristmasTests : Engine
         Talk();
         Assert.True(QuestsHandler.Instance.QuestExists(16));
         Smithy.Click(Smithy.Named<FurnitureScript>("bed(Clone)"), 1);                     // to bed: the night's quest
-        Smithy.Until(() => InterfaceHandler.Instance.final, 900);
-        Smithy.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
+        Engine.Until(() => InterfaceHandler.Instance.final, 900);
+        Engine.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
     }
 
     [Fact]
@@ -79,12 +79,12 @@ public class ChristmasTests : Engine
         Until(() => Shown("Dialogues/Christmas/KrampusOrder/OrderFailed"), 1500);
         Space();                                         // his next line sends him for the worker, and waits
         MidgetScript krampus = Visitor(16);
-        Smithy.Until(() => krampus.GetType() == 22, 600);   // reached him: the alarm branch
+        Engine.Until(() => krampus.GetType() == 22, 600);   // reached him: the alarm branch
         Assert.True(Game.IsDialogueOpen());
         EngineHost.SendMessage(krampus, "Bagging");      // the bag animation's events
         EngineHost.SendMessage(krampus, "AlarmedAction");
         Assert.False(Game.smiths[0].gameObject.activeSelf);
-        Smithy.Until(() => InterfaceHandler.Instance.final, 1500);   // home with him
-        Smithy.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
+        Engine.Until(() => InterfaceHandler.Instance.final, 1500);   // home with him
+        Engine.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
     }
 }

@@ -67,7 +67,7 @@ public class CustomerJobsTests : Engine
     static void AtTheAnvil(GameHandler game)
     {
         Smithy.Click(Smithy.Named<FurnitureScript>("Anvil"), 1);
-        Smithy.Until(() => game.smiths[0].GetState() == SmithScript.States.WORKING, 600);
+        Until(() => game.smiths[0].GetState() == SmithScript.States.WORKING, 600);
     }
 
     [Fact]
@@ -227,7 +227,7 @@ public class CustomerJobsTests : Engine
         ComplexOrder order = ComplexOrdersHandler.Instance.allOrders.Single();
         Assert.Same(visitor, order.customer);
 
-        Smithy.Button("Accept");                         // its accept dialogue is said and closed
+        Button("Accept");                         // its accept dialogue is said and closed
         Assert.Contains(order, game.complexOrders);
         Space();
         EngineHost.RunFrames(10);
@@ -245,7 +245,7 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         NPCScript visitor = UniqueVisitor();
-        Smithy.Button("Refuse");                         // its refusal dialogue ends in the visitor leaving
+        Button("Refuse");                         // its refusal dialogue ends in the visitor leaving
         Space();
 
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
@@ -260,7 +260,7 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         NPCScript visitor = UniqueVisitor();
-        Smithy.Button("Accept");
+        Button("Accept");
         Space();
         Assert.NotEmpty(game.items);
 
@@ -278,32 +278,32 @@ public class CustomerJobsTests : Engine
         GameHandler game = GameScene();
         Equipment tool = game.equipment[1];
         List<Equipment> basket = Camera.main.GetComponent<PorterContainer>().equipmentList;
-        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Equipment1" }) Smithy.Button(button);
+        foreach (string button in new[] { "Market", "MarketEquipment", "Buy Equipment1" }) Button(button);
         Assert.Empty(basket);                               // no coins to pay for it
         Smithy.Cheat(KeyCode.Keypad1);
-        Smithy.Button("Buy Equipment1");
+        Button("Buy Equipment1");
         Assert.Equal((90, 1), (Coins, basket.Single().count));
-        Smithy.Button("ClearBasket");                       // paid back
+        Button("ClearBasket");                       // paid back
         Assert.Equal(100, Coins);
         Assert.Empty(basket);
-        foreach (string button in new[] { "Buy Equipment1", "Order" }) Smithy.Button(button);
+        foreach (string button in new[] { "Buy Equipment1", "Order" }) Button(button);
         Assert.Equal(90, Coins);
         Assert.True(game.horseArrived);
-        Smithy.Until(() => Object.FindObjectOfType<PorterScript>() != null, 1200);   // the cart stopped, its porter climbs down
+        Until(() => Object.FindObjectOfType<PorterScript>() != null, 1200);   // the cart stopped, its porter climbs down
         PorterScript porter = Object.FindObjectOfType<PorterScript>();
 
         // The porter's animation events: down from the cart, a load taken, put down at the tent's chest, back up.
         EngineHost.SendMessage(porter, "StartTaking");
         EngineHost.RunFrames(30);
         EngineHost.SendMessage(porter, "StartCarrying");
-        Smithy.Until(() => porter.transform.position.x <= Smithy.Named<FurnitureScript>("Chest").transform.position.x + 0.5f, 1200);
+        Until(() => porter.transform.position.x <= Smithy.Named<FurnitureScript>("Chest").transform.position.x + 0.5f, 1200);
         Assert.Equal(0, tool.count);
         EngineHost.SendMessage(porter, "GiveResources");
         Assert.Equal(1, tool.count);
         Assert.True(game.horseArrived);                     // no more trade until the courier has gone
-        Smithy.Until(() => porter.state == PorterStates.RETURN && porter.transform.position.x >= Object.FindObjectOfType<HorseScript>().transform.position.x + 2f, 1200);
+        Until(() => porter.state == PorterStates.RETURN && porter.transform.position.x >= Object.FindObjectOfType<HorseScript>().transform.position.x + 2f, 1200);
         EngineHost.SendMessage(porter, "GetAway");
-        Smithy.Until(() => !game.horseArrived, 1200);
+        Until(() => !game.horseArrived, 1200);
         Assert.Null(Object.FindObjectOfType<HorseScript>());
         Assert.Empty(exceptions);
     }
@@ -321,12 +321,12 @@ public class CustomerJobsTests : Engine
         DayNightHandler.Instance.Days = 7;                 // four days after the last: the offer is certain tomorrow
         Smithy.Night();
         DayNightHandler.Instance.Timer = 2300f;            // its time, 450 to 2300: Antonio's words, then the offer
-        Smithy.Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"), 600);
+        Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"), 600);
         Space();                                           // the whole line, then on
         Space();
         Assert.Equal(new[] { "1. Witches", "2. Refuse" }, GUI.LastFrameButtons.Where(b => b.Contains(". ")));
-        Smithy.Button("1. Witches");
-        Smithy.Button("Confirm");
+        Button("1. Witches");
+        Button("Confirm");
         GlobalOrder order = GlobalOrdersHandler.Instance.GetLastOrder();
         Assert.Equal(FactionsEnum.WITCHES, order.faction.faction);
         Assert.True(QuestsHandler.Instance.QuestExists(1004));
@@ -338,8 +338,8 @@ public class CustomerJobsTests : Engine
             if (game.IsDialogueOpen()) Space();
             else if (game.menuType == GameHandler.BuildTypes.DECISIONCHOICE)
             {
-                Smithy.Button("1. MoneyChoice");                             // the reward asked for next (event 48)
-                Smithy.Button("Confirm");
+                Button("1. MoneyChoice");                             // the reward asked for next (event 48)
+                Button("Confirm");
             }
             else EngineHost.Step();
 

@@ -25,13 +25,43 @@ public abstract class Engine : IDisposable
 
     /// <summary>Space pressed for a frame (it moves a dialogue on), then the given frames run. A reader lets the line
     /// finish typing first: each line names its dialogue.</summary>
-    protected static void Space(int frames = 2)
+    internal static void Space(int frames = 2)
     {
         DialogueManager dialogues = Object.FindObjectOfType<DialogueManager>();
         for (int i = 0; i < 600 && dialogues != null && Typing(dialogues); i++) EngineHost.Step();
         Input.HostPressKey(KeyCode.Space);
         EngineHost.RunFrames(frames);
     }
+
+    /// <summary>A key or mouse button pressed and released: two frames.</summary>
+    internal static void Press(KeyCode key)
+    {
+        Input.HostPressKey(key);
+        EngineHost.RunFrames(2);
+    }
+
+    /// <summary>The IMGUI button with that label pressed, and the frame that takes it.</summary>
+    internal static void Button(string label)
+    {
+        GUI.HostClick(label);
+        EngineHost.RunFrames(2);
+    }
+
+    internal static void Until(Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
+        Assert.True(done());
+    }
+
+    /// <summary>The night before that day.</summary>
+    internal static void Night(int day)
+    {
+        DayNightHandler.Instance.Days = day - 1;
+        DayNightHandler.Instance.Timer = 3001f;
+        EngineHost.Step();
+    }
+
+    internal static int Count(ResourcesType type) => ResourcesAdder.Instance.ResourceCount(type);
 
     /// <summary>The object's animator plays that state (its hash is the one Play records).</summary>
     protected static bool Playing(Component c, string state)

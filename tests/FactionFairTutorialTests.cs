@@ -58,9 +58,9 @@ public class FactionFairTutorialTests : Engine
         Assert.True(Factions.scot);
         Space();                                         // the ruler's tax talk
         Assert.Contains("Pay", GUI.LastFrameButtons);
-        Smithy.Button("Pay");                         // no coins: not taken
+        Button("Pay");                         // no coins: not taken
         Assert.True(Factions.scot);
-        Smithy.Button("Refuse");
+        Button("Refuse");
         Assert.False(Factions.scot);
         Assert.EndsWith("Refuse", DialogueManager.Instance.GetDialogue().text);   // the ruler's refusal talk
         Space();
@@ -76,9 +76,9 @@ public class FactionFairTutorialTests : Engine
         Night();                                         // day 8
         CollectorArrives();
         Space();
-        Smithy.Button("Pay");
+        Button("Pay");
         Assert.False(Factions.scot);
-        Assert.Equal(100 - Factions.cost, Smithy.Count(ResourcesType.COINS));
+        Assert.Equal(100 - Factions.cost, Count(ResourcesType.COINS));
     }
 
     [Fact]
@@ -199,7 +199,7 @@ public class FactionFairTutorialTests : Engine
         Assert.Equal(1, PlayerPrefs.GetInt("Fromfair"));
         Assert.True(GameHandler.Instance.isSave);
         Assert.Equal(20, Clock.Days);
-        Assert.Equal(7 + 20, Smithy.Count(ResourcesType.COINS));          // half the prize
+        Assert.Equal(7 + 20, Count(ResourcesType.COINS));          // half the prize
     }
 
     [Fact]
@@ -208,12 +208,12 @@ public class FactionFairTutorialTests : Engine
         EngineHost.LoadScene("Fair2");
         EngineHost.RunFrames(2);
         foreach (string label in new[] { "Хозяева ярмарки", "Монахи", "Палатка", "Уровень 3", "Хозяева провинции", "Франция", "Работник", "Терис" })
-            Smithy.Button(label);
+            Button(label);
         Assert.Equal(1, Pref("Chapter2Monks"));
         Assert.Equal(3, Pref("Chapter2Witches"));
         Assert.Equal(3, Pref("FairState"));
         Assert.Equal((int)PlotStatus.FAILED, Pref("Chapter1France"));
-        Smithy.Button("Загрузить ярмарку");
+        Button("Загрузить ярмарку");
         Assert.Equal("Fair2", Scene);
         EngineHost.RunFrames(2);
         Assert.Same(Factions.factions[3], Factions.currentFaction);   // the monks host it
@@ -248,7 +248,7 @@ public class FactionFairTutorialTests : Engine
         Assert.True(GameHandler.Instance.campaign && GameHandler.Instance.tutorial);
         Assert.True(Shown("Dialogues/Tutorial/StartingDialogue"));
         for (int i = 0; i < 600 && Typing(DialogueManager.Instance); i++) EngineHost.Step();   // the line typed: skippable
-        Smithy.Button("SkipTutorial");
+        Button("SkipTutorial");
         EngineHost.RunFrames(240);                       // the fade, then the campaign's prologue
         Assert.Equal("Tutorial", Scene);
     }

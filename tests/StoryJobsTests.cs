@@ -43,7 +43,7 @@ public class StoryJobsTests : Engine
         Assert.Contains("<color=yellow>:</color> Chapter3/FirstDialogue", GUI.LastFrameLabels);
         Assert.Contains("", GUI.LastFrameButtons);
 
-        Smithy.Button("");                                                   // the continue button
+        Button("");                                                   // the continue button
         Assert.Equal(1, Dialogues.GetDialogueIndex());
         Space(1);                                                                // the last line closes it
         Assert.True(Shown("Dialogues/Chapter3/FourthDialogue"));                 // and the waiting one opens
@@ -76,7 +76,7 @@ public class StoryJobsTests : Engine
         Assert.True(game.journalMenu);
         EngineHost.Step();
         Assert.Contains(GUI.LastFrameLabels, l => l.StartsWith("Quests/57\n"));
-        Smithy.Button("Close");
+        Button("Close");
         Assert.False(game.journalMenu);
 
         quests.QuestIncrement(57);                       // the tent is upgraded
@@ -103,12 +103,6 @@ public class StoryJobsTests : Engine
         ((GameObject)typeof(SpawnHandler).GetField("headman", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .GetValue(SpawnHandler.Instance)).GetComponent<MidgetScript>().speed = 5f;
 
-    static void Until(System.Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
-        Assert.True(done());
-    }
-
     static bool Shown(string path) => Dialogues.IsDialogueShown(path);
 
     /// <summary>Space shows the whole line, then moves on, until the dialogue closes.</summary>
@@ -117,13 +111,6 @@ public class StoryJobsTests : Engine
         for (int i = 0; i < 8 && GameHandler.Instance.menuOpen && GameHandler.Instance.menuType == GameHandler.BuildTypes.DIALOGUE; i++)
             Space(1);
         EngineHost.Step();                               // what shows next is drawn
-    }
-
-    static void Night(int day)
-    {
-        DayNightHandler.Instance.Days = day - 1;
-        DayNightHandler.Instance.Timer = 3001f;
-        EngineHost.Step();
     }
 
     [Fact]
@@ -137,8 +124,8 @@ public class StoryJobsTests : Engine
         Until(() => Shown("Dialogues/Chapter1/FirstDialogue"));
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        Smithy.Button("2. ZcTQBsgVyiIjBraF");
-        Smithy.Button("Confirm");
+        Button("2. ZcTQBsgVyiIjBraF");
+        Button("Confirm");
         Assert.True(Shown("Dialogues/Chapter1/SecondDialogueMonty"));
         Assert.True(game.GetSmith("ZcTQBsgVyiIjBraF").plot);
         Assert.Equal("Monty", PlayerPrefs.GetString("3_FairWorker"));   // for the fair to take along
@@ -164,7 +151,7 @@ public class StoryJobsTests : Engine
         GameHandler game = Scene(false);
         VisitorsWalk();
         FactionScript.Instance.currentFaction = FactionScript.Instance.GetFaction("England");
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - Smithy.Count(ResourcesType.COINS), true);
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - Count(ResourcesType.COINS), true);
         game.horseArrived = true;                        // the courier is out: the broken cart cannot come
         EventHandler.Instance.StartEvent(1);
         Assert.False(EventHandler.Instance.EventInProcess());
@@ -177,20 +164,20 @@ public class StoryJobsTests : Engine
         Assert.Contains("2. Money", GUI.LastFrameButtons);
         Assert.DoesNotContain("3. French", GUI.LastFrameButtons);   // France does not rule
 
-        Smithy.Button("2. Money");
+        Button("2. Money");
         Assert.True(Drawn("<color=red>30</color>"));   // 20 coins do not pay for it
-        Smithy.Button("Confirm");
+        Button("Confirm");
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        Smithy.Button("1. Nothing");
+        Button("1. Nothing");
         Assert.True(Drawn("RandomConsequences"));   // no known consequence
 
         ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 10, true);
-        Smithy.Button("2. Money");
-        Smithy.Button("Confirm");
+        Button("2. Money");
+        Button("Confirm");
         Assert.True(Shown("Dialogues/Events/Flood2/MoneyFirst"));
         Assert.Equal(2, EventHandler.Instance.GetCurrentEvent().currentDecision.ID);
         Read();
-        Assert.Equal(0, Smithy.Count(ResourcesType.COINS));               // paid to the carter, who goes his way
+        Assert.Equal(0, Count(ResourcesType.COINS));               // paid to the carter, who goes his way
     }
 
     // ------------------------------------------------------------------ H2
@@ -208,8 +195,8 @@ public class StoryJobsTests : Engine
         Until(() => Shown("Dialogues/Modifiers/Building/StartingDialogue"));
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
-        Smithy.Button("2. RefuseOrder");
-        Smithy.Button("Confirm");
+        Button("2. RefuseOrder");
+        Button("Confirm");
         Until(() => Shown("Dialogues/Modifiers/Building/RefuseOrder"));
         Read();
         Until(() => !Visitors.Contains(1292));           // home again
@@ -232,12 +219,12 @@ public class StoryJobsTests : Engine
         Assert.Contains(147, Visitors);
         Until(() => Shown("Dialogues/Sidequests/Hobin/StartingDialogue"));
         Read();
-        int coins = Smithy.Count(ResourcesType.COINS);
-        Smithy.Button("1. Help");
-        Smithy.Button("Confirm");
+        int coins = Count(ResourcesType.COINS);
+        Button("1. Help");
+        Button("Confirm");
         Until(() => Shown("Dialogues/Sidequests/Hobin/FirstChoice"));
         Read();
-        Assert.Equal(coins + 300, Smithy.Count(ResourcesType.COINS));
+        Assert.Equal(coins + 300, Count(ResourcesType.COINS));
         Until(() => Visitors.Contains(151));             // 300 on the clock later, the next step's visitor
         Assert.Equal(EventStates.HAPPENING, EventHandler.Instance.allEvents[28].eventState);
     }
@@ -252,18 +239,18 @@ public class StoryJobsTests : Engine
         CheatsHandler.Instance.debugMode = true;
         Input.HostPressKey(KeyCode.KeypadPlus);
         EngineHost.RunFrames(2);
-        Smithy.Button("Выбрать событие");
-        Smithy.Button("Беженцы");
-        Smithy.Button("Сломанная телега");
-        Smithy.Button("Комета");
+        Button("Выбрать событие");
+        Button("Беженцы");
+        Button("Сломанная телега");
+        Button("Комета");
         Assert.Equal(new[] { 105, 111, 121 }, Visitors.OrderBy(t => t));   // the flood's, the carter, the comet's watcher
         Input.HostPressKey(KeyCode.KeypadPlus);          // the panel closes
         Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));   // the first to come asks
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
         Assert.Equal(3, EventHandler.Instance.allEvents.Count(e => e.eventState == EventStates.HAPPENING));
-        Smithy.Button("1. Nothing");                  // the flood left alone brings refugees: only peasants come
-        Smithy.Button("Confirm");
+        Button("1. Nothing");                  // the flood left alone brings refugees: only peasants come
+        Button("Confirm");
         Until(() => Shown("Dialogues/Events/Flood1/NothingFirst"));
         Assert.False(SpawnHandler.Instance.onlyPeasants);
         Read();

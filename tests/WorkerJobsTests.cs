@@ -13,15 +13,8 @@ static class Smithy
     {
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
-        Space();
+        Engine.Space();
         return GameHandler.Instance;
-    }
-
-    /// <summary>Space pressed once the dialogue's line has finished typing (each line names its dialogue): on.</summary>
-    public static void Space()
-    {
-        for (int i = 0; i < 600 && Engine.Typing(Object.FindObjectOfType<DialogueManager>()); i++) EngineHost.Step();
-        Press(KeyCode.Space);
     }
 
     /// <summary>The n-th live object with that component (as the player's "point Type n").</summary>
@@ -34,37 +27,22 @@ static class Smithy
     {
         EngineHost.HostPoint(Camera.main.WorldToScreenPoint(target.transform.position), target.gameObject);
         EngineHost.Step();
-        Press(KeyCode.Mouse0 + button);
+        Engine.Press(KeyCode.Mouse0 + button);
     }
 
     public static void ClickGround(float x, int button)
     {
         EngineHost.HostPoint(Camera.main.WorldToScreenPoint(new Vector3(x, -2.26f, 0f)), null);
         EngineHost.Step();
-        Press(KeyCode.Mouse0 + button);
-    }
-
-    /// <summary>A key pressed and released: two frames.</summary>
-    public static void Press(KeyCode key)
-    {
-        Input.HostPressKey(key);
-        EngineHost.RunFrames(2);
-    }
-
-    public static void Button(string label)
-    {
-        GUI.HostClick(label);
-        EngineHost.RunFrames(2);
+        Engine.Press(KeyCode.Mouse0 + button);
     }
 
     /// <summary>A developer build's 100 coins (Keypad1) or 250 renown (Keypad5).</summary>
     public static void Cheat(KeyCode key)
     {
         CheatsHandler.Instance.debugMode = true;
-        Press(key);
+        Engine.Press(key);
     }
-
-    public static int Count(ResourcesType type) => ResourcesAdder.Instance.ResourceCount(type);
 
     /// <summary>Night falls (the clock past the day's end) and the next day begins.</summary>
     public static void Night()
@@ -73,33 +51,27 @@ static class Smithy
         EngineHost.Step();
     }
 
-    public static void Until(System.Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
-        Assert.True(done());
-    }
-
     /// <summary>A worker the story sends (SpawnHandler.SpawnSmith, as NewWorker and the dialogues do), come in and paid.</summary>
     public static SmithScript Newcomer()
     {
         SmithScript smith = SpawnHandler.Instance.SpawnSmith(new Smith("Name1", 5, 0, 0, 1, 0, 0, 0, 0, null, null));
         EngineHost.Step();
-        if (FactionScript.Instance.scotSmith == smith) Button("Refuse");
+        if (FactionScript.Instance.scotSmith == smith) Engine.Button("Refuse");
         return smith;
     }
 
     /// <summary>Build mode, a room's sign of that kind (0 furniture, 2 purpose, 3 the tent's upgrade) clicked.</summary>
     public static void Sign(string room, int type, string mode)
     {
-        Button("Build");
-        Button(mode);
+        Engine.Button("Build");
+        Engine.Button(mode);
         Click(Named<RoomScript>(room).GetComponentsInChildren<RoomTypeChoiceScript>().First(s => s.name == "Sign" + type));
     }
 
     /// <summary>The room's shop: the design bought, then put down at that x of the room (a left click there).</summary>
     public static void Buy(string design, float x)
     {
-        Button(design);
+        Engine.Button(design);
         ClickGround(x, 0);
     }
 
@@ -108,24 +80,24 @@ static class Smithy
     {
         Cheat(KeyCode.Keypad1);
         Cheat(KeyCode.Keypad1);
-        Button("Build");
+        Engine.Button("Build");
         Click(Live<BuildRoom>(2));
         Object.FindObjectOfType<RoomConstructionUI>().Apply();
         RoomScript room = Named<RoomScript>("Room2");
-        Until(() => room.built, 4000);
+        Engine.Until(() => room.built, 4000);
         Click(room.GetComponentInChildren<UnconditionalScript>());   // its warning sign: no purpose yet
         EngineHost.Step();                                            // (the sign takes the button's release)
         RoomTypeUI types = Object.FindObjectOfType<RoomTypeUI>();
         types.SetRoomCustomType(0);
         types.SetTempRoomType(0);
         types.Apply();
-        Button("Furniture");
+        Engine.Button("Furniture");
         Click(room.GetComponentsInChildren<RoomTypeChoiceScript>().First());
         Buy("BED", 3.6f);
         Buy("TABLE", 4f);
         Buy("CHAIR", 4.4f);
-        Button("Close");
-        Button("Close");
+        Engine.Button("Close");
+        Engine.Button("Close");
         return room;
     }
 }
@@ -150,7 +122,7 @@ public class WorkerJobsTests : Engine
         Assert.Equal((SmithScript.States.MOVING, 2f), (Arthur.GetState(), Arthur.target.x));
         Smithy.ClickGround(20f, 1);                       // beyond the ground floor: to its end
         Assert.Equal(8f, Arthur.target.x);
-        Smithy.Until(() => Arthur.GetState() == SmithScript.States.IDLE, 900);
+        Until(() => Arthur.GetState() == SmithScript.States.IDLE, 900);
         Assert.Equal(8f, Arthur.transform.position.x);
         Assert.Empty(exceptions);
     }
@@ -162,14 +134,14 @@ public class WorkerJobsTests : Engine
         FurnitureScript furnace = Smithy.Named<FurnitureScript>("Furnace");
         Smithy.Cheat(KeyCode.Keypad2);                    // 10 ore
         Smithy.Click(furnace, 1);
-        Smithy.Until(() => Arthur.GetState() == SmithScript.States.MELTING, 600);
+        Until(() => Arthur.GetState() == SmithScript.States.MELTING, 600);
         for (int blow = 0; blow < 12; blow++)             // the smelting animation's event starts a cycle
         {
             EngineHost.SendMessage(Arthur, "Melting");
             EngineHost.RunFrames(300);
         }
-        Assert.Equal(10, Smithy.Count(ResourcesType.INGOTS));   // the tent's store at level 0
-        Assert.Equal(0, Smithy.Count(ResourcesType.ORE));
+        Assert.Equal(10, Count(ResourcesType.INGOTS));   // the tent's store at level 0
+        Assert.Equal(0, Count(ResourcesType.ORE));
         Assert.Empty(exceptions);
     }
 
@@ -181,17 +153,17 @@ public class WorkerJobsTests : Engine
         Assert.Equal(2, Game.workersCount);
         Smithy.Night();                                   // new candidates every night
         Smithy.Cheat(KeyCode.Keypad1);
-        int coins = Smithy.Count(ResourcesType.COINS);
+        int coins = Count(ResourcesType.COINS);
         Smith candidate = Game.smithsForHire[0];
-        Smithy.Button("Workers");
-        Smithy.Button("Hire " + candidate.name);
-        Assert.Equal(coins - candidate.price, Smithy.Count(ResourcesType.COINS));
+        Button("Workers");
+        Button("Hire " + candidate.name);
+        Assert.Equal(coins - candidate.price, Count(ResourcesType.COINS));
         SmithScript hired = Game.smiths.Last();
         Assert.Equal((2, candidate.salary), (Game.smiths.Count, hired.salary));
         Assert.Same(hired, FactionScript.Instance.scotSmith);   // a newcomer asks for his pay at once
-        Smithy.Button("Pay");
-        Assert.Equal(coins - candidate.price - candidate.salary, Smithy.Count(ResourcesType.COINS));
-        Smithy.Button("Hire " + Game.smithsForHire[1].name);    // no bed left
+        Button("Pay");
+        Assert.Equal(coins - candidate.price - candidate.salary, Count(ResourcesType.COINS));
+        Button("Hire " + Game.smithsForHire[1].name);    // no bed left
         Assert.Equal(2, Game.smiths.Count);
         Assert.Empty(exceptions);
     }
@@ -211,8 +183,8 @@ public class WorkerJobsTests : Engine
         Object.FindObjectsOfType<InstrumentChoiceUI>().Single(c => c.tool == Game.equipment[0]).ButtonPressed();
         InterfaceHandler.Instance.SetEquipment();          // back to the basic tool: its bonuses, not both
         Assert.Equal(0, Arthur.GetSkill(SkillType.SMITH).GetLevel() - Arthur.GetSkill(SkillType.SMITH).GetBasicLevel());
-        Smithy.Button("Market");
-        Smithy.Button("MarketEquipment");
+        Button("Market");
+        Button("MarketEquipment");
         Assert.Contains("Buy Equipment1", GUI.LastFrameButtons);
         Assert.DoesNotContain(GUI.LastFrameButtons, b => b == "Buy " || b == "Buy");   // the basic tool is never for sale
         Assert.Empty(exceptions);
@@ -250,14 +222,14 @@ public class WorkerJobsTests : Engine
         tool.count = 1;
         Game.GiveEquipment(tool, newcomer);
         Smithy.Click(newcomer);
-        Smithy.Space();
-        Smithy.Button("Workers");
-        Smithy.Button("Fire");
-        Smithy.Button("Fire");                            // confirmed
+        Space();
+        Button("Workers");
+        Button("Fire");
+        Button("Fire");                            // confirmed
         Assert.True(newcomer.leaving);
         Assert.Equal(1, tool.count);                      // back in the store
         Assert.Equal(12f, newcomer.target.x);             // the exit door
-        Smithy.Until(() => newcomer == null, 900);
+        Until(() => newcomer == null, 900);
         EngineHost.Step();
         Assert.Equal(new[] { Arthur }, Game.smiths);
         Assert.Empty(exceptions);
@@ -269,23 +241,23 @@ public class WorkerJobsTests : Engine
         Smithy.Start();
         SmithScript newcomer = Smithy.Newcomer();
         Smithy.Cheat(KeyCode.KeypadPlus);                 // the cheat panel's 10 food, put on the kitchen's shelf
-        Smithy.Button("Добавить ресурсы");
-        Smithy.Button("10 еды");
-        Smithy.Press(KeyCode.KeypadPlus);
+        Button("Добавить ресурсы");
+        Button("10 еды");
+        Press(KeyCode.KeypadPlus);
         FurnitureScript shelf = Smithy.Named<RoomScript>("Kitchen").GetComponentsInChildren<FurnitureScript>().Single(f => f.state == FurnitureTypes.SHELF);
         Assert.Equal(10, shelf.capacity);
         newcomer.satiety = 25;                            // hungry after a day's work
-        Smithy.Until(() => Game.IsDialogueOpen(), 700);
-        Smithy.Space();                                   // hunger explained
-        Smithy.Until(() => newcomer.GetState() == SmithScript.States.EATING, 4000);
+        Until(() => Game.IsDialogueOpen(), 700);
+        Space();                                   // hunger explained
+        Until(() => newcomer.GetState() == SmithScript.States.EATING, 4000);
         Assert.Equal(9, shelf.capacity);                  // taken, cooked at the fireplace, served on the table
-        Smithy.Until(() => newcomer.GetState() != SmithScript.States.EATING, 1200);
+        Until(() => newcomer.GetState() != SmithScript.States.EATING, 1200);
         Assert.True(newcomer.satiety > 25);
 
         newcomer.sleep = 15;                              // tired too
-        Smithy.Until(() => newcomer.GetState() == SmithScript.States.SLEEPING || Game.IsDialogueOpen(), 1500);
-        Smithy.Space();                                   // the first night explains sleep
-        Smithy.Until(() => newcomer.GetState() == SmithScript.States.SLEEPING, 1500);
+        Until(() => newcomer.GetState() == SmithScript.States.SLEEPING || Game.IsDialogueOpen(), 1500);
+        Space();                                   // the first night explains sleep
+        Until(() => newcomer.GetState() == SmithScript.States.SLEEPING, 1500);
         Assert.Same(Smithy.Named<RoomScript>("House").GetComponentsInChildren<FurnitureScript>().Single(f => f.state == FurnitureTypes.BED).gameObject,
             newcomer.workObject);
         Assert.Empty(exceptions);
@@ -301,13 +273,13 @@ public class WorkerJobsTests : Engine
         Assert.True(newcomer.Ill());
         SpawnHandler.Instance.SpawnDoctor();              // as quest 12 sends him (QuestsHandler.OnQuestComplete)
         InterfaceHandler.Instance.SetTime(2);             // the fast button: 1500 on the clock at 20 a second
-        Smithy.Until(() => Object.FindObjectOfType<HealerScript>() != null, 4600);
+        Until(() => Object.FindObjectOfType<HealerScript>() != null, 4600);
         HealerScript doctor = Object.FindObjectOfType<HealerScript>();
         Assert.Equal(26f, doctor.transform.position.x);   // from the right, where visitors come
-        Smithy.Until(() => !newcomer.Ill(), 3000);
+        Until(() => !newcomer.Ill(), 3000);
         Assert.Equal(60f, newcomer.hp);
         Assert.Equal(BuilderStates.LEAVING, doctor.GetState());
-        Smithy.Until(() => doctor == null, 1200);         // out of the exit
+        Until(() => doctor == null, 1200);         // out of the exit
         Assert.Empty(exceptions);
     }
 
@@ -319,7 +291,7 @@ public class WorkerJobsTests : Engine
         (newcomer.hp, newcomer.satiety) = (1f, 21f);
         EngineHost.RunFrames(620);                        // hungry: damage it cannot take while others work
         Assert.True(newcomer.Ill());
-        while (Game.IsDialogueOpen()) Smithy.Space();
+        while (Game.IsDialogueOpen()) Space();
         Smithy.Night();
         Smithy.Night();
         Assert.True(newcomer.IsDead());

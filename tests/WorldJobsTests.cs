@@ -92,8 +92,8 @@ public class WorldJobsTests : Engine
         Assert.Equal(EventStates.HAPPENING, offer.eventState);
         Assert.True(DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"));
         while (GameHandler.Instance.IsDialogueOpen()) Space();
-        Smithy.Button(GUI.LastFrameButtons.Single(b => b.EndsWith(". Refuse")));
-        Smithy.Button("Confirm");
+        Button(GUI.LastFrameButtons.Single(b => b.EndsWith(". Refuse")));
+        Button("Confirm");
         while (GameHandler.Instance.IsDialogueOpen()) Space();
         Assert.Equal(EventStates.NEVERHAPPENED, offer.eventState);
     }
@@ -238,7 +238,7 @@ public class WorldJobsTests : Engine
         for (int i = 0; i < 30; i++) { Input.HostSetAxis("Mouse ScrollWheel", 0.1f); EngineHost.Step(); }
         Assert.InRange(view.orthographicSize, 4.8f, 5f);
 
-        Smithy.Button("Pause");
+        Button("Pause");
         Vector3 paused = camera.transform.position;
         Hold(KeyCode.D, 60);
         Assert.Equal(paused, camera.transform.position);
