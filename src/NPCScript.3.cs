@@ -181,10 +181,10 @@ public partial class NPCScript : SerializedMonoBehaviour
                                 if (!Singleton<GameHandler>.Instance.IsFatherTutorial() || (Singleton<GameHandler>.Instance.IsFatherTutorial() && SerializedSingleton<QuestsHandler>.Instance.QuestComplete(4)))
                                 {
                                     // && binds tighter than ||, so patience drains when no menu is
-                                    // open or the open menu is neither a dialogue nor a decision
-                                    // choice; mixed and campaign merchants never lose patience
-                                    // here.
-                                    if ((!Singleton<GameHandler>.Instance.menuOpen || Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.DIALOGUE && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.DECISIONCHOICE) && (title != Titles.MIXEDMERCHANT && title != Titles.CAMPAIGNMERCHANT) && !debtReturning && !leaving)
+                                    // open or the open menu is neither a dialogue, a decision choice
+                                    // nor a complex order; mixed and campaign merchants never lose
+                                    // patience here.
+                                    if ((!Singleton<GameHandler>.Instance.menuOpen || Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.DIALOGUE && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.DECISIONCHOICE && Singleton<GameHandler>.Instance.menuType != GameHandler.BuildTypes.COMPLEXORDER) && (title != Titles.MIXEDMERCHANT && title != Titles.CAMPAIGNMERCHANT) && !debtReturning && !leaving)
                                     {
                                         if (!dialogueHelper)
                                             waitingTimer -= Time.deltaTime * 30f;

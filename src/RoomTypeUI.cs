@@ -241,10 +241,11 @@ public class RoomTypeUI : MonoBehaviour
         thisCanvas.DOFade(0, 0.5f).SetUpdate(true).OnComplete(() => { thisCanvas.blocksRaycasts = false; });
         Singleton<GameHandler>.Instance.CloseRoomCustomize(roomToCustomize);
         RoomNeeds rn = new RoomNeeds();
-        if (!roomToCustomize.unconditional && roomToCustomize.roomType == RoomTypes.LIVINGROOM && (roomCustomType != 0 || tempRoomType != 0))
+        if (!roomToCustomize.unconditional && roomToCustomize.roomType == RoomTypes.LIVINGROOM && (roomCustomType != 0 || tempRoomType != 0) && tempRoomType != -1)
         {
             Singleton<GameHandler>.Instance.workersCount--;
         }
+        RoomTypes oldType = roomToCustomize.roomType;
 
         switch (roomCustomType)
         {
@@ -354,6 +355,10 @@ public class RoomTypeUI : MonoBehaviour
                 break;
         }
 
+        if (roomToCustomize.roomType != oldType)
+        {
+            roomToCustomize.functional = false;   // SetNeeds counts the room afresh for its new purpose
+        }
         roomToCustomize.SetNeeds();
     }
 }

@@ -40,19 +40,34 @@ public class BuildingJobsTests : Engine
     }
 
     [Fact]
-    public void TheHouseMadeALibraryFromItsPurposeSignGivesUpItsWorkerPlace()
+    public void APurposeChangeCountsTheWorkerPlacesOfTheNewPurpose()
     {
         Smithy.Start();
         Assert.Equal(1, Game.workersCount);                         // the house's bed, table and chair
+        Smithy.Sign("Kitchen", 2, "RoomType");
+        RoomTypeUI types = Object.FindObjectOfType<RoomTypeUI>();
+        types.SetRoomCustomType(0);
+        types.SetTempRoomType(0);
+        types.Apply();                                              // a living room with no bed yet
+        Assert.Equal((RoomTypes.LIVINGROOM, true, 1), (Room("Kitchen").roomType, Room("Kitchen").unconditional, Game.workersCount));
+        Smithy.Cheat(KeyCode.Keypad1);                              // the bed's 10 coins
+        Smithy.Sign("Kitchen", 0, "Furniture");
+        Smithy.Buy("BED", 2.85f);
+        Assert.Equal(2, Game.workersCount);
+        Engine.Button("Close");
+
+        Smithy.Sign("House", 2, "RoomType");
+        types.SetRoomCustomType(0);
+        types.Apply();                                              // nothing picked: nothing changes
+        Assert.Equal((RoomTypes.LIVINGROOM, 2), (Room("House").roomType, Game.workersCount));
         Smithy.Sign("House", 2, "RoomType");
         Assert.Equal(BuildTypes.TYPECHOICE, Game.menuType);
-        RoomTypeUI types = Object.FindObjectOfType<RoomTypeUI>();
         types.SetRoomCustomType(2);
         types.SetTempRoomType(0);
         types.Apply();
         Assert.Equal(RoomTypes.LIBRARY, Room("House").roomType);
         Assert.Equal(new[] { FurnitureType.BOOKSHELF, FurnitureType.TABLE, FurnitureType.CHAIR }, Room("House").needs.needs.Select(n => n.type));
-        Assert.Equal(0, Game.workersCount);
+        Assert.Equal(1, Game.workersCount);
         Assert.Equal((BuildTypes.LOCATION, GameModes.TYPECHOICE), (Game.menuType, Game.gameMode));
         Assert.Empty(exceptions);
     }

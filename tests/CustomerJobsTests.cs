@@ -245,6 +245,8 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         NPCScript visitor = UniqueVisitor();
+        EngineHost.RunFrames(660);                // he waits while his order's menu is open
+        Assert.NotEqual(States.RETURNING, visitor.state);
         Button("Refuse");                         // its refusal dialogue ends in the visitor leaving
         Space();
 
