@@ -136,7 +136,9 @@ public enum FactionsEnum
 public enum FoodStates
 {
 	NORMAL,
-	ROTTEN
+	ROTTEN,
+	// SmithScript names the fresh state GOOD.
+	GOOD = NORMAL
 }
 
 public enum FurnitureTypes
@@ -450,7 +452,9 @@ public enum SkillType
 	ORE,
 	WOOD,
 	EAT,
-	LOGS
+	LOGS,
+	// SmithScript.SetEquipment names the smithing skill IRON.
+	IRON = SMITH
 }
 
 public enum SlotType

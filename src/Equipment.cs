@@ -19,7 +19,9 @@ public class Equipment
         WOOD,
         SAW,
         WORK,
-        NONE
+        NONE,
+        // SmithScript names the mining tool PICKAXE.
+        PICKAXE = MINING
     }
 
     public Sprite texture;

@@ -146,7 +146,7 @@ public partial class SmithScript : MonoBehaviour
                 {
                     if (type == 0)
                     {
-                        anim.Play(foodState == FoodStates.NORMAL ? "OscarWalkFood" : "OscarWalkFoodBad");
+                        anim.Play(foodState == FoodStates.GOOD ? "OscarWalkFood" : "OscarWalkFoodBad");
                         return;
                     }
                 }
@@ -157,76 +157,76 @@ public partial class SmithScript : MonoBehaviour
                     case 0:
                         // With a pickaxe equipped, the Mine clips replace the Smith clips for
                         // every type.
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "SmithWalkFood" : "SmithWalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "SmithWalkFood" : "SmithWalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "MineWalkFood" : "MineWalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "MineWalkFood" : "MineWalkFoodBad");
                         break;
                     case 1:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith2WalkFood" : "Smith2WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith2WalkFood" : "Smith2WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine2WalkFood" : "Mine2WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine2WalkFood" : "Mine2WalkFoodBad");
                         break;
                     case 2:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith3WalkFood" : "Smith3WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith3WalkFood" : "Smith3WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine3WalkFood" : "Mine3WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine3WalkFood" : "Mine3WalkFoodBad");
                         break;
                     case 3:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith4WalkFood" : "Smith4WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith4WalkFood" : "Smith4WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine4WalkFood" : "Mine4WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine4WalkFood" : "Mine4WalkFoodBad");
                         break;
                     case 4:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith05WalkFood" : "Smith5WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith05WalkFood" : "Smith5WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine5WalkFood" : "Mine5WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine5WalkFood" : "Mine5WalkFoodBad");
                         break;
                     case 5:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith6WalkFood" : "Smith6WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith6WalkFood" : "Smith6WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine6WalkFood" : "Mine6WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine6WalkFood" : "Mine6WalkFoodBad");
                         break;
                     case 6:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith7WalkFood" : "Smith7WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith7WalkFood" : "Smith7WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine7WalkFood" : "Mine7WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine7WalkFood" : "Mine7WalkFoodBad");
                         break;
                     case 7:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith8WalkFood" : "Smith8WalkFoodBad");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith8WalkFood" : "Smith8WalkFoodBad");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine8WalkFood" : "Mine8WalkFoodBad");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine8WalkFood" : "Mine8WalkFoodBad");
                         break;
                 }
             }
@@ -236,7 +236,7 @@ public partial class SmithScript : MonoBehaviour
                 {
                     if (type == 0)
                     {
-                        anim.Play(foodState == FoodStates.NORMAL ? "OscarWalkFoodTired" : "OscarWalkFoodBadTired");
+                        anim.Play(foodState == FoodStates.GOOD ? "OscarWalkFoodTired" : "OscarWalkFoodBadTired");
                         return;
                     }
                 }
@@ -245,76 +245,76 @@ public partial class SmithScript : MonoBehaviour
                     default:
                         break;
                     case 0:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "SmithWalkFoodTired" : "SmithWalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "SmithWalkFoodTired" : "SmithWalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "MineWalkFoodTired" : "MineWalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "MineWalkFoodTired" : "MineWalkFoodBadTired");
                         break;
                     case 1:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith2WalkFoodTired" : "Smith2WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith2WalkFoodTired" : "Smith2WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine2WalkFoodTired" : "Mine2WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine2WalkFoodTired" : "Mine2WalkFoodBadTired");
                         break;
                     case 2:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith3WalkFoodTired" : "Smith3WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith3WalkFoodTired" : "Smith3WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine3WalkFoodTired" : "Mine3WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine3WalkFoodTired" : "Mine3WalkFoodBadTired");
                         break;
                     case 3:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith4WalkFoodTired" : "Smith4WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith4WalkFoodTired" : "Smith4WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine4WalkFoodTired" : "Mine4WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine4WalkFoodTired" : "Mine4WalkFoodBadTired");
                         break;
                     case 4:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith05WalkFoodTired" : "Smith05WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith05WalkFoodTired" : "Smith05WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine5WalkFoodTired" : "Mine5WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine5WalkFoodTired" : "Mine5WalkFoodBadTired");
                         break;
                     case 5:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith6WalkFoodTired" : "Smith6WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith6WalkFoodTired" : "Smith6WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine6WalkFoodTired" : "Mine6WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine6WalkFoodTired" : "Mine6WalkFoodBadTired");
                         break;
                     case 6:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith7WalkFoodTired" : "Smith7WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith7WalkFoodTired" : "Smith7WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine7WalkFoodTired" : "Mine7WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine7WalkFoodTired" : "Mine7WalkFoodBadTired");
                         break;
                     case 7:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
-                            anim.Play(foodState == FoodStates.NORMAL ? "Smith8WalkFoodTired" : "Smith8WalkFoodBadTired");
+                            anim.Play(foodState == FoodStates.GOOD ? "Smith8WalkFoodTired" : "Smith8WalkFoodBadTired");
                             return;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
-                        anim.Play(foodState == FoodStates.NORMAL ? "Mine8WalkFoodTired" : "Mine8WalkFoodBadTired");
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
+                        anim.Play(foodState == FoodStates.GOOD ? "Mine8WalkFoodTired" : "Mine8WalkFoodBadTired");
                         break;
                 }
             }
@@ -383,7 +383,7 @@ public partial class SmithScript : MonoBehaviour
                     default:
                         break;
                     case 0:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             // The son clip plays only for type 0, in the tutorial flag and the
                             // Tutorial scene together, and it replaces carrying clips too.
@@ -417,11 +417,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "MineCarrying" : "MineWalk");
                         break;
                     case 1:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -443,11 +443,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine2Carrying" : "Mine2Walk");
                         break;
                     case 2:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -469,11 +469,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine3Carrying" : "Mine3Walk");
                         break;
                     case 3:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -495,11 +495,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine4Carrying" : "Mine4Walk");
                         break;
                     case 4:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -521,7 +521,7 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine5Carrying" : "Mine5Walk");
                         break;
                     case 5:
@@ -540,7 +540,7 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -562,11 +562,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine6Carrying" : "Mine6Walk");
                         break;
                     case 6:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -588,11 +588,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine7Carrying" : "Mine7Walk");
                         break;
                     case 7:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -614,7 +614,7 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine8Carrying" : "Mine8Walk");
                         break;
                 }
@@ -634,7 +634,7 @@ public partial class SmithScript : MonoBehaviour
                     default:
                         break;
                     case 0:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -656,11 +656,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "MineCarryingTired" : "MineWalkTired");
                         break;
                     case 1:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -682,11 +682,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine2CarryingTired" : "Mine2WalkTired");
                         break;
                     case 2:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -708,11 +708,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine3CarryingTired" : "Mine3WalkTired");
                         break;
                     case 3:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -734,11 +734,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine4CarryingTired" : "Mine4WalkTired");
                         break;
                     case 4:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -760,11 +760,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine5CarryingTired" : "Mine5WalkTired");
                         break;
                     case 5:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -786,11 +786,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine6CarryingTired" : "Mine6WalkTired");
                         break;
                     case 6:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -812,11 +812,11 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine7CarryingTired" : "Mine7WalkTired");
                         break;
                     case 7:
-                        if (equipment.equipmentType != EquipmentTypes.MINING)
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE)
                         {
                             if (carrying)
                             {
@@ -838,7 +838,7 @@ public partial class SmithScript : MonoBehaviour
                             }
                             break;
                         }
-                        if (equipment.equipmentType != EquipmentTypes.MINING) break;
+                        if (equipment.equipmentType != EquipmentTypes.PICKAXE) break;
                         anim.Play(carrying ? "Mine8CarryingTired" : "Mine8WalkTired");
                         break;
                 }
@@ -1082,7 +1082,7 @@ public partial class SmithScript : MonoBehaviour
         // their previous bonus.
         for (int i = 0; i < skillLevels.Count; i++)
         {
-            if (skillLevels[i].type == SkillType.SMITH) skillLevels[i].SetBonusLevel(equipment.workBonus);
+            if (skillLevels[i].type == SkillType.IRON) skillLevels[i].SetBonusLevel(equipment.workBonus);
             if (skillLevels[i].type == SkillType.GRIND) skillLevels[i].SetBonusLevel(equipment.grindBonus);
             if (skillLevels[i].type == SkillType.MELT) skillLevels[i].SetBonusLevel(equipment.meltBonus);
 

@@ -93,8 +93,8 @@ public class MenuJobsTests : Engine
         Click<MenuScript>("SetSound", Slide(menu, "soundScroll", 0.3f));
         Click<MenuScript>("SetAmbience", Slide(menu, "ambienceScroll", 0.4f));
         Assert.Equal(0.1, music.volume, 3);   // only the music plays in the menu
-        Assert.Equal((0.5f, 0.3f, 0.2f, 0.4f), (PlayerPrefs.GetFloat("OverallLevel"), PlayerPrefs.GetFloat("SoundLevel"),
-            PlayerPrefs.GetFloat("MusicLevel"), PlayerPrefs.GetFloat("AmbienceLevel")));
+        Assert.Equal((0.5f, 0.3f, 0.2f, 0.4f), (PlayerPrefs.GetFloat("OverallLevel", 0f), PlayerPrefs.GetFloat("SoundLevel", 0f),
+            PlayerPrefs.GetFloat("MusicLevel", 0f), PlayerPrefs.GetFloat("AmbienceLevel", 0f)));
 
         menu = OpenMenu();
         Assert.Equal(0.1, menu.GetComponent<AudioSource>().volume, 3);

@@ -1,7 +1,6 @@
 // Stand-in for DOTween's shortcut extensions (DG.Tweening: ShortcutExtensions and the UI and
 // Sprite modules): the DO... calls the scripts make on components, each starting a tween on one
 // value of its target.
-using DG.Tweening.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +12,7 @@ namespace DG.Tweening
         static float Lerp(float a, float b, float t) => a + (b - a) * t;
         static Vector2 Lerp(Vector2 a, Vector2 b, float t) => new Vector2(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t));
 
-        static Tweener To(Object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
+        static Tweener To(Object target, System.Func<float> getter, System.Action<float> setter, float endValue, float duration) =>
             new ValueTweener<float>(target, getter, setter, endValue, duration, Lerp);
 
         static Color WithAlpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
@@ -43,10 +42,10 @@ namespace DG.Tweening
             To(target, () => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration);
 
         /// <summary>Shakes the position and ends where it started; vibrato and randomness are not modelled.</summary>
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true) =>
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut) =>
             new ShakeTweener(target, duration, strength, snapping, fadeOut);
 
-        /// <summary>Kills the tweens on this component; with complete they first jump to their end and run OnComplete.</summary>
-        public static int DOKill(this Component target, bool complete = false) => Tween.KillOn(target, complete);
+        /// <summary>Kills the tweens on this component where they are (the scripts never ask them completed).</summary>
+        public static int DOKill(this Component target, bool complete = false) => Tween.KillOn(target);
     }
 }

@@ -4,7 +4,6 @@
 // line from the value it had when the tween started to the end value; at its duration it runs
 // OnComplete once and is done. A tween whose target object was destroyed stops.
 using System.Collections.Generic;
-using DG.Tweening.Core;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -32,7 +31,7 @@ namespace DG.Tweening
             foreach (Tween t in running.ToArray())
             {
                 if (t.killed) continue;
-                if (t.target == null) { t.Kill(false); continue; }   // Unity null: the target was destroyed
+                if (t.target == null) { t.killed = true; continue; }   // Unity null: the target was destroyed
                 t.elapsed += t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime;
                 try { t.Step(t.elapsed >= t.duration); }
                 catch (System.Exception e) { t.killed = true; Debug.LogException(e); }
@@ -54,20 +53,12 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
-        /// <summary>Stops the tween; with complete it first jumps to the end and runs OnComplete.</summary>
-        internal void Kill(bool complete)
-        {
-            if (killed) return;
-            if (complete && target != null) Step(true);
-            killed = true;
-        }
-
-        /// <summary>Kills the running tweens on a target; the count killed.</summary>
-        internal static int KillOn(Object target, bool complete)
+        /// <summary>Kills the running tweens on a target (where they are, OnComplete not run); the count killed.</summary>
+        internal static int KillOn(Object target)
         {
             int n = 0;
             foreach (Tween t in running.ToArray())
-                if (!t.killed && ReferenceEquals(t.target, target)) { t.Kill(complete); n++; }
+                if (!t.killed && ReferenceEquals(t.target, target)) { t.killed = true; n++; }
             return n;
         }
 
@@ -77,16 +68,16 @@ namespace DG.Tweening
 
     public abstract class Tweener : Tween { }
 
-    /// <summary>A tweener on one value reached through a getter and a setter, as DOTween's TweenerCore.</summary>
+    /// <summary>A tweener on one value reached through a getter and a setter.</summary>
     internal sealed class ValueTweener<T> : Tweener
     {
-        readonly DOGetter<T> getter;
-        readonly DOSetter<T> setter;
+        readonly System.Func<T> getter;
+        readonly System.Action<T> setter;
         readonly T endValue;
         readonly System.Func<T, T, float, T> lerp;
         T startValue;
 
-        internal ValueTweener(Object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, System.Func<T, T, float, T> lerp)
+        internal ValueTweener(Object target, System.Func<T> getter, System.Action<T> setter, T endValue, float duration, System.Func<T, T, float, T> lerp)
         {
             this.target = target; this.getter = getter; this.setter = setter;
             this.endValue = endValue; this.duration = duration; this.lerp = lerp;
@@ -141,8 +132,5 @@ namespace DG.Tweening
     }
 }
 
-namespace DG.Tweening.Core
-{
-    public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
-}
+// Imported by the scripts, nothing used from it: one empty type so that it exists.
+namespace DG.Tweening.Core { class Imported { } }

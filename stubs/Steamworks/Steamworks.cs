@@ -29,12 +29,12 @@ namespace Steamworks
         }
 
         /// <summary>True when the achievement was not held before.</summary>
-        public static bool SetAchievement(string pchName) => Achieved.Add(pchName);
-        public static bool ClearAchievement(string pchName) => Achieved.Remove(pchName);
+        public static bool SetAchievement(string name) => Achieved.Add(name);
+        public static bool ClearAchievement(string name) => Achieved.Remove(name);
 
-        public static bool ResetAllStats(bool bAchievementsToo)
+        public static bool ResetAllStats(bool achievementsToo)
         {
-            if (bAchievementsToo) Achieved.Clear();
+            if (achievementsToo) Achieved.Clear();
             return true;
         }
 

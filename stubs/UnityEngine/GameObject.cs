@@ -14,7 +14,7 @@ namespace UnityEngine
         /// <summary>A template outside the scene (EngineHost.MakePrefab): never active, never found, kept across loads.</summary>
         internal bool isPrefab;
 
-        public GameObject() : this("New Game Object") { }
+        public GameObject() : this("GameObject") { }   // Singleton names its new object itself
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool rectTransform)
         {
@@ -86,17 +86,15 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => InChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => InChildren<T>(includeInactive).ToArray();
+        public T GetComponentInChildren<T>() => InChildren<T>().FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() => InChildren<T>().ToArray();
 
-        IEnumerable<T> InChildren<T>(bool includeInactive)
-        {   // depth first, self first; only active objects unless asked
-            if (includeInactive || activeInTree)
+        IEnumerable<T> InChildren<T>()
+        {   // depth first, self first; active objects only
+            if (activeInTree)
                 foreach (Component c in components.ToArray()) if (c is T t) yield return t;
             foreach (Transform child in transform.children.ToArray())
-                foreach (T t in child.gameObject.InChildren<T>(includeInactive)) yield return t;
+                foreach (T t in child.gameObject.InChildren<T>()) yield return t;
         }
 
         // ---- static lookups: active objects only, in creation order

@@ -34,9 +34,7 @@ namespace UnityEngine
 
         // ---- Instantiate: copies a GameObject with its children and components (a component copies its whole object).
         public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-            Clone(original, parent, instantiateInWorldSpace, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Clone(original, null, true, position, rotation);
 
@@ -75,9 +73,8 @@ namespace UnityEngine
         }
 
         // ---- Find: active objects only, in creation order.
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static T FindObjectOfType<T>() where T : Object => (T)FindAll(typeof(T)).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindAll(type).FirstOrDefault();
 
         static IEnumerable<Object> FindAll(Type type)
         {
