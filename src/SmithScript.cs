@@ -58,7 +58,7 @@ public partial class SmithScript : MonoBehaviour
     public bool plot;
     public int salary;
     public int annoyance;
-    private float salaryTimer;
+    [ES3Serializable] private float salaryTimer;
     [ES3NonSerializable] public Sprite badMood;
     [ES3NonSerializable] public Sprite normalMood;
     [ES3NonSerializable] public Sprite goodMood;

@@ -215,17 +215,29 @@ public class MenuJobsTests : Engine
         Assert.True(EngineHost.QuitRequested);
     }
 
-    /// <summary>Saved with the starting dialogue open, as the save before the fair is made in a dialogue.</summary>
+    static List<(FurnitureTypes, float)> Pieces(string room) =>
+        Smithy.Named<RoomScript>(room).GetComponentsInChildren<FurnitureScript>().Select(f => (f.state, f.transform.position.x)).ToList();
+
+    /// <summary>Saved with a dialogue open (the hint the first click on a hired worker plays), as the save before the
+    /// fair is made in a dialogue; a room built and furnished in play, one of its pieces sold.</summary>
     [Fact]
-    public void SavedDayComesBackThroughTheMenusSaveButtonWithItsWorkersCoinsAndDialogueAndWithoutErrors()
+    public void SavedDayComesBackThroughTheMenusSaveButtonWithItsWorkersRoomsCoinsAndDialogueAndWithoutErrors()
     {
         var exceptions = new List<string>();
         EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
         PlayerPrefs.SetInt("RunID", 0);
-        EngineHost.LoadScene("SampleScene");
-        EngineHost.Step();
-        float at = SpawnHandler.Instance.SpawnSmith(new Smith("Name1", 5, 0, 0, 1, 0, 0, 0, 0, null, null)).transform.position.x;
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 77, true);
+        Smithy.Start();
+        RoomScript room = Smithy.SecondLivingRoom();
+        Button("Build");
+        Button("SellFurniture");
+        Smithy.Click(room.GetComponentsInChildren<FurnitureScript>().Last());   // the chair
+        Button("Sell");
+        Button("Close");
+        List<(FurnitureTypes, float)> pieces = Pieces("Room2");
+        SmithScript newcomer = SpawnHandler.Instance.SpawnSmith(new Smith("Name1", 5, 0, 0, 1, 0, 0, 0, 0, null, null));
+        Smithy.Click(newcomer);
+        float at = newcomer.transform.position.x;
+        int coins = Count(ResourcesType.COINS);
         DayNightHandler.Instance.Days = 4;
         Singleton<SaveHandler>.Instance.Save();
 
@@ -237,7 +249,11 @@ public class MenuJobsTests : Engine
 
         Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
         GameHandler game = Singleton<GameHandler>.Instance;
-        Assert.Equal((4, 77), (DayNightHandler.Instance.Days, ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS)));
+        Assert.Equal((4, coins), (DayNightHandler.Instance.Days, Count(ResourcesType.COINS)));
+        room = Smithy.Named<RoomScript>("Room2");
+        Assert.True(room.gameObject.activeSelf && room.built);
+        Assert.Equal(new[] { FurnitureTypes.BED, FurnitureTypes.TABLE }, pieces.Select(piece => piece.Item1));   // the chair sold
+        Assert.Equal(pieces, Pieces("Room2"));
         Assert.Equal(new[] { "Arthur", "Name1" }, game.smiths.Select(s => s.name));
         Assert.Equal(2, Object.FindObjectsOfType<SmithScript>().Length);
         Assert.Equal(at, game.smiths[1].transform.position.x, 0);   // where he stood

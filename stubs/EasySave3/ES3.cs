@@ -2,7 +2,8 @@
 // into real JSON files under Application.persistentDataPath (paths are relative to it, default
 // "SaveFile.es3"). Each file is one JSON object from key to value; the values are written and read
 // by the ES3Type for their type (see ES3Type.cs). The auto save also writes the live copies of the
-// prefabs marked for Easy Save and makes them again on load.
+// prefabs marked for Easy Save and makes them again on load, and keeps whether each object it
+// saves is active.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,17 +59,18 @@ namespace ES3Internal
 
 /// <summary>Saves and loads every live component whose type has an Easy Save component converter
 /// (an ES3UserType_X deriving from ES3ComponentType), and the scripts on objects that a scene marks
-/// with ES3AutoSave, by their saved fields. Each is keyed by its game object's name, its type and its
-/// order among the same, so Load fills the matching live component. The live copies of prefabs marked
-/// with ES3Prefab are listed first (their prefab, position and the references they were saved under),
-/// and Load makes each again before it fills the components.</summary>
+/// with ES3AutoSave, by their saved fields, with each marked object's active state. Each is keyed by
+/// its game object's name, its type and its order among the same, so Load fills the matching live
+/// component. The live copies of prefabs marked with ES3Prefab are listed first (their prefab, parent,
+/// position, rotation and the references they were saved under), and Load makes each again before it
+/// sets the active states and fills the components.</summary>
 public class ES3AutoSaveMgr
 {
     public static ES3AutoSaveMgr Current { get; } = new ES3AutoSaveMgr();
 
     public ES3SerializableSettings settings = new ES3SerializableSettings();
 
-    const string PrefabsKey = "__prefabInstances";
+    const string PrefabsKey = "__prefabInstances", ActiveKey = "__active";
 
     public void Save()
     {
@@ -76,9 +78,12 @@ public class ES3AutoSaveMgr
         file[PrefabsKey] = new JArray(PrefabCopies().Select(copy => new JObject
         {
             ["prefab"] = copy.GetComponent<ES3Prefab>().prefabId,
-            ["position"] = new JArray(copy.transform.position.x, copy.transform.position.y, copy.transform.position.z),
+            ["parent"] = ES3Refs.ToToken(copy.transform.parent?.gameObject),
+            ["position"] = Vector(copy.transform.position),
+            ["rotation"] = Vector(copy.transform.eulerAngles),
             ["refs"] = new JArray(Tree(copy).Select(o => ES3Refs.ToToken(o)["__ref"])),
         }));
+        file[ActiveKey] = new JObject(MarkedObjects().Select(marked => new JProperty(marked.key, marked.go.activeSelf)));
         foreach (var (key, component, type) in SavedComponents())
             file[key] = ES3Writer.Root(component, type);
         ES3File.Write(settings.path, file);
@@ -97,11 +102,14 @@ public class ES3AutoSaveMgr
             else
             {
                 GameObject prefab = EngineHost.objects.First(go => go.isPrefab && !go.destroyed && go.GetComponent<ES3Prefab>()?.prefabId == id);
-                var at = saved["position"].Select(v => (float)v).ToArray();
-                copy = UnityEngine.Object.Instantiate(prefab, new Vector3(at[0], at[1], at[2]), prefab.transform.rotation);
+                var parent = (GameObject)ES3Refs.Resolve(saved["parent"], typeof(GameObject));
+                copy = UnityEngine.Object.Instantiate(prefab, parent != null ? parent.transform : null);
+                (copy.transform.position, copy.transform.eulerAngles) = (Vector(saved["position"]), Vector(saved["rotation"]));
             }
             foreach (var (token, obj) in saved["refs"].Zip(Tree(copy))) ES3Refs.Register((string)token, obj);
         }
+        foreach (var (key, go) in MarkedObjects())
+            if (file[ActiveKey]?[key] is JToken active) go.SetActive((bool)active);
         foreach (var (key, component, type) in SavedComponents())
         {
             if (file[key] == null) continue;
@@ -110,8 +118,23 @@ public class ES3AutoSaveMgr
         }
     }
 
-    static List<GameObject> PrefabCopies() =>
-        EngineHost.AllObjects.Where(go => go.transform.parent == null && go.GetComponent<ES3Prefab>() != null).ToList();
+    static List<GameObject> PrefabCopies() => EngineHost.AllObjects.Where(go => go.GetComponent<ES3Prefab>() != null).ToList();
+
+    static JArray Vector(Vector3 v) => new JArray(v.x, v.y, v.z);
+
+    static Vector3 Vector(JToken saved) => new Vector3((float)saved[0], (float)saved[1], (float)saved[2]);
+
+    /// <summary>The objects marked with ES3AutoSave, each keyed by its name and its order among the same.</summary>
+    static List<(string key, GameObject go)> MarkedObjects()
+    {
+        var counts = new Dictionary<string, int>();
+        return EngineHost.AllObjects.Where(go => go.GetComponent<ES3AutoSave>() != null).Select(go =>
+        {
+            counts.TryGetValue(go.name, out int n);
+            counts[go.name] = n + 1;
+            return (go.name + "/" + n, go);
+        }).ToList();
+    }
 
     /// <summary>A copy's objects and components, in the same order in every copy of its prefab.</summary>
     static IEnumerable<UnityEngine.Object> Tree(GameObject go) =>

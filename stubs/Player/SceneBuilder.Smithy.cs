@@ -196,6 +196,10 @@ public static partial class SceneBuilder
             (slots[i].index, slots[i].room) = (i, rooms[i].gameObject);
             slots[i].transform.position = rooms[i].transform.position;
             slots[i].neighbours = slots.Where((s, j) => Math.Abs(i - j) == 1).Select(s => s.gameObject).ToList();
+            // A room built in play is saved built and its slot taken; a save refers to each slot by its own name.
+            slots[i].name = "BuildRoom" + i;
+            slots[i].gameObject.AddComponent<ES3AutoSave>();
+            rooms[i].gameObject.AddComponent<ES3AutoSave>();
             (rooms[i].leftNeighbour, rooms[i].rightNeighbour) = (i > 0 ? rooms[i - 1] : null, i + 1 < rooms.Length ? rooms[i + 1] : null);
             game.roomsBuilt[i] = rooms[i].built;
         }
@@ -264,6 +268,8 @@ public static partial class SceneBuilder
         EngineHost.MakePrefab(go);
         foreach (Type part in new[] { typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource) }) go.AddComponent(part);
         Furniture(go, tag, state, sprites, states);
+        go.AddComponent<ES3AutoSave>();   // pieces bought in play are saved with the scene and made again on load
+        go.AddComponent<ES3Internal.ES3Prefab>().prefabId = 100 + (long)state;   // the hired worker's is 1
         return furniturePrefabs[name] = go;
     }
 
