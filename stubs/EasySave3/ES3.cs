@@ -1,6 +1,6 @@
 // Stand-in for Easy Save 3 (ES3, ES3AutoSaveMgr, ES3Settings and the attributes): keys are saved
-// into real JSON files under Application.persistentDataPath (paths are relative to it, default
-// "SaveFile.es3"). Each file is one JSON object from key to value; the values are written and read
+// into real JSON files under Application.persistentDataPath (paths are relative to it; a
+// key saved with no file named goes to "Save.json"). Each file is one JSON object from key to value; the values are written and read
 // by the ES3Type for their type (see ES3Type.cs). The auto save also writes the live copies of the
 // prefabs marked for Easy Save and makes them again on load, and keeps whether each object it
 // saves is active.
@@ -15,7 +15,7 @@ using UnityEngine;
 
 public static class ES3
 {
-    const string DefaultPath = "SaveFile.es3";
+    internal const string DefaultPath = "Save.json";
 
     /// <summary>Saves the value under the key in the default file, keeping the file's other keys.</summary>
     public static void Save<T>(string key, T value)
@@ -43,7 +43,7 @@ public class ES3AutoSave : MonoBehaviour { }
 
 public class ES3Settings
 {
-    public string path { get; set; } = "SaveFile.es3";
+    public string path { get; set; } = ES3.DefaultPath;
 }
 
 public class ES3SerializableSettings : ES3Settings { }
