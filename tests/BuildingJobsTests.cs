@@ -110,6 +110,18 @@ public class BuildingJobsTests : Engine
     }
 
     [Fact]
+    public void ALogRackAndAWoodBenchMakeAWoodworkingRoomUsableAndOpenTheWoodenShop()
+    {
+        Smithy.Start();
+        RoomScript room = Smithy.Room(2, "Room2", 1, 1);          // row 1, choice 1: woodworking
+        Smithy.Buy("LOGRACK", 3.6f);
+        Smithy.Buy("WOODWORKBENCH", 4f);
+        Assert.Equal((true, 200 - 100 - 10 - 10), (room.functional, Coins));   // the bench placed and paid
+        Assert.True(Game.woodenItems && Game.woodOpen);                         // its sign opened
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
     public void TheTentIsUpgradedWithItsPriceAndRenownAndAllowsMoreRooms()
     {
         Smithy.Start();

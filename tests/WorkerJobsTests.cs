@@ -75,24 +75,32 @@ static class Smithy
         ClickGround(x, 0);
     }
 
-    /// <summary>The free slot bought and built, made a living room and furnished: the house has room for two.</summary>
-    public static RoomScript SecondLivingRoom()
+    /// <summary>A free slot (n-th) bought with the 200 coins given and built, its purpose (a row of the purpose panel and
+    /// a choice in it) chosen at its warning sign, and its furniture shop opened.</summary>
+    public static RoomScript Room(int slot, string name, int row, int choice)
     {
         Cheat(KeyCode.Keypad1);
         Cheat(KeyCode.Keypad1);
         Engine.Button("Build");
-        Click(Live<BuildRoom>(2));
+        Click(Live<BuildRoom>(slot));
         Object.FindObjectOfType<RoomConstructionUI>().Apply();
-        RoomScript room = Named<RoomScript>("Room2");
+        RoomScript room = Named<RoomScript>(name);
         Engine.Until(() => room.built, 4000);
         Click(room.GetComponentInChildren<UnconditionalScript>());   // its warning sign: no purpose yet
         EngineHost.Step();                                            // (the sign takes the button's release)
         RoomTypeUI types = Object.FindObjectOfType<RoomTypeUI>();
-        types.SetRoomCustomType(0);
-        types.SetTempRoomType(0);
+        types.SetRoomCustomType(row);
+        types.SetTempRoomType(choice);
         types.Apply();
         Engine.Button("Furniture");
         Click(room.GetComponentsInChildren<RoomTypeChoiceScript>().First());
+        return room;
+    }
+
+    /// <summary>The free slot bought and built, made a living room and furnished: the house has room for two.</summary>
+    public static RoomScript SecondLivingRoom()
+    {
+        RoomScript room = Room(2, "Room2", 0, 0);
         Buy("BED", 3.6f);
         Buy("TABLE", 4f);
         Buy("CHAIR", 4.4f);
@@ -142,6 +150,24 @@ public class WorkerJobsTests : Engine
         }
         Assert.Equal(10, Count(ResourcesType.INGOTS));   // the tent's store at level 0
         Assert.Equal(0, Count(ResourcesType.ORE));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void ARoomBuiltBelowGroundMadeAMineSendsTheWorkerDownItsLadderForOre()
+    {
+        Smithy.Start();
+        RoomScript mine = Smithy.Room(4, "Room4", 1, 0);           // the slot under the house; below ground row 1 is mine, storage
+        Assert.Equal((-1, RoomTypes.MINE), (mine.floor, mine.roomType));
+        Smithy.Buy("MINE", -0.3f);
+        Smithy.Buy("CHEST", 0.5f);
+        Button("Close");
+        Button("Close");
+        Assert.True(mine.functional);
+        Smithy.Click(Arthur);
+        Smithy.Click(mine.GetComponentsInChildren<FurnitureScript>().Single(f => f.state == FurnitureTypes.MINE), 1);
+        Until(() => Count(ResourcesType.ORE) > 0, 3000);           // mined, and carried to the mine's chest
+        Assert.Equal(-1, Arthur.floor);
         Assert.Empty(exceptions);
     }
 

@@ -1,7 +1,8 @@
 // The start (stand-in for the Unity player): SampleScene's smithy, as the scene holds it for the code that looks it up —
-// the tent with its anvil, furnace and chest and its level data; the house and the kitchen, built rooms of two slots,
-// and two free slots beside them; the panels these open; the furniture prefabs and designs; the exit door and the floor's
-// span; the market's goods and tools; the courier; the builder; and the worker as the code expects the protagonist.
+// the tent with its anvil, furnace and chest and its level data; the shops' signs; the house and the kitchen, built
+// rooms of two slots, two free slots beside them and one below ground; the panels these open; the furniture prefabs and
+// designs; the exit door and each floor's span; the market's goods and tools; the courier; the builder; and the worker
+// as the code expects the protagonist.
 // Plain numbers where the code gives none (a price of 10, a speed of 1), blank art.
 using System;
 using System.Collections.Generic;
@@ -15,8 +16,14 @@ public static partial class SceneBuilder
     /// (RoomScript.SpawnFurniture puts its furniture 0.28 lower).</summary>
     const float Ground = -2.26f, RoomY = Ground + 0.28f;
 
+    /// <summary>How far below the ground floor floor -1 lies.</summary>
+    const float FloorHeight = 3f;
+
     /// <summary>The ground floor's span (GameHandler.borders at floor + 2): the tent on the left, the rooms on the right.</summary>
     static readonly Vector2 GroundSpan = new Vector2(-8f, 8f);
+
+    /// <summary>Floor -1's span: its one room's, under the house (as RoomScript.SetBorders gives a room at x 0).</summary>
+    static readonly Vector2 UndergroundSpan = new Vector2(-0.49f, 0.99f);
 
     static partial void Smithy()
     {
@@ -30,8 +37,9 @@ public static partial class SceneBuilder
         // The stores at level 0 (the chests and racks give ore and logs theirs, GameHandler.CountMaxore).
         SceneData[(typeof(ResourcesAdder), "maxResources")] = (Func<object>)(() =>
             new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 10, [ResourcesType.WOOD] = 10 });
-        // One span per floor, by floor + 2 (floors -2 and -1 have no rooms).
-        SceneData[(typeof(GameHandler), "borders")] = (Func<object>)(() => new List<Vector2> { Vector2.zero, Vector2.zero, GroundSpan });
+        // One span per floor, by floor + 2 (floor -2 has no rooms). A room below ground does not widen its floor's span
+        // (RoomScript.SetBorders does so only for a room with a ladder up and one down), so floor -1 holds its own.
+        SceneData[(typeof(GameHandler), "borders")] = (Func<object>)(() => new List<Vector2> { Vector2.zero, UndergroundSpan, GroundSpan });
         SceneData[(typeof(CameraController), "speed")] = (Func<object>)(() => 1f);
         // A background layer the camera's pan moves along (CameraController.parallaxes), at the camera's own pace.
         SceneData[(typeof(CameraController), "parallaxes")] = (Func<object>)(() =>
@@ -41,7 +49,8 @@ public static partial class SceneBuilder
             SetField(layer, "coefficientHorizontal", 1f);
             return new List<ParallaxVertical> { layer };
         });
-        SceneData[(typeof(GameHandler), "names")] = (Func<object>)(() => new List<string> { "Name0", "Name1" });   // SmithsAdder picks from 1 on
+        // A name for each of the night's three candidates (GameHandler.SmithsAdder draws them from 1 on).
+        SceneData[(typeof(GameHandler), "names")] = (Func<object>)(() => new List<string> { "Name0", "Name1", "Name2", "Name3" });
 
         // Room styles, each list two (the style a room has and one more), with a price and the renown cap they raise.
         foreach (string parts in new[] { "roofs", "backs", "doors", "floors", "minebacks", "ladders", "minefloors" })
@@ -127,11 +136,14 @@ public static partial class SceneBuilder
         SceneData[(typeof(GameHandler), "horse")] = (Func<object>)Courier;
 
         // Lasting modifiers (10000, as Modifier reads it): an illness lasts until the doctor cures it, hunger until the
-        // worker eats (SmithScript.Cure takes both away).
+        // worker eats (SmithScript.Cure takes both away), and a worker keeps his traits (the groups SmithScript rolls them
+        // in, each holding at most one: RUSHOFPOWER to MEASURER, less the punisher's PUNISHED).
         SceneData[(typeof(GameHandler), "modifiers")] = (Func<object>)(() =>
         {
             var templates = (List<Modifier>)Blanks(typeof(List<Modifier>), Enum.GetValues(typeof(ModifiersType)).Length, "type,typeSetter", null, 0);
-            foreach (Modifier m in templates.Where(m => m.type == ModifiersType.ILL || m.type == ModifiersType.HUNGRY)) m.duration = m.maxDuration = 10000f;
+            foreach (Modifier m in templates.Where(m => m.type == ModifiersType.ILL || m.type == ModifiersType.HUNGRY
+                         || m.type >= ModifiersType.RUSHOFPOWER && m.type <= ModifiersType.MEASURER && m.type != ModifiersType.PUNISHED))
+                m.duration = m.maxDuration = 10000f;
             return templates;
         });
 
@@ -171,8 +183,8 @@ public static partial class SceneBuilder
         tent.chestSR = chest.GetComponent<SpriteRenderer>();
     }
 
-    /// <summary>The scene's smithy: the tent's furniture, the two starting rooms and two free slots, the exit; the worker as
-    /// the protagonist; the builder, the doctor and the hired worker's prefabs.</summary>
+    /// <summary>The scene's smithy: the tent's furniture, the signs, the two starting rooms, two free slots and one below
+    /// ground, the exit; the worker as the protagonist; the builder, the doctor and the hired worker's prefabs.</summary>
     static void FurnishSmithy()
     {
         GameHandler game = Live<GameHandler>();
@@ -181,6 +193,13 @@ public static partial class SceneBuilder
 
         FurnishTent();
         Live<SignScript>().transform.position = new Vector3(-8f, RoomY, 0f);
+        // The wooden shop's sign (SignScript type 1), shown and opened once a woodworking room works (RoomScript.SetNeeds,
+        // FurnitureScript.SetType).
+        GameObject woodSign = Put("WoodSign", null, -9f, typeof(SpriteRenderer), typeof(Animator));
+        woodSign.transform.position = new Vector3(-9f, RoomY, 0f);
+        SignScript wood = woodSign.AddComponent<SignScript>();
+        SetField(wood, "type", 1);
+        FillFields(wood, woodSign);
         Furniture(Put("Exit", null, 12f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "exit", FurnitureTypes.EXIT);
 
         // The house and the kitchen, furnished by RoomScript.Start by their names, and two free slots beside them. Each
@@ -199,8 +218,15 @@ public static partial class SceneBuilder
             (rooms[i].leftNeighbour, rooms[i].rightNeighbour) = (i > 0 ? rooms[i - 1] : null, i + 1 < rooms.Length ? rooms[i + 1] : null);
             game.roomsBuilt[i] = rooms[i].built;
         }
-        game.roomsAdder = slots.Select(s => s.gameObject).ToList();
         Chooser(3, rooms[0].transform);   // the tent's upgrade sign, under a room as every sign
+        // A free slot below ground, under the house (floor -1), shown for building as the house is built; its room is
+        // reached by its own ladder down from the ground floor.
+        BuildRoom under = Slot();
+        RoomScript mine = Room("Room4", under, 0f, RoomTypes.NONE, -1);
+        (under.index, under.room, under.neighbours) = (slots.Length, mine.gameObject, new List<GameObject> { slots[0].gameObject });
+        under.transform.position = mine.transform.position;
+        slots[0].neighbours.Add(under.gameObject);
+        game.roomsAdder = slots.Append(under).Select(s => s.gameObject).ToList();
 
         SmithScript smith = Live<SmithScript>();
         smith.transform.position = new Vector3(-3f, Ground, 0f);
@@ -289,6 +315,8 @@ public static partial class SceneBuilder
         return row;
     }).ToList();
 
+    static SpriteRenderer Part(GameObject room, string name) => room.transform.Find(name).GetComponent<SpriteRenderer>();
+
     static BuildRoom Slot()
     {
         GameObject go = Put("BuildRoom", null, 0f, typeof(SpriteRenderer), typeof(BoxCollider2D));
@@ -297,9 +325,10 @@ public static partial class SceneBuilder
         return slot;
     }
 
-    /// <summary>A room of the ground floor with the children a room carries: its floor, roof, walls and warning sign, the
-    /// signs of its furniture, shape and purpose, its clickable parts and its door; built, or waiting for its slot.</summary>
-    static RoomScript Room(string name, BuildRoom slot, float x, RoomTypes type)
+    /// <summary>A room with the children a room carries: its floor, roof, walls and warning sign, the signs of its
+    /// furniture, shape and purpose, its clickable parts and its door; built, or waiting for its slot. One below ground
+    /// is given its parts (RoomScript.Awake looks them up only above ground) and its ladder up to the ground floor.</summary>
+    static RoomScript Room(string name, BuildRoom slot, float x, RoomTypes type, int floor = 0)
     {
         bool built = type != RoomTypes.NONE;
         GameObject go = Put(name, null, x, typeof(SpriteRenderer), typeof(Animator));
@@ -327,6 +356,18 @@ public static partial class SceneBuilder
         SetField(room, "typeChoicePrefab", SignPrefab());
         SetField(room, "buildSparkle", Prefab("buildSparkle", new[] { typeof(SpriteRenderer) }, 0));
         SetField(room, "torch", Prefab("torch", new[] { typeof(SpriteRenderer) }, 0));
+        if (floor < 0)
+        {
+            room.floor = floor;
+            (room.flooring, room.roof, room.doors) = (Part(go, "Floor"), Part(go, "Roof"), Part(go, "Walls"));
+            room.unconditionalSR = warning.GetComponent<SpriteRenderer>();
+            GameObject ladder = Put("Ladder", go.transform, x, typeof(SpriteRenderer), typeof(BoxCollider2D));
+            ladder.tag = "ladder";
+            room.upperLadder = ladder.AddComponent<LadderScript>();
+            (room.upperLadder.type, room.upperLadder.lowerFloor, room.upperLadder.upperFloor) = (Types.LADDER, floor, 0);
+            (room.upperLadder.lowerPos, room.upperLadder.upperPos) = (Ground + floor * FloorHeight, Ground);
+            go.transform.position += new Vector3(0f, floor * FloorHeight, 0f);
+        }
         go.SetActive(built);
         return room;
     }

@@ -125,7 +125,7 @@ public static partial class SceneBuilder
             return portrait;
         }).ToList());
 
-        // The fairs: the shop sign, the tent with its anvil and furnace, Arthur (the run's smith, loaded from the trip's
+        // The fairs: the shop sign, the tent (furnished as the smithy's, FurnishTent), Arthur (the run's smith, loaded from the trip's
         // save) with one helper the tent's level may bring (FairInitialize, inactive until then), Jean calling out at his
         // stall (the headman of type 34 the contest's start sends off speaking, DialogueManager task 95) and his two
         // workers (types 35 and 36) with his furnace, the walkers who take Jean's orders (a customer kind's fakeCustomer), and the
@@ -151,12 +151,6 @@ public static partial class SceneBuilder
                 jeans[i].transform.position = new Vector3(10f - i, Ground, 0f);
                 jeans[i].SetType(34 + i, 10f - i);
             }
-            TentScript tent = Live<TentScript>();
-            FurnitureScript anvil = Furniture(Put("Anvil", tent.transform, -5f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "anvil", FurnitureTypes.NONE);
-            SetField(anvil, "unconditionalSR", null);   // no warning sign: at the second fair it is a workbench in no room
-            tent.anvilSR = anvil.GetComponent<SpriteRenderer>();
-            tent.furnaceCollider = Furniture(Put("Furnace", tent.transform, -6f, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource)),
-                "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
             // Jean's furnace his worker lights (type 38, MidgetScript), at the second fair fed from his log rack.
             Put("FairFurnace", null, 13f, typeof(Animator)).AddComponent<FairFurnace>();
             if (scene.name == "Fair2") Furniture(Put("LogRack", null, 6.8f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "lograck", FurnitureTypes.LOGRACK);

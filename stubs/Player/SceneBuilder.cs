@@ -88,6 +88,9 @@ public static partial class SceneBuilder
         [(typeof(SmithScript), "smithUI")] = new[] { typeof(AnchorUI) },
         [(typeof(InterfaceHandler), "orderPrefab")] = new[] { typeof(CanvasGroup), typeof(RectTransform) },
         [(typeof(InterfaceHandler), "ordersList")] = new[] { typeof(UnityEngine.UI.HorizontalLayoutGroup) },
+        // The equipment panel's worker rows, one under another (InterfaceHandler.UpdateWorkers), each a UI object.
+        [(typeof(InterfaceHandler), "workersList")] = new[] { typeof(UnityEngine.UI.VerticalLayoutGroup) },
+        [(typeof(InterfaceHandler), "workerEquipmentPrefab")] = new[] { typeof(RectTransform) },
         [(typeof(FactionScript), "ambassador")] = new[] { typeof(AudioSource), typeof(Animator) },
         [(typeof(SpawnHandler), "beggar")] = new[] { typeof(Animator) },
     };
@@ -139,28 +142,17 @@ public static partial class SceneBuilder
                 "MonksThirdOrder", "WitchesThirdOrder", "FairFactionMonks", "FairWin", "JeanPari", "MonksOrder", "MonksSecondOrder",
                 "OliviaScalpels", "WitchesOrder", "WitchesSecondOrder" }.ToDictionary(k => k, k => PlotStatus.NONE),
         }),
-        [(typeof(AudioController), "soundtracks")] = 1,
         // A decision's consequence pictures and texts, by the place Decision.AddConsequences gives each (coins 0-1, fames
         // 2-20, ore 21-22), and one per modifier title after NONE.
         [(typeof(EventHandler), "changesTextures")] = 23, [(typeof(EventHandler), "changesDescriptions")] = 23,
         [(typeof(EventHandler), "modifierTextures")] = Enum.GetValues(typeof(GlobalTitles)).Length - 1,
         [(typeof(EventHandler), "modifierDescriptions")] = Enum.GetValues(typeof(GlobalTitles)).Length - 1,
-        [(typeof(DialogueManager), "portraitsList")] = 1,
         [(typeof(Portrait), "rightPortraits")] = 1,
         [(typeof(GameHandler), "roomsBuilt")] = 9,   // rooms up to index 8 (NPCScript.QueueSetter, HorseScript, SpawnHeadman)
         // A portrait (and an ill one) for each worker look up to 5: the story workers' 2-4 and the first look SmithsAdder
         // offers for hire (it draws looks from 5 up); a hired look above 4 takes its animator from the worker's controllers.
         [(typeof(GameHandler), "portraits")] = 6, [(typeof(GameHandler), "illPortraits")] = 6,
         [(typeof(SmithScript), "controllers")] = 1,
-        [(typeof(GameHandler), "names")] = 2,
-        // The first tool, which every new worker is given (SmithScript.Start): the store holds it without end (a count
-        // over 900, which the store shows as ∞).
-        [(typeof(GameHandler), "equipment")] = (Func<object>)(() =>
-        {
-            var tools = (List<Equipment>)Blanks(typeof(List<Equipment>), 1, null, null, 0);
-            tools[0].count = 901;
-            return tools;
-        }),
         // A worker's row in the equipment panel: a slot (the tool's picture on it) for each tool the worker keeps, its
         // basic one and one more, side by side (a tool dragged onto one lands there).
         [(typeof(WorkerEquipmentUI), "equipmentList")] = (Func<object, object>)(row => Enumerable.Range(0, 2).Select(i =>
@@ -171,21 +163,15 @@ public static partial class SceneBuilder
             FillFields(slot.AddComponent<EquipmentChoiceUI>(), slot);
             return slot.AddComponent<CanvasGroup>();
         }).ToList()),
-        // A trait or modifier takes its type again from typeSetter when a worker starts with it (Initialize).
+        // A trait takes its type again from typeSetter when a worker starts with it (Initialize).
         [(typeof(GameHandler), "traits")] = (Enum.GetValues(typeof(TraitsType)).Length, "type,typeSetter"),
-        // The worker modifiers' templates, found by type (SmithScript.AddModifier; a finished item may roll one).
-        [(typeof(GameHandler), "modifiers")] = (Enum.GetValues(typeof(ModifiersType)).Length, "type,typeSetter"),
         [(typeof(SmithScript), "skillLevels")] = (Enum.GetValues(typeof(SkillType)).Length, "type"),
-        [(typeof(SpellsHandler), "factionSpells")] = (Func<object>)(() =>
-            new[] { FactionsEnum.BANDITS, FactionsEnum.ENGLAND, FactionsEnum.FRANCE, FactionsEnum.CHURCH, FactionsEnum.WITCHES }
-                .ToDictionary(f => f, f => (List<Spell>)Blanks(typeof(List<Spell>), 6, "index", null, 0))),
         // The spells' own pictures: a new game numbers each spell by its picture's place here, a loaded one looks it up.
         [(typeof(SpellsHandler), "pictures")] = (Func<object, object>)(handler =>
             ((SpellsHandler)handler).factionSpells.Values.SelectMany(spells => spells).Select(spell => spell.picture).ToList()),
         [(typeof(InterfaceHandler), "filterButtons")] = 4, [(typeof(InterfaceHandler), "openFilterButtons")] = 4,   // by OrderFilter
         // A customer's order picks the item's small picture by the item's place in its item file (one item).
         [(typeof(NPCScript), "portraits")] = 18,
-        [(typeof(NPCScript), "orderMenus")] = 1, [(typeof(NPCScript), "orderMenusProfitable")] = 1,   // by the item's type (steel)
         [(typeof(NPCScript), "emotionsTextures")] = (int)CustomerEmotions.NONE + 1,
         [(typeof(NPCScript), "pleasedSounds")] = 1, [(typeof(NPCScript), "displeasedSounds")] = 1,
         // The trading house's goods, by the faction name and tier GlobalOrder keys them with: one for the witches' first tier.

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.UI): uGUI graphics, images, buttons, toggles, sliders, layout groups and
-// the canvas scaler. They keep their values and draw nothing.
+// the canvas scaler. They keep their values and draw nothing; the layout groups place their children.
 
 namespace UnityEngine.UI
 {
@@ -39,9 +39,40 @@ namespace UnityEngine.UI
         public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
     }
 
-    public class HorizontalLayoutGroup : MonoBehaviour
+    /// <summary>Lays out its active children in sibling order, one after another by their own sizes from its upper-left
+    /// corner (as Unity's do with no padding or spacing, leaving the children their sizes), in LateUpdate while enabled
+    /// (a child destroyed in that frame still takes its place until the frame ends).</summary>
+    public abstract class HorizontalOrVerticalLayoutGroup : MonoBehaviour
     {
-        public HorizontalLayoutGroup() { RectTransformUtility.RequireRect(this); }
+        readonly bool vertical;
+        protected HorizontalOrVerticalLayoutGroup(bool vertical)
+        {
+            RectTransformUtility.RequireRect(this);
+            this.vertical = vertical;
+        }
+
+        void LateUpdate()
+        {
+            var group = (RectTransform)transform;
+            Vector2 corner = new Vector2(-group.sizeDelta.x * group.pivot.x, group.sizeDelta.y * (1f - group.pivot.y));
+            foreach (Transform t in transform)
+            {
+                if (!(t is RectTransform child) || !child.gameObject.activeSelf) continue;
+                Vector2 size = child.sizeDelta;
+                child.anchoredPosition = corner + new Vector2(size.x * child.pivot.x, -size.y * (1f - child.pivot.y));
+                corner += vertical ? new Vector2(0f, -size.y) : new Vector2(size.x, 0f);
+            }
+        }
+    }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        public HorizontalLayoutGroup() : base(false) { }
+    }
+
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        public VerticalLayoutGroup() : base(true) { }
     }
 
     public class CanvasScaler : MonoBehaviour
