@@ -968,7 +968,9 @@ public partial class GameHandler
             }
             else
             {
-                name = names[UnityEngine.Random.Range(1, names.Count)];
+                // A name no worker or other candidate has, while there is one: the workers menu knows them by name.
+                List<string> free = names.Skip(1).Where(n => !smiths.Any(s => s.name == n) && !smithsForHire.Any(c => c.name == n)).ToList();
+                name = free.Count > 0 ? free[UnityEngine.Random.Range(0, free.Count)] : names[UnityEngine.Random.Range(1, names.Count)];
             }
 
             int[] levels = new int[5];

@@ -42,10 +42,10 @@ namespace UnityEngine.UI
     /// <summary>Lays out its active children in sibling order, one after another by their own sizes from its upper-left
     /// corner (as Unity's do with no padding or spacing, leaving the children their sizes), in LateUpdate while enabled
     /// (a child destroyed in that frame still takes its place until the frame ends).</summary>
-    public abstract class HorizontalOrVerticalLayoutGroup : MonoBehaviour
+    public abstract class StackedLayoutGroup : MonoBehaviour
     {
         readonly bool vertical;
-        protected HorizontalOrVerticalLayoutGroup(bool vertical)
+        protected StackedLayoutGroup(bool vertical)
         {
             RectTransformUtility.RequireRect(this);
             this.vertical = vertical;
@@ -65,12 +65,12 @@ namespace UnityEngine.UI
         }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    public class HorizontalLayoutGroup : StackedLayoutGroup
     {
         public HorizontalLayoutGroup() : base(false) { }
     }
 
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    public class VerticalLayoutGroup : StackedLayoutGroup
     {
         public VerticalLayoutGroup() : base(true) { }
     }
