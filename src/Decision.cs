@@ -378,9 +378,9 @@ public class Decision
     /// </summary>
     public void ChooseDecision(LocalEvent currentEvent, int _ID) // Выбор следующего события в дереве решений
     {
-        if (parentEvent.allDecisions[nextDecisionsIndexes[_ID]].IsAvailable())
+        if (parentEvent.allDecisions.Find(x => x.ID == nextDecisionsIndexes[_ID]).IsAvailable())
         {
-            currentEvent.SetCurrentDecision(parentEvent.allDecisions[nextDecisionsIndexes[_ID]]);
+            currentEvent.SetCurrentDecision(parentEvent.allDecisions.Find(x => x.ID == nextDecisionsIndexes[_ID]));
         }
     }
 

@@ -229,6 +229,25 @@ public class StoryJobsTests : Engine
         Assert.Equal(EventStates.HAPPENING, EventHandler.Instance.allEvents[28].eventState);
     }
 
+    [Fact]
+    public void SideQuestsFirstChoiceSendsItsVisitorHomeAndFinishesThePart()
+    {
+        Scene(false);
+        VisitorsWalk();
+        Random.InitState(1);                             // in winter the roll draws the witch
+        Night(14);
+        Until(() => Shown("Dialogues/Sidequests/Witch/StartingDialogue"));
+        Read();
+        int coins = Count(ResourcesType.COINS);
+        Button("1. FirstChoice");
+        Button("Confirm");
+        Until(() => Shown("Dialogues/Sidequests/Witch/FirstChoice"));
+        Read();
+        Assert.Equal(coins + 50, Count(ResourcesType.COINS));
+        Assert.Equal(EventStates.PASSED, EventHandler.Instance.allEvents[32].eventState);
+        Until(() => !Visitors.Contains(159));            // she goes home
+    }
+
     // ------------------------------------------------------------------ H4
 
     [Fact]
@@ -255,5 +274,26 @@ public class StoryJobsTests : Engine
         Assert.False(SpawnHandler.Instance.onlyPeasants);
         Read();
         Assert.True(SpawnHandler.Instance.onlyPeasants);
+    }
+
+    [Fact]
+    public void FloodsHeadmanOffersItsFiveChoicesAndTheChurchsSendsHimHome()
+    {
+        Scene(false);
+        VisitorsWalk();
+        CheatsHandler.Instance.debugMode = true;
+        Press(KeyCode.KeypadPlus);
+        Button("Выбрать событие");
+        Button("Беженцы");
+        Press(KeyCode.KeypadPlus);
+        Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));
+        Read();
+        Assert.Equal(new[] { "1. Nothing", "2. French", "3. English", "4. NothingThird", "5. Church" },
+            GUI.LastFrameButtons.Where(b => b.Contains(". ")));
+        Button("5. Church");
+        Button("Confirm");
+        Until(() => Shown("Dialogues/Events/Flood1/ChurchFirst"));
+        Read();
+        Until(() => !Visitors.Contains(105));
     }
 }
