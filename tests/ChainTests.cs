@@ -123,7 +123,10 @@ public class ChainTests : Engine
         Accept(GameHandler.Instance.queue[0]);
         Space();                                         // 2004: quest 1, forge it
         WorkAt("Anvil");
-        Until(() => Shown("Dialogues/Tutorial/StartingShop"));   // quest 1: the order forged
+        SmithScript oscar = Object.FindObjectOfType<SmithScript>();
+        Until(() => oscar.GetState() == SmithScript.States.WORKING);
+        EngineHost.SendMessage(oscar, "AnvilWorking");   // the hammer's blow (the working animation's event) takes its time
+        Until(() => Shown("Dialogues/Tutorial/StartingShop"));   // quest 1: the order forged, of the tutorial's 3 ingots
         Space();                                         // 2005: quest 2, the market
         Assert.True(QuestsHandler.Instance.QuestExists(2));
         Assert.True(Lit(TutorialType.MARKET));

@@ -84,7 +84,7 @@ public class CheatsAndMiscTests : Engine
         Button("Выбрать фракцию");
         Button("Англия");
         Assert.Equal(FactionsEnum.ENGLAND, FactionScript.Instance.currentFaction.faction);
-        Assert.Equal(5, Faction("England").Fame);            // a new ruler without fame starts at 5
+        Assert.Equal(50, Faction("England").Fame);           // the new ruler keeps its fame (every side starts at 50)
 
         Button("Добавить ресурсы");
         Button("10 руды");
@@ -94,9 +94,9 @@ public class CheatsAndMiscTests : Engine
 
         Button("Добавить репутацию");
         Button("+ репутация с Францией");
-        Assert.Equal(10, Faction("France").Fame);
+        Assert.Equal(60, Faction("France").Fame);
         Button("- репутация с Францией");
-        Assert.Equal(1, Faction("France").Fame);             // a fall from above 1 stops at 1
+        Assert.Equal(50, Faction("France").Fame);
         Assert.Empty(exceptions);
     }
 
@@ -156,19 +156,15 @@ public class CheatsAndMiscTests : Engine
     public void ARefusedBanditTaxSendsAThiefWhoTakesFreeFurnitureUnpaidAndLeavesByTheLeftExit()
     {
         StartGame();
-        Spell church = SpellsHandler.Instance.GetSpell(FactionsEnum.CHURCH, 0);
-        church.factionName = "Church";                        // the church's first spell (at 60 fame, Faction) is not held
-        church.fameLimit = 60;
         int furniture = Object.FindObjectsOfType<FurnitureScript>().Length;   // the house's and the kitchen's
         Faction bandits = Faction("Bandits");
         FactionScript.Instance.ChangeFaction(bandits);
         bandits.firstScot = true;                             // refused before: no dialogue this time
-        bandits.AddFame(30);
         int coins = Count(ResourcesType.COINS);
 
         EngineHost.SendMessage(FactionScript.Instance, "RefuseScot");
         EngineHost.RunFrames(120);
-        Assert.Equal(5, bandits.Fame);                        // 25 fame drained
+        Assert.Equal(25, bandits.Fame);                       // 25 of the starting 50 drained
         Assert.Equal(1, Live("bandit"));
         // From -21 to the house at the visitors' pace of 1, 7.5 s at the piece, then out at -30 slowed by his load.
         Until(() => Object.FindObjectsOfType<FurnitureScript>().Length == furniture - 1, 2400);   // a chair, table or bed taken
@@ -183,15 +179,17 @@ public class CheatsAndMiscTests : Engine
     public void TheBanditPunisherComesEveryThirdNightOnlyWhileTheBanditsFirstDebuffHolds()
     {
         StartGame();
-        Spell debuff = SpellsHandler.Instance.FirstDebuff(FactionsEnum.BANDITS);
-        debuff.factionName = "Bandits";                       // the Inspector's debuff: on while their fame is 0
-        (debuff.debuff, debuff.fameLimit) = (true, 0);
         OpenPanel();
         Assert.Equal(0, Punishers());                         // day 2
-        Assert.Equal(1, Punishers());                         // day 3: one comes from the left for a free piece
+        Assert.Equal(0, Punishers());                         // day 3: the ruling bandits' 50 is above their first debuff's 40
+        Button("Добавить репутацию");
+        Button("- репутация с бандитами");                    // 40: the debuff holds
+        Assert.Equal(0, Punishers());                         // day 4
+        Assert.Equal(0, Punishers());                         // day 5
+        Assert.Equal(1, Punishers());                         // day 6: one comes from the left for a free piece
         Assert.NotNull(Object.FindObjectOfType<BanditScript>().furniture);
 
-        Faction("Bandits").AddFame(10);                       // fame 10 lifts the debuff
+        Button("+ репутация с бандитами");                    // 50 lifts the debuff
         Button("Загрузить сцену");
         Button("Вторая глава");                     // day 20
         Assert.Equal(0, Punishers());
@@ -214,12 +212,10 @@ public class CheatsAndMiscTests : Engine
     public void BanditFameSeatsAGruntByTheSmithyWhoStandsUpAndLeavesWhenItIsLost()
     {
         StartGame();
-        Spell grunt = SpellsHandler.Instance.GetSpell(FactionsEnum.BANDITS, 1);
-        grunt.factionName = "Bandits";                        // their second spell, unlocked at 80 fame (Faction)
-        grunt.fameLimit = 80;
+        Spell grunt = SpellsHandler.Instance.GetSpell(FactionsEnum.BANDITS, 1);   // their second spell, from 80 fame
         OpenPanel();
         Button("Добавить репутацию");
-        for (int i = 0; i < 8; i++) Button("+ репутация с бандитами");
+        for (int i = 0; i < 3; i++) Button("+ репутация с бандитами");            // 80 of the starting 50
         BeggarScript beggar = FactionScript.Instance.currentBeggar;
         Assert.Equal(FactionsEnum.BANDITS, beggar.GetFaction());
         Assert.True(grunt.IsActive());

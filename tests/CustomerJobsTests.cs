@@ -80,7 +80,7 @@ public class CustomerJobsTests : Engine
         Sign();
         Assert.True(game.shopOpen);
         NPCScript customer = Assert.Single(game.queue);
-        Assert.Equal("Sword", customer.items.Single().name);
+        Assert.Equal("IronItems", customer.items.Single().name);
 
         Sign();
         Assert.False(game.shopOpen);
@@ -135,8 +135,15 @@ public class CustomerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
+    /// <summary>The hammer's blow, the worker's working animation's event: it takes its share of the item's time.</summary>
+    static void Blow(GameHandler game)
+    {
+        EngineHost.SendMessage(game.smiths[0], "AnvilWorking");
+        EngineHost.RunFrames(5);
+    }
+
     [Fact]
-    public void ForgedOrderIsPaidAndTheCustomerLeavesPleased()
+    public void ForgedOrderTakesItsIngotsAndTheAnvilsTimeIsPaidAndTheCustomerLeavesPleased()
     {
         GameHandler game = GameScene();
         AtTheAnvil(game);
@@ -145,8 +152,15 @@ public class CustomerJobsTests : Engine
         int coins = Coins, renown = ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN);
         Item order = customer.items[0];
         Press(customer, accept: true);
-        EngineHost.RunFrames(5);
+        EngineHost.RunFrames(30);
+        Assert.Contains(order, game.items);                 // no ingots: the worker waits at the anvil
+        Smithy.Cheat(KeyCode.Keypad3);                      // a developer build's 10 ingots
+        EngineHost.RunFrames(30);
+        Assert.Contains(order, game.items);                 // at work: the item's time is still to be hammered off
+        Blow(game);
 
+        Assert.Equal(10 - order.value, Count(ResourcesType.INGOTS));
+        Assert.True(order.cost > 1);                        // its value, above the floor of 1 coin
         Assert.Equal(coins + order.cost, Coins);
         Assert.Equal(renown + 1, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));
         Assert.Equal((States.RETURNING, CustomerEmotions.BANDITSPLUS), (customer.state, customer.emotionsInt));
@@ -224,13 +238,15 @@ public class CustomerJobsTests : Engine
         NPCScript visitor = UniqueVisitor();
         Assert.Equal(GameHandler.BuildTypes.COMPLEXORDER, game.menuType);
         int coins = Coins, renown = ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN);
-        ComplexOrder order = ComplexOrdersHandler.Instance.allOrders.Single();
+        ComplexOrder order = ComplexOrdersHandler.Instance.allOrders.Single(o => o.itemsFolder == "Link");
         Assert.Same(visitor, order.customer);
+        Smithy.Cheat(KeyCode.Keypad3);            // the ingots its item takes
 
         Button("Accept");                         // its accept dialogue is said and closed
         Assert.Contains(order, game.complexOrders);
         Space();
         EngineHost.RunFrames(10);
+        Blow(game);
 
         Assert.Equal(coins + order.coins, Coins);
         Assert.Equal(renown + 3, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));   // the order's renown, 3 at least
@@ -313,8 +329,6 @@ public class CustomerJobsTests : Engine
     {
         GameHandler game = GameScene();
         AtTheAnvil(game);
-        Item goods = GlobalOrdersHandler.Instance.items["Witches1"][0];
-        goods.minValue = goods.maxValue = 1;               // the Inspector's ingots for it, which the reward counts
         ResourcesAdder.Instance.AddResources(ResourcesType.INGOTS, 10, true);
         int coins = Coins;
 
@@ -324,8 +338,9 @@ public class CustomerJobsTests : Engine
         Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"), 600);
         Space();                                           // the whole line, then on
         Space();
-        Assert.Equal(new[] { "1. Witches", "2. Refuse" }, GUI.LastFrameButtons.Where(b => b.Contains(". ")));
-        Button("1. Witches");
+        Assert.Equal(new[] { "1. England", "2. France", "3. Bandits", "4. Church", "5. Witches", "6. Refuse" },
+            GUI.LastFrameButtons.Where(b => b.Contains(". ")));
+        Button("5. Witches");
         Button("Confirm");
         GlobalOrder order = GlobalOrdersHandler.Instance.GetLastOrder();
         Assert.Equal(FactionsEnum.WITCHES, order.faction.faction);
@@ -341,6 +356,7 @@ public class CustomerJobsTests : Engine
                 Button("1. MoneyChoice");                             // the reward asked for next (event 48)
                 Button("Confirm");
             }
+            else if (game.smiths[0].GetState() == SmithScript.States.WORKING) Blow(game);   // each of its items
             else EngineHost.Step();
 
         Assert.True(DialogueManager.Instance.IsDialogueShown(thanks));

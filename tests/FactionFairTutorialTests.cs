@@ -86,11 +86,11 @@ public class FactionFairTutorialTests : Engine
     {
         GameScene(false);
         Factions.ChangeFaction(Factions.GetFaction("England"));   // as the cheat panel's England does
-        Factions.AddFame("England", 20);
-        Factions.AddFame("England", -6);                 // 19: a warning
+        Factions.AddFame("England", -36);                // 14 of the starting 50: a warning
         Factions.AddFame("England", -5);                 // no second while the last is fresh
         Assert.Equal(new[] { 180 }, Visitors.Where(v => v >= 177));
-        Factions.AddFame("France", -1);                  // below zero, but France does not rule
+        Factions.AddFame("France", -50);                 // a fall from above 1 stops at 1
+        Factions.AddFame("France", -2);                  // below zero, but France does not rule
         Assert.Equal(0, Factions.GetFaction("France").Fame);
         Factions.AddFame("England", -30);
         Assert.Equal(1, Factions.GetFaction("England").Fame);

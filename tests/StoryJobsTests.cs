@@ -214,7 +214,7 @@ public class StoryJobsTests : Engine
         VisitorsWalk();
         Assert.False(EventHandler.Instance.IsPossible(27));   // winter: Hobin does not come
         SeasonsHandler.Instance.SetSeason(Seasons.SUMMER);
-        Random.InitState(1);                             // the roll draws one of the possible side quests: here Hobin
+        Random.InitState(5);                             // the roll draws one of the possible side quests: here Hobin
         Night(14);
         Assert.Contains(147, Visitors);
         Until(() => Shown("Dialogues/Sidequests/Hobin/StartingDialogue"));

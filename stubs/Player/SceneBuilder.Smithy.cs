@@ -136,14 +136,15 @@ public static partial class SceneBuilder
         });
 
         // The factions' spells, three perks and three debuffs each (SpellsHandler: the debuffs are the second half), of
-        // the faction they belong to; the perks hold from the top fame, the debuffs at none the fame can fall to.
+        // the faction they belong to; the perks hold from fame 60, 80 and 100 (Faction.HasFirstSpell..HasThirdSpell), the
+        // debuffs at or below 40, 20 and 0.
         SceneData[(typeof(SpellsHandler), "factionSpells")] = (Func<object>)(() =>
             new[] { ("Bandits", FactionsEnum.BANDITS), ("England", FactionsEnum.ENGLAND), ("France", FactionsEnum.FRANCE),
                     ("Church", FactionsEnum.CHURCH), ("Witches", FactionsEnum.WITCHES) }
                 .ToDictionary(f => f.Item2, f => ((List<Spell>)Blanks(typeof(List<Spell>), 6, "index", null, 0)).Select(spell =>
                 {
                     (spell.factionName, spell.debuff) = (f.Item1, spell.index >= 3);
-                    spell.fameLimit = spell.debuff ? -1 : 100;
+                    spell.fameLimit = spell.debuff ? 40 - 20 * (spell.index - 3) : 60 + 20 * spell.index;
                     return spell;
                 }).ToList()));
         // Fame shows on a counter for each faction.

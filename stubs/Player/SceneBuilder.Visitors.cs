@@ -103,18 +103,19 @@ public static partial class SceneBuilder
         // The chicken of the easter egg (five quick clicks), with its explosion's sound.
         SceneData[(typeof(ChickenScript), "explosions")] = 1;
 
-        // The unique visitor whose order is in Items/ComplexOrders (Link), by the name the day's draw and the cheats
-        // use; no visitor's complex order is open at the start (DayNightHandler.CalculateComplexOrder waits for none).
-        SceneData[(typeof(SpawnHandler), "uniqueCustomers")] = (Func<object>)(() => new Dictionary<string, UniqueCustomer>
-        {
-            ["Link"] = new UniqueCustomer { name = "Link", prefab = Unique("Link") },
-        });
-        SceneData[(typeof(SpawnHandler), "uniqueCustomerPrefabs")] = (Func<object>)(() => new List<NPCScript> { Unique("Link").GetComponent<NPCScript>() });
-        // Its order's art by its items folder: the item, the items and a picture for each season.
-        SceneData[(typeof(ComplexOrdersHandler), "itemTextures")] = (Func<object>)(() => new Dictionary<string, Texture2D> { ["Link"] = new Texture2D() });
-        SceneData[(typeof(ComplexOrdersHandler), "itemsArtTextures")] = (Func<object>)(() => new Dictionary<string, List<Texture2D>> { ["Link"] = new List<Texture2D> { new Texture2D() } });
-        SceneData[(typeof(ComplexOrdersHandler), "orderTextures")] = (Func<object>)(() => new Dictionary<string, List<Texture2D>>
-            { ["Link"] = Enumerable.Range(0, 4).Select(i => new Texture2D()).ToList() });
+        // The unique visitors whose orders are in Items/ComplexOrders, each by the name the day's draw and the cheat panel
+        // spawn him by (SpawnHandler.SpawnUniqueCustomer); no visitor's complex order is open at the start
+        // (DayNightHandler.CalculateComplexOrder waits for none).
+        SceneData[(typeof(SpawnHandler), "uniqueCustomers")] = (Func<object>)(() =>
+            UniqueNames.ToDictionary(name => name, name => new UniqueCustomer { name = name, prefab = Unique(name) }));
+        SceneData[(typeof(SpawnHandler), "uniqueCustomerPrefabs")] = (Func<object>)(() =>
+            UniqueNames.Select(name => Unique(name).GetComponent<NPCScript>()).ToList());
+        // Each order's art by its items folder: the item, the items and a picture for each season.
+        SceneData[(typeof(ComplexOrdersHandler), "itemTextures")] = (Func<object>)(() => UniqueNames.ToDictionary(name => name, name => new Texture2D()));
+        SceneData[(typeof(ComplexOrdersHandler), "itemsArtTextures")] = (Func<object>)(() =>
+            UniqueNames.ToDictionary(name => name, name => new List<Texture2D> { new Texture2D() }));
+        SceneData[(typeof(ComplexOrdersHandler), "orderTextures")] = (Func<object>)(() =>
+            UniqueNames.ToDictionary(name => name, name => Enumerable.Range(0, 4).Select(i => new Texture2D()).ToList()));
         Empty.Add((typeof(GameHandler), "orderNPC"));
 
         // The dialogues' speakers: a portrait for each name their lines carry (none, and Arthur).
@@ -224,6 +225,14 @@ public static partial class SceneBuilder
                 TutorialType.ORDER, TutorialType.ORDERARROW, TutorialType.CAMERA, TutorialType.LEFTCLICK, TutorialType.RIGHTCLICK }
                 .ToDictionary(type => type, type => new List<GameObject> { Child(((Component)handler).gameObject, type.ToString()) }));
     }
+
+    /// <summary>The unique visitors the code spawns by name (CheatsHandler's panel, SpawnHandler.SpawnUniqueCustomer).</summary>
+    static readonly string[] UniqueNames =
+    {
+        "Link", "Sparrow", "Batman", "Emmet", "Dracula", "Altair", "Walter", "Sherlock", "Dante", "Bloodborne", "Witcher", "Gow", "Dude",
+        "Psoke", "Nitcher", "JohnDoe", "Mandarinian", "ParryHotter", "Sam", "DoctorWhat", "DoctorWhere", "DoctorWhen", "Tugs", "Death",
+        "Diniana", "Dangalf",
+    };
 
     /// <summary>A worker of the scene, as SampleScene's (tagged smith).</summary>
     static readonly Type[] WorkerParts = { typeof(SmithScript), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(AudioSource) };

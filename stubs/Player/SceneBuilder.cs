@@ -188,9 +188,12 @@ public static partial class SceneBuilder
         [(typeof(NPCScript), "orderMenus")] = 1, [(typeof(NPCScript), "orderMenusProfitable")] = 1,   // by the item's type (steel)
         [(typeof(NPCScript), "emotionsTextures")] = (int)CustomerEmotions.NONE + 1,
         [(typeof(NPCScript), "pleasedSounds")] = 1, [(typeof(NPCScript), "displeasedSounds")] = 1,
-        // The trading house's goods, by the faction name and tier GlobalOrder keys them with: one for the witches' first tier.
-        [(typeof(GlobalOrdersHandler), "items")] = (Func<object>)(() => new Dictionary<string, List<Item>>
-            { ["Witches1"] = new List<Item> { new Item { name = "Sword (Witches)" } } }),
+        // The trading house's goods, by the faction name and tier GlobalOrder keys them with ("England1" to "Witches3"): an
+        // iron item each, named with its faction as the order finds it on load, valued as the customers' items.
+        [(typeof(GlobalOrdersHandler), "items")] = (Func<object>)(() =>
+            new[] { "England", "France", "Bandits", "Church", "Witches" }.SelectMany(f => Enumerable.Range(1, 3).Select(tier => (f, tier)))
+                .ToDictionary(k => k.f + k.tier, k => new List<Item> { new Item { name = "IronItems (" + k.f + ")", minValue = 1, maxValue = 1,
+                    minCost = 10, maxCost = 10, minTrade = 1, maxTrade = 1, time = 10 } })),
     };
 
     /// <summary>Fields a scene leaves empty: the game sets them as it plays (the furniture a worker works at).</summary>
