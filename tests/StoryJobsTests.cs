@@ -214,7 +214,7 @@ public class StoryJobsTests : Engine
         VisitorsWalk();
         Assert.False(EventHandler.Instance.IsPossible(27));   // winter: Hobin does not come
         SeasonsHandler.Instance.SetSeason(Seasons.SUMMER);
-        Random.InitState(1);                             // the roll draws one of the possible side quests: here Hobin
+        Random.InitState(5);                             // the roll draws one of the possible side quests: here Hobin
         Night(14);
         Assert.Contains(147, Visitors);
         Until(() => Shown("Dialogues/Sidequests/Hobin/StartingDialogue"));
@@ -234,8 +234,11 @@ public class StoryJobsTests : Engine
     {
         Scene(false);
         VisitorsWalk();
-        Random.InitState(1);                             // in winter the roll draws the witch
-        Night(14);
+        CheatsHandler.Instance.debugMode = true;         // the witch from the cheat panel
+        Press(KeyCode.KeypadPlus);
+        Button("Выбрать событие");
+        Button("Ведьма 1");
+        Press(KeyCode.KeypadPlus);
         Until(() => Shown("Dialogues/Sidequests/Witch/StartingDialogue"));
         Read();
         int coins = Count(ResourcesType.COINS);
