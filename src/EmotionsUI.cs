@@ -18,7 +18,7 @@ public class EmotionsUI : MonoBehaviour
 
     public void Initialize(int _emotion)
     {
-        emotion.sprite = (_emotion >= 0 && _emotion < emotionSprites.Count && emotionSprites[_emotion] != null) ? emotionSprites[_emotion] : new Sprite();
+        emotion.sprite = emotionSprites[_emotion];
 
         RectTransform rect = GetComponent<RectTransform>();
         emotion.DOFade(1f, 0.5f).SetUpdate(true).OnComplete(() =>

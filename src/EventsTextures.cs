@@ -12,11 +12,7 @@ public static class EventsTextures
 
     public static Texture2D Get(int _id)
     {
-        if (_id >= 0 && _id < textures.Count)
-        {
-            return textures[_id];
-        }
-        return new Texture2D();
+        return textures[_id];
     }
 
     /// <summary>

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The modifier icons, by the modifier's typeSetter, as the scene assigns them. A modifier with no
-/// icon gets a blank one.
+/// The modifier icons, by the modifier's typeSetter, as the scene assigns them.
 /// </summary>
 public class ModifiersTextures : Singleton<ModifiersTextures>
 {
@@ -12,10 +11,6 @@ public class ModifiersTextures : Singleton<ModifiersTextures>
 
     public Sprite Get(int _id)
     {
-        if (_id >= 0 && _id < textures.Count)
-        {
-            return textures[_id];
-        }
-        return new Sprite();
+        return textures[_id];
     }
 }

@@ -91,13 +91,6 @@ public class OrderWindowUI : MonoBehaviour
         {
             uniqueItem = Singleton<GameHandler>.Instance.GetUniqueItem(_title);
         }
-        // An item that does not exist gets a blank one under its title; such a card expires at the
-        // next timer update.
-        if (uniqueItem == null)
-        {
-            uniqueItem = new UniqueItem();
-            uniqueItem.name = _title;
-        }
         itemImage.sprite = ToSprite(uniqueItem.picture);
         UpdateCount();
         UpdateRustyLanguage();
@@ -225,14 +218,9 @@ public class OrderWindowUI : MonoBehaviour
         itemCount.text = count.ToString();
     }
 
-    // The art is a Texture2D; the card's Image needs a sprite cut from it. A missing picture
-    // gives a blank sprite.
+    // The art is a Texture2D; the card's Image needs a sprite cut from it.
     static Sprite ToSprite(Texture2D _texture)
     {
-        if (_texture == null)
-        {
-            return new Sprite();
-        }
         return Sprite.Create(_texture, new Rect(0f, 0f, 34f, 34f), new Vector2(0.5f, 0.5f));
     }
 

@@ -12,10 +12,6 @@ public class SpriteController : MonoBehaviour
 	public void SetSprite()
 	{
 		int seasonID = SerializedSingleton<SeasonsHandler>.Instance.GetCurrentSeason().SeasonID;
-		// A controller without a sprite for this season keeps the one it shows.
-		if (seasonID < this.sprites.Count)
-		{
-			base.GetComponent<SpriteRenderer>().sprite = this.sprites[seasonID];
-		}
+		base.GetComponent<SpriteRenderer>().sprite = this.sprites[seasonID];
 	}
 }

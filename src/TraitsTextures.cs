@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The trait icons, by TraitsType value, as the scene assigns them. A trait with no icon gets a
-/// blank one.
+/// The trait icons, by TraitsType value, as the scene assigns them.
 /// </summary>
 public class TraitsTextures : Singleton<TraitsTextures>
 {
@@ -12,11 +11,7 @@ public class TraitsTextures : Singleton<TraitsTextures>
 
     public Sprite Get(int _id)
     {
-        if (_id >= 0 && _id < textures.Count)
-        {
-            return textures[_id];
-        }
-        return new Sprite();
+        return textures[_id];
     }
 
     public int Count()

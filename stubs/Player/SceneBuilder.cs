@@ -37,7 +37,7 @@ public static partial class SceneBuilder
         typeof(GameHandler), typeof(SpawnHandler), typeof(InterfaceHandler), typeof(EventHandler), typeof(DecisionReader),
         typeof(PlotHandler), typeof(FactionScript), typeof(SpellsHandler), typeof(DialogueManager),
         typeof(SaveHandler), typeof(ComplexOrdersHandler), typeof(GlobalOrdersHandler), typeof(ResourcesAdder),
-        typeof(SeasonsHandler), typeof(CheatsHandler), typeof(TutorialHandler),
+        typeof(SeasonsHandler), typeof(CheatsHandler), typeof(TutorialHandler), typeof(TraitsTextures), typeof(ModifiersTextures),
     };
 
     /// <summary>The objects of each scene: each entry is one GameObject with these components, named after the first.</summary>
@@ -166,6 +166,11 @@ public static partial class SceneBuilder
         // A trait takes its type again from typeSetter when a worker starts with it (Initialize).
         [(typeof(GameHandler), "traits")] = (Enum.GetValues(typeof(TraitsType)).Length, "type,typeSetter"),
         [(typeof(SmithScript), "skillLevels")] = (Enum.GetValues(typeof(SkillType)).Length, "type"),
+        // A worker's icons: a trait's by its type (a random trait is drawn from their count), a modifier's by its
+        // typeSetter, an emotion's by the numbers SmithScript.SetEmotions is given (0-11).
+        [(typeof(TraitsTextures), "textures")] = Enum.GetValues(typeof(TraitsType)).Length,
+        [(typeof(ModifiersTextures), "textures")] = Enum.GetValues(typeof(ModifiersType)).Length,
+        [(typeof(EmotionsUI), "emotionSprites")] = 12,
         // The spells' own pictures: a new game numbers each spell by its picture's place here, a loaded one looks it up.
         [(typeof(SpellsHandler), "pictures")] = (Func<object, object>)(handler =>
             ((SpellsHandler)handler).factionSpells.Values.SelectMany(spells => spells).Select(spell => spell.picture).ToList()),
