@@ -90,9 +90,10 @@ public class Eclipse : LocalEvent
     }
 
     /// <summary>
-    /// There is no scripted effect for any decision; the data consequences carry everything.
+    /// Decision 0 sends the visitor 207, whose arrival plays the starting dialogue; the choices' dialogues do the rest.
     /// </summary>
     protected override void InvokeDecision(Decision decision)
     {
+        if (decision.ID == 0) SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(207, 31f, 16f);
     }
 }

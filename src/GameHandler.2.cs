@@ -841,6 +841,11 @@ public partial class GameHandler
     public void OnTraderLeft()
     {
         horseArrived = false;
+        // The father tutorial sells only its ten ore (Good.IsAvailable): once they are brought, its market step is done.
+        if (IsFatherTutorial())
+        {
+            SerializedSingleton<QuestsHandler>.Instance.QuestIncrement(2, 1);
+        }
     }
 
     /// <summary>
@@ -1308,6 +1313,12 @@ public partial class GameHandler
         SpawnFurniture(FurniturePrefab((FurnitureTypes)furnitureType), furnitureIndex, furniturePrice, room, new Vector3(PlacementX(room), FurnitureFloor.y, FurnitureFloor.z), Vector3.zero);
         MoneySpent(furniturePrice);
         menuType = BuildTypes.furniture;
+        // The father tutorial's last steps: a chair, a table and a bed (the pieces Furniture.IsEnoughLevel lets it buy).
+        if (IsFatherTutorial())
+        {
+            FurnitureTypes placed = (FurnitureTypes)furnitureType;
+            SerializedSingleton<QuestsHandler>.Instance.QuestIncrement(placed == FurnitureTypes.CHAIR ? 6 : placed == FurnitureTypes.TABLE ? 7 : 8, 1);
+        }
     }
 
     /// <summary>
@@ -1374,9 +1385,12 @@ public partial class GameHandler
     /// <summary>
     /// Closes every menu and drops every pick. The mode passed is the one the caller leaves: it
     /// ends when it is the current one, and _exitMode ends any mode and hides the building panel.
+    /// An open dialogue stays: a step may load its talk and then close the menus (BuildRoom.Build
+    /// under RoomConstructionUI.Apply); whoever ends it first sets menuOpen off (FinishFatherTutorial).
     /// </summary>
     public void CloseAll(GameModes _mode, bool _exitMode = false)
     {
+        bool dialogue = menuOpen && menuType == BuildTypes.DIALOGUE;
         CloseMarket();
         CloseMenus();
         confirmationOpen = false;
@@ -1388,8 +1402,8 @@ public partial class GameHandler
         candleToThrow = null;
         roomToCustomize = null;
         customInt = 0;
-        menuOpen = false;
-        menuType = BuildTypes.none;
+        menuOpen = dialogue;
+        menuType = dialogue ? BuildTypes.DIALOGUE : BuildTypes.none;
 
         if (_exitMode || gameMode == _mode)
         {

@@ -107,7 +107,7 @@ public class ChainTests : Engine
     // ------------------------------------------------------------------ the father tutorial
 
     [Fact]
-    public void FatherTutorialForgesItsFirstOrderThenSendsThePlayerToTheMarket()
+    public void FatherTutorialRunsThroughTheMarketSmeltingTheSecondOrderBuildingAndFurnitureToTheCampaign()
     {
         Menu("StartTutorial");
         Assert.Equal("Tutorial/StartingDialogue", Dialogues.GetDialogue().text);
@@ -128,6 +128,43 @@ public class ChainTests : Engine
         Assert.True(QuestsHandler.Instance.QuestExists(2));
         Assert.True(Lit(TutorialType.MARKET));
         Assert.False(GameHandler.Instance.IsDialogueOpen());
+        foreach (string button in new[] { "Market", "Buy ORE10", "Order" }) Button(button);   // its one good
+        Until(() => Object.FindObjectOfType<PorterScript>() != null, 1200);
+        PorterScript porter = Object.FindObjectOfType<PorterScript>();
+        foreach (string clip in new[] { "StartTaking", "StartCarrying", "GiveResources", "GetAway" })
+        {
+            EngineHost.Step();                           // the porter's clips' events
+            EngineHost.SendMessage(porter, clip);
+        }
+        Until(() => Shown("Dialogues/Tutorial/StartingIngots"), 1200);   // quest 2: the ore brought, the courier gone
+        Assert.Equal(10, Count(ResourcesType.ORE));
+        Space();                                         // 2006: quest 3, smelt
+        WorkAt("Furnace");
+        SmithScript son = GameHandler.Instance.smiths[0];
+        Until(() => { EngineHost.SendMessage(son, "Melting"); EngineHost.Step(); return Shown("Dialogues/Tutorial/StartingSecondOrder"); });
+        Space();                                         // 2007: quest 4, the second customer's order
+        Input.HostHoldKey(KeyCode.A, true);              // the camera panned to him, left of the screen
+        EngineHost.RunFrames(120);
+        Input.HostHoldKey(KeyCode.A, false);
+        Accept(GameHandler.Instance.queue.Last());       // the first is on his way out
+        WorkAt("Furnace");                               // its three ingots
+        Until(() => { EngineHost.SendMessage(son, "Melting"); EngineHost.Step(); return Count(ResourcesType.INGOTS) >= 3; });
+        WorkAt("Anvil");
+        Until(() => Shown("Dialogues/Tutorial/StartingBuilding"));
+        Space();                                         // 2008: quest 5, a room
+        Button("Build");
+        Smithy.Click(Smithy.Live<BuildRoom>(2));
+        Object.FindObjectOfType<RoomConstructionUI>().Apply();
+        Assert.True(Shown("Dialogues/Tutorial/StartingFurniture"));   // quest 5, the talk kept over the closed menus
+        Space();                                         // 2009: quests 6-8, the house's chair, table and bed
+        Smithy.Sign("House", 0, "Furniture");
+        Smithy.Buy("CHAIR", -0.3f);
+        Smithy.Buy("TABLE", 0f);
+        Smithy.Buy("BED", 0.4f);
+        Assert.True(Shown("Dialogues/Tutorial/StartingFinal"));
+        Space();                                         // 2010: the end, into the campaign's prologue
+        EngineHost.RunFrames(240);
+        Assert.Equal("Tutorial", Scene);
     }
 
     // ------------------------------------------------------------------ the campaign prologue
@@ -183,6 +220,25 @@ public class ChainTests : Engine
         Space();                                         // task 9000: saved, then the fair
         EngineHost.RunFrames(240);
         Assert.Equal("Fair", Scene);
+    }
+
+    [Fact]
+    public void AcceptedFrenchOrderSendsItsEnvoyHomeWithItsQuestsAndTheEnglishOneRefusedGoesHomeToo()
+    {
+        Campaign(8);
+        Play(() => Shown("Dialogues/Chapter1/DelakurFirst"));
+        Space();                                         // task 51: France's order, its choices
+        Button("1. Accept");
+        Button("Confirm");
+        Space();                                         // task 55: the order's quests, and the envoy home
+        Assert.Equal(new[] { 203, 204 }, QuestsHandler.Instance.GetQuests().Select(q => q.ID).Where(id => id > 200));
+        Play(() => Shown("Dialogues/Chapter1/MonthomeryFirst"), 6000);   // England's comes later that day
+        Space();                                         // task 52: his order, its choices
+        Button("2. Refuse");
+        Button("Confirm");
+        Assert.True(Shown("Dialogues/Chapter1/MonthomeryRefuseFrance"));
+        Space();                                         // task 54
+        Until(() => !Object.FindObjectsOfType<MidgetScript>().Any(m => m.GetType() == 9 || m.GetType() == 10), 3000);
     }
 
     // ------------------------------------------------------------------ the fair's contest, result and the way home

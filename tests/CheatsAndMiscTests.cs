@@ -42,14 +42,14 @@ public class CheatsAndMiscTests : Engine
         foreach (KeyCode key in new[] { KeyCode.KeypadPlus, KeyCode.Keypad1, KeyCode.Backspace, KeyCode.Alpha6 }) Press(key);
         Assert.False(cheats.debugPanel);
         Assert.Empty(GUI.LastFrameButtons.Where(b => b == "Выбрать сезон"));
-        Assert.Equal(0, Count(ResourcesType.COINS));
+        Assert.Equal(200, Count(ResourcesType.COINS));  // the start's (task 9999), no more
         Assert.False(cheats.uiDisabled);
         Assert.Equal(1, DayNightHandler.Instance.Days);
 
         OpenPanel();
         Assert.Contains("Выбрать сезон", GUI.LastFrameButtons);
         Press(KeyCode.Keypad1);
-        Assert.Equal(100, Count(ResourcesType.COINS));
+        Assert.Equal(300, Count(ResourcesType.COINS));
 
         EngineHost.RunFrames(30);                                     // the interface fades back in after the dialogue
         CanvasGroup[] canvases = Object.FindObjectsOfType<CanvasGroup>();   // the interface's panels

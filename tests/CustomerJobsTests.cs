@@ -157,6 +157,20 @@ public class CustomerJobsTests : Engine
     }
 
     [Fact]
+    public void NewGamesStartingTalkGivesItsCoinsAndCandidatesAndTheFirstForgedOrderBringsTheMineHint()
+    {
+        GameHandler game = GameScene();                  // task 9999 on the starting dialogue's line
+        Assert.Equal(200, Coins);
+        Assert.NotEmpty(game.smithsForHire);
+        Assert.True(QuestsHandler.Instance.QuestExists(51));
+        AtTheAnvil(game);
+        Press(AtTheDoor(), accept: true);
+        Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/StartingDialogueMine"), 60);   // quest 51 done, 53 added
+        Assert.True(QuestsHandler.Instance.QuestExists(53));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
     public void CardsAreFilteredByWorkplaceAndADraggedCardTakesThePriorityOfItsPlace()
     {
         GameHandler game = GameScene();
@@ -276,6 +290,7 @@ public class CustomerJobsTests : Engine
     public void AToolBoughtAtTheMarketComesWithTheCourierAndTheMarketReopensWhenItHasGone()
     {
         GameHandler game = GameScene();
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, -Coins, true);   // the start's 200 spent
         Equipment tool = game.equipment[1];
         List<Equipment> basket = Camera.main.GetComponent<PorterContainer>().equipmentList;
         foreach (string button in new[] { "Market", "MarketEquipment", "Buy Equipment1" }) Button(button);

@@ -51,6 +51,7 @@ public class FactionFairTutorialTests : Engine
     public void TaxCollectorWalksToTheDoorWherePayNeedsTheCoinsAndRefuseClosesThePanel()
     {
         GameScene(false);
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, -Count(ResourcesType.COINS), true);   // the start's coins spent
         Clock.Days = 3;
         Night();                                         // day 4: a visit is set for 900 (every 2nd or 4th day)
         AmbassadorScript collector = CollectorArrives();
@@ -199,7 +200,7 @@ public class FactionFairTutorialTests : Engine
         Assert.Equal(1, PlayerPrefs.GetInt("Fromfair"));
         Assert.True(GameHandler.Instance.isSave);
         Assert.Equal(20, Clock.Days);
-        Assert.Equal(7 + 20, Count(ResourcesType.COINS));          // half the prize
+        Assert.Equal(200 + 7 + 20, Count(ResourcesType.COINS));    // the start's coins, and half the prize
     }
 
     [Fact]

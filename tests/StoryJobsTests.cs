@@ -63,11 +63,11 @@ public class StoryJobsTests : Engine
         QuestsHandler quests = QuestsHandler.Instance;
         quests.AddQuest(57);                             // the renown hint's: upgrade the tent (TentScript counts it)
         quests.AddQuest(5);                              // and one with a day to do it in
-        Assert.Equal(new[] { 57, 5 }, Quests);
+        Assert.Equal(new[] { 51, 57, 5 }, Quests);      // after the start's (task 9999: an order to forge)
         Assert.Equal(new[] { "Quests/57", "Quests/5" }, quests.currentQuests.Select(p => p.title));
 
-        // The quest panel's book button (the first quest's) opens the journal on that quest's page.
-        Input.HostSetMousePosition(new Vector3(350f, Screen.height - 250f));
+        // The quest panel's book button (the second quest's, under the start's) opens the journal on that quest's page.
+        Input.HostSetMousePosition(new Vector3(350f, Screen.height - 395f));
         for (int i = 0; i < UI.maxTicks && !game.journalMenu; i++)
         {
             Input.HostClickMouse(0);
@@ -81,12 +81,12 @@ public class StoryJobsTests : Engine
 
         quests.QuestIncrement(57);                       // the tent is upgraded
         Assert.True(quests.QuestComplete(57));
-        Assert.Equal(new[] { 5 }, Quests);
+        Assert.Equal(new[] { 51, 5 }, Quests);
         Assert.Equal(new[] { "Quests/57" }, quests.completeQuests.Select(p => p.title));
 
         DayNightHandler.Instance.Timer = 3001f;          // night: the other one's day is over
         EngineHost.Step();
-        Assert.Empty(Quests);
+        Assert.Equal(new[] { 51 }, Quests);
         Assert.True(quests.QuestFailed(5));
         Assert.Empty(quests.currentQuests);
         Assert.Equal(new[] { "Quests/57", "Quests/5" }, quests.completeQuests.Select(p => p.title));

@@ -8,12 +8,14 @@ using Object = UnityEngine.Object;
 /// point of the ground, its buttons, the IMGUI buttons, the cheat keys of a developer build.</summary>
 static class Smithy
 {
-    /// <summary>A new sandbox game, its starting dialogue closed (once its line has finished typing).</summary>
+    /// <summary>A new sandbox game, its starting dialogue closed (once its line has finished typing) and the 200 coins it
+    /// gives (task 9999) spent, so that a test counts only the coins it gives.</summary>
     public static GameHandler Start()
     {
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
         Engine.Space();
+        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, -Engine.Count(ResourcesType.COINS), true);
         return GameHandler.Instance;
     }
 

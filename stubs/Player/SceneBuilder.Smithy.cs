@@ -95,9 +95,10 @@ public static partial class SceneBuilder
         SceneData[(typeof(RoomTypeUI), "customHighlights")] = 4;
         SceneData[(typeof(RoomColorUI), "customTypes")] = (Func<object, object>)(ui => Rows((Component)ui, 7, 2));
 
-        // The market: a good of each shelf, a tool besides the basic one, a book. The basic tool, which every new worker
-        // is given (SmithScript.Start), is held without end (a count over 900, which the store shows as ∞).
-        SceneData[(typeof(GameHandler), "consumables")] = (Func<object>)(() => new List<Good> { Good(GoodTypes.ORE) });
+        // The market: a good of each shelf (and the ten ore, the one good of the father tutorial, Good.IsAvailable), a tool
+        // besides the basic one, a book. The basic tool, which every new worker is given (SmithScript.Start), is held
+        // without end (a count over 900, which the store shows as ∞).
+        SceneData[(typeof(GameHandler), "consumables")] = (Func<object>)(() => new List<Good> { Good(GoodTypes.ORE), Good(GoodTypes.ORE10) });
         SceneData[(typeof(GameHandler), "foods")] = (Func<object>)(() => new List<Good> { Good(GoodTypes.FOOD) });
         SceneData[(typeof(GameHandler), "woods")] = (Func<object>)(() => new List<Good> { Good(GoodTypes.LOGS) });
         SceneData[(typeof(GameHandler), "books")] = (Func<object>)(() => new List<Book> { new Book { name = "Book1", price = 10 } });

@@ -159,7 +159,10 @@ public static partial class SceneBuilder
                 "furnace", FurnitureTypes.FURNACE).GetComponent<BoxCollider2D>();
             // Jean's furnace his worker lights (type 38, MidgetScript), at the second fair fed from his log rack.
             Put("FairFurnace", null, 13f, typeof(Animator)).AddComponent<FairFurnace>();
+            // The first fair's stall stock, ingots for the orders Arthur takes: the tent's level only caps ore and ingots
+            // there (and gives the second fair its wood, TentScript.SetVisual), and nothing at the fair brings them in.
             if (scene.name == "Fair2") Furniture(Put("LogRack", null, 6.8f, typeof(SpriteRenderer), typeof(BoxCollider2D)), "lograck", FurnitureTypes.LOGRACK);
+            else SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 10 });
         });
         SceneData[(typeof(FairArtsController), "allArts")] = (Func<object>)(() => new List<Art>
         {
@@ -215,8 +218,9 @@ public static partial class SceneBuilder
         {
             if (scene.name != "TutorialFather") return;
             FurnishSmithy();
-            // The ingots of the first order (an item of the tutorial takes 3, NPCScript.2.cs:503).
-            SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 3 });
+            // The ingots of the first order (an item of the tutorial takes 3, NPCScript.2.cs:503), and the coins its steps
+            // spend: the ten ore (10), the room (100) and its chair, table and bed (10 each), as a new game's 200 (task 9999).
+            SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 3, [ResourcesType.COINS] = 200 });
         });
         // The father's tutorial greys out all but the part of the interface each step needs: one for each tip it shows.
         SceneData[(typeof(TutorialHandler), "tutorialDictionary")] = (Func<object, object>)(handler =>
