@@ -211,7 +211,6 @@ public partial class GameHandler
     void Update()
     {
         SyncSmiths();
-        queue.RemoveAll(x => x == null);
 
         // Fades are counted in sixtieths of a real second: Fade(150, 1) lasts 2.5 s.
         if (fadingOut)
@@ -1446,11 +1445,6 @@ public partial class GameHandler
     /// </summary>
     public void LoadDecisionsMenu(LocalEvent _event)
     {
-        // EventHandler gives null when no event runs; a scene's event has no decision until it starts.
-        if (_event == null || _event.currentDecision == null)
-        {
-            return;
-        }
         currentEvent = _event;
         chosenDecision = 0;
         workersChoice = false;
@@ -1491,10 +1485,6 @@ public partial class GameHandler
         if (ev.nextDecisions.Count == 0)
         {
             CloseDecisionMenu();
-            return;
-        }
-        if (chosenDecision < 0 || chosenDecision >= ev.nextDecisions.Count)
-        {
             return;
         }
         Decision next = ev.nextDecisions[chosenDecision];
@@ -2171,7 +2161,7 @@ public partial class GameHandler
             row++;
         }
 
-        if (chosenDecision >= 0 && chosenDecision < ev.nextDecisions.Count && ev.nextDecisions[chosenDecision] != null)
+        if (ev.nextDecisions.Count > 0)
         {
             Decision chosen = ev.nextDecisions[chosenDecision];
             string info = chosen.ToString();
@@ -2390,7 +2380,6 @@ public partial class GameHandler
             case JournalStats:
                 if (stats.Count > 0)
                 {
-                    journalIntStats = Mathf.Clamp(journalIntStats, 0, stats.Count - 1);
                     Statistics s = stats[journalIntStats];
                     GUI.Label(page, string.Format("{0}\n{1} {2}\n{3} {4}\n{5} {6}\n{7} {8}", s.name, L.G("TotalGain"), s.totalGain, L.G("AverageGain"), s.averageGain,
                         L.G("SuccessfulOrders"), s.successfulOrders, L.G("FailedOrders"), s.failedOrders));
@@ -2455,7 +2444,6 @@ public partial class GameHandler
             GUI.Label(_page, L.G("NoPages"));
             return;
         }
-        journalInt = Mathf.Clamp(journalInt, 0, _pages.Count - 1);
         BookEntity entry = _pages[journalInt];
         if (entry.texture != null)
         {

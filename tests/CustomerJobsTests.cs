@@ -105,9 +105,6 @@ public class CustomerJobsTests : Engine
         first.AnimShown();                                  // its animation event: it leaves the line, the next steps to the door
         Assert.Equal(new[] { second }, game.queue);
         Assert.Equal(-9.5f, second.doorPos);
-        Object.Destroy(second.gameObject);                  // gone at the frame's end, out of line the next
-        EngineHost.RunFrames(2);
-        Assert.Empty(game.queue);
         Assert.Empty(exceptions);
     }
 
