@@ -8,28 +8,27 @@ using static GameHandler;
 /// builder, a room's purpose, its looks, its furniture, the tent's upgrade.</summary>
 public class BuildingJobsTests : Engine
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public BuildingJobsTests() => EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
-
     static GameHandler Game => GameHandler.Instance;
     static int Coins => Count(ResourcesType.COINS);
     static RoomScript Room(string name) => Smithy.Named<RoomScript>(name);
 
     [Fact]
-    public void ARoomIsRefusedWithoutItsPriceAndWithItBoughtAndBuiltByTheBuilder()
+    public void ARoomIsBoughtWithItsPriceAndBuiltByTheBuilderAndTheNextRefusedWithoutIt()
     {
         Smithy.Start();
         BuildRoom slot = Smithy.Live<BuildRoom>(2);
         Button("Build");
         Assert.True(slot.GetComponent<BoxCollider2D>().enabled);   // beside the kitchen, shown to build on
         Smithy.Click(slot);
-        Assert.Equal(BuildTypes.DEFAULT, Game.menuType);           // 100 coins it costs, none there
-        Smithy.Cheat(KeyCode.Keypad1);
-        Smithy.Click(slot);
-        Assert.Equal(BuildTypes.ROOMTYPECHOICE, Game.menuType);
+        Assert.Equal(BuildTypes.ROOMTYPECHOICE, Game.menuType);    // 100 coins it costs, the start's 200 there
         Object.FindObjectOfType<RoomConstructionUI>().Apply();
-        Assert.Equal((1, 0), (Game.roomsCount, Coins));
+        Assert.Equal((1, 100), (Game.roomsCount, Coins));
+        Smithy.Cheat(KeyCode.Keypad5);                             // the tent upgraded (10 coins): room for one more
+        Smithy.Sign("House", 3, "RoomType");
+        Button("Close");
+        Button("Build");
+        Smithy.Click(Smithy.Live<BuildRoom>(3));
+        Assert.Equal(BuildTypes.DEFAULT, Game.menuType);           // 100 coins it costs, 90 there
         RoomScript room = Room("Room2");
         Assert.True(room.building);
         Until(() => room.occupied, 1800);                    // the builder walks in from the right
@@ -76,7 +75,6 @@ public class BuildingJobsTests : Engine
     public void AWallRestyledIsPaidOnceAndRaisesTheRenownCapOnce()
     {
         Smithy.Start();
-        Smithy.Cheat(KeyCode.Keypad1);
         RoomScript house = Room("House");
         RoomPartScript wall = house.GetComponentsInChildren<RoomPartScript>().Single(p => p.type == RoomPartType.WALLS);
         RoomColorUI styles = Object.FindObjectOfType<RoomColorUI>();
@@ -90,7 +88,7 @@ public class BuildingJobsTests : Engine
             styles.Apply();
         }
         Assert.Equal(1, house.type);
-        Assert.Equal(100 - 10 - 10, Coins);                         // each style paid the first time the room takes it
+        Assert.Equal(200 - 10 - 10, Coins);                         // each style paid the first time the room takes it
         Assert.Equal(2, ResourcesAdder.Instance.ResourceMaxCount(ResourcesType.REKNOWN));
         Assert.Equal(BuildTypes.CUSTOMIZATION, Game.menuType);
         Assert.Empty(exceptions);
@@ -100,7 +98,6 @@ public class BuildingJobsTests : Engine
     public void ABedIsBoughtPlacedWhereTheMouseClicksNotOnAnotherAndSoldForHalf()
     {
         Smithy.Start();
-        Smithy.Cheat(KeyCode.Keypad1);
         RoomScript house = Room("House");
         Smithy.Sign("House", 0, "Furniture");
         Assert.Equal((BuildTypes.furniture, house), (Game.menuType, Game.roomToCustomize));
@@ -108,18 +105,18 @@ public class BuildingJobsTests : Engine
         FurnitureScript bed = house.GetComponentsInChildren<FurnitureScript>().Last();
         Assert.Equal((FurnitureTypes.BED, 2), (bed.state, house.beds));
         Assert.Equal(0.5f, bed.transform.position.x, 2);
-        Assert.Equal(90, Coins);
+        Assert.Equal(190, Coins);
         Smithy.Buy("BED", 0.55f);                                   // a second bed cannot stand on it
         Assert.Equal(BuildTypes.PLACEMENT, Game.menuType);
         Smithy.ClickGround(0.55f, 1);                               // and is given up unpaid
-        Assert.Equal((BuildTypes.furniture, 2, 90), (Game.menuType, house.beds, Coins));
+        Assert.Equal((BuildTypes.furniture, 2, 190), (Game.menuType, house.beds, Coins));
 
         Button("Close");
         Button("SellFurniture");
         Smithy.Click(bed);
         Assert.Equal(BuildTypes.SELLITEM, Game.menuType);
         Button("Sell");
-        Assert.Equal((95, 1), (Coins, house.beds));
+        Assert.Equal((195, 1), (Coins, house.beds));
         Assert.True(bed == null);
         Assert.Empty(exceptions);
     }
@@ -140,7 +137,7 @@ public class BuildingJobsTests : Engine
     public void TheTentIsUpgradedWithItsPriceAndRenownAndAllowsMoreRooms()
     {
         Smithy.Start();
-        for (int i = 0; i < 3; i++) Smithy.Cheat(KeyCode.Keypad1);   // 300 coins
+        Smithy.Cheat(KeyCode.Keypad1);                              // 300 coins, the start's and 100
         BuildRoom second = Smithy.Live<BuildRoom>(2), third = Smithy.Live<BuildRoom>(3);
         Button("Build");
         Smithy.Click(second);

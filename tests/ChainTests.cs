@@ -47,13 +47,6 @@ public class ChainTests : Engine
         Assert.True(done());
     }
 
-    static void ClickSign()
-    {
-        GameObject sign = Object.FindObjectOfType<SignScript>().gameObject;
-        EngineHost.SendMouse(sign, "OnMouseOver");
-        EngineHost.SendMouse(sign, "OnMouseDown");
-    }
-
     /// <summary>The right mouse button over a piece of furniture: the chosen worker goes to work there.</summary>
     static void WorkAt(string furniture)
     {
@@ -64,26 +57,12 @@ public class ChainTests : Engine
         EngineHost.RunFrames(2);
     }
 
-    /// <summary>The hand-drawn accept button of a customer's order window, clicked (UI.Button counts a release once in
-    /// UI.maxTicks OnGUI passes).</summary>
-    static void Accept(NPCScript customer)
-    {
-        UI.hitCount = 0;
-        for (int i = 0; i < UI.maxTicks; i++)
-        {
-            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
-            Input.HostSetMousePosition(new Vector3(at.x - UI.Perc(5.65f) + UI.Perc(2.43f), at.y + UI.Perc(12.75f), 0f));
-            Input.HostClickMouse(0);
-            EngineHost.RunFrames(2);
-        }
-    }
-
     /// <summary>The fair's 25 slots played out (the player's set SpawnHandler.spawnCounter 25) and the shop opened at its
     /// sign: the result comes while the line is empty.</summary>
     static void ContestOver()
     {
         typeof(SpawnHandler).GetField("spawnCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SpawnHandler.Instance, 25);
-        ClickSign();
+        Sign();
         Until(() => Dialogues.GetDialogue().text.Contains("Won") || Dialogues.GetDialogue().text.Contains("Draw"));
     }
 
@@ -116,11 +95,11 @@ public class ChainTests : Engine
         bool Lit(TutorialType type) => tips[type][0].activeSelf;
         Space();                                         // task 2000: quest 0, open the shop
         Assert.True(Lit(TutorialType.LEFTCLICK) && !Lit(TutorialType.MARKET));
-        ClickSign();                                     // quest 0: two customers come
+        Sign();                                          // quest 0: two customers come
         Assert.True(Shown("Dialogues/Tutorial/StartingCustomer"));
         Assert.False(Lit(TutorialType.LEFTCLICK));       // every tip put away again
         Until(() => Dialogues.GetDialogueIndex() == 1);  // 2001: the first at the door; 2002 waits for his order
-        Accept(GameHandler.Instance.queue[0]);
+        Press(GameHandler.Instance.queue[0], true);
         Space();                                         // 2004: quest 1, forge it
         WorkAt("Anvil");
         SmithScript oscar = Object.FindObjectOfType<SmithScript>();
@@ -149,7 +128,7 @@ public class ChainTests : Engine
         Input.HostHoldKey(KeyCode.A, true);              // the camera panned to him, left of the screen
         EngineHost.RunFrames(120);
         Input.HostHoldKey(KeyCode.A, false);
-        Accept(GameHandler.Instance.queue.Last());       // the first is on his way out
+        Press(GameHandler.Instance.queue.Last(), true);  // the first is on his way out
         WorkAt("Furnace");                               // its three ingots
         Until(() => { EngineHost.SendMessage(son, "Melting"); EngineHost.Step(); return Count(ResourcesType.INGOTS) >= 3; });
         WorkAt("Anvil");

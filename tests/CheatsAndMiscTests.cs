@@ -8,12 +8,9 @@ using Xunit;
 /// achievements and the chicken).</summary>
 public class CheatsAndMiscTests : Engine
 {
-    readonly List<string> exceptions = new List<string>();
-
     /// <summary>A new game in the main scene, its starting dialogue closed.</summary>
     void StartGame()
     {
-        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(10);
         Space();
@@ -276,7 +273,4 @@ public class CheatsAndMiscTests : Engine
         Assert.True(chicken == null);
         Assert.Empty(exceptions);
     }
-
-    // ------------------------------------------------------------------ M2
-
 }

@@ -18,7 +18,7 @@ public class ChristmasTests : Engine
     }
 
     /// <summary>Frames run, the dialogues that open on the way read to their end, until it is done.</summary>
-    static void Until(System.Func<bool> done, int frames)
+    static void ReadingUntil(System.Func<bool> done, int frames)
     {
         for (int i = 0; i < frames && !done(); i++)
             if (Game.IsDialogueOpen()) Space();
@@ -33,10 +33,10 @@ public class ChristmasTests : Engine
         EngineHost.RunFrames(2);
         Assert.True(Shown("Dialogues/Christmas/StartingDialogue"));
         Talk();
-        Smithy.Night();                                  // day 2: Krampus comes to greet
-        Until(() => Shown("Dialogues/Christmas/StartingDialogueKrampus") && !Game.IsDialogueOpen(), 3000);
-        Smithy.Night();                                  // day 3: his order
-        Until(() => Game.menuType == GameHandler.BuildTypes.DECISIONCHOICE, 3000);
+        Night();                                         // day 2: Krampus comes to greet
+        ReadingUntil(() => Shown("Dialogues/Christmas/StartingDialogueKrampus") && !Game.IsDialogueOpen(), 3000);
+        Night();                                         // day 3: his order
+        ReadingUntil(() => Game.menuType == GameHandler.BuildTypes.DECISIONCHOICE, 3000);
         Assert.Equal("KrampusOrder", EventHandler.Instance.GetCurrentEvent().ClassSaveName);
         Button("1. Choice1");
         Button("Confirm");
@@ -56,35 +56,35 @@ public class ChristmasTests : Engine
         {
             Smithy.Cheat(KeyCode.Keypad3);               // 10 ingots: a cage takes 7
             Smithy.Click(Smithy.Named<FurnitureScript>("Anvil"), 1);
-            Engine.Until(() => oscar.GetState() == SmithScript.States.WORKING, 600);
+            Until(() => oscar.GetState() == SmithScript.States.WORKING, 600);
             for (int hit = 0; hit < 40 && Game.items.Count > cage; hit++)   // the hammer's blows (the animation's event)
             {
                 EngineHost.SendMessage(oscar, "AnvilWorking");
                 EngineHost.RunFrames(20);
             }
         }
-        Until(() => Shown("Dialogues/Christmas/KrampusOrder/OrderComplete"), 1500);   // Krampus comes back pleased
+        ReadingUntil(() => Shown("Dialogues/Christmas/KrampusOrder/OrderComplete"), 1500);   // Krampus comes back pleased
         Talk();
         Assert.True(QuestsHandler.Instance.QuestExists(16));
         Smithy.Click(Smithy.Named<FurnitureScript>("bed(Clone)"), 1);                     // to bed: the night's quest
-        Engine.Until(() => InterfaceHandler.Instance.final, 900);
-        Engine.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
+        Until(() => InterfaceHandler.Instance.final, 900);
+        Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
     }
 
     [Fact]
     public void KrampusOrderNotForgedBringsHimForTheWorkerAndHisWayHomeEndsTheDemo()
     {
         KrampusOrderTaken();
-        Smithy.Night();                                  // day 4: the order's day is over
-        Until(() => Shown("Dialogues/Christmas/KrampusOrder/OrderFailed"), 1500);
+        Night();                                         // day 4: the order's day is over
+        ReadingUntil(() => Shown("Dialogues/Christmas/KrampusOrder/OrderFailed"), 1500);
         Space();                                         // his next line sends him for the worker, and waits
         MidgetScript krampus = Visitor(16);
-        Engine.Until(() => krampus.GetType() == 22, 600);   // reached him: the alarm branch
+        Until(() => krampus.GetType() == 22, 600);   // reached him: the alarm branch
         Assert.True(Game.IsDialogueOpen());
         EngineHost.SendMessage(krampus, "Bagging");      // the bag animation's events
         EngineHost.SendMessage(krampus, "AlarmedAction");
         Assert.False(Game.smiths[0].gameObject.activeSelf);
-        Engine.Until(() => InterfaceHandler.Instance.final, 1500);   // home with him
-        Engine.Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
+        Until(() => InterfaceHandler.Instance.final, 1500);   // home with him
+        Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
     }
 }

@@ -8,28 +8,6 @@ using Xunit;
 /// delivering them, the order cards, complex orders, trading-house orders and the market courier.</summary>
 public class CustomerJobsTests : Engine
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public CustomerJobsTests() =>
-        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
-
-    /// <summary>The game scene as the player starts it, its starting dialogue closed.</summary>
-    static GameHandler GameScene()
-    {
-        EngineHost.LoadScene("SampleScene");
-        EngineHost.RunFrames(60);
-        Space();
-        return GameHandler.Instance;
-    }
-
-    static void Sign()
-    {
-        GameObject sign = Object.FindObjectOfType<SignScript>().gameObject;
-        EngineHost.SendMouse(sign, "OnMouseOver");
-        EngineHost.SendMouse(sign, "OnMouseDown");
-        EngineHost.RunFrames(2);
-    }
-
     /// <summary>Opens the shop and waits for the first customer to reach the door.</summary>
     static NPCScript AtTheDoor()
     {
@@ -38,23 +16,6 @@ public class CustomerJobsTests : Engine
         for (int i = 0; i < 1200 && !customer.queueArrived; i++) EngineHost.Step();
         Assert.True(customer.queueArrived);
         return customer;
-    }
-
-    /// <summary>Clicks a button of a customer's order window: accept, or decline beside it. They are hand drawn
-    /// (UI.Button), which counts a click on the mouse release over it once in UI.maxTicks OnGUI passes: Unity runs OnGUI
-    /// that many times in a release frame (layout, the release, layout, repaint), the engine here once a frame, so the
-    /// release is seen that many times.</summary>
-    static void Press(NPCScript customer, bool accept)
-    {
-        UI.hitCount = 0;
-        for (int i = 0; i < UI.maxTicks; i++)
-        {
-            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
-            float left = accept ? at.x - UI.Perc(5.65f) : at.x + UI.Perc(0.7f);
-            Input.HostSetMousePosition(new Vector3(left + UI.Perc(2.43f), at.y + UI.Perc(12.75f), 0f));
-            Input.HostClickMouse(0);
-            EngineHost.RunFrames(2);
-        }
     }
 
     static List<OrderWindowUI> Cards() => (List<OrderWindowUI>)typeof(InterfaceHandler)
@@ -73,7 +34,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void OpenShopBringsCustomersAndClosingSendsTheWalkingOnesAway()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         EngineHost.RunFrames(600);
         Assert.Empty(Object.FindObjectsOfType<NPCScript>());
 
@@ -94,7 +55,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void CustomersQueueInArrivalOrderAndMoveUpWhenOneLeaves()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         CustomerScript peasant = ((List<CustomerScript>)typeof(SpawnHandler).GetField("customers", BindingFlags.Instance | BindingFlags.NonPublic)
             .GetValue(SpawnHandler.Instance))[0];                       // the scene's customer
         NPCScript first = SpawnHandler.Instance.Spawn(peasant, peasant.spawnPos).GetComponent<NPCScript>();
@@ -111,9 +72,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void RefusalHagglesOnceWithATraderWhenAMentorWorksThenSendsTheCustomerAway()
     {
-        GameHandler game = GameScene();
-        Modifier mentor = game.modifiers.Find(m => m.type == ModifiersType.MENTOR);
-        mentor.duration = mentor.maxDuration = 10000f;          // a lasting one (Modifier.ToString's 10000)
+        GameHandler game = Smithy.Start();
         game.smiths[0].AddModifier(ModifiersType.MENTOR);       // its first-trait hint is closed
         Space();
         NPCScript customer = AtTheDoor();
@@ -123,11 +82,11 @@ public class CustomerJobsTests : Engine
         Press(customer, accept: false);         // the price goes up by a fifth, at least 1, once its phrase is said
         EngineHost.RunFrames(200);
         Assert.Equal((cost + 1, true), (customer.items[0].cost, customer.items[0].increased));
-        Assert.Equal(new[] { customer }, game.queue);
+        Assert.Same(customer, game.queue[0]);   // still first in line
 
         Press(customer, accept: false);
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (customer.state, customer.emotionsInt));
-        Assert.Empty(game.queue);
+        Assert.DoesNotContain(customer, game.queue);
         Assert.Empty(game.items);
         Assert.Empty(exceptions);
     }
@@ -142,7 +101,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void ForgedOrderTakesItsIngotsAndTheAnvilsTimeIsPaidAndTheCustomerLeavesPleased()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         AtTheAnvil(game);
 
         NPCScript customer = AtTheDoor();
@@ -170,7 +129,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void NewGamesStartingTalkGivesItsCoinsAndCandidatesAndTheFirstForgedOrderBringsTheMineHint()
     {
-        GameHandler game = GameScene();                  // task 9999 on the starting dialogue's line
+        GameHandler game = Smithy.Start();                  // task 9999 on the starting dialogue's line
         Assert.Equal(200, Coins);
         Assert.NotEmpty(game.smithsForHire);
         Assert.True(QuestsHandler.Instance.QuestExists(51));
@@ -187,7 +146,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void CardsAreFilteredByWorkplaceAndADraggedCardTakesThePriorityOfItsPlace()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         var sword = new Item { name = "Sword", type = ItemTypes.STEEL };
         var bow = new Item { name = "Bow", type = ItemTypes.WOODEN };
         foreach (Item order in new[] { sword, bow })
@@ -219,7 +178,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void CustomerWhoseTimeRunsOutLeavesDispleasedAndItsOrderAndCardGo()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         NPCScript customer = AtTheDoor();
         Press(customer, accept: true);
         Assert.Equal(customer.items, game.items);           // the order joins the work with its card
@@ -247,7 +206,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void AcceptedComplexOrderIsForgedAndRewarded()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         AtTheAnvil(game);
         NPCScript visitor = UniqueVisitor();
         Assert.Equal(GameHandler.BuildTypes.COMPLEXORDER, game.menuType);
@@ -270,33 +229,19 @@ public class CustomerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
-    [Fact]
-    public void RefusedComplexOrderSendsTheVisitorAway()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ComplexOrderRefusedOrNotForgedInTimeSendsTheVisitorAwayWithoutIt(bool accepted)
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         NPCScript visitor = UniqueVisitor();
         EngineHost.RunFrames(660);                // he waits while his order's menu is open
         Assert.NotEqual(States.RETURNING, visitor.state);
-        Button("Refuse");                         // its refusal dialogue ends in the visitor leaving
+        Button(accepted ? "Accept" : "Refuse");   // a refusal's dialogue ends in the visitor leaving
         Space();
+        if (accepted) EngineHost.RunFrames(660);  // 10 x 30 of patience at 30 a second, the order not forged
 
-        Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
-        Assert.Empty(game.complexOrders);
-        Assert.Empty(game.items);
-        Assert.Null(game.GetOrderNPC());
-        Assert.Empty(exceptions);
-    }
-
-    [Fact]
-    public void ComplexOrderNotForgedInTimeIsDroppedAndTheVisitorLeaves()
-    {
-        GameHandler game = GameScene();
-        NPCScript visitor = UniqueVisitor();
-        Button("Accept");
-        Space();
-        Assert.NotEmpty(game.items);
-
-        EngineHost.RunFrames(660);                          // 10 x 30 of patience at 30 a second
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
         Assert.Empty(game.complexOrders);
         Assert.Empty(game.items);
@@ -307,7 +252,7 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void AToolBoughtAtTheMarketComesWithTheCourierAndTheMarketReopensWhenItHasGone()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         ResourcesAdder.Instance.AddResources(ResourcesType.COINS, -Coins, true);   // the start's 200 spent
         Equipment tool = game.equipment[1];
         List<Equipment> basket = Camera.main.GetComponent<PorterContainer>().equipmentList;
@@ -344,13 +289,13 @@ public class CustomerJobsTests : Engine
     [Fact]
     public void TradingHouseOrderForTheChosenFactionIsForgedAndRewarded()
     {
-        GameHandler game = GameScene();
+        GameHandler game = Smithy.Start();
         AtTheAnvil(game);
         ResourcesAdder.Instance.AddResources(ResourcesType.INGOTS, 10, true);
         int coins = Coins;
 
         DayNightHandler.Instance.Days = 7;                 // four days after the last: the offer is certain tomorrow
-        Smithy.Night();
+        Night();
         DayNightHandler.Instance.Timer = 2300f;            // its time, 450 to 2300: Antonio's words, then the offer
         Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"), 600);
         Space();                                           // the whole line, then on

@@ -12,11 +12,15 @@ public abstract class Engine : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "smithy-tests", Guid.NewGuid().ToString("N"));
 
+    /// <summary>The exceptions logged in the test's frames (as Unity logs one and goes on).</summary>
+    protected readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+
     protected Engine()
     {
         Directory.CreateDirectory(dataPath);
         EngineHost.Reset(dataPath);
         SceneBuilder.Install();
+        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
     }
 
     /// <summary>What a UI button or an animation event calls on the live component of that type.</summary>
@@ -53,12 +57,44 @@ public abstract class Engine : IDisposable
         Assert.True(done());
     }
 
+    /// <summary>Night falls (the clock past the day's end) and the next day begins.</summary>
+    internal static void Night()
+    {
+        DayNightHandler.Instance.Timer = 3001f;
+        EngineHost.Step();
+    }
+
     /// <summary>The night before that day.</summary>
     internal static void Night(int day)
     {
         DayNightHandler.Instance.Days = day - 1;
-        DayNightHandler.Instance.Timer = 3001f;
-        EngineHost.Step();
+        Night();
+    }
+
+    /// <summary>The shop opened at its sign (the mouse over it, pressed).</summary>
+    internal static void Sign()
+    {
+        GameObject sign = Object.FindObjectOfType<SignScript>().gameObject;
+        EngineHost.SendMouse(sign, "OnMouseOver");
+        EngineHost.SendMouse(sign, "OnMouseDown");
+        EngineHost.RunFrames(2);
+    }
+
+    /// <summary>Clicks a button of a customer's order window: accept, or decline beside it. They are hand drawn
+    /// (UI.Button), which counts a click on the mouse release over it once in UI.maxTicks OnGUI passes: Unity runs OnGUI
+    /// that many times in a release frame (layout, the release, layout, repaint), the engine here once a frame, so the
+    /// release is seen that many times.</summary>
+    internal static void Press(NPCScript customer, bool accept)
+    {
+        UI.hitCount = 0;
+        for (int i = 0; i < UI.maxTicks; i++)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(customer.transform.position);
+            float left = accept ? at.x - UI.Perc(5.65f) : at.x + UI.Perc(0.7f);
+            Input.HostSetMousePosition(new Vector3(left + UI.Perc(2.43f), at.y + UI.Perc(12.75f), 0f));
+            Input.HostClickMouse(0);
+            EngineHost.RunFrames(2);
+        }
     }
 
     internal static int Count(ResourcesType type) => ResourcesAdder.Instance.ResourceCount(type);

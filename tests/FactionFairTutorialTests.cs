@@ -29,12 +29,6 @@ public class FactionFairTutorialTests : Engine
         Space();
     }
 
-    static void Night()
-    {
-        Clock.Timer = 3001f;
-        EngineHost.Step();
-    }
-
     /// <summary>The collector set for the day comes at 900 on the clock and walks from the left to the door.</summary>
     static AmbassadorScript CollectorArrives()
     {

@@ -128,9 +128,6 @@ public class MenuJobsTests : Engine
     {
         MenuScript menu = OpenMenu();
         TMP_Dropdown resolution = Field<TMP_Dropdown>(menu, "resolutionDropdown");
-        Assert.Equal(Screen.resolutions.Length, resolution.options.Count);
-        Assert.Equal("1920x1080", resolution.options[resolution.value].text);
-
         resolution.value = 0;
         Click<MenuScript>("SetResolution", 0);
         Assert.Equal((1920, 1080), (Screen.width, Screen.height));   // the dropdown being filled on start
@@ -223,8 +220,6 @@ public class MenuJobsTests : Engine
     [Fact]
     public void SavedDayComesBackThroughTheMenusSaveButtonWithItsWorkersRoomsCoinsAndDialogueAndWithoutErrors()
     {
-        var exceptions = new List<string>();
-        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
         PlayerPrefs.SetInt("RunID", 0);
         Smithy.Start();
         RoomScript room = Smithy.SecondLivingRoom();

@@ -10,8 +10,6 @@ public class StartTests : Engine
     [Fact]
     public void NewSandboxGameRunsOneWholeDayAndSavesAtNight()
     {
-        var exceptions = new List<string>();
-        EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
 
         EngineHost.LoadScene(0);
         EngineHost.RunFrames(30);

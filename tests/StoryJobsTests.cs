@@ -98,11 +98,6 @@ public class StoryJobsTests : Engine
     /// <summary>The visitors about (SpawnHandler.SpawnHeadman's), by their type.</summary>
     static int[] Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType()).ToArray();
 
-    /// <summary>The visitors walk at 5, five times the scene's pace, to keep the tests short in frames.</summary>
-    static void VisitorsWalk() =>
-        ((GameObject)typeof(SpawnHandler).GetField("headman", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .GetValue(SpawnHandler.Instance)).GetComponent<MidgetScript>().speed = 5f;
-
     static bool Shown(string path) => Dialogues.IsDialogueShown(path);
 
     /// <summary>Space shows the whole line, then moves on, until the dialogue closes.</summary>
@@ -149,7 +144,6 @@ public class StoryJobsTests : Engine
     public void DecisionEventOffersTheRulersChoicesAndTakesOnlyAnAffordableOne()
     {
         GameHandler game = Scene(false);
-        VisitorsWalk();
         FactionScript.Instance.currentFaction = FactionScript.Instance.GetFaction("England");
         ResourcesAdder.Instance.AddResources(ResourcesType.COINS, 20 - Count(ResourcesType.COINS), true);
         game.horseArrived = true;                        // the courier is out: the broken cart cannot come
@@ -186,12 +180,14 @@ public class StoryJobsTests : Engine
     public void NightlyModifierDrawStartsItsIntroWhoseRefusalBringsTheModifier()
     {
         GameHandler game = Scene(false);
-        VisitorsWalk();
         Random.InitState(96);                            // the night's rolls are random: on this one the modifier changes
         Night(4);                                        // and the draw lands on construction, whose headman comes
         DayNightHandler.Instance.Timer = 1500f;
         EngineHost.Step();
         Assert.Contains(129, Visitors);
+        Until(() => Shown("Dialogues/BanditTaxes"));      // the tax collector's day: paid on the way
+        Read();
+        Button("Pay");
         Until(() => Shown("Dialogues/Modifiers/Building/StartingDialogue"));
         Read();
         Assert.Equal(GameHandler.BuildTypes.DECISIONCHOICE, game.menuType);
@@ -211,7 +207,6 @@ public class StoryJobsTests : Engine
     public void SideQuestComesOnASummerNightAndHelpingHobinBringsItsNextStep()
     {
         Scene(false);
-        VisitorsWalk();
         Assert.False(EventHandler.Instance.IsPossible(27));   // winter: Hobin does not come
         SeasonsHandler.Instance.SetSeason(Seasons.SUMMER);
         Random.InitState(5);                             // the roll draws one of the possible side quests: here Hobin
@@ -233,7 +228,6 @@ public class StoryJobsTests : Engine
     public void SideQuestsFirstChoiceSendsItsVisitorHomeAndFinishesThePart()
     {
         Scene(false);
-        VisitorsWalk();
         CheatsHandler.Instance.debugMode = true;         // the witch from the cheat panel
         Press(KeyCode.KeypadPlus);
         Button("Выбрать событие");
@@ -257,7 +251,6 @@ public class StoryJobsTests : Engine
     public void CheatPanelStartsEachIncident()
     {
         GameHandler game = Scene(false);
-        VisitorsWalk();
         CheatsHandler.Instance.debugMode = true;
         Input.HostPressKey(KeyCode.KeypadPlus);
         EngineHost.RunFrames(2);
@@ -283,7 +276,6 @@ public class StoryJobsTests : Engine
     public void FloodsHeadmanOffersItsFiveChoicesAndTheChurchsSendsHimHome()
     {
         Scene(false);
-        VisitorsWalk();
         CheatsHandler.Instance.debugMode = true;
         Press(KeyCode.KeypadPlus);
         Button("Выбрать событие");

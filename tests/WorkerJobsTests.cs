@@ -8,14 +8,12 @@ using Object = UnityEngine.Object;
 /// point of the ground, its buttons, the IMGUI buttons, the cheat keys of a developer build.</summary>
 static class Smithy
 {
-    /// <summary>A new sandbox game, its starting dialogue closed (once its line has finished typing) and the 200 coins it
-    /// gives (task 9999) spent, so that a test counts only the coins it gives.</summary>
+    /// <summary>A new sandbox game, its starting dialogue closed (once its line has finished typing).</summary>
     public static GameHandler Start()
     {
         EngineHost.LoadScene("SampleScene");
         EngineHost.RunFrames(2);
         Engine.Space();
-        ResourcesAdder.Instance.AddResources(ResourcesType.COINS, -Engine.Count(ResourcesType.COINS), true);
         return GameHandler.Instance;
     }
 
@@ -46,13 +44,6 @@ static class Smithy
         Engine.Press(key);
     }
 
-    /// <summary>Night falls (the clock past the day's end) and the next day begins.</summary>
-    public static void Night()
-    {
-        DayNightHandler.Instance.Timer = 3001f;
-        EngineHost.Step();
-    }
-
     /// <summary>A worker the story sends (SpawnHandler.SpawnSmith, as NewWorker and the dialogues do), come in and paid.</summary>
     public static SmithScript Newcomer()
     {
@@ -81,8 +72,6 @@ static class Smithy
     /// a choice in it) chosen at its warning sign, and its furniture shop opened.</summary>
     public static RoomScript Room(int slot, string name, int row, int choice)
     {
-        Cheat(KeyCode.Keypad1);
-        Cheat(KeyCode.Keypad1);
         Engine.Button("Build");
         Click(Live<BuildRoom>(slot));
         Object.FindObjectOfType<RoomConstructionUI>().Apply();
@@ -115,10 +104,6 @@ static class Smithy
 /// <summary>Jobs E1–E7: the worker the scene holds, the protagonist, and those hired.</summary>
 public class WorkerJobsTests : Engine
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public WorkerJobsTests() => EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
-
     static GameHandler Game => GameHandler.Instance;
     static SmithScript Arthur => Smithy.Live<SmithScript>();
 
@@ -179,7 +164,7 @@ public class WorkerJobsTests : Engine
         Smithy.Start();
         Smithy.SecondLivingRoom();
         Assert.Equal(2, Game.workersCount);
-        Smithy.Night();                                   // new candidates every night
+        Night();                                          // new candidates every night
         Smithy.Cheat(KeyCode.Keypad1);
         int coins = Count(ResourcesType.COINS);
         Smith candidate = Game.smithsForHire[0];
@@ -320,8 +305,8 @@ public class WorkerJobsTests : Engine
         EngineHost.RunFrames(620);                        // hungry: damage it cannot take while others work
         Assert.True(newcomer.Ill());
         while (Game.IsDialogueOpen()) Space();
-        Smithy.Night();
-        Smithy.Night();
+        Night();
+        Night();
         Assert.True(newcomer.IsDead());
         EngineHost.SendMessage(newcomer, "DeathEnd");     // the death animation's end
         EngineHost.RunFrames(2);

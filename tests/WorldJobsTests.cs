@@ -9,10 +9,6 @@ using Xunit;
 /// global modifier rotation; the camera; the village life behind the smithy.</summary>
 public class WorldJobsTests : Engine
 {
-    readonly List<string> exceptions = new List<string>();
-
-    public WorldJobsTests() => EngineHost.Logged += (level, text) => { if (level == "Exception") exceptions.Add(text); };
-
     static T Get<T>(object target, string field) =>
         (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
@@ -204,7 +200,6 @@ public class WorldJobsTests : Engine
     {
         Sandbox();
         CameraController camera = CameraController.Instance;
-        camera.speed = 10f;                                              // the Inspector's pan speed
         ParallaxVertical layer = camera.parallaxes[0];                   // the scene's background layer
         float hills = layer.transform.position.x;
         void Hold(KeyCode key, int frames)
@@ -217,19 +212,19 @@ public class WorldJobsTests : Engine
 
         float x = camera.transform.position.x;
         Hold(KeyCode.D, 30);
-        Assert.Equal(x + 5f, camera.transform.position.x, 1);
+        Assert.Equal(x + 0.5f, camera.transform.position.x, 1);   // the scene's pan speed, 1 a second
         Assert.True(layer.transform.position.x > hills);                 // the layer follows
-        Hold(KeyCode.RightArrow, 300);
+        Hold(KeyCode.RightArrow, 3000);
         Assert.InRange(camera.transform.position.x, 12f, 12.2f);         // the right border
-        Hold(KeyCode.A, 600);
+        Hold(KeyCode.A, 6000);
         Assert.InRange(camera.transform.position.x, -7.2f, -7f);
-        Hold(KeyCode.W, 300);
+        Hold(KeyCode.W, 3000);
         Assert.InRange(camera.transform.position.y, 2f, 2.2f);
-        Hold(KeyCode.DownArrow, 600);
+        Hold(KeyCode.DownArrow, 6000);
         Assert.InRange(camera.transform.position.y, -9.2f, -9f);
 
         camera.StartMoving(new Vector2(50f, -20f));                      // to an arrival, kept within the borders
-        for (int i = 0; i < 600 && camera.moving; i++) EngineHost.Step();
+        for (int i = 0; i < 6000 && camera.moving; i++) EngineHost.Step();
         Assert.Equal((12f, -7f), (camera.transform.position.x, camera.transform.position.y));
 
         Camera view = Camera.main;
