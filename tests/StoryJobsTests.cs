@@ -205,6 +205,36 @@ public class StoryJobsTests : Engine
         Assert.False(Shown("Dialogues/Modifiers/Building/StartingDialogue"));
     }
 
+    [Fact]
+    public void ModifierIntrosAcceptedOrderEndsItsVisitWhenItsItemIsForged()
+    {
+        GameHandler game = Scene(false);
+        VisitorsWalk();
+        CheatsHandler.Instance.debugMode = true;         // the blizzard's intro from the cheat panel
+        Press(KeyCode.KeypadPlus);
+        Button("Выбрать событие");
+        Button("Буря");
+        Press(KeyCode.KeypadPlus);
+        Until(() => Shown("Dialogues/Modifiers/Blizzard/StartingDialogue"));
+        Read();
+        Button("1. AcceptOrder");
+        Button("Confirm");
+        Until(() => Shown("Dialogues/Modifiers/Blizzard/AcceptOrder"));
+        Read();
+        Assert.Equal(new[] { 155 }, Quests);             // the mirror's order: the visitor waits at the door for it
+        Assert.Equal(States.WAITING, Object.FindObjectsOfType<MidgetScript>().Single(m => m.GetType() == 205).GetState());
+
+        Smithy.Click(Smithy.Named<FurnitureScript>("Anvil"), 1);
+        Press(KeyCode.Keypad3);                          // a developer build's ingots
+        Until(() => game.smiths[0].GetState() == SmithScript.States.WORKING, 600);
+        EngineHost.SendMessage(game.smiths[0], "AnvilWorking");   // the hammer's blow
+        Until(() => Shown("Dialogues/Modifiers/Blizzard/FinishOrder"));   // the quest's finish dialogue
+        Read();
+        Until(() => !Visitors.Contains(205));            // home again
+        Assert.False(EventHandler.Instance.EventInProcess());  // the intro is over
+        Assert.Equal(GlobalTitles.BLIZZARD, DayNightHandler.Instance.currentModifier.GetTitle());
+    }
+
     // ------------------------------------------------------------------ H3
 
     [Fact]
