@@ -1488,7 +1488,7 @@ public partial class GameHandler
             return;
         }
         Decision next = ev.nextDecisions[chosenDecision];
-        if (next == null || !next.IsAvailable())
+        if (next == null || !next.IsAvailable() || !next.HasQuest())
         {
             return;
         }
@@ -2148,7 +2148,8 @@ public partial class GameHandler
         for (int i = 0; i < ev.nextDecisions.Count; i++)
         {
             Decision next = ev.nextDecisions[i];
-            if (next == null)
+            // A choice tied to a quest (Decision.HasQuest: hasQuest, noQuest) is offered only while it holds.
+            if (next == null || !next.HasQuest())
             {
                 continue;
             }
