@@ -98,6 +98,16 @@ public class StoryJobsTests : Engine
     /// <summary>The visitors about (SpawnHandler.SpawnHeadman's), by their type.</summary>
     static int[] Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType()).ToArray();
 
+    /// <summary>The cheat panel of a developer build: the event chosen under "Выбрать событие".</summary>
+    static void CheatEvent(string button)
+    {
+        CheatsHandler.Instance.debugMode = true;
+        Press(KeyCode.KeypadPlus);
+        Button("Выбрать событие");
+        Button(button);
+        Press(KeyCode.KeypadPlus);
+    }
+
     static bool Shown(string path) => Dialogues.IsDialogueShown(path);
 
     /// <summary>Space shows the whole line, then moves on, until the dialogue closes.</summary>
@@ -205,11 +215,7 @@ public class StoryJobsTests : Engine
     public void ModifierIntrosAcceptedOrderEndsItsVisitWhenItsItemIsForged()
     {
         GameHandler game = Scene(false);
-        CheatsHandler.Instance.debugMode = true;         // the blizzard's intro from the cheat panel
-        Press(KeyCode.KeypadPlus);
-        Button("Выбрать событие");
-        Button("Буря");
-        Press(KeyCode.KeypadPlus);
+        CheatEvent("Буря");   // the blizzard's intro from the cheat panel
         Until(() => Shown("Dialogues/Modifiers/Blizzard/StartingDialogue"));
         Read();
         Button("1. AcceptOrder");
@@ -257,11 +263,7 @@ public class StoryJobsTests : Engine
     public void SideQuestsFirstChoiceSendsItsVisitorHomeAndFinishesThePart()
     {
         Scene(false);
-        CheatsHandler.Instance.debugMode = true;         // the witch from the cheat panel
-        Press(KeyCode.KeypadPlus);
-        Button("Выбрать событие");
-        Button("Ведьма 1");
-        Press(KeyCode.KeypadPlus);
+        CheatEvent("Ведьма 1");   // the witch from the cheat panel
         Until(() => Shown("Dialogues/Sidequests/Witch/StartingDialogue"));
         Read();
         int coins = Count(ResourcesType.COINS);
@@ -305,11 +307,7 @@ public class StoryJobsTests : Engine
     public void FloodsHeadmanOffersItsFiveChoicesAndTheChurchsSendsHimHome()
     {
         Scene(false);
-        CheatsHandler.Instance.debugMode = true;
-        Press(KeyCode.KeypadPlus);
-        Button("Выбрать событие");
-        Button("Беженцы");
-        Press(KeyCode.KeypadPlus);
+        CheatEvent("Беженцы");
         Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));
         Read();
         Assert.Equal(new[] { "1. Nothing", "2. French", "3. English", "4. NothingThird", "5. Church" },
