@@ -378,9 +378,10 @@ public class Decision
     /// </summary>
     public void ChooseDecision(LocalEvent currentEvent, int _ID) // Выбор следующего события в дереве решений
     {
-        if (parentEvent.allDecisions.Find(x => x.ID == nextDecisionsIndexes[_ID]).IsAvailable())
+        Decision next = parentEvent.allDecisions.Find(x => x.ID == nextDecisionsIndexes[_ID]);
+        if (next.IsAvailable())
         {
-            currentEvent.SetCurrentDecision(parentEvent.allDecisions.Find(x => x.ID == nextDecisionsIndexes[_ID]));
+            currentEvent.SetCurrentDecision(next);
         }
     }
 

@@ -217,10 +217,7 @@ public static partial class SceneBuilder
             (slots[i].index, slots[i].room) = (i, rooms[i].gameObject);
             slots[i].transform.position = rooms[i].transform.position;
             slots[i].neighbours = slots.Where((s, j) => Math.Abs(i - j) == 1).Select(s => s.gameObject).ToList();
-            // A room built in play is saved built and its slot taken; a save refers to each slot by its own name.
-            slots[i].name = "BuildRoom" + i;
-            slots[i].gameObject.AddComponent<ES3AutoSave>();
-            rooms[i].gameObject.AddComponent<ES3AutoSave>();
+            Saved(slots[i], rooms[i]);
             (rooms[i].leftNeighbour, rooms[i].rightNeighbour) = (i > 0 ? rooms[i - 1] : null, i + 1 < rooms.Length ? rooms[i + 1] : null);
             game.roomsBuilt[i] = rooms[i].built;
         }
@@ -231,9 +228,7 @@ public static partial class SceneBuilder
         RoomScript mine = Room("Room4", under, 0f, RoomTypes.NONE, -1);
         (under.index, under.room, under.neighbours) = (slots.Length, mine.gameObject, new List<GameObject> { slots[0].gameObject });
         under.transform.position = mine.transform.position;
-        under.name = "BuildRoom" + under.index;
-        under.gameObject.AddComponent<ES3AutoSave>();
-        mine.gameObject.AddComponent<ES3AutoSave>();
+        Saved(under, mine);
         slots[0].neighbours.Add(under.gameObject);
         game.roomsAdder = slots.Append(under).Select(s => s.gameObject).ToList();
 
@@ -327,6 +322,14 @@ public static partial class SceneBuilder
     }).ToList();
 
     static SpriteRenderer Part(GameObject room, string name) => room.transform.Find(name).GetComponent<SpriteRenderer>();
+
+    /// <summary>A room built in play is saved built and its slot taken; a save refers to each slot by its own name.</summary>
+    static void Saved(BuildRoom slot, RoomScript room)
+    {
+        slot.name = "BuildRoom" + slot.index;
+        slot.gameObject.AddComponent<ES3AutoSave>();
+        room.gameObject.AddComponent<ES3AutoSave>();
+    }
 
     static BuildRoom Slot()
     {
