@@ -2371,7 +2371,7 @@ public partial class GameHandler
             case JournalPages:
                 {
                     DrawBookPages(quests.completeQuests.FindAll(x => x.chapter == journalIntChapter), page);
-                    if (GUI.Button(Cell(1, 12), L.G("Chapter") + " " + (journalIntChapter + 1)))
+                    if (GUI.Button(Cell(1, 11), L.G("Chapter") + " " + (journalIntChapter + 1)))
                     {
                         journalIntChapter = journalIntChapter == 0 ? 1 : 0;
                         journalInt = 0;

@@ -225,6 +225,7 @@ public class CustomerJobsTests : Engine
         Assert.Equal(renown + 3, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));   // the order's renown, 3 at least
         Assert.Empty(game.complexOrders);
         Assert.Equal((States.RETURNING, CustomerEmotions.PLEASED), (visitor.state, visitor.emotionsInt));
+        Assert.Equal("LinkOrder", QuestsHandler.Instance.completeQuests.Single().title);   // his journal page
         Assert.Null(game.GetOrderNPC());
         Assert.Empty(exceptions);
     }
@@ -243,6 +244,7 @@ public class CustomerJobsTests : Engine
         if (accepted) EngineHost.RunFrames(660);  // 10 x 30 of patience at 30 a second, the order not forged
 
         Assert.Equal((States.RETURNING, CustomerEmotions.DISPLEASED), (visitor.state, visitor.emotionsInt));
+        Assert.Equal(accepted ? "LinkOrderFailed" : "LinkOrderDeclined", QuestsHandler.Instance.completeQuests.Single().title);
         Assert.Empty(game.complexOrders);
         Assert.Empty(game.items);
         Assert.Null(game.GetOrderNPC());
@@ -300,9 +302,11 @@ public class CustomerJobsTests : Engine
         Until(() => DialogueManager.Instance.IsDialogueShown("Dialogues/GlobalOrders/StartingDialogue1"), 600);
         Space();                                           // the whole line, then on
         Space();
-        Assert.Equal(new[] { "1. England", "2. France", "3. Bandits", "4. Church", "5. Witches", "6. Refuse" },
-            GUI.LastFrameButtons.Where(b => b.Contains(". ")));
-        Button("5. Witches");
+        // The two sides lowest in fame (all at 50: ties go to the later) and one drawn from the rest, then Refuse.
+        string[] sides = GUI.LastFrameButtons.Where(b => b.Contains(". ")).ToArray();
+        Assert.Equal(new[] { "2. Church", "3. Witches", "4. Refuse" }, sides.Skip(1));
+        Assert.Contains(sides[0], new[] { "1. England", "1. France", "1. Bandits" });
+        Button("3. Witches");
         Button("Confirm");
         GlobalOrder order = GlobalOrdersHandler.Instance.GetLastOrder();
         Assert.Equal(FactionsEnum.WITCHES, order.faction.faction);

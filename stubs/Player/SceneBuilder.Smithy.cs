@@ -49,8 +49,9 @@ public static partial class SceneBuilder
             SetField(layer, "coefficientHorizontal", 1f);
             return new List<ParallaxVertical> { layer };
         });
-        // A name for each of the night's three candidates (GameHandler.SmithsAdder draws them from 1 on).
-        SceneData[(typeof(GameHandler), "names")] = (Func<object>)(() => new List<string> { "Name0", "Name1", "Name2", "Name3" });
+        // The names the night's three candidates take (GameHandler.SmithsAdder draws them from 1 on), enough for them
+        // beside a worker in each living place the five slots allow.
+        SceneData[(typeof(GameHandler), "names")] = (Func<object>)(() => Enumerable.Range(0, 9).Select(i => "Name" + i).ToList());
 
         // Room styles, each list two (the style a room has and one more), with a price and the renown cap they raise.
         foreach (string parts in new[] { "roofs", "backs", "doors", "floors", "minebacks", "ladders", "minefloors" })
@@ -115,6 +116,8 @@ public static partial class SceneBuilder
         {
             new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 0, 0, 0, 0, 0, 0, Sprites(1)[0], "", "") { count = 901 },
             new Equipment(Equipment.EquipmentTypes.INSTRUMENTS, 1, 0, 0, 0, 0, 10, Sprites(1)[0], "", "Equipment1") { count = 0 },
+            // The grandfather's mining tools, given at the end of the first mine's quest (QuestsHandler, quest 53).
+            new Equipment(Equipment.EquipmentTypes.MINING, 0, 1, 0, 0, 0, 10, Sprites(1)[0], "", "GrandpaMiningInstruments") { count = 0 },
         });
         // The picture a tool card shows under the mouse while it is dragged: the tool's own on its child (OnBeginDrag).
         foreach (Type card in new[] { typeof(InstrumentChoiceUI), typeof(EquipmentChoiceUI) })

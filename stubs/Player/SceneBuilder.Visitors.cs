@@ -96,6 +96,8 @@ public static partial class SceneBuilder
         // A torch, lit at night, and the village's ambient sound, which the options' ambience level sets
         // (AudioController.SetSound sets every AudioEntity by its kind).
         SceneData[(typeof(AudioEntity), "type")] = (Func<object>)(() => AudioType.AMBIENCE);
+        // The ruler a new game starts under (the fairs choose their own, FactionScript.Start): the Bandits.
+        SceneData[(typeof(FactionScript), "currentFaction")] = (Func<object>)(() => new Faction { faction = FactionsEnum.BANDITS, name = "Bandits" });
         SceneData[(typeof(FactionScript), "flags")] = (Func<object, object>)(_ => Object.FindObjectsOfType<FlagScript>().Select(f => f.gameObject).ToList());
         SceneData[(typeof(FactionScript), "tents")] = (Func<object, object>)(_ => Object.FindObjectsOfType<BackgroundTentScript>().ToList());
         SceneData[(typeof(SpawnHandler), "soldier")] = (Func<object>)(() => Visitor<SoldierScript>("soldier", soldier =>

@@ -88,8 +88,6 @@ public static partial class SceneBuilder
         [(typeof(SmithScript), "smithUI")] = new[] { typeof(AnchorUI) },
         [(typeof(InterfaceHandler), "orderPrefab")] = new[] { typeof(CanvasGroup), typeof(RectTransform) },
         [(typeof(InterfaceHandler), "ordersList")] = new[] { typeof(UnityEngine.UI.HorizontalLayoutGroup) },
-        // The equipment panel's worker rows, one under another (InterfaceHandler.UpdateWorkers), each a UI object.
-        [(typeof(InterfaceHandler), "workersList")] = new[] { typeof(UnityEngine.UI.VerticalLayoutGroup) },
         [(typeof(InterfaceHandler), "workerEquipmentPrefab")] = new[] { typeof(RectTransform) },
         [(typeof(FactionScript), "ambassador")] = new[] { typeof(AudioSource), typeof(Animator) },
         [(typeof(SpawnHandler), "beggar")] = new[] { typeof(Animator) },
@@ -165,7 +163,7 @@ public static partial class SceneBuilder
         }).ToList()),
         // A trait takes its type again from typeSetter when a worker starts with it (Initialize).
         [(typeof(GameHandler), "traits")] = (Enum.GetValues(typeof(TraitsType)).Length, "type,typeSetter"),
-        [(typeof(SmithScript), "skillLevels")] = (Enum.GetValues(typeof(SkillType)).Length, "type"),
+        [(typeof(SmithScript), "skillLevels")] = ((int)SkillType.LOGS + 1, "type"),   // IRON names SMITH again
         // A worker's icons: a trait's by its type (a random trait is drawn from their count), a modifier's by its
         // typeSetter, an emotion's by the numbers SmithScript.SetEmotions is given (0-11).
         [(typeof(TraitsTextures), "textures")] = Enum.GetValues(typeof(TraitsType)).Length,
@@ -174,6 +172,15 @@ public static partial class SceneBuilder
         // The spells' own pictures: a new game numbers each spell by its picture's place here, a loaded one looks it up.
         [(typeof(SpellsHandler), "pictures")] = (Func<object, object>)(handler =>
             ((SpellsHandler)handler).factionSpells.Values.SelectMany(spells => spells).Select(spell => spell.picture).ToList()),
+        // The equipment panel's worker rows, one under another (InterfaceHandler.UpdateWorkers: three at a time), each a UI
+        // object, the list on the screen's middle.
+        [(typeof(InterfaceHandler), "workersList")] = (Func<object, object>)(ui =>
+        {
+            GameObject list = Child(((Component)ui).gameObject, "workersList");
+            list.AddComponent<UnityEngine.UI.VerticalLayoutGroup>();
+            list.transform.position = new Vector3(960f, 640f, 0f);
+            return list.transform;
+        }),
         [(typeof(InterfaceHandler), "filterButtons")] = 4, [(typeof(InterfaceHandler), "openFilterButtons")] = 4,   // by OrderFilter
         // A customer's order picks the item's small picture by the item's place in its item file (one item).
         [(typeof(NPCScript), "portraits")] = 18,
