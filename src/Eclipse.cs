@@ -94,6 +94,11 @@ public class Eclipse : LocalEvent
     /// </summary>
     protected override void InvokeDecision(Decision decision)
     {
-        if (decision.ID == 0) SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(207, 31f, 16f);
+        switch (decision.ID)
+        {
+            case 0:
+                SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(207, 31f, 16f);
+                break;
+        }
     }
 }

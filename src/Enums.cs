@@ -136,9 +136,9 @@ public enum FactionsEnum
 public enum FoodStates
 {
 	NORMAL,
-	ROTTEN,
 	// SmithScript names the fresh state GOOD.
-	GOOD = NORMAL
+	GOOD = NORMAL,
+	ROTTEN
 }
 
 public enum FurnitureTypes
@@ -447,14 +447,14 @@ public enum SkillCheckType
 public enum SkillType
 {
 	SMITH,
+	// SmithScript.SetEquipment names the smithing skill IRON.
+	IRON = SMITH,
 	MELT,
 	GRIND,
 	ORE,
 	WOOD,
 	EAT,
-	LOGS,
-	// SmithScript.SetEquipment names the smithing skill IRON.
-	IRON = SMITH
+	LOGS
 }
 
 public enum SlotType

@@ -355,9 +355,10 @@ public class RoomTypeUI : MonoBehaviour
                 break;
         }
 
+        // SetNeeds counts the room afresh for its new purpose.
         if (roomToCustomize.roomType != oldType)
         {
-            roomToCustomize.functional = false;   // SetNeeds counts the room afresh for its new purpose
+            roomToCustomize.functional = false;
         }
         roomToCustomize.SetNeeds();
     }

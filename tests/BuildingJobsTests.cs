@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -53,7 +52,7 @@ public class BuildingJobsTests : Engine
         Smithy.Sign("Kitchen", 0, "Furniture");
         Smithy.Buy("BED", 2.85f);
         Assert.Equal(2, Game.workersCount);
-        Engine.Button("Close");
+        Button("Close");
 
         Smithy.Sign("House", 2, "RoomType");
         types.SetRoomCustomType(0);

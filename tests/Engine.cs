@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -13,7 +14,7 @@ public abstract class Engine : IDisposable
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "smithy-tests", Guid.NewGuid().ToString("N"));
 
     /// <summary>The exceptions logged in the test's frames (as Unity logs one and goes on).</summary>
-    protected readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+    protected readonly List<string> exceptions = new List<string>();
 
     protected Engine()
     {

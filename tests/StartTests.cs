@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,7 +9,6 @@ public class StartTests : Engine
     [Fact]
     public void NewSandboxGameRunsOneWholeDayAndSavesAtNight()
     {
-
         EngineHost.LoadScene(0);
         EngineHost.RunFrames(30);
         Click<StartscreenScript>("AnvilHit");            // the apprentice's animation events

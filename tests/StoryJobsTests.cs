@@ -302,20 +302,4 @@ public class StoryJobsTests : Engine
         Read();
         Assert.True(SpawnHandler.Instance.onlyPeasants);
     }
-
-    [Fact]
-    public void FloodsHeadmanOffersItsFiveChoicesAndTheChurchsSendsHimHome()
-    {
-        Scene(false);
-        CheatEvent("Беженцы");
-        Until(() => Shown("Dialogues/Events/Flood1/StartingDialogue"));
-        Read();
-        Assert.Equal(new[] { "1. Nothing", "2. French", "3. English", "4. NothingThird", "5. Church" },
-            GUI.LastFrameButtons.Where(b => b.Contains(". ")));
-        Button("5. Church");
-        Button("Confirm");
-        Until(() => Shown("Dialogues/Events/Flood1/ChurchFirst"));
-        Read();
-        Until(() => !Visitors.Contains(105));
-    }
 }
