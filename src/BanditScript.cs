@@ -91,7 +91,7 @@ public class BanditScript : MonoBehaviour
                         // reached once the x positions match.
                         if (Vector2.Distance(transform.position, new Vector2(ladder.transform.position.x, transform.position.y)) <= 0.0f)
                         {
-                            StartClimbing(BuilderStates.WORKING);
+                            StartClimbing(furniture == null ? BuilderStates.LEAVING : BuilderStates.WORKING);
                         }
                     }
                 }
