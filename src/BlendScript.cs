@@ -93,7 +93,7 @@ public class BlendScript : MonoBehaviour
                         {
                             // Black counts as "not set": an eclipseColor left black falls back to
                             // the rain tint.
-                            if (eclipseColor != new Color(0, 0, 0))
+                            if (eclipseColor != new Color(0, 0, 0) && eclipseColor != new Color(0, 0, 0, 0))
                             {
                                 SR.color = eclipseColor;
                             }
