@@ -469,6 +469,7 @@ public class BanditScript : MonoBehaviour
 
                 if (furniture.floor != floor)
                 {
+                    ladderState = furniture.floor > floor ? LadderStates.UP : LadderStates.DOWN;
                     FindLadder();
                 }
                 else

@@ -493,6 +493,7 @@ public class BuilderScript : MonoBehaviour
 
             if (room.floor != floor)
             {
+                ladderState = room.floor > floor ? LadderStates.UP : LadderStates.DOWN;
                 FindLadder();
             }
         }
