@@ -47,9 +47,9 @@ public class Chapter1Olivia : LocalEvent
         switch(decision.ID)
         {
             case 0:
-                // Timer runs in 3000-unit days. Timer 2900 gives Days + 0 with time (2900 + 200) %
-                // 3000 = 100. The day is not advanced when the 200 crosses midnight.
-                SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 120, ""));
+                // Timer runs in 3000-unit days. Timer 2900 gives Days + 1 with time (2900 + 200) %
+                // 3000 = 100. The day is advanced when the 200 crosses midnight.
+                SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 120, ""));
                 break;
         }
     }

@@ -1585,7 +1585,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 									}
 									if (GetDialogue().taskType == 1001)
 									{
-										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 101, ""));
+										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 101, ""));
 										SetReturning("headman", 105);
 									}
 									if (GetDialogue().taskType == 1002)
@@ -1603,7 +1603,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 									}
 									if (GetDialogue().taskType == 1004)
 									{
-										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 102, ""));
+										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 102, ""));
 										SetReturning("headman", 105);
 									}
 									if (GetDialogue().taskType == 1005)
@@ -1685,7 +1685,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 									if (GetDialogue().taskType == 1018)
 									{
 										Singleton<GameHandler>.Instance.MoneySpent(15);
-										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 111, ""));
+										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 111, ""));
 										SetReturning("headman", 111);
 									}
 									if (GetDialogue().taskType == 1019)
@@ -1694,7 +1694,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 									}
 									if (GetDialogue().taskType == 1020)
 									{
-										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 113, ""));
+										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 113, ""));
 										SetReturning("headman", 111);
 									}
 									if (GetDialogue().taskType == 1021)
@@ -1739,7 +1739,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 									}
 									if (GetDialogue().taskType == 1028)
 									{
-										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 119, ""));
+										SerializedSingleton<DayNightHandler>.Instance.SetEventToHappen(new DailyEvent(false, SerializedSingleton<DayNightHandler>.Instance.Days + (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(SerializedSingleton<DayNightHandler>.Instance.Timer) + 200) % 3000, 119, ""));
 									}
 									if (GetDialogue().taskType == 1029)
 									{

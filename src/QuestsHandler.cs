@@ -3223,7 +3223,7 @@ public class QuestsHandler : SerializedSingleton<QuestsHandler>, ISaloObject
                 }
             case 111:
                 {
-                    DayNightHandler.Instance.SetEventToHappen(new DailyEvent(false, DayNightHandler.Instance.Days + Mathf.FloorToInt(DayNightHandler.Instance.Timer) / 3000, (Mathf.FloorToInt(DayNightHandler.Instance.Timer) + 200) % 3000, 114, ""));
+                    DayNightHandler.Instance.SetEventToHappen(new DailyEvent(false, DayNightHandler.Instance.Days + (Mathf.FloorToInt(DayNightHandler.Instance.Timer) + 200) / 3000, (Mathf.FloorToInt(DayNightHandler.Instance.Timer) + 200) % 3000, 114, ""));
                     break;
                 }
             case 112:
