@@ -421,7 +421,7 @@ public class DaughterScript : MonoBehaviour
 				{
 					// Follows the leader's latest awayPos every frame, so a change made while
 					// leaving is picked up.
-					if(awayPos!=fatherTut.awayPos)
+					if(fatherTut.awayPos!=0&&awayPos!=fatherTut.awayPos)
 					{
 						awayPos=fatherTut.awayPos;
 					}
