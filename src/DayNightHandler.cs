@@ -759,9 +759,8 @@ public class DayNightHandler : SerializedSingleton<DayNightHandler>, ISaloObject
                         {
                             SetEventToHappen(new DailyEvent(false, Days, 750, 147));
                         }
-                        // Because this is >= rather than ==, SecondFair runs again on every night
-                        // from day 40 onward.
-                        if (Days >= 40)
+                        // SecondFair runs once, on the night day 40 begins.
+                        if (Days == 40)
                         {
                             SecondFair();
                         }

@@ -263,6 +263,14 @@ public class ChainTests : Engine
         Assert.True(InterfaceHandler.Instance.deathCanvas.gameObject.activeSelf);   // FinishChapter
     }
 
+    [Fact]
+    public void SecondFairComesOnlyOnTheNightDayFortyBegins()
+    {
+        Campaign(41);
+        Assert.False(Shown("Dialogues/Chapter2/FairFail"));
+        Assert.Empty(exceptions);
+    }
+
     // ------------------------------------------------------------------ taxes and defeat
 
     [Fact]
