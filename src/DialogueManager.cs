@@ -214,8 +214,8 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 							{
 								// The flood event's worker is used when that event exists and has
 								// one. Any exception falls back to a random smith. Random.Range
-								// with int bounds excludes the upper bound and starts at 1, so
-								// index 0 is never picked while more smiths exist. With an empty
+								// with int bounds excludes the upper bound, so any index in the
+								// list can be picked. With an empty
 								// list, the else branch still indexes [0] and throws.
 								try
 								{
@@ -228,7 +228,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 									SmithScript smithScript = null;
 									if (Singleton<GameHandler>.Instance.smiths.Count > 0)
 									{
-										smithScript = Singleton<GameHandler>.Instance.smiths[UnityEngine.Random.Range(1, Singleton<GameHandler>.Instance.smiths.Count)];
+										smithScript = Singleton<GameHandler>.Instance.smiths[UnityEngine.Random.Range(0, Singleton<GameHandler>.Instance.smiths.Count)];
 										dialogue.name = L.N(smithScript.name);
 										dialogue.portrait = smithScript.GetDialoguePortrait();
 									}
@@ -561,6 +561,8 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 			{
 				this.dialogueIndex++;
 				this.CurrentPortrait().ChoosePortrait(this.GetDialogue());
+				this.isFilling = false;
+				base.StopAllCoroutines();
 				this.TextFiller(L.G(this.GetDialogue().text));
 				this.dialoguePos = new Vector2((float)(Screen.width / 2) - DialogueManager.Perc(33.85f), (float)Screen.height - DialogueManager.Perc(23f));
 			}
