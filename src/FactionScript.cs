@@ -189,23 +189,23 @@ using Random = UnityEngine.Random;
 		{
 			switch (name)
 			{
-				// Here the England keys map to index 1 and the France keys to index 0, the reverse
-				// of GetFaction.
+				// Here the England keys map to index 0 and the France keys to index 1, as in
+				// GetFaction.
 				case "kauLGoCKNiSaMfGa":
 				{
-					return factions[1].faction;
+					return factions[0].faction;
 				}
 				case "England":
 				{
-					return factions[1].faction;
+					return factions[0].faction;
 				}
 				case "ScIfNVnnDSKwgkpm":
 				{
-					return factions[0].faction;
+					return factions[1].faction;
 				}
 				case "France":
 				{
-					return factions[0].faction;
+					return factions[1].faction;
 				}
 				case "GfzBHDmSBXkiTHBz":
 				{
@@ -470,20 +470,20 @@ using Random = UnityEngine.Random;
 		{
 			// Ties go to the later faction, because the comparison uses <=. Baron, Finley and
 			// Olivia never take part.
-			string lowest_faction = currentFaction.name;
+			string lowest_faction = null;
 
 			foreach(Faction _faction in factions)
 			{
 				if(!factionNames.Contains(_faction.name) && _faction.faction != FactionsEnum.BARON && _faction.faction != FactionsEnum.FINLEY && _faction.faction != FactionsEnum.OLIVIA)
 				{
-					if(_faction.Fame<=GetFaction(lowest_faction).Fame)
+					if(lowest_faction == null || _faction.Fame<=GetFaction(lowest_faction).Fame)
 					{
 						lowest_faction = _faction.name;
 					}
 				}
 			}
 
-			return lowest_faction;
+			return lowest_faction ?? currentFaction.name;
 		}
 
 	public string GetRandomFactionExcept(List<string> factionNames)
