@@ -96,6 +96,7 @@ public class FairSpeaker : MonoBehaviour
         string path = "Phrases/Faircontest/";
         // Cleared first so that Update can't start another line while the list is being reloaded.
         active = speaking = false;
+        StopAllCoroutines();
         dialogues.Clear();
         switch (index)
         {
