@@ -354,7 +354,7 @@ public class FurnitureScript : MonoBehaviour
             {
                 if (worker.GetComponent<SmithScript>().workObject == gameObject
                     && (worker.GetComponent<SmithScript>().GetState() != SmithScript.States.CLIMBING
-                    || worker.GetComponent<SmithScript>().GetState() != SmithScript.States.MINING))
+                    && worker.GetComponent<SmithScript>().GetState() != SmithScript.States.MINING))
                 {
                     worker = null;
                     occupied = false;
@@ -379,7 +379,7 @@ public class FurnitureScript : MonoBehaviour
 
     void SetTypes()
     {
-        SetTypeDefault(type, price);
+        SetTypeDefault(type, startingPrice * 2);
     }
 
     void Update()
@@ -833,16 +833,16 @@ public class FurnitureScript : MonoBehaviour
             || SerializedSingleton<QuestsHandler>.Instance.QuestExists(3) && state == FurnitureTypes.FURNACE))
             || (Singleton<GameHandler>.Instance.menuOpen && Singleton<GameHandler>.Instance.gameMode == GameModes.PLACEMENT
             || state == FurnitureTypes.SHELF || state == FurnitureTypes.BOOKSHELF)
-            || (Singleton<GameHandler>.Instance.tutorial && ((state == FurnitureTypes.FURNACE && Singleton<DialogueManager>.Instance.GetDialogue().taskType == 1)
+            || (Singleton<GameHandler>.Instance.tutorial && ((state == FurnitureTypes.FURNACE && Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 1)
             || (!occupied && ((SerializedSingleton<QuestsHandler>.Instance.QuestExists(10001) 
             || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10002) 
             || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10003) 
             || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10004) 
             || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10005) 
-            || Singleton<DialogueManager>.Instance.GetDialogue().taskType == 6 
-            || Singleton<DialogueManager>.Instance.GetDialogue().taskType == 15) 
+            || Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 6 
+            || Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 15) 
             && state == FurnitureTypes.NONE
-            || (Singleton<DialogueManager>.Instance.GetDialogue().taskType == 16 
+            || (Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 16 
             && state == FurnitureTypes.WORKBENCH))))))
         {
             // Occupied pieces and the tent chest are never highlighted, whatever the menu or
@@ -1329,15 +1329,15 @@ public class FurnitureScript : MonoBehaviour
 
                     if (Singleton<GameHandler>.Instance.tutorial && ((!Singleton<GameHandler>.Instance.menuOpen
                         || Singleton<GameHandler>.Instance.menuType != BuildTypes.PAUSED)
-                        && ((Singleton<DialogueManager>.Instance.GetDialogue().taskType == 1 && state == FurnitureTypes.FURNACE)
+                        && ((Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 1 && state == FurnitureTypes.FURNACE)
                         || (!occupied && ((SerializedSingleton<QuestsHandler>.Instance.QuestExists(10001)
                         || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10002)
                         || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10003)
                         || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10004)
                         || SerializedSingleton<QuestsHandler>.Instance.QuestExists(10005)
-                        || Singleton<DialogueManager>.Instance.GetDialogue().taskType == 6
-                        || Singleton<DialogueManager>.Instance.GetDialogue().taskType == 15) && state == FurnitureTypes.NONE
-                        || (Singleton<DialogueManager>.Instance.GetDialogue().taskType == 16 && state == FurnitureTypes.WORKBENCH)))))
+                        || Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 6
+                        || Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 15) && state == FurnitureTypes.NONE
+                        || (Singleton<DialogueManager>.Instance.GetDialogue()?.taskType == 16 && state == FurnitureTypes.WORKBENCH)))))
                         || (Singleton<GameHandler>.Instance.IsFatherTutorial() && (state == FurnitureTypes.FURNACE && SerializedSingleton<QuestsHandler>.Instance.QuestExists(3)
                         || (state == FurnitureTypes.NONE && (SerializedSingleton<QuestsHandler>.Instance.QuestExists(1)
                         || SerializedSingleton<QuestsHandler>.Instance.QuestExists(4))))))
@@ -1561,10 +1561,10 @@ public class FurnitureScript : MonoBehaviour
                     BC.offset = Singleton<GameHandler>.Instance.minebenches[t].offset;
                     break;
                 case FurnitureTypes.LOGRACK:
-                    BC.size = Singleton<GameHandler>.Instance.chests[t].size;
-                    BC.offset = Singleton<GameHandler>.Instance.chests[t].offset;
-                    // Uses the stored type, not t. For log racks t is five above the type (see
-                    // SetType).
+                    BC.size = Singleton<GameHandler>.Instance.chests[t + 5].size;
+                    BC.offset = Singleton<GameHandler>.Instance.chests[t + 5].offset;
+                    // Uses the stored type. For log racks t is the stored type, five below the
+                    // index SetType gets (see SetType).
                     maxCapacity = Singleton<GameHandler>.Instance.logracksCapacity[type];
                     Singleton<GameHandler>.Instance.CountMaxlogs();
                     SetSprite();
