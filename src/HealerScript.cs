@@ -233,6 +233,7 @@ public class HealerScript : MonoBehaviour
 						{
 							ill.Cure();
 						}
+						workingTimer=600f;
 						// Looks for the next ill smith, or heads out when none are left.
 						SetTarget();
 					}
@@ -281,8 +282,8 @@ public class HealerScript : MonoBehaviour
 		state=BuilderStates.CLIMBING;
 		if(nextState==BuilderStates.LEAVING)
 		{
-			// When the exit is on the same floor, no ladderState is set and workToDo stays as it
-			// was; the healer still enters CLIMBING.
+			// When the exit is on the same floor, no ladderState is set and the healer walks
+			// straight to the exit.
 			if(exit.GetComponent<FurnitureScript>()!=null&&exit.GetComponent<FurnitureScript>().floor>floor)
 			{
 				ladderState=LadderStates.UP;
@@ -296,6 +297,10 @@ public class HealerScript : MonoBehaviour
 				FindLadder();	
 				workToDo=true;
 				return;
+			}
+			else
+			{
+				state=BuilderStates.LEAVING;
 			}
 		}
 		else
@@ -445,6 +450,7 @@ public class HealerScript : MonoBehaviour
 			state=BuilderStates.MOVING;
 			if(ill.floor!=floor)
 			{
+				ladderState=ill.floor>floor?LadderStates.UP:LadderStates.DOWN;
 				FindLadder();
 			}
 		}

@@ -282,13 +282,19 @@ public class WorkerJobsTests : Engine
         SmithScript newcomer = Smithy.Newcomer();
         newcomer.hp = 10f;
         newcomer.AddModifier(ModifiersType.ILL, false);
+        Arthur.AddModifier(ModifiersType.ILL, false);
         Assert.True(newcomer.Ill());
         SpawnHandler.Instance.SpawnDoctor();              // as quest 12 sends him (QuestsHandler.OnQuestComplete)
         InterfaceHandler.Instance.SetTime(2);             // the fast button: 1500 on the clock at 20 a second
         Until(() => Object.FindObjectOfType<HealerScript>() != null, 4600);
         HealerScript doctor = Object.FindObjectOfType<HealerScript>();
         Assert.Equal(26f, doctor.transform.position.x);   // from the right, where visitors come
-        Until(() => !newcomer.Ill(), 3000);
+        Until(() => !newcomer.Ill() || !Arthur.Ill(), 3000);
+        SmithScript second = newcomer.Ill() ? newcomer : Arthur;
+        Until(() => doctor.GetState() == BuilderStates.WORKING, 1200);
+        EngineHost.RunFrames(10);
+        Assert.True(second.Ill());                        // each patient takes the doctor his whole working time
+        Until(() => !second.Ill(), 1200);
         Assert.Equal(60f, newcomer.hp);
         Assert.Equal(BuilderStates.LEAVING, doctor.GetState());
         Until(() => doctor == null, 1200);         // out of the exit
