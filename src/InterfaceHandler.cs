@@ -707,9 +707,9 @@ public class InterfaceHandler : SerializedSingleton<InterfaceHandler>
     public void FinishChapter()
     {
         deathCanvas.gameObject.SetActive(true);
-        finalText.text = L.G(finalText.text);
-        finalButtonText.text = L.G(finalButtonText.text);
-        finalQuitText.text = L.G(finalQuitText.text);
+        deathText.text = L.G(deathText.text);
+        deathButtonText.text = L.G(deathButtonText.text);
+        deathQuitText.text = L.G(deathQuitText.text);
         deathCanvas.DOFade(1f, 1f).SetUpdate(true);
     }
 
@@ -1096,15 +1096,15 @@ public class InterfaceHandler : SerializedSingleton<InterfaceHandler>
                     // sibling order so the layout group lays the cards out by priority.
                     w.transform.SetParent(null);
                 }
-                // While the panel is open, only active cards are reattached and numbered. The rest
-                // stay unparented.
+                // While the panel is open, every card is reattached and only active cards are
+                // numbered.
                 if (orderPanel)
                 {
                     foreach (OrderWindowUI w in shownList)
                     {
+                        w.transform.SetParent(ordersList);
                         if (w.gameObject.activeSelf)
                         {
-                            w.transform.SetParent(ordersList);
                             if (w.GetItemPriority() != 5)
                             {
                                 w.SetPriority(x);
