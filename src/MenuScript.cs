@@ -254,6 +254,7 @@ public class MenuScript : MonoBehaviour
     {
         chooseRun.SetActive(false);
         chooseSave.SetActive(true);
+        saveIndex = 0;
         // Both branches fill only the first page of at most four saves; page 0 is shown on
         // opening.
         if (Singleton<MenuSaveHandler>.Instance.GetSavesList(slotIndex).Count >= 4)
