@@ -220,29 +220,36 @@ public partial class NPCScript : SerializedMonoBehaviour
                     {
                         ironPartItems.AddRange(TypeArrayDeserializer.LoadResourceFromJson<Item>("Items/" + itemsFolder + "/" + SerializedSingleton<DayNightHandler>.Instance.currentModifier.phrasesPath + "MixedIronParts"));
                         woodenPartItems.AddRange(TypeArrayDeserializer.LoadResourceFromJson<Item>("Items/" + itemsFolder + "/" + SerializedSingleton<DayNightHandler>.Instance.currentModifier.phrasesPath + "MixedWoodenParts"));
-                        // These lists are cleared before TryGetValue. On a missed key, the out
-                        // parameter leaves each one as the dictionary's default rather than the
-                        // faction textures.
+                        // These lists are cleared before TryGetValue. On a missed key, each one
+                        // is refilled from the faction textures instead.
                         itemTextures.Clear();
                         ironParts.Clear();
                         woodenParts.Clear();
                         woodenItemTextures.Clear();
-                        if (!eventItemTextures.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out itemTextures))
+                        if (!eventItemTextures.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out textures))
                         {
                             Debug.Log("No item textures for this event found: " + SerializedSingleton<DayNightHandler>.Instance.currentModifier.name);
+                            textures = itemFactionTextures[faction.faction];
                         }
-                        if (!eventWoodenItemTextures.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out woodenItemTextures))
+                        itemTextures.AddRange(textures);
+                        if (!eventWoodenItemTextures.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out textures))
                         {
                             Debug.Log("No wooden textures for this event found: " + SerializedSingleton<DayNightHandler>.Instance.currentModifier.name);
+                            textures = woodenTextures[faction.faction];
                         }
-                        if (!eventIronParts.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out ironParts))
+                        woodenItemTextures.AddRange(textures);
+                        if (!eventIronParts.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out textures))
                         {
                             Debug.Log("No iron parts textures for this event found: " + SerializedSingleton<DayNightHandler>.Instance.currentModifier.name);
+                            textures = ironFactionParts[faction.faction];
                         }
-                        if (!eventWoodenParts.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out woodenParts))
+                        ironParts.AddRange(textures);
+                        if (!eventWoodenParts.TryGetValue(SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle(), out textures))
                         {
                             Debug.Log("No wooden parts textures for this event found: " + SerializedSingleton<DayNightHandler>.Instance.currentModifier.name);
+                            textures = woodenFactionParts[faction.faction];
                         }
+                        woodenParts.AddRange(textures);
                     }
                     catch (Exception)
                     {
