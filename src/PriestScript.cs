@@ -55,9 +55,12 @@ public class PriestScript : MonoBehaviour, ISaloObject
     switch (this.state)
     {
       case VillagerStates.IDLE:
-        // Idle only plays a clip; the waiting timer is never counted down, so no shown code leaves
-        // IDLE.
+        // Idle plays a clip and counts the waiting timer down by 30 a second; at zero the priest
+        // walks to a new spot.
         this.IdleAnimation();
+        this.waitingTimer -= Time.deltaTime * 30f;
+        if ((double) this.waitingTimer <= 0.0)
+          this.SetTarget();
         break;
       case VillagerStates.WALKING:
         this.WalkingAnimation();
