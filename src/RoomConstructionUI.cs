@@ -32,6 +32,8 @@ public class RoomConstructionUI : MonoBehaviour
       thisCanvas.DOFade(1.0f, 0.5f).SetUpdate(true);
       GetComponent<AnchorUI>().objectToFollow = _roomToCustomize.transform;
       roomToCustomize = _roomToCustomize;
+      customInt = (int)roomToCustomize.wallType;
+      roofInt = (int)roomToCustomize.roofType;
       // Makes GameHandler.Instance.customInt nonzero whenever roofType is nonzero, which keeps
       // RoomPartScript parts hidden.
       GameHandler.Instance.customInt = (int)roomToCustomize.roofType;
