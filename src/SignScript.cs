@@ -47,10 +47,9 @@ public class SignScript : MonoBehaviour, ISaloObject {
 		SR = GetComponent<SpriteRenderer>();
 		anim = GetComponent<Animator>();
 
-		// Restores the open animation when the shop was already open on load. Open also counts
-		// quest progress again.
+		// Restores the open animation when the shop was already open on load.
 		if(GameHandler.Instance.shopOpen) {
-			Open();
+			anim.Play(signOpen);
 		}
 	}
 
