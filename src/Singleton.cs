@@ -31,7 +31,7 @@ public abstract class Singleton<T> : MonoBehaviour where T : Component {
     protected virtual void Awake() {
         if(instance == null) {
             instance = this as T;
-        }else{
+        }else if(instance != this as T){
             Destroy(gameObject);
         }
     }
