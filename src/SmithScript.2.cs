@@ -1669,7 +1669,7 @@ public partial class SmithScript : MonoBehaviour
                             {
                                 if (HasModifier(ModifiersType.HUNGRY)) 
                                 {
-                                    Modifier modifier = Singleton<GameHandler>.Instance.modifiers.Find(x => x.type == ModifiersType.HUNGRY);
+                                    Modifier modifier = modifiers.Find(x => x.type == ModifiersType.HUNGRY);
                                     modifiers.Remove(modifier);
                                 }
                                 satiety = maxsatiety;
@@ -1682,7 +1682,7 @@ public partial class SmithScript : MonoBehaviour
 
                                 if (HasModifier(ModifiersType.FULL))
                                 {
-                                    Modifier modifier = Singleton<GameHandler>.Instance.modifiers.Find(x => x.type == ModifiersType.FULL);
+                                    Modifier modifier = modifiers.Find(x => x.type == ModifiersType.FULL);
                                     modifiers.Remove(modifier);
                                 }
                                 GetDamage(20, true);

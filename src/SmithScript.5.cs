@@ -16,18 +16,18 @@ public partial class SmithScript : MonoBehaviour
     /// </summary>
     private void ChangeEquipment()
     {
+        // The title of this snapshot is compared at the end, so skill bonuses and the interface
+        // refresh only run on a real change.
+        Equipment previousEquipment = equipment;
         // With one item or fewer there is nothing to choose between, so slot 0 is used.
         // preferredEquipment must never be empty, or indexing [0] throws.
         if (preferredEquipment.Count <= 1)
         {
             if (equipment != preferredEquipment[0])
                 equipment = preferredEquipment[0];
-            return;
+            goto refreshBonuses;
         }
 
-        // The title of this snapshot is compared at the end, so skill bonuses and the interface
-        // refresh only run on a real change.
-        Equipment previousEquipment = equipment;
         States currentState = state;
         switch(currentState)
         {
@@ -190,6 +190,7 @@ public partial class SmithScript : MonoBehaviour
         }
         // Items are compared by title, not by reference. Two entries with the same title count as
         // no change.
+        refreshBonuses:
         if(equipment.title != previousEquipment.title)
         {
             // Each skill takes the bonus field that matches its type. WOOD reads woodBonus
@@ -258,9 +259,9 @@ public partial class SmithScript : MonoBehaviour
                 {
                     if (HasModifier(ModifiersType.FULL))
                     {
-                        // The instance taken from the global list is the same one AddModifier puts
-                        // into this smith's list, so Remove matches it by reference.
-                        Modifier mod = Singleton<GameHandler>.Instance.modifiers.Find(x => x.type == ModifiersType.FULL);
+                        // The instance is taken from this smith's own list, so Remove matches it
+                        // by reference.
+                        Modifier mod = modifiers.Find(x => x.type == ModifiersType.FULL);
                         modifiers.Remove(mod);
                     }
                     GetDamage(2, true);
@@ -355,10 +356,10 @@ public partial class SmithScript : MonoBehaviour
                 SerializedSingleton<InterfaceHandler>.Instance.Death();
                 return;
             }
-            // The selection moves to the first smith in the list before this object is destroyed.
+            // The selection moves to the first other smith in the list before this object is destroyed.
             if (Singleton<GameHandler>.Instance.chosenSmith == this)
             {
-                Singleton<GameHandler>.Instance.chosenSmith = Singleton<GameHandler>.Instance.smiths[0];
+                Singleton<GameHandler>.Instance.chosenSmith = Singleton<GameHandler>.Instance.smiths.FirstOrDefault(x => x != this);
             }
             RemoveQuestsWithThis();
             Destroy(gameObject);
@@ -477,9 +478,9 @@ public partial class SmithScript : MonoBehaviour
         {
             if (!HasModifier(_type))
             {
-                // The shared template from GameHandler is added, not a copy. A failed texture
+                // A copy of the template from GameHandler is added. A failed texture
                 // lookup is ignored, so the modifier still applies.
-                Modifier mod = Singleton<GameHandler>.Instance.modifiers.Find(x => x.type == _type);
+                Modifier mod = (Modifier)Sirenix.Serialization.SerializationUtility.CreateCopy(Singleton<GameHandler>.Instance.modifiers.Find(x => x.type == _type));
                 modifiers.Add(mod);
                 try
                 {
@@ -684,6 +685,7 @@ public partial class SmithScript : MonoBehaviour
                 }
             }
         }
+        if (crate == null) return;
         // On the same floor, the smith walks there directly with moveInt 4. Otherwise it climbs
         // toward the crate's floor first.
         if (floor == crate.GetComponent<FurnitureScript>().floor)
@@ -996,6 +998,7 @@ public partial class SmithScript : MonoBehaviour
             }
 
         }
+        if (workObject == null) return;
         if (floor == workObject.GetComponent<FurnitureScript>().floor)
         {
             target = workObject.transform.position;
@@ -1046,6 +1049,7 @@ public partial class SmithScript : MonoBehaviour
             }
 
         }
+        if (workObject == null) return;
         Debug.LogError($"Found a table called {workObject.name}, its floor is: {workObject.GetComponent<FurnitureScript>().floor}");
         if (floor == workObject.GetComponent<FurnitureScript>().floor)
         {

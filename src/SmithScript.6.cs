@@ -411,9 +411,7 @@ public partial class SmithScript : MonoBehaviour
 
     private void AteShroom() {
         if (modifiers.Find(x => x.type == ModifiersType.HUNGRY)!=null) {
-            // The modifier removed is the one found in GameHandler's list. It is removed from this
-            // smith's list by reference.
-            Modifier tempModifier = Singleton<GameHandler>.Instance.modifiers.Find(x => x.type == ModifiersType.HUNGRY);
+            Modifier tempModifier = modifiers.Find(x => x.type == ModifiersType.HUNGRY);
             modifiers.Remove(tempModifier);
         }
         // Satiety rises by 30 per shroom. No cap is applied here.

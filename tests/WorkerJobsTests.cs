@@ -302,6 +302,19 @@ public class WorkerJobsTests : Engine
     }
 
     [Fact]
+    public void EachWorkersModifierRunsOutOnItsOwn()
+    {
+        Smithy.Start();
+        SmithScript newcomer = Smithy.Newcomer();
+        Game.modifiers.Find(m => m.type == ModifiersType.FULL).duration = 600f;
+        newcomer.AddModifier(ModifiersType.FULL);
+        EngineHost.RunFrames(300);
+        Arthur.AddModifier(ModifiersType.FULL);
+        Assert.Equal(600f, Arthur.modifiers.Find(m => m.type == ModifiersType.FULL).duration);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
     public void StarvedWorkerFallsIllDiesOnTheSecondNightAndTheLastOneToDieEndsTheGame()
     {
         Smithy.Start();
