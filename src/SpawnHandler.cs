@@ -330,6 +330,10 @@ public class SpawnHandler : SerializedSingleton<SpawnHandler> {
         }
     }
 
+    void DelayedInstantSpawn() {
+        InstantSpawn();
+    }
+
     void PeriodicSpawn() {
         if(GameHandler.Instance.shopOpen || (GameHandler.Instance.woodOpen && GameHandler.Instance.woodenItems)) {
             if(!GameHandler.Instance.IsChristmas() || (GameHandler.Instance.IsChristmas() && !QuestsHandler.Instance.QuestExists(16))) {
@@ -339,7 +343,7 @@ public class SpawnHandler : SerializedSingleton<SpawnHandler> {
                     // 25 yields a second customer 0.75 s later about a quarter of the time. Only
                     // one counter step is taken even when two customers spawn.
                     if(Random.Range(1, 101) <= DayNightHandler.Instance.currentModifier.doubleSpawnRate) {
-                        Invoke("InstantSpawn", 0.75f);
+                        Invoke("DelayedInstantSpawn", 0.75f);
                     }
                     spawnCounter++;
                 }
