@@ -140,7 +140,7 @@ public class Spell
                 case FactionsEnum.BANDITS:
                     switch (index)
                     {
-                        case 0:
+                        case 1:
                             Singleton<FactionScript>.Instance.SwitchBeggar(faction);
                             break;
                     }
