@@ -203,11 +203,11 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 							{
 								if (workerTag == "#DrunkWorker")
 								{
-									SmithScript orFindObjectOfType = (from x in UnityEngine.Object.FindObjectsOfType<SmithScript>()
+									SmithScript drunkSmith = (from x in UnityEngine.Object.FindObjectsOfType<SmithScript>()
 									where x.name == this.drunkWorker
 									select x).FirstOrDefault<SmithScript>();
-									dialogue.name = orFindObjectOfType.name;
-									dialogue.portrait = orFindObjectOfType.GetDialoguePortrait();
+									dialogue.name = drunkSmith.name;
+									dialogue.portrait = drunkSmith.GetDialoguePortrait();
 								}
 							}
 							else

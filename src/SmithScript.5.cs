@@ -592,14 +592,13 @@ public partial class SmithScript : MonoBehaviour
     {
         for (int i = modifiers.Count, j = 0; j < i; j++)
         {
-            Modifier sexyMod = modifiers[j];
-            if (sexyMod != null && sexyMod.IsFulfilled(this))
+            Modifier modifier = modifiers[j];
+            if (modifier != null && modifier.IsFulfilled(this))
             {
-                sexyMod.duration -= Time.deltaTime * 60;
-                modifiers[j] = sexyMod;
-                if (sexyMod.duration <= 0)
+                modifier.duration -= Time.deltaTime * 60;
+                if (modifier.duration <= 0)
                 {
-                    modifiers.Remove(sexyMod);
+                    modifiers.Remove(modifier);
                     i -= 1;
                     j -= 1;
                 }
@@ -782,21 +781,21 @@ public partial class SmithScript : MonoBehaviour
     /// </summary>
     private void FindMine()
     {
-        GameObject[] beds = GameObject.FindGameObjectsWithTag("mine");
-        if (beds.Length > 0)
+        GameObject[] mines = GameObject.FindGameObjectsWithTag("mine");
+        if (mines.Length > 0)
         {
-            List<GameObject> bedsList = new List<GameObject>();
-            foreach (GameObject b in beds)
+            List<GameObject> minesList = new List<GameObject>();
+            foreach (GameObject b in mines)
             {
                 if (!b.GetComponent<FurnitureScript>().occupied)
-                    bedsList.Add(b);
+                    minesList.Add(b);
             }
-            if (bedsList.Count > 0)
+            if (minesList.Count > 0)
             {
-                workObject = bedsList[UnityEngine.Random.Range(0, bedsList.Count - 1)];
+                workObject = minesList[UnityEngine.Random.Range(0, minesList.Count - 1)];
                 if (workObject != null)
                 {
-                    foreach (GameObject b in bedsList)
+                    foreach (GameObject b in minesList)
                     {
                         if (Vector2.Distance(transform.position, b.transform.position) < Vector2.Distance(transform.position, workObject.transform.position)
                             && Mathf.Abs(b.GetComponent<FurnitureScript>().floor - floor) <= Mathf.Abs(workObject.GetComponent<FurnitureScript>().floor - floor) && !b.GetComponent<FurnitureScript>().occupied)
@@ -971,21 +970,21 @@ public partial class SmithScript : MonoBehaviour
     /// </summary>
     public void FindObject(string tag)
     {
-        GameObject[] beds = GameObject.FindGameObjectsWithTag(tag);
-        if (beds.Length > 0)
+        GameObject[] objects = GameObject.FindGameObjectsWithTag(tag);
+        if (objects.Length > 0)
         {
-            List<GameObject> bedsList = new List<GameObject>();
-            foreach (GameObject b in beds)
+            List<GameObject> objectsList = new List<GameObject>();
+            foreach (GameObject b in objects)
             {
                 if (!b.GetComponent<FurnitureScript>().occupied)
-                    bedsList.Add(b);
+                    objectsList.Add(b);
             }
-            if (bedsList.Count > 0)
+            if (objectsList.Count > 0)
             {
-                workObject = bedsList[UnityEngine.Random.Range(0, bedsList.Count - 1)];
+                workObject = objectsList[UnityEngine.Random.Range(0, objectsList.Count - 1)];
                 if (workObject != null)
                 {
-                    foreach (GameObject b in bedsList)
+                    foreach (GameObject b in objectsList)
                     {
                         if (Vector2.Distance(transform.position, b.transform.position) < Vector2.Distance(transform.position, workObject.transform.position) && b.GetComponent<FurnitureScript>().floor == workObject.GetComponent<FurnitureScript>().floor 
                             || Mathf.Abs(b.GetComponent<FurnitureScript>().floor - floor) < Mathf.Abs(workObject.GetComponent<FurnitureScript>().floor - floor))
@@ -1023,21 +1022,21 @@ public partial class SmithScript : MonoBehaviour
     /// </summary>
     public void FindTable()
     {
-        GameObject[] beds = GameObject.FindGameObjectsWithTag("table");
-        if (beds.Length > 0)
+        GameObject[] tables = GameObject.FindGameObjectsWithTag("table");
+        if (tables.Length > 0)
         {
-            List<GameObject> bedsList = new List<GameObject>();
-            foreach (GameObject b in beds)
+            List<GameObject> tablesList = new List<GameObject>();
+            foreach (GameObject b in tables)
             {
                 if (b.GetComponent<FurnitureScript>().IsEmpty())
-                    bedsList.Add(b);
+                    tablesList.Add(b);
             }
-            if (bedsList.Count > 0)
+            if (tablesList.Count > 0)
             {
-                workObject = bedsList[UnityEngine.Random.Range(0, bedsList.Count - 1)];
+                workObject = tablesList[UnityEngine.Random.Range(0, tablesList.Count - 1)];
                 if (workObject != null)
                 {
-                    foreach (GameObject b in bedsList)
+                    foreach (GameObject b in tablesList)
                     {
                         if (Vector2.Distance(transform.position, b.transform.position) < Vector2.Distance(transform.position, workObject.transform.position)
                             && Mathf.Abs(b.GetComponent<FurnitureScript>().floor - floor) <= Mathf.Abs(workObject.GetComponent<FurnitureScript>().floor - floor) && !b.GetComponent<FurnitureScript>().occupied)
