@@ -96,7 +96,7 @@ public class BackgroundTentScript : MonoBehaviour, ISaloObject
   {
     writer.DefaultSaveComponent();
     // A missing or disabled animator saves no clip data, which makes Initialize skip the restore.
-    if (!((bool) (Object) this.anim && this.anim.enabled))
+    if (!(this.anim && this.anim.enabled))
       return;
     AnimatorStateInfo stateInfo = this.anim.GetCurrentAnimatorStateInfo(0);
     writer.AddCustomData("anim.fullPathHash", stateInfo.fullPathHash.ToString());

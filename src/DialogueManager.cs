@@ -156,7 +156,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 		}
 		// Box position uses Perc, a percentage of the shorter screen side. On a 1920x1080 screen,
 		// 1% is 10.8 px, so x = 960 - 365.58 and y = 1080 - 248.4.
-		this.dialoguePos = new Vector2((float)(Screen.width / 2) - Perc(33.85f), (float)Screen.height - Perc(23f));
+		this.dialoguePos = new Vector2(Screen.width / 2 - Perc(33.85f), Screen.height - Perc(23f));
 	}
 
 	public bool IsDialogueShown(string path)
@@ -248,7 +248,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 						dialogue.portrait = portrait;
 					}
 				}
-				this.dialoguePos = new Vector2((float)(Screen.width / 2) - Perc(33.85f), (float)Screen.height - Perc(23f));
+				this.dialoguePos = new Vector2(Screen.width / 2 - Perc(33.85f), Screen.height - Perc(23f));
 				this.CurrentPortrait().ChoosePortrait(this.GetDialogue());
 				// Warning dialogues are never recorded as shown, so they can load again every
 				// time.
@@ -499,10 +499,10 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 		{
 			if (this.GetDialogue().IsRight())
 			{
-				this.dialoguePos = new Vector2((float)Screen.width - DialogueManager.Perc(80f), (float)Screen.height - DialogueManager.Perc(23f));
+				this.dialoguePos = new Vector2(Screen.width - DialogueManager.Perc(80f), Screen.height - DialogueManager.Perc(23f));
 				return;
 			}
-			this.dialoguePos = new Vector2((float)(Screen.width / 2) - DialogueManager.Perc(33.85f), (float)Screen.height - DialogueManager.Perc(23f));
+			this.dialoguePos = new Vector2(Screen.width / 2 - DialogueManager.Perc(33.85f), Screen.height - DialogueManager.Perc(23f));
 		}
 	}
 
@@ -564,7 +564,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 				this.isFilling = false;
 				base.StopAllCoroutines();
 				this.TextFiller(L.G(this.GetDialogue().text));
-				this.dialoguePos = new Vector2((float)(Screen.width / 2) - DialogueManager.Perc(33.85f), (float)Screen.height - DialogueManager.Perc(23f));
+				this.dialoguePos = new Vector2(Screen.width / 2 - DialogueManager.Perc(33.85f), Screen.height - DialogueManager.Perc(23f));
 			}
 			return;
 		}
@@ -632,11 +632,11 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 		}
 		if (this.GetDialogue().IsRight())
 		{
-			this.dialoguePos = new Vector2((float)Screen.width - DialogueManager.Perc(80f), (float)Screen.height - DialogueManager.Perc(23f));
+			this.dialoguePos = new Vector2(Screen.width - DialogueManager.Perc(80f), Screen.height - DialogueManager.Perc(23f));
 		}
 		else
 		{
-			this.dialoguePos = new Vector2((float)(Screen.width / 2) - DialogueManager.Perc(33.85f), (float)Screen.height - DialogueManager.Perc(23f));
+			this.dialoguePos = new Vector2(Screen.width / 2 - DialogueManager.Perc(33.85f), Screen.height - DialogueManager.Perc(23f));
 		}
 	}
 

@@ -16,15 +16,15 @@ public class HouseScript : MonoBehaviour, ISaloObject
 
   public string ClassSaveName => "HouseScript";
 
-  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal((ISaloObject) this);
+  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal(this);
 
   private void Awake() => this.anim = this.GetComponent<Animator>();
 
   private void Update()
   {
     // Night is a Blend of 0.75 or more; the same threshold decides the light and the door.
-    this.light.SetActive((double) SerializedSingleton<DayNightHandler>.Instance.Blend >= 0.75);
-    if ((double) SerializedSingleton<DayNightHandler>.Instance.Blend >= 0.75)
+    this.light.SetActive(SerializedSingleton<DayNightHandler>.Instance.Blend >= 0.75);
+    if (SerializedSingleton<DayNightHandler>.Instance.Blend >= 0.75)
     {
       // The list is rebuilt every night frame from all villagers, so it holds only this frame's
       // users.
@@ -34,8 +34,8 @@ public class HouseScript : MonoBehaviour, ISaloObject
         // Only horizontal distance counts: the villager's x is paired with the house's own y. A
         // villager qualifies when within 1 unit, walking, visible, and aimed exactly at house x
         // plus doorPos, e.g. house at 10 with doorPos -0.5 needs targetPos 9.5.
-        if ((double) Vector2.Distance((Vector2) this.transform.position, new Vector2(gameObject.transform.position.x, this.transform.position.y)) < 1.0 && gameObject.GetComponent<VillagerScript>().GetState() == VillagerStates.WALKING && Mathf.Approximately(gameObject.GetComponent<VillagerScript>().targetPos, this.transform.position.x + this.doorPos) && ((Renderer) gameObject.GetComponent<SpriteRenderer>()).enabled)
-          this.users.Add((Vector2) gameObject.transform.position);
+        if (Vector2.Distance(this.transform.position, new Vector2(gameObject.transform.position.x, this.transform.position.y)) < 1.0 && gameObject.GetComponent<VillagerScript>().GetState() == VillagerStates.WALKING && Mathf.Approximately(gameObject.GetComponent<VillagerScript>().targetPos, this.transform.position.x + this.doorPos) && gameObject.GetComponent<SpriteRenderer>().enabled)
+          this.users.Add(gameObject.transform.position);
       }
       if (this.users.Count > 0)
         this.PlayOpen();
@@ -102,7 +102,7 @@ public class HouseScript : MonoBehaviour, ISaloObject
   public void Save(SaloHelper writer)
   {
     writer.DefaultSaveComponent();
-    if (!((bool) (Object) this.anim && this.anim.enabled))
+    if (!(this.anim && this.anim.enabled))
       return;
     AnimatorStateInfo stateInfo = this.anim.GetCurrentAnimatorStateInfo(0);
     writer.AddCustomData("anim.fullPathHash", stateInfo.fullPathHash.ToString());

@@ -41,7 +41,7 @@ public class MountScript : MonoBehaviour, ISaloObject
   private void SetTarget()
   {
     // Heads for the far side: from x below 0 toward 35, otherwise toward -35.
-    this.targetPos = (double) this.transform.position.x < 0.0 ? 35f : -35f;
+    this.targetPos = this.transform.position.x < 0.0 ? 35f : -35f;
     // Types 6 and 7 jump to a fixed start instead: in autumn to -startPos heading for -35, other
     // seasons to startPos heading for 35, each with a random clip speed between 0.85 and 1.1.
     if (this.type == 6 || this.type == 7)
@@ -78,7 +78,7 @@ public class MountScript : MonoBehaviour, ISaloObject
           this.waitingTimer -= Time.unscaledDeltaTime * 30f;
         else
           this.waitingTimer -= Time.deltaTime * 30f;
-        if ((double) this.waitingTimer > 0.0)
+        if (this.waitingTimer > 0.0)
           break;
         if (this.MovementConditions())
         {
@@ -91,7 +91,7 @@ public class MountScript : MonoBehaviour, ISaloObject
           this.waitingTimer = 2500f;
           break;
         }
-        this.waitingTimer = (float) Random.Range(900, 1500);
+        this.waitingTimer = Random.Range(900, 1500);
         break;
       case VillagerStates.WALKING:
         this.WalkingAnimation();
@@ -100,10 +100,10 @@ public class MountScript : MonoBehaviour, ISaloObject
         else
           this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.targetPos, this.transform.position.y, this.transform.position.z), this.MovementSpeed() * Time.deltaTime);
         // Faces left (0 degrees) while target is left of the object, otherwise 180.
-        this.transform.eulerAngles = new Vector3(0.0f, (double) this.transform.position.x - (double) this.targetPos > 0.0 ? 0.0f : 180f, 0.0f);
+        this.transform.eulerAngles = new Vector3(0.0f, this.transform.position.x - this.targetPos > 0.0 ? 0.0f : 180f, 0.0f);
         // Arrival needs exact equality; MoveTowards lands exactly on the target, so this is
         // reached.
-        if ((double) Vector2.Distance((Vector2) this.transform.position, new Vector2(this.targetPos, this.transform.position.y)) <= 0.0)
+        if (Vector2.Distance(this.transform.position, new Vector2(this.targetPos, this.transform.position.y)) <= 0.0)
         {
           this.state = VillagerStates.IDLE;
           if (this.type == 6 || this.type == 7)
@@ -111,7 +111,7 @@ public class MountScript : MonoBehaviour, ISaloObject
             this.waitingTimer = 2500f;
             break;
           }
-          this.waitingTimer = (float) Random.Range(900, 1500);
+          this.waitingTimer = Random.Range(900, 1500);
           break;
         }
         break;
@@ -141,7 +141,7 @@ public class MountScript : MonoBehaviour, ISaloObject
       case 6:
         return SerializedSingleton<SeasonsHandler>.Instance.GetCurrentSeason().GetTitle() != "Winter";
       default:
-        return (double) SerializedSingleton<DayNightHandler>.Instance.Blend < 0.75 && SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle() != GlobalTitles.QUIETPLACE;
+        return SerializedSingleton<DayNightHandler>.Instance.Blend < 0.75 && SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle() != GlobalTitles.QUIETPLACE;
     }
   }
 
@@ -267,7 +267,7 @@ public class MountScript : MonoBehaviour, ISaloObject
   public void Save(SaloHelper writer)
   {
     writer.DefaultSaveComponent();
-    if (!((bool) (Object) this.anim && this.anim.enabled))
+    if (!(this.anim && this.anim.enabled))
       return;
     AnimatorStateInfo stateInfo = this.anim.GetCurrentAnimatorStateInfo(0);
     writer.AddCustomData("anim.fullPathHash", stateInfo.fullPathHash.ToString());

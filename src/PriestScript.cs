@@ -16,7 +16,7 @@ public class PriestScript : MonoBehaviour, ISaloObject
 
   public string ClassSaveName => "PriestScript";
 
-  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal((ISaloObject) this);
+  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal(this);
 
   private void Start()
   {
@@ -29,7 +29,7 @@ public class PriestScript : MonoBehaviour, ISaloObject
   private void SetTarget()
   {
     // Random.Range with ints excludes the maximum, so targets are whole numbers -20 to 28.
-    this.targetPos = (float) Random.Range(-20, 29);
+    this.targetPos = Random.Range(-20, 29);
     this.state = VillagerStates.WALKING;
   }
 
@@ -39,11 +39,11 @@ public class PriestScript : MonoBehaviour, ISaloObject
   /// </summary>
   private void SetRun()
   {
-    if ((double) SerializedSingleton<DayNightHandler>.Instance.Blend > 0.75)
+    if (SerializedSingleton<DayNightHandler>.Instance.Blend > 0.75)
       return;
-    this.targetPos = (float) Random.Range(-32, 32);
+    this.targetPos = Random.Range(-32, 32);
     this.state = VillagerStates.RUNNING;
-    this.waitingTimer = (float) Random.Range(1200, 2100);
+    this.waitingTimer = Random.Range(1200, 2100);
   }
 
   private void Update()
@@ -59,7 +59,7 @@ public class PriestScript : MonoBehaviour, ISaloObject
         // walks to a new spot.
         this.IdleAnimation();
         this.waitingTimer -= Time.deltaTime * 30f;
-        if ((double) this.waitingTimer <= 0.0)
+        if (this.waitingTimer <= 0.0)
           this.SetTarget();
         break;
       case VillagerStates.WALKING:
@@ -68,12 +68,12 @@ public class PriestScript : MonoBehaviour, ISaloObject
           this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.targetPos, this.transform.position.y, this.transform.position.z), this.speed * Time.unscaledDeltaTime);
         else
           this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.targetPos, this.transform.position.y, this.transform.position.z), this.speed * Time.deltaTime);
-        this.transform.eulerAngles = new Vector3(0.0f, (double) this.transform.position.x - (double) this.targetPos > 0.0 ? 0.0f : 180f, 0.0f);
-        if ((double) Vector2.Distance((Vector2) this.transform.position, new Vector2(this.targetPos, this.transform.position.y)) <= 0.0)
+        this.transform.eulerAngles = new Vector3(0.0f, this.transform.position.x - this.targetPos > 0.0 ? 0.0f : 180f, 0.0f);
+        if (Vector2.Distance(this.transform.position, new Vector2(this.targetPos, this.transform.position.y)) <= 0.0)
         {
           this.state = VillagerStates.IDLE;
           // Whole-number wait from 900 to 1499.
-          this.waitingTimer = (float) Random.Range(900, 1500);
+          this.waitingTimer = Random.Range(900, 1500);
           break;
         }
         break;
@@ -83,8 +83,8 @@ public class PriestScript : MonoBehaviour, ISaloObject
           this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.targetPos, this.transform.position.y, this.transform.position.z), this.speed * 1.5f * Time.unscaledDeltaTime);
         else
           this.transform.position = Vector3.MoveTowards(this.transform.position, new Vector3(this.targetPos, this.transform.position.y, this.transform.position.z), this.speed * 1.5f * Time.deltaTime);
-        this.transform.eulerAngles = new Vector3(0.0f, (double) this.transform.position.x - (double) this.targetPos > 0.0 ? 0.0f : 180f, 0.0f);
-        if ((double) Vector2.Distance((Vector2) this.transform.position, new Vector2(this.targetPos, this.transform.position.y)) <= 0.0)
+        this.transform.eulerAngles = new Vector3(0.0f, this.transform.position.x - this.targetPos > 0.0 ? 0.0f : 180f, 0.0f);
+        if (Vector2.Distance(this.transform.position, new Vector2(this.targetPos, this.transform.position.y)) <= 0.0)
         {
           // Random.Range(1, 3) returns 1 or 2, so after a run the priest walks on or idles with
           // equal odds.
@@ -94,7 +94,7 @@ public class PriestScript : MonoBehaviour, ISaloObject
             break;
           }
           this.state = VillagerStates.IDLE;
-          this.waitingTimer = (float) Random.Range(900, 1500);
+          this.waitingTimer = Random.Range(900, 1500);
           break;
         }
         break;
@@ -231,7 +231,7 @@ public class PriestScript : MonoBehaviour, ISaloObject
   {
     writer.DefaultSaveComponent();
     // No clip data is written when the animator is missing or disabled.
-    if (!((bool) (Object) this.anim && this.anim.enabled))
+    if (!(this.anim && this.anim.enabled))
       return;
     AnimatorStateInfo stateInfo = this.anim.GetCurrentAnimatorStateInfo(0);
     writer.AddCustomData("anim.fullPathHash", stateInfo.fullPathHash.ToString());

@@ -123,7 +123,7 @@ public class RoomTypeUI : MonoBehaviour
                 break;
         }
         outline.gameObject.SetActive(true);
-        outline.anchoredPosition = new Vector2((float)((22) + (32 * tempRoomType)), outline.anchoredPosition.y);
+        outline.anchoredPosition = new Vector2(22 + 32 * tempRoomType, outline.anchoredPosition.y);
     }
 
     public void SetTempRoomType(int _type)
@@ -132,7 +132,7 @@ public class RoomTypeUI : MonoBehaviour
         {
             tempRoomType = _type;
             outline.gameObject.SetActive(true);
-            outline.anchoredPosition = new Vector2((float)((22) + (32 * tempRoomType)), outline.anchoredPosition.y);
+            outline.anchoredPosition = new Vector2(22 + 32 * tempRoomType, outline.anchoredPosition.y);
         }
     }
 
@@ -168,12 +168,12 @@ public class RoomTypeUI : MonoBehaviour
                 if (roomToCustomize.roomType == RoomTypes.LIVINGROOM)
                 {
                     outline.gameObject.SetActive(true);
-                    outline.anchoredPosition = new Vector2((float)(22), outline.anchoredPosition.y);
+                    outline.anchoredPosition = new Vector2(22, outline.anchoredPosition.y);
                 }
                 if (roomToCustomize.roomType == RoomTypes.KITCHEN)
                 {
                     outline.gameObject.SetActive(true);
-                    outline.anchoredPosition = new Vector2((float)(54), outline.anchoredPosition.y);
+                    outline.anchoredPosition = new Vector2(54, outline.anchoredPosition.y);
                 }
                 break;
             case 1:
@@ -182,12 +182,12 @@ public class RoomTypeUI : MonoBehaviour
                     if (roomToCustomize.roomType == RoomTypes.WORKSHOP)
                     {
                         outline.gameObject.SetActive(true);
-                        outline.anchoredPosition = new Vector2((float)(22), outline.anchoredPosition.y);
+                        outline.anchoredPosition = new Vector2(22, outline.anchoredPosition.y);
                     }
                     if (roomToCustomize.roomType == RoomTypes.WOODWORKING)
                     {
                         outline.gameObject.SetActive(true);
-                        outline.anchoredPosition = new Vector2((float)(54), outline.anchoredPosition.y);
+                        outline.anchoredPosition = new Vector2(54, outline.anchoredPosition.y);
                     }
                 }
                 else
@@ -195,22 +195,22 @@ public class RoomTypeUI : MonoBehaviour
                     if (roomToCustomize.roomType == RoomTypes.MINE)
                     {
                         outline.gameObject.SetActive(true);
-                        outline.anchoredPosition = new Vector2((float)(22), outline.anchoredPosition.y);
+                        outline.anchoredPosition = new Vector2(22, outline.anchoredPosition.y);
                     }
                     if (roomToCustomize.roomType == RoomTypes.STORAGE)
                     {
                         outline.gameObject.SetActive(true);
-                        outline.anchoredPosition = new Vector2((float)(54), outline.anchoredPosition.y);
+                        outline.anchoredPosition = new Vector2(54, outline.anchoredPosition.y);
                     }
                     if (roomToCustomize.roomType == RoomTypes.WORKSHOP)
                     {
                         outline.gameObject.SetActive(true);
-                        outline.anchoredPosition = new Vector2((float)(86), outline.anchoredPosition.y);
+                        outline.anchoredPosition = new Vector2(86, outline.anchoredPosition.y);
                     }
                     if (roomToCustomize.roomType == RoomTypes.WOODWORKING)
                     {
                         outline.gameObject.SetActive(true);
-                        outline.anchoredPosition = new Vector2((float)(118), outline.anchoredPosition.y);
+                        outline.anchoredPosition = new Vector2(118, outline.anchoredPosition.y);
                     }
                 }
                 break;
@@ -218,7 +218,7 @@ public class RoomTypeUI : MonoBehaviour
                 if (roomToCustomize.roomType == RoomTypes.LIBRARY)
                 {
                     outline.gameObject.SetActive(true);
-                    outline.anchoredPosition = new Vector2((float)(22), outline.anchoredPosition.y);
+                    outline.anchoredPosition = new Vector2(22, outline.anchoredPosition.y);
                 }
                 break;
             default:
