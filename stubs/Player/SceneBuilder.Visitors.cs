@@ -215,7 +215,7 @@ public static partial class SceneBuilder
         {
             if (scene.name != "TutorialFather") return;
             FurnishSmithy();
-            // The ingots of the first order (an item of the tutorial takes 3, NPCScript.2.cs:503), and the coins its steps
+            // The ingots of the first order (an item of the tutorial takes 3, NPCScript.Start.cs), and the coins its steps
             // spend: the ten ore (10), the room (100) and its chair, table and bed (10 each), as a new game's 200 (task 9999).
             SetField(Live<ResourcesAdder>(), "resources", new Dictionary<ResourcesType, int> { [ResourcesType.INGOTS] = 3, [ResourcesType.COINS] = 200 });
         });
