@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static GameHandler;
 
-/// <summary>Jobs D1–D5 in the smithy as the player builds SampleScene: a room bought on the free slot and built by the
+/// <summary>Building in the smithy as the player builds SampleScene: a room bought on the free slot and built by the
 /// builder, a room's purpose, its looks, its furniture, the tent's upgrade.</summary>
 public class BuildingJobsTests : Engine
 {

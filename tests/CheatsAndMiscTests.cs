@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs L1–L4 (the developer cheat panel and its hotkeys) and M3–M4 (bandits, thieves and beggars;
+/// <summary>The developer cheat panel and its hotkeys, and bandits, thieves and beggars (with
 /// achievements and the chicken).</summary>
 public class CheatsAndMiscTests : Engine
 {
@@ -27,8 +27,6 @@ public class CheatsAndMiscTests : Engine
     static Faction Faction(string name) => FactionScript.Instance.GetFaction(name);
 
     static int Live(string name) => EngineHost.AllObjects.Count(go => go.name == name + "(Clone)");
-
-    // ------------------------------------------------------------------ L1
 
     [Fact]
     public void CheatKeysDoNothingOutsideDebugModeAndOtherwiseToggleThePanelGiveCoinsHideTheUiAndEndTheDay()
@@ -62,8 +60,6 @@ public class CheatsAndMiscTests : Engine
         Assert.Empty(exceptions);
     }
 
-    // ------------------------------------------------------------------ L2
-
     [Fact]
     public void WorldCheatsSetTheSeasonModifierAndRulerAndAddResourcesAndFame()
     {
@@ -96,8 +92,6 @@ public class CheatsAndMiscTests : Engine
         Assert.Empty(exceptions);
     }
 
-    // ------------------------------------------------------------------ L3
-
     [Fact]
     public void VisitorCheatSendsTheBanditLeaderInFromTheLeft()
     {
@@ -128,8 +122,6 @@ public class CheatsAndMiscTests : Engine
         Assert.Empty(exceptions);
     }
 
-    // ------------------------------------------------------------------ L4
-
     [Fact]
     public void SceneCheatsJumpToChapterTwoAndLoadTheFairForThisRun()
     {
@@ -145,8 +137,6 @@ public class CheatsAndMiscTests : Engine
         Assert.Equal("Fair2", SceneManager.GetActiveScene().name);
         Assert.Equal(2, PlayerPrefs.GetInt("3_ToFair"));
     }
-
-    // ------------------------------------------------------------------ M3
 
     [Fact]
     public void ARefusedBanditTaxSendsAThiefWhoTakesFreeFurnitureUnpaidAndLeavesByTheLeftExit()
@@ -227,8 +217,6 @@ public class CheatsAndMiscTests : Engine
         Assert.True(beggar == null);
         Assert.Empty(exceptions);
     }
-
-    // ------------------------------------------------------------------ M4
 
     [Fact]
     public void FameAtTheTopStoresItsAchievementAndTheCheatPanelClearsIt()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job H5: the Christmas build's game, in its own scene as the player builds it: the starting dialogue, the
+/// <summary>The Christmas build's game, in its own scene as the player builds it: the starting dialogue, the
 /// order of the side with the most fame on day 3 (Krampus' while no side has any), its result and the demo's end.</summary>
 public class ChristmasTests : Engine
 {

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs F1–F8: the shop sign, customers coming and queueing, taking or refusing their orders, forging and
+/// <summary>The shop sign, customers coming and queueing, taking or refusing their orders, forging and
 /// delivering them, the order cards, complex orders, trading-house orders and the market courier.</summary>
 public class CustomerJobsTests : Engine
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs I1–I2, J2–J4 and K1, K3: the tax collector, reputation and the ruling faction; the fair's customers,
+/// <summary>The tax collector, reputation and the ruling faction; the fair's customers,
 /// its guessing round, the prize paid at home, the fair test panel; the father's tutorial skipped, the first-time hints
 /// (the trip to the fair, the contest's result and the prologue: ChainTests). Each scene is the one the player builds.</summary>
 public class FactionFairTutorialTests : Engine

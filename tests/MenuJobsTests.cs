@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs A2, A3, A5, A6, A7 and B1–B3 from the menu: the run slots and their saves, a new campaign, the volume
+/// <summary>From the menu: the run slots and their saves, a new campaign, the volume
 /// sliders, display and language, leaving the game, and a saved day loaded through the menu's own save button. UI
 /// buttons are called as their onClick calls them.</summary>
 public class MenuJobsTests : Engine

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 8: the start, as the player plays it, from the start screen through one whole day of a new sandbox game.</summary>
+/// <summary>The start, as the player plays it, from the start screen through one whole day of a new sandbox game.</summary>
 public class StartTests : Engine
 {
     [Fact]

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs G1–G3 and H1–H4: dialogues, quests and the journal, the campaign story and its choices, decision
-/// events, modifier intros, side quests, village incidents (the chains and the end screens: ChainTests; H5, Christmas:
+/// <summary>Dialogues, quests and the journal, the campaign story and its choices, decision
+/// events, modifier intros, side quests, village incidents (the chains and the end screens: ChainTests; Christmas:
 /// ChristmasTests).</summary>
 public class StoryJobsTests : Engine
 {
@@ -20,8 +20,6 @@ public class StoryJobsTests : Engine
     }
 
     static DialogueManager Dialogues => DialogueManager.Instance;
-
-    // ------------------------------------------------------------------ G1
 
     [Fact]
     public void DialogueTypesItsLinesMovesOnByButtonOrSpaceThenPlaysTheOneThatWaited()
@@ -51,8 +49,6 @@ public class StoryJobsTests : Engine
         Space(1);
         Assert.False(game.menuOpen);
     }
-
-    // ------------------------------------------------------------------ G2
 
     static int[] Quests => QuestsHandler.Instance.GetQuests().Select(q => q.ID).ToArray();
 
@@ -92,8 +88,6 @@ public class StoryJobsTests : Engine
         Assert.Equal(new[] { "Quests/57", "Quests/5" }, quests.completeQuests.Select(p => p.title));
         Assert.Contains("QuestFailed\nQuests/5", GUI.LastFrameLabels);   // the note on screen
     }
-
-    // ------------------------------------------------------------------ G3
 
     /// <summary>The visitors about (SpawnHandler.SpawnHeadman's), by their type.</summary>
     static int[] Visitors => Object.FindObjectsOfType<MidgetScript>().Select(m => m.GetType()).ToArray();
@@ -146,8 +140,6 @@ public class StoryJobsTests : Engine
         Assert.Equal(4, DayNightHandler.Instance.Days);
     }
 
-    // ------------------------------------------------------------------ H1
-
     static bool Drawn(string text) => GUI.LastFrameLabels.Any(l => l != null && l.Contains(text));
 
     [Fact]
@@ -183,8 +175,6 @@ public class StoryJobsTests : Engine
         Read();
         Assert.Equal(0, Count(ResourcesType.COINS));               // paid to the carter, who goes his way
     }
-
-    // ------------------------------------------------------------------ H2
 
     [Fact]
     public void NightlyModifierDrawStartsItsIntroWhoseRefusalBringsTheModifier()
@@ -236,8 +226,6 @@ public class StoryJobsTests : Engine
         Assert.Equal(GlobalTitles.BLIZZARD, DayNightHandler.Instance.currentModifier.GetTitle());
     }
 
-    // ------------------------------------------------------------------ H3
-
     [Fact]
     public void SideQuestComesOnASummerNightAndHelpingHobinBringsItsNextStep()
     {
@@ -275,8 +263,6 @@ public class StoryJobsTests : Engine
         Assert.Equal(EventStates.PASSED, EventHandler.Instance.allEvents[32].eventState);
         Until(() => !Visitors.Contains(159));            // she goes home
     }
-
-    // ------------------------------------------------------------------ H4
 
     [Fact]
     public void CheatPanelStartsEachIncident()

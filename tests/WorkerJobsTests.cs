@@ -100,7 +100,7 @@ static class Smithy
     }
 }
 
-/// <summary>Jobs E1–E7: the worker the scene holds, the protagonist, and those hired.</summary>
+/// <summary>The worker the scene holds, the protagonist, and those hired.</summary>
 public class WorkerJobsTests : Engine
 {
     static GameHandler Game => GameHandler.Instance;

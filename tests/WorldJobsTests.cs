@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs C1–C3 and M1–M2: the clock, day and night, the sky and the game speed; the end of the day; the
+/// <summary>The clock, day and night, the sky and the game speed; the end of the day; the
 /// global modifier rotation; the camera; the village life behind the smithy.</summary>
 public class WorldJobsTests : Engine
 {
@@ -36,8 +36,6 @@ public class WorldJobsTests : Engine
         EventHandler.Instance.FinishEvent(true, id);
         return id;
     }
-
-    // ------------------------------------------------------------------ C2, C3
 
     [Fact]
     public void DrawNeverRepeatsKeepsContestAndFoolsToTheirRulerAndOpensIntrosUnlessInTheDemo()
@@ -143,8 +141,6 @@ public class WorldJobsTests : Engine
         Assert.True(InterfaceHandler.Instance.final);
     }
 
-    // ------------------------------------------------------------------ C1
-
     [Fact]
     public void SpeedButtonsPaceTheClockWhichStandsWhileADialogueIsOpen()
     {
@@ -193,8 +189,6 @@ public class WorldJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
-    // ------------------------------------------------------------------ M1
-
     [Fact]
     public void KeysPanTheCameraWithinItsBordersTheWheelZoomsFromFiveToEightAndPauseHoldsIt()
     {
@@ -239,8 +233,6 @@ public class WorldJobsTests : Engine
         Assert.Equal(paused, camera.transform.position);
         Assert.Empty(exceptions);
     }
-
-    // ------------------------------------------------------------------ M2
 
     [Fact]
     public void AtNightTorchesAndHouseLightsComeOnAndAVillagerGoesIndoorsToComeOutInTheMorning()
