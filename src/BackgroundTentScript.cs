@@ -12,7 +12,7 @@ public class BackgroundTentScript : MonoBehaviour, ISaloObject
 
   public string ClassSaveName => "BackgroundTentScript";
 
-  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal((ISaloObject) this);
+  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal(this);
 
   private void Awake() => this.InitComponents();
 
@@ -37,13 +37,13 @@ public class BackgroundTentScript : MonoBehaviour, ISaloObject
     switch (currentFaction)
     {
       case FactionsEnum.BANDITS:
-        this.anim.Play("BanditTentBurning" + (object) this.type);
+        this.anim.Play("BanditTentBurning" + type);
         break;
       case FactionsEnum.ENGLAND:
-        this.anim.Play("EnglishTentBurning" + (object) this.type);
+        this.anim.Play("EnglishTentBurning" + type);
         break;
       case FactionsEnum.FRANCE:
-        this.anim.Play("FrenchTentBurning" + (object) this.type);
+        this.anim.Play("FrenchTentBurning" + type);
         break;
     }
   }
@@ -53,13 +53,13 @@ public class BackgroundTentScript : MonoBehaviour, ISaloObject
     switch (currentFaction)
     {
       case FactionsEnum.BANDITS:
-        this.anim.Play("BanditTentRise" + (object) this.type);
+        this.anim.Play("BanditTentRise" + type);
         break;
       case FactionsEnum.ENGLAND:
-        this.anim.Play("EnglishTentRise" + (object) this.type);
+        this.anim.Play("EnglishTentRise" + type);
         break;
       case FactionsEnum.FRANCE:
-        this.anim.Play("FrenchTentRise" + (object) this.type);
+        this.anim.Play("FrenchTentRise" + type);
         break;
     }
   }

@@ -77,7 +77,7 @@ public class ComboText : MonoBehaviour
 			{
 				// GUI space has y down, so the screen y is flipped against the screen height.
 				Vector2 vector = Camera.main.WorldToScreenPoint(comboEntry.Target.position);
-				vector = new Vector2(vector.x, (float)Screen.height - vector.y);
+				vector = new Vector2(vector.x, Screen.height - vector.y);
 				Vector2 b = new Vector2(vector.x, vector.y - 12f);
 				// A target-bound entry is placed each frame just near its target's current screen
 				// point, moved a fraction toward 12 pixels above it.

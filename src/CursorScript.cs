@@ -7,7 +7,7 @@ public class CursorScript : MonoBehaviour
 	{
 		// Returns rate percent of the shorter screen side; e.g. 1080 high by 1920 wide with rate 5
 		// gives 54.
-		return (float)((Screen.height > Screen.width) ? Screen.width : Screen.height) / 100f * rate;
+		return ((Screen.height > Screen.width) ? Screen.width : Screen.height) / 100f * rate;
 	}
 
 	private void Start()

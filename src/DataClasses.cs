@@ -388,7 +388,7 @@ public class TypeArrayDeserializer  {
         }
         catch
         {
-            Debug.Log((object)innerPathToFile);
+            Debug.Log(innerPathToFile);
             return null;
         }
         

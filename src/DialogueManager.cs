@@ -84,7 +84,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 	/// </summary>
 	public static float Perc(float rate)
 	{
-		return (float)((Screen.height > Screen.width) ? Screen.width : Screen.height) / 100f * rate;
+		return ((Screen.height > Screen.width) ? Screen.width : Screen.height) / 100f * rate;
 	}
 
 	private void Start()

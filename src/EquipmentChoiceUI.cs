@@ -62,7 +62,7 @@ public class EquipmentChoiceUI : MonoBehaviour
 	public void OnEndDrag(BaseEventData data)
 	{
 		UnityEngine.Object.Destroy(instrumentDrag.gameObject);
-		(SerializedSingleton<InterfaceHandler>.Instance as InterfaceHandler).OnDropEquipment(this, data);
+		SerializedSingleton<InterfaceHandler>.Instance.OnDropEquipment(this, data);
 	}
 
 	public override string ToString()

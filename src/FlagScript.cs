@@ -6,7 +6,7 @@ public class FlagScript : MonoBehaviour, ISaloObject
 
   public string ClassSaveName => "FlagScript";
 
-  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal((ISaloObject) this);
+  public SerializableGUID GUID => this.GetComponent<SaloGUID>().FindLocal(this);
 
   private void Start()
   {

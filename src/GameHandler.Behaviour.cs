@@ -180,7 +180,7 @@ public partial class GameHandler
         // them from there (Good.SetPrice).
         foreach (Good good in AllGoods())
         {
-            good.Initialize((SaloHelper)null);
+            good.Initialize(null);
         }
 
         if (!isSave)

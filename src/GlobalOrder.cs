@@ -193,14 +193,14 @@ public class GlobalOrder
 		}
 		this.coins = 0;
 		this.fameCount = 0;
-		float num5 = (float)num4 / 10f;
+		float num5 = num4 / 10f;
 		foreach (Item item4 in this.orderItems)
 		{
 			this.coins += item4.value;
 			this.fameCount += item4.value;
 		}
-		this.coins = Mathf.FloorToInt((float)this.coins * num5);
-		this.fameCount = Mathf.FloorToInt((float)(this.fameCount / 5));
+		this.coins = Mathf.FloorToInt(coins * num5);
+		this.fameCount = Mathf.FloorToInt(this.fameCount / 5);
 	}
 
 	public GlobalOrder(QuestEntity q)
@@ -247,14 +247,14 @@ public class GlobalOrder
 		}
 		this.coins = 0;
 		this.fameCount = 0;
-		float num2 = (float)num / 10f;
+		float num2 = num / 10f;
 		foreach (Item item2 in this.orderItems)
 		{
 			this.coins += item2.value;
 			this.fameCount += item2.value;
 		}
-		this.coins = Mathf.FloorToInt((float)this.coins * num2);
-		this.fameCount = Mathf.FloorToInt((float)(this.fameCount / 5));
+		this.coins = Mathf.FloorToInt(coins * num2);
+		this.fameCount = Mathf.FloorToInt(this.fameCount / 5);
 		this.accepted = true;
 	}
 

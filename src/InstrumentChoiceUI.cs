@@ -74,14 +74,14 @@ public class InstrumentChoiceUI : MonoBehaviour
 		}
 		if (tool.count <= 0)
 		{
-			(SerializedSingleton<InterfaceHandler>.Instance as InterfaceHandler).RemoveEquipment(this);
+			SerializedSingleton<InterfaceHandler>.Instance.RemoveEquipment(this);
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
 	}
 
 	public void ButtonPressed()
 	{
-		(SerializedSingleton<InterfaceHandler>.Instance as InterfaceHandler).SetEquipment(tool);
+		SerializedSingleton<InterfaceHandler>.Instance.SetEquipment(tool);
 	}
 
 	public void SetChosen()
@@ -113,7 +113,7 @@ public class InstrumentChoiceUI : MonoBehaviour
 	{
 		SetDefault();
 		UnityEngine.Object.Destroy(instrumentDrag.gameObject);
-		(SerializedSingleton<InterfaceHandler>.Instance as InterfaceHandler).OnDropEquipment(this, data);
+		SerializedSingleton<InterfaceHandler>.Instance.OnDropEquipment(this, data);
 	}
 
 	public override string ToString()

@@ -116,10 +116,10 @@ public class InterfaceElement : MonoBehaviour
 		}
 		if (!showGUI)
 		{
-			sizeY = 80f + (float)text.Length / 1.1f;
+			sizeY = 80f + text.Length / 1.1f;
 			if (type == ElementType.EQUIPMENT && !text.Contains(L.G("NoEffectsEquipment")))
 			{
-				sizeY = 80f + (float)text.Length / 1.7f;
+				sizeY = 80f + text.Length / 1.7f;
 			}
 			sizeX = sizeY * 2.2f;
 		}

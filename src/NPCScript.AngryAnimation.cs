@@ -84,19 +84,19 @@ public partial class NPCScript : SerializedMonoBehaviour
                                 case GlobalTitles.HALLOWEEN:
                                     // The clip name is built by concatenation, so a `type` outside
                                     // 0 to 5 asks for a clip number outside 7 to 12.
-                                    anim.Play("HalloweenAngry" + ((int)type + 7));
+                                    anim.Play("HalloweenAngry" + (type + 7));
                                     break;
 
                                 case GlobalTitles.FOOLS:
-                                    anim.Play("JesterAngry" + ((int)type + 7));
+                                    anim.Play("JesterAngry" + (type + 7));
                                     break;
 
                                 case GlobalTitles.HOLIDAY:
-                                    anim.Play("HolidayAngry" + ((int)type + 7));
+                                    anim.Play("HolidayAngry" + (type + 7));
                                     break;
 
                                 case GlobalTitles.CHRISTMAS:
-                                    anim.Play("ChristmasAngry" + ((int)type + 7));
+                                    anim.Play("ChristmasAngry" + (type + 7));
                                     break;
 
                                 default:
@@ -178,19 +178,19 @@ public partial class NPCScript : SerializedMonoBehaviour
                             switch (SerializedSingleton<DayNightHandler>.Instance.currentModifier.GetTitle())
                             {
                                 case GlobalTitles.HALLOWEEN:
-                                    anim.Play("HalloweenAngry" + ((int)type + 1));
+                                    anim.Play("HalloweenAngry" + (type + 1));
                                     break;
 
                                 case GlobalTitles.FOOLS:
-                                    anim.Play("JesterAngry" + ((int)type + 1));
+                                    anim.Play("JesterAngry" + (type + 1));
                                     break;
 
                                 case GlobalTitles.HOLIDAY:
-                                    anim.Play("HolidayAngry" + ((int)type + 1));
+                                    anim.Play("HolidayAngry" + (type + 1));
                                     break;
 
                                 case GlobalTitles.CHRISTMAS:
-                                    anim.Play("ChristmasAngry" + ((int)type + 1));
+                                    anim.Play("ChristmasAngry" + (type + 1));
                                     break;
 
                                 default:
@@ -272,7 +272,7 @@ public partial class NPCScript : SerializedMonoBehaviour
                                     // gives "EclipseAngry18". `return` ends the method here, which
                                     // has the same effect as `break` because nothing runs after
                                     // the switches.
-                                    anim.Play("EclipseAngry" + ((int)type + 13));
+                                    anim.Play("EclipseAngry" + (type + 13));
                                     return;
 
                                 default:
@@ -1376,15 +1376,15 @@ public partial class NPCScript : SerializedMonoBehaviour
                 switch (_faction)
                 {
                     case FactionsEnum.ENGLAND:
-                        anim.Play("ReaderAngry" + ((int)type + 1));
+                        anim.Play("ReaderAngry" + (type + 1));
                         break;
 
                     case FactionsEnum.FRANCE:
-                        anim.Play("ReaderAngry" + ((int)type + 7));
+                        anim.Play("ReaderAngry" + (type + 7));
                         break;
 
                     case FactionsEnum.BANDITS:
-                        anim.Play("ReaderAngry" + ((int)type + 13));
+                        anim.Play("ReaderAngry" + (type + 13));
                         break;
                 }
 
@@ -1396,15 +1396,15 @@ public partial class NPCScript : SerializedMonoBehaviour
                 switch (_faction)
                 {
                     case FactionsEnum.ENGLAND:
-                        anim.Play("AristocracyAngry" + ((int)type + 1));
+                        anim.Play("AristocracyAngry" + (type + 1));
                         break;
 
                     case FactionsEnum.FRANCE:
-                        anim.Play("AristocracyAngry" + ((int)type + 7));
+                        anim.Play("AristocracyAngry" + (type + 7));
                         break;
 
                     case FactionsEnum.BANDITS:
-                        anim.Play("AristocracyAngry" + ((int)type + 13));
+                        anim.Play("AristocracyAngry" + (type + 13));
                         break;
                 }
                 break;

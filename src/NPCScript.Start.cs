@@ -910,7 +910,7 @@ public partial class NPCScript : SerializedMonoBehaviour
 
                     // Each place in the queue stands 2.25 further back. For example, at place 2
                     // outside the fair: -9.5 - 4.5 = -14.
-                    doorPos -= ((float)i) * 2.25f;
+                    doorPos -= i * 2.25f;
                     state = States.MOVING;
                 }
             }

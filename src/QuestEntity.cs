@@ -57,7 +57,7 @@ public class QuestEntity : ISaloObject
 		this.time = _time;
 		if (this.days > 0)
 		{
-			this.maxTime = (float)((_days - 1) * 3000) + (3000f - SerializedSingleton<DayNightHandler>.Instance.Timer);
+			this.maxTime = (_days - 1) * 3000 + (3000f - SerializedSingleton<DayNightHandler>.Instance.Timer);
 		}
 		else if (this.time != 0f)
 		{

@@ -2697,11 +2697,11 @@ public class QuestsHandler : SerializedSingleton<QuestsHandler>, ISaloObject
                     {
                         if(_amount > 0)
                         {
-                            quest.amount -= (int)_amount;
+                            quest.amount -= _amount;
                         }
                         else
                         {
-                            quest.amount += (int)_amount;
+                            quest.amount += _amount;
                         }
                         
                         break;
@@ -2711,11 +2711,11 @@ public class QuestsHandler : SerializedSingleton<QuestsHandler>, ISaloObject
                     {
                         if (_amount > 0)
                         {
-                            quest.amount -= (int)_amount;
+                            quest.amount -= _amount;
                         }
                         else
                         {
-                            quest.amount += (int)_amount;
+                            quest.amount += _amount;
                         }
                         break;
                     }

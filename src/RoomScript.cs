@@ -176,7 +176,7 @@ public class RoomScript : MonoBehaviour
     /// </summary>
     float Perc(float rate)
     {
-        return (float)(Screen.height > Screen.width ? Screen.width : Screen.height)/ 100f * rate / (Camera.main.orthographicSize / 6);
+        return (Screen.height > Screen.width ? Screen.width : Screen.height) / 100f * rate / (Camera.main.orthographicSize / 6);
     }
 
     private void Awake()
@@ -307,7 +307,7 @@ public class RoomScript : MonoBehaviour
     {
         if(Singleton<GameHandler>.Instance.menuType == GameHandler.BuildTypes.ROOMTYPECHOICE && Singleton<GameHandler>.Instance.roomToBuild == parentBuild)
         {
-            return 4 * (int)parentBuild.roofType;
+            return 4 * parentBuild.roofType;
         }
         else
         {
@@ -330,7 +330,7 @@ public class RoomScript : MonoBehaviour
         {
             if(Singleton<GameHandler>.Instance.menuType == GameHandler.BuildTypes.ROOMTYPECHOICE && Singleton<GameHandler>.Instance.roomToBuild == parentBuild)
             {
-                return 4 * (int)parentBuild.shownType;
+                return 4 * parentBuild.shownType;
             }
             else
             {

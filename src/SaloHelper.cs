@@ -234,7 +234,7 @@ public class SaloHelper
         if (value is GameObject gameObject)
         {
             SaloGUID id = gameObject.GetComponent<SaloGUID>();
-            return id != null ? (object)id.GUID : gameObject.name;
+            return id != null ? id.GUID : gameObject.name;
         }
         return ((ISaloObject)value).GUID;
     }

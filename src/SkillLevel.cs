@@ -23,9 +23,9 @@ public class SkillLevel
 	{
 		if (this.level > 0)
 		{
-			return (float)this.experience / (float)(this.level * 100);
+			return experience / (float)(this.level * 100);
 		}
-		return (float)this.experience / 100f;
+		return experience / 100f;
 	}
 
 	public void AddExperience(int _amount, global::System.Collections.Generic.List<Modifier> modifiers)

@@ -65,7 +65,7 @@ namespace ES3Types
 					case "sideQuests":
 					// Side quests go through SetSideQuests rather than a direct field assignment.
 					// Any logic that method runs on the loaded list happens at load time.
-					instance.SetSideQuests((System.Collections.Generic.List<QuestEntity>)reader.Read<System.Collections.Generic.List<QuestEntity>>());
+					instance.SetSideQuests(reader.Read<System.Collections.Generic.List<QuestEntity>>());
 					break;
 					case "completeQuests":
 					instance.completeQuests = reader.Read<System.Collections.Generic.List<BookEntity>>();
