@@ -1269,23 +1269,23 @@ public class RoomScript : MonoBehaviour
         switch (_type)
         {
             case 1:
-                GameObject roof = Instantiate(buildSparkle, this.roof.transform.position+new Vector3(0, 0, -2), buildSparkle.transform.rotation);
+                Instantiate(buildSparkle, this.roof.transform.position+new Vector3(0, 0, -2), buildSparkle.transform.rotation);
                 break;
             case 2:
-                GameObject floor = Instantiate(buildSparkle, this.transform.position + new Vector3(0, -1, -2), buildSparkle.transform.rotation);
+                Instantiate(buildSparkle, this.transform.position + new Vector3(0, -1, -2), buildSparkle.transform.rotation);
                 break;
             case 3:
                 if(door != null)
                 {
-                    GameObject door = Instantiate(buildSparkle, this.door.transform.position + new Vector3(0, 0, -2), buildSparkle.transform.rotation);
+                    Instantiate(buildSparkle, this.door.transform.position + new Vector3(0, 0, -2), buildSparkle.transform.rotation);
                 }
                 else
                 {
-                    GameObject doors = Instantiate(buildSparkle, this.doors.transform.position + new Vector3(0, 0, -2), buildSparkle.transform.rotation);
+                    Instantiate(buildSparkle, this.doors.transform.position + new Vector3(0, 0, -2), buildSparkle.transform.rotation);
                 }
                 break;
             case 4:
-                GameObject flooring = Instantiate(buildSparkle, this.flooring.transform.position + new Vector3(0, 0, -2), buildSparkle.transform.rotation);
+                Instantiate(buildSparkle, this.flooring.transform.position + new Vector3(0, 0, -2), buildSparkle.transform.rotation);
                 break;
         }
     }

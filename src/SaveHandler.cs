@@ -55,8 +55,7 @@ public class SaveHandler : Singleton<SaveHandler> {
             dayID = 20;
         }
 
-        string path = "";
-        path = string.Format("Saves/{0}/{1}_{2}.es3", runID, PlayerPrefs.GetString("Mode", "campaign"), dayID);
+        string path = string.Format("Saves/{0}/{1}_{2}.es3", runID, PlayerPrefs.GetString("Mode", "campaign"), dayID);
         Debug.Log(path);
 
         // When no file exists nothing is loaded and the current scene state stays as it is.

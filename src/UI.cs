@@ -229,8 +229,7 @@ public static class UI
     {
         if (!SerializedSingleton<CheatsHandler>.Instance.uiDisabled && !SerializedSingleton<InterfaceHandler>.Instance.final)
         {
-            float multiplier = 1;
-            multiplier = Camera.main.orthographicSize / 6;
+            float multiplier = Camera.main.orthographicSize / 6;
             GUI.skin.label.alignment = TextAnchor.UpperLeft;
             GUI.depth = -4;
 
