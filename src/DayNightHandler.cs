@@ -209,7 +209,7 @@ public class DayNightHandler : SerializedSingleton<DayNightHandler>, ISaloObject
             {
                 // The change is applied only when the title actually changes, or when the previous
                 // title is 0, so re-setting the same non-zero title does nothing.
-                if (lastModifier.GetTitle() != currentModifier.GetTitle() || lastModifier.GetTitle() == 0)
+                if (lastModifier.GetTitle() != currentModifier.GetTitle() || lastModifier.GetTitle() == GlobalTitles.NONE)
                 {
                     buildingAllowed = false;
                     lastModifier.SetInactive();
@@ -227,7 +227,7 @@ public class DayNightHandler : SerializedSingleton<DayNightHandler>, ISaloObject
                     }
 
                     currentModifier.SetActive();
-                    if (currentModifier.GetTitle() != 0)
+                    if (currentModifier.GetTitle() != GlobalTitles.NONE)
                     {
                         
                         SerializedSingleton<InterfaceHandler>.Instance.SetModifierTexture(currentModifier.modifierTexture);
@@ -841,7 +841,7 @@ public class DayNightHandler : SerializedSingleton<DayNightHandler>, ISaloObject
     {
         // A 35% chance, rolled as 0 to 35 out of 101, returns to no modifier, but only while a
         // modifier is active.
-        if (Random.Range(0, 101) <= 35 && (currentModifier.GetTitle() != 0))
+        if (Random.Range(0, 101) <= 35 && (currentModifier.GetTitle() != GlobalTitles.NONE))
         {
             SetModifier(GlobalTitles.NONE, false);
         }

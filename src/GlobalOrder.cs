@@ -199,7 +199,7 @@ public class GlobalOrder
 			this.coins += item4.value;
 			this.fameCount += item4.value;
 		}
-		this.coins = Mathf.FloorToInt(coins * num5);
+		this.coins = Mathf.FloorToInt(this.coins * num5);
 		this.fameCount = Mathf.FloorToInt(this.fameCount / 5);
 	}
 
@@ -253,7 +253,7 @@ public class GlobalOrder
 			this.coins += item2.value;
 			this.fameCount += item2.value;
 		}
-		this.coins = Mathf.FloorToInt(coins * num2);
+		this.coins = Mathf.FloorToInt(this.coins * num2);
 		this.fameCount = Mathf.FloorToInt(this.fameCount / 5);
 		this.accepted = true;
 	}

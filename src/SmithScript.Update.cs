@@ -957,7 +957,7 @@ public partial class SmithScript : MonoBehaviour
             case States.MELTING:
                 // Equipment type 0 seems to mean mining gear; with it, nothing in the melting
                 // state runs.
-                if(equipment.equipmentType != 0) 
+                if(equipment.equipmentType != Equipment.EquipmentTypes.MINING) 
                 {
                     // The wood workbench turns loaded capacity into wood until the store is full,
                     // 300 units per cycle, sped up by 2 per level of the logs skill.
@@ -1188,7 +1188,7 @@ public partial class SmithScript : MonoBehaviour
                         {
                             anim.Play(!carrying ? "OscarClimbing" : "OscarClimbingCarrying");
                         }
-                        else if (equipment.equipmentType != 0) 
+                        else if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) 
                         {
                             switch (type)
                             {
@@ -1218,7 +1218,7 @@ public partial class SmithScript : MonoBehaviour
                                     break;
                             }
                         }
-                        else if(equipment.equipmentType == 0) 
+                        else if(equipment.equipmentType == Equipment.EquipmentTypes.MINING) 
                         {
                             switch (type)
                             {
@@ -1555,53 +1555,53 @@ public partial class SmithScript : MonoBehaviour
                     if((Singleton<GameHandler>.Instance.IsChristmas() || Singleton<GameHandler>.Instance.IsFatherTutorial()) && type == 0)
                     {
                         anim.Play(foodState == FoodStates.NORMAL ? 
-                                 (equipment.equipmentType != 0 ? "OscarEating" : (equipment.equipmentType == 0 ? "MineEating" : "SmithEating")) : 
-                                 (equipment.equipmentType != 0 ? "OscarEatingBad" : (equipment.equipmentType == 0 ? "MineEatingBad" : "SmithEatingBad")));
+                                 (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "OscarEating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "MineEating" : "SmithEating")) : 
+                                 (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "OscarEatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "MineEatingBad" : "SmithEatingBad")));
                     }
                     else
                     switch (type)
                     {
                         case 0:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "SmithEating" : (equipment.equipmentType == 0 ? "MineEating" : "SmithEating")) :
-                                     (equipment.equipmentType != 0 ? "SmithEatingBad" : (equipment.equipmentType == 0 ? "MineEatingBad" : "SmithEatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "SmithEating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "MineEating" : "SmithEating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "SmithEatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "MineEatingBad" : "SmithEatingBad")));
 
                             break;
                         case 1:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith2Eating" : (equipment.equipmentType == 0 ? "Mine2Eating" : "Smith2Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith2EatingBad" : (equipment.equipmentType == 0 ? "Mine2EatingBad" : "Smith2EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith2Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine2Eating" : "Smith2Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith2EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine2EatingBad" : "Smith2EatingBad")));
 
                             break;
                         case 2:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith3Eating" : (equipment.equipmentType == 0 ? "Mine3Eating" : "Smith3Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith3EatingBad" : (equipment.equipmentType == 0 ? "Mine3EatingBad" : "Smith3EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith3Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine3Eating" : "Smith3Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith3EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine3EatingBad" : "Smith3EatingBad")));
                             break;
                         case 3:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith4Eating" : (equipment.equipmentType == 0 ? "Mine4Eating" : "Smith4Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith4EatingBad" : (equipment.equipmentType == 0 ? "Mine4EatingBad" : "Smith4EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith4Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine4Eating" : "Smith4Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith4EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine4EatingBad" : "Smith4EatingBad")));
                             break;
                         case 4:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith05Eating" : (equipment.equipmentType == 0 ? "Mine5Eating" : "Smith05Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith05EatingBad" : (equipment.equipmentType == 0 ? "Mine5EatingBad" : "Smith05EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith05Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine5Eating" : "Smith05Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith05EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine5EatingBad" : "Smith05EatingBad")));
                             break;
                         case 5:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith6Eating" : (equipment.equipmentType == 0 ? "Mine6Eating" : "Smith6Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith6EatingBad" : (equipment.equipmentType == 0 ? "Mine6EatingBad" : "Smith6EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith6Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine6Eating" : "Smith6Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith6EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine6EatingBad" : "Smith6EatingBad")));
                             break;
                         case 6:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith7Eating" : (equipment.equipmentType == 0 ? "Mine7Eating" : "Smith7Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith7EatingBad" : (equipment.equipmentType == 0 ? "Mine7EatingBad" : "Smith7EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith7Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine7Eating" : "Smith7Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith7EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine7EatingBad" : "Smith7EatingBad")));
                             break;
                         case 7:
                             anim.Play(foodState == FoodStates.NORMAL ?
-                                     (equipment.equipmentType != 0 ? "Smith8Eating" : (equipment.equipmentType == 0 ? "Mine8Eating" : "Smith8Eating")) :
-                                     (equipment.equipmentType != 0 ? "Smith8EatingBad" : (equipment.equipmentType == 0 ? "Mine8EatingBad" : "Smith8EatingBad")));
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith8Eating" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine8Eating" : "Smith8Eating")) :
+                                     (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "Smith8EatingBad" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "Mine8EatingBad" : "Smith8EatingBad")));
                             break;
                     }
                 }
@@ -1610,43 +1610,43 @@ public partial class SmithScript : MonoBehaviour
                     if ((Singleton<GameHandler>.Instance.IsChristmas() || Singleton<GameHandler>.Instance.IsFatherTutorial()) && type == 0)
                     {
                         anim.Play(foodState == FoodStates.NORMAL ?
-                                 (equipment.equipmentType != 0 ? "OscarEatingTired" : (equipment.equipmentType == 0 ? "MineEatingTired" : "OscarEatingTired")) :
-                                 (equipment.equipmentType != 0 ? "OscarEatingBadTired" : (equipment.equipmentType == 0 ? "MineEatingBadTired" : "OscarEatingBadTired")));
+                                 (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "OscarEatingTired" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "MineEatingTired" : "OscarEatingTired")) :
+                                 (equipment.equipmentType != Equipment.EquipmentTypes.MINING ? "OscarEatingBadTired" : (equipment.equipmentType == Equipment.EquipmentTypes.MINING ? "MineEatingBadTired" : "OscarEatingBadTired")));
                     }
                     else
                     switch (type)
                     {
                         case 0:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "SmithEatingTired" : "SmithEatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "MineEatingTired" : "MineEatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "SmithEatingTired" : "SmithEatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "MineEatingTired" : "MineEatingBadTired");
                             break;
                         case 1:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith2EatingTired" : "Smith2EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine2EatingTired" : "Mine2EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith2EatingTired" : "Smith2EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine2EatingTired" : "Mine2EatingBadTired");
                             break;
                         case 2:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith3EatingTired" : "Smith3EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine3EatingTired" : "Mine3EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith3EatingTired" : "Smith3EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine3EatingTired" : "Mine3EatingBadTired");
                             break;
                         case 3:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith4EatingTired" : "Smith4EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine4EatingTired" : "Mine4EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith4EatingTired" : "Smith4EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine4EatingTired" : "Mine4EatingBadTired");
                             break;
                         case 4:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith05EatingTired" : "Smith05EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine5EatingTired" : "Mine5EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith05EatingTired" : "Smith05EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine5EatingTired" : "Mine5EatingBadTired");
                             break;
                         case 5:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith6EatingTired" : "Smith6EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine6EatingTired" : "Mine6EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith6EatingTired" : "Smith6EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine6EatingTired" : "Mine6EatingBadTired");
                             break;
                         case 6:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith7EatingTired" : "Smith7EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine7EatingTired" : "Mine7EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith7EatingTired" : "Smith7EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine7EatingTired" : "Mine7EatingBadTired");
                             break;
                         case 7:
-                            if (equipment.equipmentType != 0) anim.Play(foodState == FoodStates.NORMAL ? "Smith8EatingTired" : "Smith8EatingBadTired");
-                            else if (equipment.equipmentType == 0) anim.Play(foodState == FoodStates.NORMAL ? "Mine8EatingTired" : "Mine8EatingBadTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Smith8EatingTired" : "Smith8EatingBadTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(foodState == FoodStates.NORMAL ? "Mine8EatingTired" : "Mine8EatingBadTired");
                             break;
                     }
                 }
@@ -1863,36 +1863,36 @@ public partial class SmithScript : MonoBehaviour
                     switch (type)
                     {
                         case 0:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "SmithFear" : "SmithFearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "MineFear" : "MineFearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "SmithFear" : "SmithFearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "MineFear" : "MineFearTired");
                             break;
                         case 1:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith2Fear" : "Smith2FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine2Fear" : "Mine2FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith2Fear" : "Smith2FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine2Fear" : "Mine2FearTired");
                             break;
                         case 2:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith3Fear" : "Smith3FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine3Fear" : "Mine3FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith3Fear" : "Smith3FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine3Fear" : "Mine3FearTired");
                             break;
                         case 3:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith4Fear" : "Smith4FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine4Fear" : "Mine4FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith4Fear" : "Smith4FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine4Fear" : "Mine4FearTired");
                             break;
                         case 4:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith05Fear" : "Smith05FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine5Fear" : "Mine5FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith05Fear" : "Smith05FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine5Fear" : "Mine5FearTired");
                             break;
                         case 5:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith6Fear" : "Smith6FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine6Fear" : "Mine6FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith6Fear" : "Smith6FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine6Fear" : "Mine6FearTired");
                             break;
                         case 6:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith7Fear" : "Smith7FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine7Fear" : "Mine7FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith7Fear" : "Smith7FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine7Fear" : "Mine7FearTired");
                             break;
                         case 7:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith8Fear" : "Smith8FearTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine8Fear" : "Mine8FearTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith8Fear" : "Smith8FearTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine8Fear" : "Mine8FearTired");
                             break;
                     }
                 }
@@ -1952,36 +1952,36 @@ public partial class SmithScript : MonoBehaviour
                     switch (type)
                     {
                         case 0:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "SmithShroom" : "SmithShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "MineShroom" : "MineShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "SmithShroom" : "SmithShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "MineShroom" : "MineShroomTired");
                             break;
                         case 1:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith2Shroom" : "Smith2ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine2Shroom" : "Mine2ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith2Shroom" : "Smith2ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine2Shroom" : "Mine2ShroomTired");
                             break;
                         case 2:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith3Shroom" : "Smith3ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine3Shroom" : "Mine3ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith3Shroom" : "Smith3ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine3Shroom" : "Mine3ShroomTired");
                             break;
                         case 3:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith4Shroom" : "Smith4ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine4Shroom" : "Mine4ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith4Shroom" : "Smith4ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine4Shroom" : "Mine4ShroomTired");
                             break;
                         case 4:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith05Shroom" : "Smith05ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine5Shroom" : "Mine5ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith05Shroom" : "Smith05ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine5Shroom" : "Mine5ShroomTired");
                             break;
                         case 5:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith6Shroom" : "Smith6ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine6Shroom" : "Mine6ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith6Shroom" : "Smith6ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine6Shroom" : "Mine6ShroomTired");
                             break;
                         case 6:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith7Shroom" : "Smith7ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine7Shroom" : "Mine7ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith7Shroom" : "Smith7ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine7Shroom" : "Mine7ShroomTired");
                             break;
                         case 7:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith8Shroom" : "Smith8ShroomTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine8Shroom" : "Mine8ShroomTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith8Shroom" : "Smith8ShroomTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine8Shroom" : "Mine8ShroomTired");
                             break;
                     }
                 }
@@ -2028,36 +2028,36 @@ public partial class SmithScript : MonoBehaviour
                     switch (type)
                     {
                         case 0:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "SmithPray" : "SmithPrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "MinePray" : "MinePrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "SmithPray" : "SmithPrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "MinePray" : "MinePrayTired");
                             break;
                         case 1:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith2Pray" : "Smith2PrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine2Pray" : "Mine2PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith2Pray" : "Smith2PrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine2Pray" : "Mine2PrayTired");
                             break;
                         case 2:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith3Pray" : "Smith3PrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine3Pray" : "Mine3PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith3Pray" : "Smith3PrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine3Pray" : "Mine3PrayTired");
                             break;
                         case 3:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith4Pray" : "Smith4PrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine4Pray" : "Mine4PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith4Pray" : "Smith4PrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine4Pray" : "Mine4PrayTired");
                             break;
                         case 4:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith05Pray" : "Smith05PrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine5Pray" : "Mine5PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith05Pray" : "Smith05PrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine5Pray" : "Mine5PrayTired");
                             break;
                         case 5:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith6Pray" : "Smith6PrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine6Pray" : "Mine6PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith6Pray" : "Smith6PrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine6Pray" : "Mine6PrayTired");
                             break;
                         case 6:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith7Pray" : "Smith7PrayTired");
-                            else if (equipment.equipmentType == 0) anim.Play(sleep > 20 && satiety > 20 ? "Mine7Pray" : "Mine7PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith7Pray" : "Smith7PrayTired");
+                            else if (equipment.equipmentType == Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Mine7Pray" : "Mine7PrayTired");
                             break;
                         case 7:
-                            if (equipment.equipmentType != 0) anim.Play(sleep > 20 && satiety > 20 ? "Smith8Pray" : "Smith8PrayTired");
-                            else if(equipment.equipmentType == 0)anim.Play(sleep > 20 && satiety > 20 ? "Mine8Pray" : "Mine8PrayTired");
+                            if (equipment.equipmentType != Equipment.EquipmentTypes.MINING) anim.Play(sleep > 20 && satiety > 20 ? "Smith8Pray" : "Smith8PrayTired");
+                            else if(equipment.equipmentType == Equipment.EquipmentTypes.MINING)anim.Play(sleep > 20 && satiety > 20 ? "Mine8Pray" : "Mine8PrayTired");
                             break;
                     }
                 }
