@@ -96,11 +96,6 @@ public class Item : ICloneable
                  && owner != null && !owner.mercenary
                  && owner.title != Titles.VLAD && !(owner.title == Titles.UNIQUE);
 
-        if (InDebt())
-        {
-            cost = Mathf.FloorToInt(cost * 1.2f);
-        }
-
         if (_quest != null)
         {
             quest = _quest;
@@ -160,6 +155,10 @@ public class Item : ICloneable
                 addCost = cost * 1.5f;
             }
             cost = Mathf.CeilToInt(cost * 0.7f + addCost);
+        }
+        if (InDebt())
+        {
+            cost = Mathf.FloorToInt(cost * 1.2f);
         }
         if (cost < 1)
         {

@@ -408,6 +408,7 @@ public class Decision
         EnoughFameWitches() &&
         workers.Count >= workersCount &&
         HasGrindstone() &&
+        HasWorkbench() &&
         (hadDialogue == "" || (Singleton<DialogueManager>.Instance.IsDialogueShown(hadDialogue))));
     }
 
@@ -436,6 +437,7 @@ public class Decision
         EnoughFameWitches() &&
         EnoughSmiths() &&
         HasGrindstone() &&
+        HasWorkbench() &&
         (hadDialogue == "" || (Singleton<DialogueManager>.Instance.IsDialogueShown(hadDialogue))));
     }
 

@@ -45,7 +45,7 @@ public class DecisionReader : Singleton<DecisionReader>
             {
                 foreach (int index in parentsIndexes)
                 {
-                    _decisions[index].nextDecisionsIndexes.Add(decision.ID);
+                    _decisions.Find(x => x.ID == index)?.nextDecisionsIndexes.Add(decision.ID);
                 }
             }
         }

@@ -43,7 +43,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 					continueSkin.button.fontSize = Mathf.FloorToInt(Perc(2.5f));
 					if (IsSkippable())
 					{
-						if (GUI.Button(new Rect(dialoguePos.x + Perc(59), Screen.height - Perc(8), Perc(16), Perc(4.4f)), L.G("")) || Input.GetKeyDown(KeyCode.Space))
+						if (GUI.Button(new Rect(dialoguePos.x + Perc(59), Screen.height - Perc(8), Perc(16), Perc(4.4f)), L.G("")) || (Input.GetKeyDown(KeyCode.Space) && Event.current.type == EventType.Repaint))
 						{
 							if (SceneManager.GetActiveScene().name == "Tutorial")
 							{
@@ -1787,7 +1787,7 @@ public partial class DialogueManager : Singleton<DialogueManager>, ISaloObject
 										FindObjectOfType<SignScript>().Open();
 										SerializedSingleton<SpawnHandler>.Instance.SpawnHeadman(0, -24, -8.5f);
 									}
-									if (GetDialogue().taskType == 2003)
+									if (GetDialogue().taskType == 20003)
 									{
 										SerializedSingleton<QuestsHandler>.Instance.AddQuest(3);
 										SerializedSingleton<QuestsHandler>.Instance.AddQuest(4);

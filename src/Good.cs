@@ -264,7 +264,7 @@ public class Good : ISaloObject
 	{
 		if (goodType == GoodTypes.FOOD || goodType == GoodTypes.FOOD3 || goodType == GoodTypes.FOOD5 || goodType == GoodTypes.FOOD10)
 		{
-			return Mathf.FloorToInt(price * SerializedSingleton<DayNightHandler>.Instance.currentModifier.foodCoef);
+			return price;
 		}
 		else if (SerializedSingleton<SpellsHandler>.Instance.HasThirdDebuff(FactionsEnum.FRANCE))
 		{

@@ -83,7 +83,7 @@ public partial class NPCScript : SerializedMonoBehaviour
 
             if (!Singleton<GameHandler>.Instance.IsFair() && title != Titles.CAMPAIGNMERCHANT)
             {
-                if (!SerializedSingleton<SpellsHandler>.Instance.HasThirdDebuff(FactionsEnum.ENGLAND) || title != Titles.READER || title != Titles.HUNTER || title != Titles.MERCHANT)
+                if (!SerializedSingleton<SpellsHandler>.Instance.HasThirdDebuff(FactionsEnum.ENGLAND) || (title != Titles.READER && title != Titles.HUNTER && title != Titles.MERCHANT))
                     SerializedSingleton<ResourcesAdder>.Instance.AddResources(ResourcesType.REKNOWN, 1, true);
                 if (!mercenary && title != Titles.READER)
                     Singleton<FactionScript>.Instance.AddFameForItem(faction, FameCount(_smith),

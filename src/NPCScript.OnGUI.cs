@@ -177,9 +177,9 @@ public partial class NPCScript : SerializedMonoBehaviour
                                         if (faction.faction == FactionsEnum.DESERTORS && title != Titles.UNKNOWNMERCHANT)
                                         {
                                             var canJudge = true;
-                                            if (Singleton<GameHandler>.Instance.smiths.Find(x => x.trait.type == TraitsType.DARKPAST) != null)
+                                            if (Singleton<GameHandler>.Instance.smiths.Find(x => x.trait?.type == TraitsType.DARKPAST) != null)
                                             {
-                                                if (Singleton<GameHandler>.Instance.smiths.Find(x => x.trait.type == TraitsType.DARKPAST).TraitProcced(TraitsType.DARKPAST))
+                                                if (Singleton<GameHandler>.Instance.smiths.Find(x => x.trait?.type == TraitsType.DARKPAST).TraitProcced(TraitsType.DARKPAST))
                                                 {
                                                     canJudge = false;
                                                 }

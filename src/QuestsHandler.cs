@@ -1974,12 +1974,11 @@ public class QuestsHandler : SerializedSingleton<QuestsHandler>, ISaloObject
     {
         List<QuestEntity> questsToRemove = new List<QuestEntity>();
 
-        GetAllQuests(questID).amount = GetQuest(questID).amount;
-
         foreach (QuestEntity quest in quests)
         {
             if (quest.ID == questID)
             {
+                GetAllQuests(questID).amount = quest.amount;
                 OnQuestFailed(quest, _showDialogue);
                 questsToRemove.Add(quest);
             }
@@ -2774,7 +2773,7 @@ public class QuestsHandler : SerializedSingleton<QuestsHandler>, ISaloObject
     private void OnQuestComplete(QuestEntity quest)
     {
         int ID = quest.ID;
-        if (ID >= 101 && ID <= 199)
+        if ((ID >= 101 && ID <= 199) || (ID >= 1000 && ID <= 1004))
         {
             sideQuests.Find(x => x.ID == ID).complete = true;
         }

@@ -52,7 +52,7 @@ public class RoomTypeUI : MonoBehaviour
         }
         customHighlights[roomCustomType].SetActive(true);
 
-        if (currentRaw == null)
+        if (currentRaw == null || roomToCustomize.roomType == RoomTypes.NONE)
         {
             currentRaw = customTypes[0].GetComponent<RoomtypeRawUI>();
         }

@@ -149,9 +149,9 @@ public class SignScript : MonoBehaviour, ISaloObject {
 		if(shown) {
 			List<NPCScript> questCustomers = new List<NPCScript>();
 
-			if(GameHandler.Instance.IsChristmas() || GameHandler.Instance.IsFatherTutorial()) {
-				// During the holiday or father tutorial, clicks count only while the related quest
-				// applies. Otherwise the click is swallowed by the return below.
+			if(type == 0 && (GameHandler.Instance.IsChristmas() || GameHandler.Instance.IsFatherTutorial())) {
+				// During the holiday or father tutorial, clicks on the shop's sign count only while
+				// the related quest applies. Otherwise the click is swallowed by the return below.
 				if((GameHandler.Instance.IsFatherTutorial() && (QuestsHandler.Instance.QuestExists(0) || (GameHandler.Instance.menuOpen && GameHandler.Instance.menuType == GameHandler.BuildTypes.DIALOGUE && DialogueManager.Instance.GetDialogue().taskType == 20008))) || 
                    (GameHandler.Instance.IsChristmas() && (QuestsHandler.Instance.QuestExists(2) || QuestsHandler.Instance.QuestComplete(2) || QuestsHandler.Instance.QuestFailed(2)))
                 ) {

@@ -4,7 +4,7 @@ using UnityEngine;
 public class SmithQualityChances : ISaloObject
 {
     private SerializableGUID _guid;
-    public SerializableGUID GUID { get; }
+    public SerializableGUID GUID => _guid;
 
     public string ClassSaveName { get { return "SmithQualityChances"; } }
 

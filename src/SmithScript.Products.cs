@@ -22,11 +22,11 @@ public partial class SmithScript : MonoBehaviour
                 {
                     if (woodWorking == true)
                     {
-                        SerializedSingleton<ResourcesAdder>.Instance.AddResources(ResourcesType.INGOTS, -1, true);
+                        SerializedSingleton<ResourcesAdder>.Instance.AddResources(ResourcesType.WOOD, -1, true);
                     }
                     else
                     {
-                        SerializedSingleton<ResourcesAdder>.Instance.AddResources(ResourcesType.WOOD, -1, true);
+                        SerializedSingleton<ResourcesAdder>.Instance.AddResources(ResourcesType.INGOTS, -1, true);
                         thissource.PlayOneShot(anvilBad);
                     }
                     workTimer = item.time;
@@ -135,7 +135,7 @@ public partial class SmithScript : MonoBehaviour
                                         // Bonuses are skipped only when the worker is ABSENTMINDED
                                         // and that trait does not proc. Any other worker always
                                         // gets them. The base cost is paid either way.
-                                        if (trait.type != TraitsType.ABSENTMINDED || TraitProcced(TraitsType.ABSENTMINDED)){
+                                        if (trait?.type != TraitsType.ABSENTMINDED || TraitProcced(TraitsType.ABSENTMINDED)){
 
                                             if (SerializedSingleton<SpellsHandler>.Instance.HasThirdSpell(FactionsEnum.FRANCE))
                                             {

@@ -544,13 +544,13 @@ public partial class SmithScript : MonoBehaviour
                                 if (new Rect(screenPos.x - ((workList.Count < 6 ? workList.Count : 6) % 2 == 0 ? 0 : Perc(4.8f)) - (workList.Count < 6 ? workList.Count : 6) / 2 * Perc(9.6f) + i * Perc(9.6f), Screen.height - screenPos.y - Perc(25), Perc(9.6f), Perc(20)).Contains(Event.current.mousePosition))
                                 {
                                     if(woodWorking) UI.DrawPanel(Perc(24), Perc(12), string.Format(L.G(@"<b><color=yellow>{0}</color></b>
-{2}
-{3}"), L.G(workList[i].name), string.Format(SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.WOOD) >= workList[i].value ? "<color=yellow>{0}</color>" : "<color=red>{0}</color>", workList[i].value), workList[i].cost), bigBox);
+{1}
+{2}"), L.G(workList[i].name), string.Format(SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.WOOD) >= workList[i].value ? "<color=yellow>{0}</color>" : "<color=red>{0}</color>", workList[i].value), workList[i].cost), bigBox);
                                     if (grindWorking) UI.DrawPanel(Perc(22), Perc(11), string.Format(L.G(@"<b><color=yellow>{0}</color></b>
 {1}"), L.G(workList[i].name), workList[i].cost), bigBox);
                                     if (!woodWorking && !grindWorking) UI.DrawPanel(Perc(24), Perc(12), string.Format(L.G(@"<b><color=yellow>{0}</color></b>
-{2}
-{3}"), L.G(workList[i].name), string.Format(SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.INGOTS) >= workList[i].value ? "<color=yellow>{0}</color>" : "<color=red>{0}</color>", workList[i].value), workList[i].cost), bigBox);
+{1}
+{2}"), L.G(workList[i].name), string.Format(SerializedSingleton<ResourcesAdder>.Instance.ResourceCount(ResourcesType.INGOTS) >= workList[i].value ? "<color=yellow>{0}</color>" : "<color=red>{0}</color>", workList[i].value), workList[i].cost), bigBox);
                                 }
                             }
                         }

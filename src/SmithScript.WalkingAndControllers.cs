@@ -910,7 +910,7 @@ public partial class SmithScript : MonoBehaviour
     /// </summary>
     public bool TraitProcced(TraitsType _trait)
     {
-        if (trait.type == _trait) switch (_trait)
+        if (trait?.type == _trait) switch (_trait)
             {
                 case TraitsType.ABSENTMINDED:
                     // Range(1, 101) on ints returns 1 to 100, so "<= 10" is a 10% chance. 15 and

@@ -168,8 +168,7 @@ public class VillagerScript : MonoBehaviour, ISaloObject
     }
 
     /// <summary>
-    /// Only the first villager found that is not this one is checked; the loop breaks after it
-    /// whether or not that villager is IDLE, so speaker is often null.
+    /// The first IDLE villager found that is not this one; speaker stays null when there is none.
     /// </summary>
     protected void FindSpeaker()
     {
@@ -184,8 +183,8 @@ public class VillagerScript : MonoBehaviour, ISaloObject
                 if (g.GetComponent<VillagerScript>().GetState() == VillagerStates.IDLE)
                 {
                     speaker = g.GetComponent<VillagerScript>();
+                    break;
                 }
-                break;
             }
         }
     }

@@ -87,4 +87,22 @@ public class ChristmasTests : Engine
         Until(() => InterfaceHandler.Instance.final, 1500);   // home with him
         Until(() => InterfaceHandler.Instance.finalCanvas.gameObject.activeSelf, 400);
     }
+
+    [Fact]
+    public void TheSignsTalkAsksForTheShopAloneAndTheWoodenSignOpensOnlyTheWoodenShop()
+    {
+        EngineHost.LoadScene("Christmas");
+        EngineHost.RunFrames(2);
+        Talk();
+        DialogueManager.Instance.LoadDialogue("Dialogues/Christmas/StartingDialogueSign");   // quest 1 done (task 2003)
+        Talk();
+        Assert.Equal(new[] { 0, 2 }, QuestsHandler.Instance.GetQuests().Select(q => q.ID));
+        Game.woodenItems = true;                         // a woodworking room works: its sign is up
+        GameObject wood = Object.FindObjectsOfType<SignScript>().Single(s => s.GetType() == SignScript.WindowsTypes.WOODENTOOLS).gameObject;
+        EngineHost.SendMouse(wood, "OnMouseOver");
+        EngineHost.SendMouse(wood, "OnMouseDown");
+        EngineHost.RunFrames(2);
+        Assert.Equal((false, true), (Game.shopOpen, Game.woodOpen));
+        Assert.Empty(exceptions);
+    }
 }

@@ -126,6 +126,85 @@ public class CustomerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
+    /// <summary>A customer of that kind (SpawnHandler's list: 0 the peasant, 2 the hunter) sent on his way, his order
+    /// made (NPCScript.Start).</summary>
+    static NPCScript Spawned(int kind)
+    {
+        CustomerScript customer = ((List<CustomerScript>)typeof(SpawnHandler).GetField("customers", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(SpawnHandler.Instance))[kind];
+        NPCScript npc = SpawnHandler.Instance.Spawn(customer, customer.spawnPos).GetComponent<NPCScript>();
+        EngineHost.RunFrames(2);
+        return npc;
+    }
+
+    [Fact]
+    public void AnOrderOwedIsPricedAFifthAboveTheSameOrderPaidAtOnce()
+    {
+        Smithy.Start();
+        DayNightHandler.Instance.currentModifier.debtRate = 0;     // the day's chance in 100 that a customer owes
+        Item paid = Spawned(0).items[0];
+        DayNightHandler.Instance.currentModifier.debtRate = 100;
+        Item owed = Spawned(0).items[0];
+        Assert.Equal((false, true), (paid.InDebt(), owed.InDebt()));
+        Assert.Equal(Mathf.FloorToInt(paid.cost * 1.2f), owed.cost);
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void WhileEnglandsThirdDebuffHoldsAHuntersForgedOrderBringsNoRenown()
+    {
+        GameHandler game = Smithy.Start();
+        AtTheAnvil(game);
+        Smithy.Cheat(KeyCode.Keypad3);
+        Faction england = FactionScript.Instance.GetFaction("England");
+        england.Fame = 0;                                   // 1, the floor from above it
+        england.Fame = 0;                                   // then 0, the third debuff's limit
+        NPCScript hunter = Spawned(2);
+        Until(() => hunter.queueArrived, 1500);
+        int renown = ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN);
+        Press(hunter, accept: true);
+        EngineHost.RunFrames(30);
+        Blow(game);
+        Assert.Empty(game.items);
+        Assert.Equal(renown, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void ACrazyWorkersRuinedIronOrderCostsAnIngotAndIsForgedAgain()
+    {
+        GameHandler game = Smithy.Start();
+        game.smiths[0].trait = game.traits.Find(t => t.type == TraitsType.CRAZY);   // as a hired worker may come
+        AtTheAnvil(game);
+        Smithy.Cheat(KeyCode.Keypad3);
+        NPCScript customer = Spawned(0);
+        Until(() => customer.queueArrived, 1500);
+        Item order = customer.items[0];
+        Press(customer, accept: true);
+        EngineHost.RunFrames(30);
+        Random.InitState(11);                               // the blow's rolls: this one ruins it (5 in 100)
+        Blow(game);
+        Assert.Contains(order, game.items);
+        Assert.Equal((9, 0), (Count(ResourcesType.INGOTS), Count(ResourcesType.WOOD)));
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void TheAnvilsOrderChoiceShowsTheOrderUnderTheMouseWithItsIngotsAndPrice()
+    {
+        GameHandler game = Smithy.Start();
+        AtTheAnvil(game);
+        Press(AtTheDoor(), accept: true);
+        EngineHost.RunFrames(30);                           // no ingots: the worker waits at the anvil
+        SmithScript smith = game.smiths[0];
+        EngineHost.SendMessage(smith, "ItemsChoice");       // the animation's event opens the choice
+        Vector3 at = Camera.main.WorldToScreenPoint(smith.transform.position);
+        Input.HostSetMousePosition(new Vector3(at.x, at.y + UI.Perc(15f), 0f));   // over the one order's button
+        EngineHost.Step();
+        Assert.Contains(GUI.LastFrameLabels, l => l.Contains("IronItems</color></b>") && l.Contains("<color=red>1</color>") && l.TrimEnd().EndsWith("8"));
+        Assert.Empty(exceptions);
+    }
+
     [Fact]
     public void NewGamesStartingTalkGivesItsCoinsAndCandidatesAndTheFirstForgedOrderBringsTheMineHint()
     {
@@ -248,6 +327,17 @@ public class CustomerJobsTests : Engine
         Assert.Empty(game.complexOrders);
         Assert.Empty(game.items);
         Assert.Null(game.GetOrderNPC());
+        Assert.Empty(exceptions);
+    }
+
+    [Fact]
+    public void FoodAtTheMarketCostsItsPriceTimesTheDaysFoodCoefficientOnce()
+    {
+        Smithy.Start();
+        DayNightHandler.Instance.currentModifier.foodCoef = 2f;   // a day of dear food
+        int coins = Coins;
+        foreach (string button in new[] { "Market", "MarketFood", "Buy FOOD" }) Button(button);
+        Assert.Equal(coins - 20, Coins);                    // its 10, doubled
         Assert.Empty(exceptions);
     }
 

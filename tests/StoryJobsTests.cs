@@ -265,6 +265,22 @@ public class StoryJobsTests : Engine
     }
 
     [Fact]
+    public void AnOrderTakenInsteadFailsTheOtherSidesQuestKeepingItsProgress()
+    {
+        Scene(false);
+        QuestsHandler quests = QuestsHandler.Instance;
+        quests.AddQuest(252);                            // the witch's order: 2 of its 6 forged
+        quests.QuestIncrement(252, 2);
+        SpawnHandler.Instance.SpawnHeadman(227, 31, 16);
+        EngineHost.Step();
+        Dialogues.LoadDialogue("Dialogues/Chapter2/AbelardSecondAcceptInstead");   // task 5207: the monk's taken instead
+        Read();
+        Assert.True(quests.QuestFailed(252));
+        Assert.Equal(2, quests.GetAllQuests(252).amount);
+        Assert.Equal(new[] { 51, 251 }, Quests);
+    }
+
+    [Fact]
     public void CheatPanelStartsEachIncident()
     {
         GameHandler game = Scene(false);

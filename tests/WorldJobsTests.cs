@@ -274,4 +274,27 @@ public class WorldJobsTests : Engine
         Assert.False(house.light.activeSelf);
         Assert.Empty(exceptions);
     }
+
+    [Fact]
+    public void AnIdleVillagerLooksPastABusyOneForAnIdleOneToTalkWith()
+    {
+        Smithy.Start();
+        VillagerScript busy = Object.FindObjectOfType<VillagerScript>();
+        VillagerScript idle = Object.Instantiate(busy.gameObject).GetComponent<VillagerScript>();
+        VillagerScript looking = Object.Instantiate(busy.gameObject).GetComponent<VillagerScript>();
+        DayNightHandler.Instance.Timer = 1000f;             // day: no one goes home
+        EngineHost.RunFrames(2);
+        busy.state = VillagerStates.WALKING;                // the first the search finds
+        busy.targetPos = 28f;
+        idle.state = VillagerStates.IDLE;
+        idle.waitingTimer = 10000f;
+        looking.state = VillagerStates.IDLE;
+        looking.waitingTimer = 0f;                          // done waiting: walk or talk
+        Random.InitState(2);                                // its roll: talk
+        EngineHost.Step();
+        Assert.Equal((VillagerStates.TALKING, VillagerStates.TALKING), (looking.state, idle.state));
+        Assert.Same(idle, looking.speaker);
+        Assert.Same(looking, idle.speaker);
+        Assert.Empty(exceptions);
+    }
 }

@@ -47,7 +47,11 @@ namespace UnityEngine
         public static Event current { get; } = new Event();
         // GUI coordinates start at the top left of the screen, Input's at the bottom left.
         public Vector2 mousePosition => new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+        // OnGUI runs once a frame here: that pass is the frame's repaint.
+        public EventType type => EventType.Repaint;
     }
+
+    public enum EventType { Repaint }
 
     public static class GUI
     {
