@@ -23,6 +23,10 @@ public class CustomerJobsTests : Engine
 
     static int Coins => ResourcesAdder.Instance.ResourceCount(ResourcesType.COINS);
 
+    /// <summary>A kind of customer the scene's SpawnHandler sends (its list: 0 the peasant, 2 the hunter).</summary>
+    static CustomerScript Kind(int kind) => ((List<CustomerScript>)typeof(SpawnHandler)
+        .GetField("customers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SpawnHandler.Instance))[kind];
+
     /// <summary>The scene's worker, chosen from the start, sent to the tent's anvil with the right mouse button, where
     /// he waits for work.</summary>
     static void AtTheAnvil(GameHandler game)
@@ -56,8 +60,7 @@ public class CustomerJobsTests : Engine
     public void CustomersQueueInArrivalOrderAndMoveUpWhenOneLeaves()
     {
         GameHandler game = Smithy.Start();
-        CustomerScript peasant = ((List<CustomerScript>)typeof(SpawnHandler).GetField("customers", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(SpawnHandler.Instance))[0];                       // the scene's customer
+        CustomerScript peasant = Kind(0);                               // the scene's customer
         NPCScript first = SpawnHandler.Instance.Spawn(peasant, peasant.spawnPos).GetComponent<NPCScript>();
         NPCScript second = SpawnHandler.Instance.Spawn(peasant, peasant.spawnPos).GetComponent<NPCScript>();
         EngineHost.RunFrames(2);
@@ -126,12 +129,10 @@ public class CustomerJobsTests : Engine
         Assert.Empty(exceptions);
     }
 
-    /// <summary>A customer of that kind (SpawnHandler's list: 0 the peasant, 2 the hunter) sent on his way, his order
-    /// made (NPCScript.Start).</summary>
+    /// <summary>A customer of that kind sent on his way, his order made (NPCScript.Start).</summary>
     static NPCScript Spawned(int kind)
     {
-        CustomerScript customer = ((List<CustomerScript>)typeof(SpawnHandler).GetField("customers", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(SpawnHandler.Instance))[kind];
+        CustomerScript customer = Kind(kind);
         NPCScript npc = SpawnHandler.Instance.Spawn(customer, customer.spawnPos).GetComponent<NPCScript>();
         EngineHost.RunFrames(2);
         return npc;
@@ -161,12 +162,12 @@ public class CustomerJobsTests : Engine
         england.Fame = 0;                                   // then 0, the third debuff's limit
         NPCScript hunter = Spawned(2);
         Until(() => hunter.queueArrived, 1500);
-        int renown = ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN);
+        int renown = Count(ResourcesType.REKNOWN);
         Press(hunter, accept: true);
         EngineHost.RunFrames(30);
         Blow(game);
         Assert.Empty(game.items);
-        Assert.Equal(renown, ResourcesAdder.Instance.ResourceCount(ResourcesType.REKNOWN));
+        Assert.Equal(renown, Count(ResourcesType.REKNOWN));
         Assert.Empty(exceptions);
     }
 
